@@ -1,0 +1,7 @@
+public interface IMotionable
+{
+    /// <summary>
+    /// This callback is raised when root motion ends, so the implementer can hand control back.
+    /// </summary>
+    void OnRootMotionEnd();
+}

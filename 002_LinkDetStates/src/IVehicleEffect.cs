@@ -1,0 +1,13 @@
+public interface IVehicleEffect
+{
+	void Start();
+	void Stop();
+	void Update(float fDeltaTime);
+	/// <summary>
+	/// Stopped state is polled here, apart from the Stop call.
+	/// </summary>
+	bool IsStop();
+	NssVehicleEffectType GetEffectType();
+
+	VehicleEffectParam GetVehicleEffectParam();
+}

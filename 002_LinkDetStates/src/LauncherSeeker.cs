@@ -1,0 +1,184 @@
+using System;
+using UnityEngine;
+
+public class LauncherSeeker : MonoBehaviour
+{
+  public float TimeToLock;
+  public float DistanceLock = 200f;
+  public float AimDirection = 0.4f;
+  public float AimSpeed = 1f;
+  public float MinDirPricise = 0.9f;
+  public float AimPauseBeforeFire;
+  public float AimPauseAfterFire;
+  public float WarningPosDistance = 30f;
+  public SEEK_DIR seekDir = SEEK_DIR.BACK;
+  public ssObjectPool AimWarning;
+  [HideInInspector]
+  public Vector3 targetPos = new Vector3();
+  [HideInInspector]
+  public GameObject Target;
+  [HideInInspector]
+  public ssVehicle TargetSSVehicle;
+  [HideInInspector]
+  public bool InMinPricise = true;
+  private float timetolockcount;
+  private LauncherBase launcher;
+  private float TargetWarningPosDistance;
+  private float CurWarningPosDistance;
+  private GameObject AimWarningInst;
+
+  private void Awake()
+  {
+    this.launcher = this.GetComponent<LauncherBase>();
+    this.TargetWarningPosDistance = this.WarningPosDistance;
+  }
+
+  public void SeekTarget()
+  {
+    if (!((UnityEngine.Object) this.launcher != (UnityEngine.Object) null))
+      return;
+    Vector3 pos = this.transform.position;
+    int num2 = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
+    // Starts at int.MaxValue as a float so any hit within DistanceLock is nearer.
+    float num1 = 2.1474836E+09f;
+    CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
+    for (int index = 0; index < num2; ++index)
+    {
+      CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(queryResult[index].Index);
+      if (!((UnityEngine.Object) colliderOwner == (UnityEngine.Object) null) && colliderOwner.CachedGO.active)
+      {
+        Vector3 normalized = (colliderOwner.CachedGO.transform.position - this.transform.position).normalized;
+        float magnitude = (colliderOwner.CachedGO.transform.position - this.transform.position).magnitude;
+        Vector3 forward = this.launcher.Owner.transform.forward;
+        // With BACK, facing is measured against the owner's rear direction.
+        if (this.seekDir == SEEK_DIR.BACK)
+          forward = -forward;
+        float num3 = Vector3.Dot(normalized, forward);
+        // Among hits in the facing cone (dot >= AimDirection) and in range, the nearest wins.
+        if ((double) num3 >= (double) this.AimDirection && (double) this.DistanceLock > (double) magnitude && (double) num1 > (double) magnitude)
+        {
+          num1 = magnitude;
+          this.Target = colliderOwner.CachedGO;
+          this.targetPos = this.GetLockPos();
+        }
+      }
+    }
+  }
+
+  private Vector3 GetLockPos()
+  {
+    Vector3 zero = Vector3.zero;
+    if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
+    {
+      zero = this.Target.transform.position;
+      if ((bool) ((UnityEngine.Object) this.TargetSSVehicle))
+        zero = this.TargetSSVehicle.GetClosestSubTrackPos();
+    }
+    return zero;
+  }
+
+  public void Update()
+  {
+    if ((bool) ((UnityEngine.Object) this.launcher))
+    {
+      if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
+      {
+        Vector3 normalized = (this.targetPos - this.transform.position).normalized;
+        float magnitude = (this.targetPos - this.transform.position).magnitude;
+        Vector3 forward1 = this.launcher.Owner.transform.forward;
+        if (this.seekDir == SEEK_DIR.BACK)
+          forward1 = -forward1;
+        Vector3 forward2 = this.launcher.transform.forward;
+        float num1 = Vector3.Dot(normalized, forward1);
+        float num2 = Vector3.Dot(normalized, forward2);
+        // Losing range or leaving the facing cone drops the target and starts the TimeToLock
+        // cooldown from now.
+        if ((double) magnitude > (double) this.DistanceLock || (double) num1 <= (double) this.AimDirection)
+          this.Unlock();
+        if ((double) num2 >= (double) this.MinDirPricise)
+          this.InMinPricise = true;
+        else
+          this.InMinPricise = false;
+      }
+      else if ((double) this.timetolockcount + (double) this.TimeToLock < (double) Time.time)
+      {
+        this.SeekTarget();
+        this.InMinPricise = true;
+      }
+      this.launcher.Target = this.Target;
+    }
+    if ((bool) ((UnityEngine.Object) this.Target))
+    {
+      Vector3 normalized = (this.targetPos - this.transform.position).normalized;
+      // Flattened so the seeker only yaws; with no target it eases back to identity.
+      normalized.y = 0.0f;
+      Quaternion quaternion = Quaternion.LookRotation(normalized);
+      this.transform.rotation = Quaternion.Slerp(this.transform.rotation, quaternion, Time.deltaTime * this.AimSpeed);
+    }
+    else
+      this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.identity, Time.deltaTime * this.AimSpeed);
+    this.UpdateAimWarning();
+    // Refreshed after the warning update, so the warning uses last frame's lock position.
+    Vector3 lockPos = this.GetLockPos();
+    this.targetPos = lockPos;
+  }
+
+  private void Unlock()
+  {
+    this.timetolockcount = Time.time;
+    this.Target = (GameObject) null;
+    this.TargetSSVehicle = (ssVehicle) null;
+  }
+
+  /// <summary>
+  /// One warning instance is allocated while a target exists and is recycled back to the pool when
+  /// the target is lost.
+  /// </summary>
+  private void UpdateAimWarning()
+  {
+    this.UpdateWarningPosDistance();
+    if ((UnityEngine.Object) this.Target != (UnityEngine.Object) null)
+    {
+      Vector3 warningPos = this.GetWarningPos();
+      if ((UnityEngine.Object) this.AimWarningInst == (UnityEngine.Object) null && (bool) ((UnityEngine.Object) this.AimWarning))
+        this.AimWarningInst = this.AimWarning.Alloc(warningPos, Quaternion.identity, -1f);
+      if (!(bool) ((UnityEngine.Object) this.AimWarningInst))
+        return;
+      this.AimWarningInst.transform.position = warningPos;
+    }
+    else
+    {
+      if (!((UnityEngine.Object) this.AimWarningInst != (UnityEngine.Object) null))
+        return;
+      this.AimWarningInst.GetComponent<ssObjectPool>().Recycle(-1f, false);
+      this.AimWarningInst = (GameObject) null;
+    }
+  }
+
+  private void UpdateWarningPosDistance()
+  {
+    if ((UnityEngine.Object) this.Target != (UnityEngine.Object) null)
+    {
+      Vector3 vector3 = this.targetPos - this.transform.position;
+      vector3.y = 0.0f;
+      this.TargetWarningPosDistance = vector3.magnitude;
+    }
+    else
+      this.TargetWarningPosDistance = this.WarningPosDistance;
+    // Eases toward the horizontal target distance, or toward WarningPosDistance with no target, so
+    // the warning slides instead of jumping.
+    this.CurWarningPosDistance = Mathf.Lerp(this.CurWarningPosDistance, this.TargetWarningPosDistance, Time.deltaTime);
+  }
+
+  public Vector3 GetWarningPos()
+  {
+    Vector3 normalized = this.transform.forward;
+    normalized.y = 0.0f;
+    Vector3 vector3 = normalized.normalized;
+    Vector3 zero = Vector3.zero;
+    Vector3 warningPos = this.transform.position + vector3 * this.CurWarningPosDistance;
+    // The warning marker is always placed at height zero.
+    warningPos.y = 0.0f;
+    return warningPos;
+  }
+}

@@ -1,0 +1,119 @@
+using System;
+using UnityEngine;
+
+public class LauncherSeekerB : MonoBehaviour
+{
+  public float SeekCDTime = 0.333f;
+  public float DistanceLock = 200f;
+  public float AimDirection = 0.2f;
+  public float AimDirectionBoss = 0.2f;
+  [HideInInspector]
+  public GameObject Target;
+  private float nextSeekTime;
+  private LauncherBase launcher;
+  protected dfEnemyBoss TargetBoss;
+
+  private void Awake()
+  {
+    this.launcher = this.GetComponent<LauncherBase>();
+    this.nextSeekTime = 0.0f;
+  }
+
+  private void OnEnable()
+  {
+    this.Target = (GameObject) null;
+    this.TargetBoss = (dfEnemyBoss) null;
+  }
+
+  public void SeekTarget()
+  {
+    // Clearing first means a seek that finds nothing leaves no target.
+    this.Target = (GameObject) null;
+    this.TargetBoss = (dfEnemyBoss) null;
+    Vector3 pos = this.transform.position;
+    int num3 = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
+    int num1 = 0;
+    float num2 = 2.1474836E+09f;
+    CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
+    for (int index = 0; index < num3; ++index)
+    {
+      CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(queryResult[index].Index);
+      if (!((UnityEngine.Object) colliderOwner == (UnityEngine.Object) null) && colliderOwner.CachedGO.active)
+      {
+        dfEnemyBoss component = ((Component) colliderOwner).GetComponent<dfEnemyBoss>();
+        bool flag = (UnityEngine.Object) component != (UnityEngine.Object) null;
+        Vector3 position = colliderOwner.CachedGO.transform.position;
+        Vector3 vector3 = position - this.transform.position;
+        float magnitude = vector3.magnitude;
+        int priority = colliderOwner.Priority;
+        Vector3 normalized = vector3.normalized;
+        float num4 = Vector3.Dot(normalized, this.transform.forward);
+        if ((!flag && (double) num4 >= (double) this.AimDirection || flag && (double) num4 >= (double) this.AimDirectionBoss) && (double) this.DistanceLock > (double) magnitude)
+        {
+          // Higher collider Priority always wins; equal priority falls back to
+          // BIsBetterTargetThanA.
+          if ((UnityEngine.Object) this.Target == (UnityEngine.Object) null || priority > num1 || priority == num1 && this.BIsBetterTargetThanA(num2, this.Target.transform.position, magnitude, position))
+          {
+            num1 = priority;
+            num2 = magnitude;
+            this.Target = colliderOwner.CachedGO;
+            this.TargetBoss = component;
+          }
+        }
+      }
+    }
+  }
+
+  private bool BIsBetterTargetThanA(float aDis, Vector3 aPos, float bDis, Vector3 bPos)
+  {
+    Vector3 position = this.transform.position;
+    double num1 = (double) Mathf.Abs(position.x - aPos.x);
+    double num2 = (double) Mathf.Abs(position.x - bPos.x);
+    // Compares sideways (x) offsets: within 0.1 of each other, the nearer one wins; otherwise the
+    // one with smaller x offset wins. E.g. offsets 3 and 1 pick the second.
+    return (double) Mathf.Abs((float) (num1 - num2)) < 0.100000001490116 ? (double) aDis > (double) bDis : num1 > num2;
+  }
+
+  private void UpdateSeek()
+  {
+    // Seeks at most once per SeekCDTime seconds; 0.333 gives roughly three seeks a second.
+    if ((double) Time.time <= (double) this.nextSeekTime)
+      return;
+    this.SeekTarget();
+    this.nextSeekTime = Time.time + this.SeekCDTime;
+  }
+
+  public void Update()
+  {
+    this.UpdateSeek();
+    this.UpdateTrack();
+  }
+
+  private void UpdateTrack()
+  {
+    bool flag = false;
+    Vector3 vector3 = Vector3.zero;
+    if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
+    {
+      vector3 = this.Target.transform.position;
+      // For bosses, aim at the designated target spot when one is set.
+      if ((bool) ((UnityEngine.Object) this.TargetBoss) && (bool) ((UnityEngine.Object) this.TargetBoss.targetSpot))
+        vector3 = this.TargetBoss.targetSpot.position;
+      flag = true;
+    }
+    else
+    {
+      this.Target = (GameObject) null;
+      this.TargetBoss = (dfEnemyBoss) null;
+    }
+    if (flag)
+    {
+      Vector3 normalized = (vector3 - this.transform.position).normalized;
+      Quaternion quaternion = Quaternion.LookRotation(normalized);
+      // Snaps instantly to the target with no smoothing, unlike LauncherSeeker.
+      this.transform.rotation = quaternion;
+    }
+    else
+      this.transform.rotation = Quaternion.identity;
+  }
+}

@@ -1,0 +1,598 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Protocol;
+using Tencent.iMSDK;
+using UnityEngine;
+
+public class MenuProfile : MenuComponent<MenuProfile>
+{
+	public new enum ViewState
+	{
+		None = -1,
+		Show,
+		Modify
+	}
+
+	public enum InputError
+	{
+		NoError,
+		NameIsNull,
+		NameTooLong,
+		NameTooShort,
+		NameNotValid,
+		EmailIsNull,
+		EmailMismatch,
+		EmailNotValid,
+		EmailTooLong,
+		EmailTooShort,
+		UrlIsNull
+	}
+
+	private const string regularString = "\\b[A-Z0-9._%+-]+@[A-Z0-9.-]+\\.[A-Z]{2,6}\\b";
+
+	public const int NameMaxLength = 20;
+
+	public const int NameMinLength = 5;
+
+	public const int EmailMaxLength = 40;
+
+	public const int EmailMinLength = 8;
+
+	public const string SpecialCharacters = "@/\\";
+
+	private const string LoadingId = "FetchingInfo";
+
+	public static PlayerVisibleBaseInfo m_PlayerInfo;
+
+	public GameObjectGroup controlGroup;
+
+	public GameObject reenterEmail;
+
+	public GameObject enterEmail;
+
+	public UILabel nameLabel;
+
+	public UILabel emailLabel;
+
+	public UILabel reEmailLabel;
+
+	public GameObject nameError;
+
+	public GameObject emailError;
+
+	public GameObject reEmailError;
+
+	public BoxCollider inputName;
+
+	public BoxCollider inputEmail;
+
+	public UISprite rewardIcon;
+
+	public UILabel rewardLabel;
+
+	public UIExpandableGrid grid;
+
+	public UIDraggablePanel drag;
+
+	public IMUserInfo currentInfo;
+
+	public List<string> urls = new List<string>();
+
+	private static ViewState targetViewState = ViewState.None;
+
+	private uint PlayerID;
+
+	public List<GameObject> portraits = new List<GameObject>();
+
+	private string email;
+
+	private ViewState currentState;
+
+	public static ViewState TargetViewState
+	{
+		// Setting the target also records the current garage UI state as the place to return to.
+		set
+		{
+			targetViewState = value;
+			MenuComponentBase.MenuGo_SetFrom(ViewGarage.m_CurrentUIState);
+		}
+		get
+		{
+			return targetViewState;
+		}
+	}
+
+	public static void Reset()
+	{
+		if (HasInstance)
+		{
+			MenuComponent<MenuProfile>.Instance.currentInfo = null;
+		}
+	}
+
+	private void Start()
+	{
+		AdjustPosition();
+	}
+
+	public override void RebuildWidget()
+	{
+		ViewGarage.Instance.SetUIState(ViewGarage.UIState.HOME);
+	}
+
+	public void RefreshView()
+	{
+		ssLogger.Log("refresh view");
+		if (currentState == ViewState.Show)
+		{
+			controlGroup.SetCurrent(0);
+		}
+		else if (currentState == ViewState.Modify)
+		{
+			controlGroup.SetCurrent(3);
+		}
+		// The input colliders are turned off outside Modify, so the labels cannot be edited in
+		// Show.
+		inputName.enabled = currentState == ViewState.Modify;
+		inputEmail.enabled = currentState == ViewState.Modify;
+		NGUITools.SetActive(reenterEmail, currentState == ViewState.Modify);
+		NGUITools.SetActive(emailError, false);
+		NGUITools.SetActive(reEmailError, false);
+		NGUITools.SetActive(nameError, false);
+		NGUITools.SetActive(reenterEmail, false);
+		NGUITools.SetActive(enterEmail, false);
+		// The profile is fetched only once and then served from the cached currentInfo. Reset
+		// clears that cache to force a new fetch.
+		if (currentInfo == null)
+		{
+			RequestGetUserInfo();
+		}
+		else
+		{
+			ShowUserInfo(currentInfo);
+		}
+	}
+
+	public void RequestGetUserInfo()
+	{
+		MenuLoading.Create(string.Empty, Localization.instance.Get(string.Empty));
+		ssLogger.Log("start initialize ....");
+		IMSingleton<IMUser>.Instance.Initialzie();
+		ssLogger.Log("start get user info ... ");
+		IMSingleton<IMUser>.Instance.GetInfo(ResponseGetUserInfo);
+	}
+
+	public void ResponseGetUserInfo(IMUserInfoResult result)
+	{
+		// A RetCode of 1 means success for both the fetch and the update responses. Any other
+		// value is treated as failure.
+		if (result.RetCode == 1)
+		{
+			currentInfo = result.Info;
+			ShowUserInfo(result.Info);
+		}
+		else
+		{
+			MenuPopUp.Create(MenuPopUp.eStyle.Done, OnCancel, null, Localization.instance.Get("MenuProfile_Unknown_Issue"));
+		}
+		// The loading overlay is removed on both outcomes, so a failed fetch never leaves the
+		// screen blocked behind the popup.
+		MenuLoading.ForceDeleteObject();
+	}
+
+	public void RequestUpdateUserInfo()
+	{
+		IMUserContent info = new IMUserContent();
+		InputError userInfo = GetUserInfo(ref info);
+		if (userInfo != 0)
+		{
+			// flag decides whether the name error marker shows. flag2 and flag3 decide the email
+			// markers from the error code and from the label text itself, so an email marker can
+			// show even when only the name or portrait failed.
+			bool flag = userInfo == InputError.NameIsNull || userInfo == InputError.NameNotValid || userInfo == InputError.NameTooLong || userInfo == InputError.NameTooShort;
+			bool flag2 = userInfo == InputError.EmailMismatch || string.IsNullOrEmpty(emailLabel.text) || IsEmail(emailLabel.text) || userInfo == InputError.EmailTooLong || userInfo == InputError.EmailTooShort;
+			bool flag3 = userInfo == InputError.EmailMismatch || string.IsNullOrEmpty(reEmailLabel.text) || IsEmail(reEmailLabel.text) || userInfo == InputError.EmailTooLong || userInfo == InputError.EmailTooShort;
+			NGUITools.SetActive(nameError, flag);
+			NGUITools.SetActive(emailError, flag2);
+			NGUITools.SetActive(reEmailError, flag3);
+			// A rejected name is put back to the last fetched nickname, so the field never keeps
+			// unsaved invalid input.
+			if (currentInfo != null && flag)
+			{
+				nameLabel.text = currentInfo.Nick;
+			}
+			if (currentInfo != null && (flag2 || flag3))
+			{
+				emailLabel.text = currentInfo.Email;
+				reEmailLabel.text = currentInfo.Email;
+			}
+			MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("MenuProfile_Format_Incorrect"));
+		}
+		else if (currentInfo != null)
+		{
+			// currentInfo is updated before the service confirms the change. A failed update
+			// leaves these new values in place, and later redraws of the labels use them.
+			currentInfo.Nick = info.Nick;
+			currentInfo.Portrait = info.Portrait;
+			ssLogger.Log("send update user info request");
+			MenuLoading.Create(string.Empty, Localization.instance.Get(string.Empty));
+			IMSingleton<IMUser>.Instance.UpdateInfo(info, ResponseUpdateUserInfo);
+		}
+		else
+		{
+			MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("MenuProfile_Change_Failed"));
+		}
+	}
+
+	public void ResponseUpdateUserInfo(IMUserInfoResult result)
+	{
+		ssLogger.Log("on update user info response");
+		if (result.RetCode == 1)
+		{
+			if (currentInfo != null)
+			{
+				// Returns without a popup and without releasing the loading overlay. The rest of
+				// the flow depends on the server round trip that this call starts.
+				ssPlayerExtraData.RequestModifyPlayerExtraData(currentInfo.Nick, currentInfo.Portrait, currentInfo.Email);
+				return;
+			}
+			MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("MenuProfile_Change_Failed"));
+			// Releases by LoadingId, but every overlay on this screen is created with an empty id.
+			// The failure branch below releases with an empty id instead.
+			MenuLoading.ReleaseObject(LoadingId);
+		}
+		else
+		{
+			if (currentInfo != null)
+			{
+				nameLabel.text = currentInfo.Nick;
+			}
+			if (currentInfo != null)
+			{
+				emailLabel.text = currentInfo.Email;
+				reEmailLabel.text = currentInfo.Email;
+			}
+			MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("MenuProfile_Change_Failed"));
+			MenuLoading.ReleaseObject(string.Empty);
+		}
+	}
+
+	public void OnSetProfileSuccess(bool hasSentAward)
+	{
+		ssLogger.Log("on set profile success");
+		SwitchTo(ViewState.Show);
+		MenuPopUp.Create(MenuPopUp.eStyle.Done, OnBack, null, Localization.instance.Get("MenuProfile_Set_Profile_Success"));
+		if (currentInfo != null)
+		{
+			ssPlayerInfo.NickName = currentInfo.Nick;
+			ssPlayerInfo.Portrait = currentInfo.Portrait;
+		}
+	}
+
+	/// <summary>
+	/// Returns the first selected tile that has a non-empty url, or an empty string if there is
+	/// none. GetUserInfo reports an empty string as UrlIsNull.
+	/// </summary>
+	public string GetSelectedUrl()
+	{
+		foreach (GameObject portrait in portraits)
+		{
+			ItemPortriat component = portrait.GetComponent<ItemPortriat>();
+			if (component == null || string.IsNullOrEmpty(component.Url) || !component.Selected)
+			{
+				continue;
+			}
+			return component.Url;
+		}
+		return string.Empty;
+	}
+
+	/// <summary>
+	/// Checks run in a fixed order and only the first failure is returned. The email fields are
+	/// read but never checked, so every email error value stays unused here. On success only Nick
+	/// and Portrait are written into info.
+	/// </summary>
+	public InputError GetUserInfo(ref IMUserContent info)
+	{
+		string text = emailLabel.text;
+		string text2 = reEmailLabel.text;
+		string text3 = nameLabel.text;
+		string text4 = GetSelectedUrl();
+		if (string.IsNullOrEmpty(text3))
+		{
+			return InputError.NameIsNull;
+		}
+		// Rejects lengths of 20 and up, so the longest accepted name is 19 characters, one below
+		// NameMaxLength.
+		if (text3.Length >= 20)
+		{
+			return InputError.NameTooLong;
+		}
+		// Rejects lengths of 5 and under, so the shortest accepted name is 6 characters, one above
+		// NameMinLength.
+		if (text3.Length <= 5)
+		{
+			return InputError.NameTooShort;
+		}
+		if (ContainSpecialCharacter(text3))
+		{
+			return InputError.NameNotValid;
+		}
+		if (string.IsNullOrEmpty(text4))
+		{
+			return InputError.UrlIsNull;
+		}
+		info.Nick = text3;
+		info.Portrait = text4;
+		return InputError.NoError;
+	}
+
+	public void ShowUserInfo(IMUserInfo info)
+	{
+		if (info != null)
+		{
+			nameLabel.text = info.Nick;
+			IMLoginResult loginResult = IMSingleton<IMLogin>.Instance.GetLoginResult();
+			string text = info.Portrait;
+			ssLogger.Log("Info: " + text);
+			// The portrait falls back in a fixed order: the service profile first, then the cached
+			// player portrait, then the login result portrait. An empty result means no self tile
+			// is built.
+			if (string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(ssPlayerInfo.Portrait))
+			{
+				text = ssPlayerInfo.Portrait;
+				ssLogger.Log("ssPlayerInfo: " + text);
+			}
+			if (string.IsNullOrEmpty(text) && loginResult != null && !string.IsNullOrEmpty(loginResult.GuidUserPortrait))
+			{
+				text = loginResult.GuidUserPortrait;
+				ssLogger.Log("IMLogin: " + text);
+			}
+			LoadImage(text, info.sampleImgList);
+		}
+		else
+		{
+			MenuPopUp.Create(MenuPopUp.eStyle.Done, OnCancel, null, Localization.instance.Get("MenuProfile_Unknown_Issue"));
+		}
+	}
+
+	public void ResetList()
+	{
+		// ResetPosition runs both before and after the layout so the panel ends up snapped inside
+		// the new content bounds.
+		drag.ResetPosition();
+		Vector4 clipRange = drag.panel.clipRange;
+		clipRange.y = 0f;
+		drag.panel.clipRange = clipRange;
+		Vector3 localPosition = drag.transform.localPosition;
+		localPosition.y = 0f;
+		drag.transform.localPosition = localPosition;
+		grid.Reposition();
+		drag.RestrictWithinBounds();
+		drag.ResetPosition();
+	}
+
+	/// <summary>
+	/// None is ignored, so the state never goes back to None once set.
+	/// </summary>
+	public void SwitchTo(ViewState state)
+	{
+		if (state != ViewState.None)
+		{
+			currentState = state;
+			RefreshView();
+		}
+	}
+
+	public bool isLanmezaPic(string s)
+	{
+		if (string.IsNullOrEmpty(s))
+		{
+			return false;
+		}
+		// The comparisons ignore case and need an exact match, so a segment that still carries its
+		// trailing slash does not match.
+		if (string.Compare(s, "Lanmeza", true) == 0)
+		{
+			return true;
+		}
+		if (string.Compare(s, "2", true) == 0)
+		{
+			return true;
+		}
+		return false;
+	}
+
+	public List<string> filterUrls(List<string> others)
+	{
+		List<string> list = new List<string>();
+		foreach (string other in others)
+		{
+			// Throws UriFormatException for relative or malformed strings, so one bad entry aborts
+			// the whole filter.
+			Uri uri = new Uri(other);
+			if (!uri.IsFile)
+			{
+				continue;
+			}
+			string[] segments = uri.Segments;
+			if (segments.Length > 2)
+			{
+				string text = segments[segments.Length - 2];
+				if (isLanmezaPic(text))
+				{
+					list.Add(other);
+				}
+			}
+		}
+		return list;
+	}
+
+	public void LoadImage(string self, List<string> others)
+	{
+		StartCoroutine(loadImages(self, others));
+	}
+
+	private IEnumerator loadImages(string self, List<string> others)
+	{
+		foreach (GameObject portrait2 in portraits)
+		{
+			UnityEngine.Object.Destroy(portrait2);
+		}
+		portraits.Clear();
+		int childCount = grid.transform.childCount;
+		// Children are detached before Destroy because Destroy only takes effect at the end of the
+		// frame. Without this, grid.Reposition would still lay out the old tiles.
+		for (int j = childCount - 1; j >= 0; j--)
+		{
+			Transform child = grid.transform.GetChild(j);
+			child.parent = null;
+			UnityEngine.Object.Destroy(child.gameObject);
+		}
+		bool hasSelfImage = false;
+		if (ssPlayerInfo.Instance != null && !string.IsNullOrEmpty(self))
+		{
+			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/Ieod/ItemPortrait"), Vector3.zero, Quaternion.identity) as GameObject;
+			if (gameObject != null)
+			{
+				ItemPortriat component = gameObject.GetComponent<ItemPortriat>();
+				if (component != null)
+				{
+					component.Init(base.gameObject, self, true);
+					gameObject.transform.parent = grid.transform;
+					gameObject.transform.localScale = Vector3.one;
+					gameObject.name = 0.ToString();
+					portraits.Add(gameObject);
+					hasSelfImage = true;
+				}
+			}
+		}
+		// Sample portraits are built only in Modify. Show displays at most the current portrait.
+		if (currentState == ViewState.Modify)
+		{
+			int num = 0;
+			if (others != null)
+			{
+				foreach (string url in others)
+				{
+					GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("UI/Ieod/ItemPortrait"), Vector3.zero, Quaternion.identity) as GameObject;
+					if (gameObject2 != null)
+					{
+						ItemPortriat component2 = gameObject2.GetComponent<ItemPortriat>();
+						if (component2 == null)
+						{
+							UnityEngine.Object.Destroy(gameObject2);
+						}
+						else
+						{
+							// The first sample tile is preselected only when no self tile exists,
+							// so exactly one tile starts selected if any were built. num keeps
+							// counting past tiles that were destroyed, so a broken first prefab
+							// leaves nothing preselected.
+							component2.Init(base.gameObject, url, num == 0 && !hasSelfImage);
+							gameObject2.transform.parent = grid.transform;
+							gameObject2.transform.localScale = Vector3.one;
+							// Tile names start at "1" because "0" is taken by the self tile, which
+							// keeps the grid order stable after Reposition.
+							gameObject2.name = (num + 1).ToString();
+							portraits.Add(gameObject2);
+						}
+						num++;
+					}
+				}
+			}
+		}
+		grid.Reposition();
+		drag.RestrictWithinBounds();
+		drag.ResetPosition();
+		yield return null;
+	}
+
+	public void AdjustPosition()
+	{
+		Vector4 clipRange = drag.panel.clipRange;
+		clipRange.y = 0f;
+		clipRange.x = 0f;
+		drag.panel.clipRange = clipRange;
+		Vector3 localPosition = drag.transform.localPosition;
+		localPosition.y = 0f;
+		// The panel is placed at x 85 and the clip range at 0, which keeps the grid in line inside
+		// the frame.
+		localPosition.x = 85f;
+		drag.transform.localPosition = localPosition;
+	}
+
+	public void Update()
+	{
+	}
+
+	/// <summary>
+	/// Clears every tile first, then marks only the tile that matches obj. Passing an object that
+	/// is not in the list leaves nothing selected.
+	/// </summary>
+	public void OnSelect(GameObject obj)
+	{
+		foreach (GameObject portrait in portraits)
+		{
+			ItemPortriat component = portrait.GetComponent<ItemPortriat>();
+			component.Selected = false;
+		}
+		foreach (GameObject portrait2 in portraits)
+		{
+			ItemPortriat component2 = portrait2.GetComponent<ItemPortriat>();
+			component2.Selected = portrait2 == obj;
+		}
+	}
+
+	private void EndTask()
+	{
+		if (ssPlayerInfo.Instance != null)
+		{
+			ssPlayerInfo.Instance.FinishCurrentTask();
+		}
+	}
+
+	public void OnCancel()
+	{
+		EndTask();
+		MenuGo_OnBack();
+	}
+
+	private void OnGetAward()
+	{
+		RequestUpdateUserInfo();
+	}
+
+	public void OnBack()
+	{
+		EndTask();
+		MenuGo_OnBack();
+	}
+
+	private void OnChange()
+	{
+		SwitchTo(ViewState.Modify);
+	}
+
+	private void OnLater()
+	{
+		SwitchTo(ViewState.Show);
+	}
+
+	private void OnOK()
+	{
+		RequestUpdateUserInfo();
+	}
+
+	public bool IsEmail(string strEmail)
+	{
+		return Regex.IsMatch(strEmail, "\\b[A-Z0-9._%+-]+@[A-Z0-9.-]+\\.[A-Z]{2,6}\\b");
+	}
+
+	public bool ContainSpecialCharacter(string name)
+	{
+		return name.IndexOfAny("@/\\".ToCharArray()) >= 0;
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using NssProedural;
+
+public enum CarCarCollisionType
+{
+    Front,
+    Back,
+    Middle,
+    /// <summary>
+    /// Used as the unset value until a collision type is assigned.
+    /// </summary>
+    Max,
+}
+
+public class RaceCarCollisionInfo
+{
+    public CarCarCollisionType mType = CarCarCollisionType.Max;
+    public ulong mCollStamp;
+    public float mCollisionDeltaVelF;
+    public float mCollisionDeltaVelH;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SearchDebrisCombo : MonoBehaviour
+{
+    public Transform ComboTip;
+    // if bCombo
+    public void Init(bool bCombo)
+    {
+        ssUtil.SetObjActive(ComboTip, bCombo);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class dfLButton : MonoBehaviour
+{
+    public static bool Pressed = false;
+    void OnPress(bool isPressed)
+    {
+        // Static flag shared by every instance; it reflects the last press event received.
+        Pressed = isPressed;
+    }
+}
