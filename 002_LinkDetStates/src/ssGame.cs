@@ -4,7 +4,6 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using Protocol;
-using ManagedCrypto;
 using tsf4g_tdr_csharp;
 using WGPlatformWrap;
 using Tencent.iMSDK;

@@ -1,0 +1,6 @@
+namespace SSRes
+{
+    public enum CHALLENGE_TROPHY_RES_ID
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SSRes
+{
+    public enum ItemVisibleTag
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SSRes
+{
+    public enum LUCKTPOINT_RES_ID
+    {
+    }
+}
