@@ -1,3 +1,4 @@
+using BehaviorDesigner.Runtime.Tasks;
 [TaskDescription("中断BTWhileLoop或者BTNodesFlow，如果子节点返回Success，则中断")]
 [TaskCategory("ANssProject/FlowControl")]
 [TaskIcon("{SkinColor}InterruptIcon.png")]

@@ -1,7 +1,5 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using Assets.Scripts.Sailor2;
-using BehaviorDesigner.Runtime.Tactical;
 /// <summary>
 ///   <para>刹车</para>
 /// </summary>

@@ -1,3 +1,5 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 
 [TaskCategory("ANssProject/Car")]

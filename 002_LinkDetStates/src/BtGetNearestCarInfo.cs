@@ -1,3 +1,4 @@
+using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 
 [TaskCategory("ANssProject/Car")]

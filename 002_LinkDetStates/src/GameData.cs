@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
 using Protocol;
-using USDK_SSGO;
 
 /// <summary>
 /// 聊天记录本地类型

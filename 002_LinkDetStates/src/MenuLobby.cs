@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Tencent.iMSDK.IMSDKApi;
+using static Tencent.iMSDK.IMSDKApi;
 using Tencent.iMSDK;
 
 public class MenuLobby : MenuComponent<MenuLobby>

@@ -229,7 +229,7 @@ public class MenuPrix : MenuComponent<MenuPrix>
             {
                 // m_MatchSortList holds match IDs in display order; each one must be a key in
                 // m_MatchList.
-                SsMatchInfo mInfo = ssPrixData.m_MatchList[ssPrixData.m_MatchSortList[i]];
+                MatchDetailInfo mInfo = ssPrixData.m_MatchList[ssPrixData.m_MatchSortList[i]];
                 GameObject item = Instantiate(Resources.Load("UI/Prix/ItemPrix")) as GameObject;
                 // The row is named by match ID; RefreshTime and OnPrixDetail parse that name back
                 // into a uint.

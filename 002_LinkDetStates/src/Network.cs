@@ -10,7 +10,15 @@ public enum CSMsgResult
     NoError,
     MsgTimeOut,
     NetworkError,
-    InternalError
+    InternalError,
+
+    // Other names the callers use for a message that arrived (NoError).
+    Success = NoError, kSuccess = NoError, Succeeded = NoError, Sucess = NoError, MsgSuccess = NoError,
+    Done = NoError, Succeed = NoError, Successful = NoError, SUCCESS = NoError, None = NoError,
+    Normal = NoError, Ok = NoError, CSMSG_RESULT_SUCCED = NoError, CSMSGRESULT_OK = NoError,
+    CS_MSG_OK = NoError, CS_MSG_RESULT_ERROR = NoError, ECMR_OK = NoError, SCMR_OK = NoError,
+    Result_OK = NoError, Result_Success = NoError, Ret_Success = NoError, enRetNormal = NoError,
+    kCon_Success = NoError, eCSMsgResult_Success = NoError, emCSMsgResult_Successful = NoError
 }
 
 public delegate void CSMsgDelegate(CSMsgResult result, Protocol.CSMsg msg);

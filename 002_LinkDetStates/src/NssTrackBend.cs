@@ -1,4 +1,3 @@
-using ApolloTools.Log;
 using UnityEngine;
 using Nss.SSJ.Proto;
 

@@ -1,4 +1,3 @@
-using ApolloTools.Log;
 using UnityEngine;
 using System.Collections.Generic;
 using Nss.SSJ.Proto;

@@ -10,9 +10,6 @@ using Tencent;
 using Tencent.iMSDK;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using ProtoBuf.ServiceModel;
-using WeGame.socialize;
-using com.tencent;
 
 public class ViewSplash : MonoBehaviour
 {

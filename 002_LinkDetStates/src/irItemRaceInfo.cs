@@ -33,7 +33,7 @@ public class irItemRaceInfo
 	public static void RequestMulHelloCurRacerInfo(byte finished)
 	{
 		ssLogger.Log("RequestMulHelloCurRacerInfo finished:" + finished);
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 603);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)603);
 		CSReqMulHelloCurRacerInfoPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulHelloCurRacerInfoPara;
 		para.bHasEndAntiMulData = finished;
 		if (finished != 0)
@@ -73,7 +73,7 @@ public class irItemRaceInfo
 
 	public static void RequestMulTCPHello()
 	{
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 631);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)631);
 		CSReqMulTcpHelloPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulTcpHelloPara;
 		irNetworkManager.Instance.SendTCPMsg2Server(ref cSMsg, ResponseMulTCPHello);
 		MenuLoading.Create(string.Empty, new object[0]);
@@ -112,7 +112,7 @@ public class irItemRaceInfo
 		{
 			return;
 		}
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 601);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)601);
 		CSReqMulLoginPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulLoginPara;
 		// Fixed platform ID of 1; its meaning lives in the protocol definition.
 		para.bPlatformID = 1;
@@ -180,7 +180,7 @@ public class irItemRaceInfo
 		{
 			return;
 		}
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 609);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)609);
 		CSReqMulUdpRegisterPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulUdpRegisterPara;
 		para.dwRoomID = irPVPMatchData.MatchingResult.dwRoomID;
 		para.dwAccessCode = irPVPMatchData.MatchingResult.dwAccessCode;
@@ -267,7 +267,7 @@ public class irItemRaceInfo
 		{
 			return;
 		}
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 623);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)623);
 		CSReqMulEnterRoomPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulEnterRoomPara;
 		para.dwRoomID = irPVPMatchData.MatchingResult.dwRoomID;
 		para.dwAccessCode = irPVPMatchData.MatchingResult.dwAccessCode;
@@ -426,7 +426,7 @@ public class irItemRaceInfo
 		{
 			return;
 		}
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 615);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)615);
 		CSReqMulLoadCompletePara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulLoadCompletePara;
 		para.dwAccessCode = irPVPMatchData.MatchingResult.dwAccessCode;
 		irNetworkManager.Instance.SendTCPMsg2Server(ref cSMsg, ResponseMulLoadComplete);
@@ -476,7 +476,7 @@ public class irItemRaceInfo
 	/// </summary>
 	public static CSMsg BuildNtyServerMulTransferMsg(ref irTransferPackage package)
 	{
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 605);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)605);
 		CSNtyServerMulTransferPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSNtyServerMulTransferPara;
 		para.dwSrcUID = ssPlayerInfo.ID;
 		para.bPlayerNum = 0;
@@ -722,7 +722,7 @@ public class irItemRaceInfo
 	public static void RequestMulPickProp(uint itemIndex, Vector3 localPos)
 	{
 		ssLogger.Log("RequestMulPickProp");
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 635);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)635);
 		CSReqMulPickPropPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulPickPropPara;
 		para.bCurRank = (byte)irItemRaceManager.Instance.GetPlayerPos(ssPlayerInfo.ID);
 		// Distance is the world z of the pickup point, cut to a whole number.
@@ -802,7 +802,7 @@ public class irItemRaceInfo
 				"  dwDstUID:",
 				dwDstUID
 			}));
-			CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 637);
+			CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)637);
 			CSReqMulUsePropPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulUsePropPara;
 			para.bPropID = (byte)type;
 			para.dwDstUID = dwDstUID;
@@ -898,7 +898,7 @@ public class irItemRaceInfo
 	public static void RequestMulPropEffect(IR_ITEM_RESULT attackResult, IR_ITEM_TYPE bType, uint dwKillerUID, PropParam propParam)
 	{
 		ssLogger.Log("RequestMulPropEffect");
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 641);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)641);
 		CSNtyMulPropEffectPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSNtyMulPropEffectPara;
 		para.dwUID = ssPlayerInfo.ID;
 		para.dwSrcUID = dwKillerUID;
@@ -949,7 +949,7 @@ public class irItemRaceInfo
 			}
 		}
 		ssLogger.Log("RequestMulUsePlayerSkill");
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 647);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)647);
 		CSReqMulUsePlayerSkillPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSReqMulUsePlayerSkillPara;
 		para.dwSrcUID = ssPlayerInfo.ID;
 		// The target is always sent as 0; the server's response supplies the real target.
@@ -1039,7 +1039,7 @@ public class irItemRaceInfo
 	public static void RequestMulPlayerSkillEffect(IR_ITEM_RESULT attackResult, IR_PLAYER_SKILL bType, uint dwKillerUID, PVPSkill skillParam)
 	{
 		ssLogger.Log("RequestMulPlayerSkillEffect");
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 651);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)651);
 		CSNtyMulPlayerSkillEffectPara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSNtyMulPlayerSkillEffectPara;
 		para.wSkillID = (ushort)bType;
 		para.dwUID = ssPlayerInfo.ID;
@@ -1090,7 +1090,7 @@ public class irItemRaceInfo
 	public static void RequestMulRacerStartRate(IR_RACESTART_QTERESULT result)
 	{
 		ssLogger.Log("RequestMulRacerStartRate");
-		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg(621, 655);
+		CSMsg cSMsg = ssProtocolUtility.irBuildCSMsg((CSMSGIDS)621, (CSMSGIDS)655);
 		CSNtyMulRacerStartRatePara para = cSMsg.stMsgPara.stCSMulMsgHolderPara.stMsgPara.stCSNtyMulRacerStartRatePara;
 		para.bRate = (byte)result;
 		para.dwUID = ssPlayerInfo.ID;

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Protocol;
 using tsf4g_tdr_csharp;
-using WGPlatformWrap;
 using Tencent.iMSDK;
 
 public class ssGame : MonoBehaviour

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using com.ootii.Messages;
 using Protocol;
 using SSRes;
 using UnityEngine;
 using System.Collections;
 using System;
-using com.tencent;
 
 
 public class ssVehicle : PhysicalObject, IMotionable

@@ -1,10 +1,15 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class AchievementCfg : tsf4g_csharp_interface
     {
+        public uint dwBronceThreshold;
+        public uint dwDefaultValue;
+        public uint dwGoldThreshold;
+        public uint dwSilverThreshold;
+        public int iDisplayPriority;
+        public ushort wID;
 
         public AchievementCfg()
         {
@@ -36,6 +41,42 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwBronceThreshold);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwDefaultValue);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwGoldThreshold);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwSilverThreshold);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iDisplayPriority);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

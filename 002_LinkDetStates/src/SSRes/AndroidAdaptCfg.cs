@@ -1,13 +1,14 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class AndroidAdaptCfg : tsf4g_csharp_interface
     {
+        public byte[] szModel;
 
         public AndroidAdaptCfg()
         {
+            szModel = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +37,12 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readCString(ref szModel, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,13 +1,20 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class BigFileVesionInfo : tsf4g_csharp_interface
     {
+        public byte[] szConfig;
+        public byte[] szConfigName;
+        public byte[] szRegionEnd;
+        public byte[] szRegionHead;
 
         public BigFileVesionInfo()
         {
+            szConfig = new byte[64];
+            szConfigName = new byte[64];
+            szRegionEnd = new byte[64];
+            szRegionHead = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +43,30 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readCString(ref szConfig, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szConfigName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szRegionEnd, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szRegionHead, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

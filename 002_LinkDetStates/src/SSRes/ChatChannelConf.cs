@@ -1,13 +1,20 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class ChatChannelConf : tsf4g_csharp_interface
     {
+        public byte bIsOpen;
+        public uint dwInputLength;
+        public byte[] szTextColor;
+        public ushort wCDSec;
+        public ushort wCacheCnt;
+        public ushort wChannelType;
+        public ushort wLimitLevel;
 
         public ChatChannelConf()
         {
+            szTextColor = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +43,48 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bIsOpen);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwInputLength);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szTextColor, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wCDSec);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wCacheCnt);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wChannelType);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wLimitLevel);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

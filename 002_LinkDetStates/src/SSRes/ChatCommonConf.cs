@@ -1,13 +1,19 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
+    /// <summary>
+    /// Row of LocalConfig/ChatCommonConf: one chat setting, by CHAT_COMM_CONF id.
+    /// </summary>
     public class ChatCommonConf : tsf4g_csharp_interface
     {
+        public uint dwID;
+        public int iIntVal;
+        public byte[] szStrVal;
 
         public ChatCommonConf()
         {
+            szStrVal = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +42,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iIntVal);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szStrVal, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

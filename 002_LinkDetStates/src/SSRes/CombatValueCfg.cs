@@ -1,10 +1,12 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class CombatValueCfg : tsf4g_csharp_interface
     {
+        public byte bCombatLevel;
+        public uint dwCombatValueLow;
+        public uint dwScoreRatio;
 
         public CombatValueCfg()
         {
@@ -36,6 +38,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bCombatLevel);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwCombatValueLow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwScoreRatio);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

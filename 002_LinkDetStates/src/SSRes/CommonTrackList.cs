@@ -1,13 +1,16 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class CommonTrackList : tsf4g_csharp_interface
     {
+        public uint dwFormID;
+        public uint dwMode;
+        public byte[] szTrackName;
 
         public CommonTrackList()
         {
+            szTrackName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +39,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwFormID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwMode);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szTrackName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

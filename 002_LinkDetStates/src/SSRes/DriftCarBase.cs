@@ -1,13 +1,22 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftCarBase : tsf4g_csharp_interface
     {
+        public DriftCarHole[] astCarHoleArray;
+        public byte bOpened;
+        public byte bStar;
+        public uint dwCarType;
+        public uint dwExchangeItemID;
+        public byte[] szPath;
+        public ushort wExchangeItemNum;
 
         public DriftCarBase()
         {
+            astCarHoleArray = new DriftCarHole[6];
+            for (int i = 0; i < 6; i++) { astCarHoleArray[i] = new DriftCarHole(); }
+            szPath = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +45,51 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 6; i++)
+            {
+                iRet = astCarHoleArray[i].load(ref srcBuf, cutVer);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt8(ref bOpened);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bStar);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwCarType);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwExchangeItemID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szPath, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wExchangeItemNum);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,13 +1,20 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftCarPartsQuality : tsf4g_csharp_interface
     {
+        public DriftMaterialUse[] astNeedMaterialArray;
+        public byte bPartsQuality;
+        public uint dwNeedSilver;
+        public uint dwPartsID;
+        public DriftCarPerformAttr stPerformAttr;
 
         public DriftCarPartsQuality()
         {
+            astNeedMaterialArray = new DriftMaterialUse[4];
+            for (int i = 0; i < 4; i++) { astNeedMaterialArray[i] = new DriftMaterialUse(); }
+            stPerformAttr = new DriftCarPerformAttr();
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +43,39 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 4; i++)
+            {
+                iRet = astNeedMaterialArray[i].load(ref srcBuf, cutVer);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt8(ref bPartsQuality);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwNeedSilver);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwPartsID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = stPerformAttr.load(ref srcBuf, cutVer);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

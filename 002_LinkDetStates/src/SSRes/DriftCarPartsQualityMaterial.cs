@@ -1,13 +1,17 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftCarPartsQualityMaterial : tsf4g_csharp_interface
     {
+        public DriftMaterialUse[] astNeedMaterialArray;
+        public uint dwNeedSilver;
+        public uint dwReformsID;
 
         public DriftCarPartsQualityMaterial()
         {
+            astNeedMaterialArray = new DriftMaterialUse[4];
+            for (int i = 0; i < 4; i++) { astNeedMaterialArray[i] = new DriftMaterialUse(); }
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +40,27 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 4; i++)
+            {
+                iRet = astNeedMaterialArray[i].load(ref srcBuf, cutVer);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt32(ref dwNeedSilver);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwReformsID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

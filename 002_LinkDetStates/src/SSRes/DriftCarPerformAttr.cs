@@ -1,10 +1,18 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftCarPerformAttr : tsf4g_csharp_interface
     {
+        public uint dwAccelerationShow;
+        public uint dwCollisionSlowShow;
+        public uint dwDriftGatherGasShow;
+        public uint dwDriftSpeedShow;
+        public uint dwGasAccelerShow;
+        public uint dwGasConsumeShow;
+        public uint dwJetAccelerationShow;
+        public uint dwRecoveryShow;
+        public uint dwTopSpeedShow;
 
         public DriftCarPerformAttr()
         {
@@ -36,6 +44,60 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwAccelerationShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwCollisionSlowShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwDriftGatherGasShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwDriftSpeedShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwGasAccelerShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwGasConsumeShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwJetAccelerationShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwRecoveryShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwTopSpeedShow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,13 +1,20 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftCarQuality : tsf4g_csharp_interface
     {
+        public byte bCarQuality;
+        public uint dwCarID;
+        public uint dwEnableSkillID;
+        public DriftCarPerformAttr stPerformAttr;
+        public byte[] szEnableSkillShowName;
+        public ushort wNeedLevel;
 
         public DriftCarQuality()
         {
+            stPerformAttr = new DriftCarPerformAttr();
+            szEnableSkillShowName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +43,42 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bCarQuality);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwCarID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwEnableSkillID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = stPerformAttr.load(ref srcBuf, cutVer);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szEnableSkillShowName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wNeedLevel);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,13 +1,17 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftCarSkillValue : tsf4g_csharp_interface
     {
+        public DriftCarSkillAttrValue[] astSkillAttrValueArray;
+        public uint dwCarID;
+        public ushort wSkillLevel;
 
         public DriftCarSkillValue()
         {
+            astSkillAttrValueArray = new DriftCarSkillAttrValue[4];
+            for (int i = 0; i < 4; i++) { astSkillAttrValueArray[i] = new DriftCarSkillAttrValue(); }
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +40,27 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 4; i++)
+            {
+                iRet = astSkillAttrValueArray[i].load(ref srcBuf, cutVer);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt32(ref dwCarID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wSkillLevel);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,10 +1,23 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftNpcDiffcultCfg : tsf4g_csharp_interface
     {
+        public float fDriftCheat;
+        public float fDriftDistanceOffset;
+        public float fDriftInnerOffset;
+        public float fDriftOffsetSpeed;
+        public float fDriftOffsetSpeedLerpTime;
+        public float fHighSpeedRatio;
+        public float fImpactAvoidDist;
+        public float fImpactAvoidRatio;
+        public float fPerfectNo2LeftTime;
+        public float fPerfectNo2RightTime;
+        public float fSlowSpeedRatio;
+        public int iConfigID;
+        public int iFollowDeltaRoad;
+        public int iNo2DeltaRoad;
 
         public DriftNpcDiffcultCfg()
         {
@@ -36,6 +49,90 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readFloat(ref fDriftCheat);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fDriftDistanceOffset);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fDriftInnerOffset);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fDriftOffsetSpeed);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fDriftOffsetSpeedLerpTime);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fHighSpeedRatio);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fImpactAvoidDist);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fImpactAvoidRatio);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fPerfectNo2LeftTime);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fPerfectNo2RightTime);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fSlowSpeedRatio);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iConfigID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iFollowDeltaRoad);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iNo2DeltaRoad);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,10 +1,15 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftNpcGroupConfig : tsf4g_csharp_interface
     {
+        public int iGroupID;
+        public int iNpcID_0;
+        public int iNpcID_1;
+        public int iNpcID_2;
+        public int iNpcID_3;
+        public int iNpcID_4;
 
         public DriftNpcGroupConfig()
         {
@@ -36,6 +41,42 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readInt32(ref iGroupID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iNpcID_0);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iNpcID_1);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iNpcID_2);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iNpcID_3);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iNpcID_4);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,10 +1,21 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DriftNpcMapConfig : tsf4g_csharp_interface
     {
+        public float fAheadDestroyDist;
+        public float fBehideDestroyDist;
+        public float fGenerateDist;
+        public float fInitSpeed;
+        public float fNpcIntervalMax;
+        public float fNpcIntervalMin;
+        public float fZoneDistBegin;
+        public float fZoneDistEnd;
+        public int iAliveNpcMaxNum;
+        public int iConfigID;
+        public int iNpcGroupID;
+        public int iZoneID;
 
         public DriftNpcMapConfig()
         {
@@ -36,6 +47,78 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readFloat(ref fAheadDestroyDist);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fBehideDestroyDist);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fGenerateDist);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fInitSpeed);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fNpcIntervalMax);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fNpcIntervalMin);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fZoneDistBegin);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readFloat(ref fZoneDistEnd);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iAliveNpcMaxNum);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iConfigID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iNpcGroupID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iZoneID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

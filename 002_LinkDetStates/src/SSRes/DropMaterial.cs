@@ -1,13 +1,19 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class DropMaterial : tsf4g_csharp_interface
     {
+        public byte bQuality;
+        public uint dwEXP;
+        public uint dwMaterialID;
+        public byte[] szIcon;
+        public byte[] szName;
 
         public DropMaterial()
         {
+            szIcon = new byte[64];
+            szName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +42,36 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bQuality);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwEXP);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwMaterialID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szIcon, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,10 +1,13 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
+    /// <summary>
+    /// Row of LocalConfig/Exp: the least total exp of one player level.
+    /// </summary>
     public class Exp : tsf4g_csharp_interface
     {
+        public ulong ullMinExp;
 
         public Exp()
         {
@@ -36,6 +39,12 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt64(ref ullMinExp);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,10 +1,13 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class FireSeedLevel : tsf4g_csharp_interface
     {
+        public uint dwFireSeedID;
+        public uint dwUpdateNeedDebrisID;
+        public uint dwUpdateNeedDebrisNum;
+        public ushort wLevel;
 
         public FireSeedLevel()
         {
@@ -36,6 +39,30 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwFireSeedID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwUpdateNeedDebrisID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwUpdateNeedDebrisNum);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wLevel);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

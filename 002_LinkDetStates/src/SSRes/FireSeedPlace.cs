@@ -1,10 +1,11 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class FireSeedPlace : tsf4g_csharp_interface
     {
+        public byte bPlaceID;
+        public uint dwUnLockFireSeedID;
 
         public FireSeedPlace()
         {
@@ -36,6 +37,18 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bPlaceID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwUnLockFireSeedID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

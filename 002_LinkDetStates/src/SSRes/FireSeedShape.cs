@@ -1,10 +1,11 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class FireSeedShape : tsf4g_csharp_interface
     {
+        public uint dwFireSeedID;
+        public uint dwLevelReqire;
 
         public FireSeedShape()
         {
@@ -36,6 +37,18 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwFireSeedID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwLevelReqire);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

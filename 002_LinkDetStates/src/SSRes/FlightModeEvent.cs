@@ -1,13 +1,23 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class FlightModeEvent : tsf4g_csharp_interface
     {
+        public uint[] MechaID;
+        public uint[] MechaTime;
+        public byte bEvenType;
+        public byte bMechaNum;
+        public byte bStopGenerateLevelRow;
+        public uint dwBeginDelayTime;
+        public uint dwDistance;
+        public uint dwEndDelayTime;
+        public uint dwEventID;
 
         public FlightModeEvent()
         {
+            MechaID = new uint[8];
+            MechaTime = new uint[8];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +46,66 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 8; i++)
+            {
+                iRet = srcBuf.readUInt32(ref MechaID[i]);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            for (int i = 0; i < 8; i++)
+            {
+                iRet = srcBuf.readUInt32(ref MechaTime[i]);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt8(ref bEvenType);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bMechaNum);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bStopGenerateLevelRow);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwBeginDelayTime);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwDistance);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwEndDelayTime);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwEventID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

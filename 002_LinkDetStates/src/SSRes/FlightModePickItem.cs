@@ -1,10 +1,13 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class FlightModePickItem : tsf4g_csharp_interface
     {
+        public uint dwItemID;
+        public uint dwResID;
+        public uint dwScore;
+        public uint dwTreasureChest;
 
         public FlightModePickItem()
         {
@@ -36,6 +39,30 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwItemID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwResID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwScore);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwTreasureChest);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,13 +1,16 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class FlightModeWeaponBulletShow : tsf4g_csharp_interface
     {
+        public uint dwBulletShowLevel;
+        public uint dwWeaponID;
+        public byte[] szPrefab;
 
         public FlightModeWeaponBulletShow()
         {
+            szPrefab = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +39,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwBulletShowLevel);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwWeaponID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szPrefab, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

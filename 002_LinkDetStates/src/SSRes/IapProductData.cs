@@ -1,13 +1,17 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class IapProductData : tsf4g_csharp_interface
     {
+        public int iMoney;
+        public byte[] szPrice;
+        public byte[] szProductName;
 
         public IapProductData()
         {
+            szPrice = new byte[64];
+            szProductName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +40,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readInt32(ref iMoney);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szPrice, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szProductName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

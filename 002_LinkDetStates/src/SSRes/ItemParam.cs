@@ -1,10 +1,12 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class ItemParam : tsf4g_csharp_interface
     {
+        public byte bCanUseBeforeBuy;
+        public int iConsumeType;
+        public int iItemID;
 
         public ItemParam()
         {
@@ -36,6 +38,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bCanUseBeforeBuy);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iConsumeType);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iItemID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

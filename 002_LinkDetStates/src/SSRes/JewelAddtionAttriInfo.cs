@@ -1,10 +1,10 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class JewelAddtionAttriInfo : tsf4g_csharp_interface
     {
+        public byte bAttriID;
 
         public JewelAddtionAttriInfo()
         {
@@ -36,6 +36,12 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bAttriID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

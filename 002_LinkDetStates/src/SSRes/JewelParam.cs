@@ -1,13 +1,23 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class JewelParam : tsf4g_csharp_interface
     {
+        public uint[] NeedItemID;
+        public byte bJewelHighQuality;
+        public byte bJewelLowQuality;
+        public byte bLvlUpperLimit;
+        public byte bNeedJewelNum;
+        public byte bQualityID;
+        public uint dwAdvanceGold;
+        public uint dwAdvanceTrophy;
+        public uint[] szNeedItemValue;
 
         public JewelParam()
         {
+            NeedItemID = new uint[4];
+            szNeedItemValue = new uint[4];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +46,66 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 4; i++)
+            {
+                iRet = srcBuf.readUInt32(ref NeedItemID[i]);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt8(ref bJewelHighQuality);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bJewelLowQuality);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bLvlUpperLimit);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bNeedJewelNum);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bQualityID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwAdvanceGold);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwAdvanceTrophy);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            for (int i = 0; i < 4; i++)
+            {
+                iRet = srcBuf.readUInt32(ref szNeedItemValue[i]);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
             }
 
             return iRet;

@@ -1,10 +1,11 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class MW_QTEList : tsf4g_csharp_interface
     {
+        public uint dwFormID;
+        public uint dwTriggerType;
 
         public MW_QTEList()
         {
@@ -36,6 +37,18 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwFormID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwTriggerType);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,13 +1,19 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class PVPSkillLevel : tsf4g_csharp_interface
     {
+        public SkillAttr[] astSkillAttrs;
+        public byte bPVPSkillID;
+        public byte bPVPSkillLv;
+        public ushort wAttrDisplay;
+        public ushort wNeedFrag;
 
         public PVPSkillLevel()
         {
+            astSkillAttrs = new SkillAttr[8];
+            for (int i = 0; i < 8; i++) { astSkillAttrs[i] = new SkillAttr(); }
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +42,39 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 8; i++)
+            {
+                iRet = astSkillAttrs[i].load(ref srcBuf, cutVer);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt8(ref bPVPSkillID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bPVPSkillLv);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wAttrDisplay);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wNeedFrag);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

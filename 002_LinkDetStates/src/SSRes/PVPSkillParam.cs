@@ -1,13 +1,22 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class PVPSkillParam : tsf4g_csharp_interface
     {
+        public byte bFragNum;
+        public byte bGetFrom;
+        public byte bPVPSkillID;
+        public byte bPVPSkillType;
+        public byte bUnlockLv;
+        public uint dwFragID;
+        public byte[] szDesc;
+        public byte[] szPVPSkillName;
 
         public PVPSkillParam()
         {
+            szDesc = new byte[256];
+            szPVPSkillName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +45,54 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bFragNum);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bGetFrom);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bPVPSkillID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bPVPSkillType);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bUnlockLv);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwFragID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szDesc, 256);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szPVPSkillName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

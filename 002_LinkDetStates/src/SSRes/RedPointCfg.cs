@@ -1,13 +1,17 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class RedPointCfg : tsf4g_csharp_interface
     {
+        public int iVersion;
+        public byte[] szName;
+        public byte[] szParentName;
 
         public RedPointCfg()
         {
+            szName = new byte[64];
+            szParentName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +40,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readInt32(ref iVersion);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szParentName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

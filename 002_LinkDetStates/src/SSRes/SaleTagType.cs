@@ -1,6 +1,50 @@
 namespace SSRes
 {
+    /// <summary>
+    /// Bit index into Commodity.dwSaleTag (ssUtil.CompareSaileTag tests 1 << value).
+    /// </summary>
     public enum SaleTagType
     {
+        OFFLINE = 0,
+        SALETAGTYPE_VIP_PROBLEM = 1,
+        SALE_TAG_CLOSE_SHINING = 2,
+        SALE_TAG_LIMITED = 3,
+        SALE_TAG_LIMITED_TIME = 4,
+        SALE_TAG_TYPE_BUY = 5,
+        SALE_TAG_TYPE_CLOSE = 6,
+        SALE_TAG_TYPE_DOUSHEN = 7,
+        SALE_TAG_TYPE_GIFT = 8,
+        SALE_TAG_TYPE_VIP = 9,
+        SALE_TAG_TYPE_WEI = 10,
+        ST_ACTIVITY = 11,
+        ST_BUY_ACTIVE_VEHICLE = 12,
+        ST_BUY_COUNTDOWN = 13,
+        ST_BUY_GIFT_SHOP = 14,
+        ST_BUY_LOOK_WIN = 15,
+        ST_BUY_MONEY_BACK = 16,
+        ST_BUY_NORMAL_DISCOUNT = 17,
+        ST_BUY_PVP_SHOP = 18,
+        ST_BUY_QUALIFICATION_LIMIT = 19,
+        ST_BUY_VEHICLE_FRAGMENT = 20,
+        ST_COMMODITY_PACK = 21,
+        ST_DISCOUNT_NORMAL = 22,
+        ST_DISCOUNT_VIP = 23,
+        ST_EXCLUSIVE_ACTIVITY_CAR = 24,
+        ST_EXCLUSIVE_CAR = 25,
+        ST_LUCKY_DRAW_ONLY = 26,
+        ST_TIME_LIMITED = 27,
+        ST_VEHICLE_FRAG_EXCHANGE_ACTIVITY = 28,
+        SaleTag_NoLimit = 29,
+        SaleTag_Vip = 30,
+        THING_ALLINONE = 31,
+        THING_CUSTOMERTHANKS50 = 32,
+        THING_CUSTOMERTHANKS60 = 33,
+        THING_CUSTOMERTHANKS70 = 34,
+        THING_CUSTOMERTHANKS80 = 35,
+        THING_CUSTOMERTHANKS85 = 36,
+        THING_FORBIDDENFORGUEST = 37,
+        THING_FORBIDDENFORREALACCOUNT = 38,
+        THING_SINGLECOMMODITY = 39,
+        VIP_DISCOUNT = 40,
     }
 }

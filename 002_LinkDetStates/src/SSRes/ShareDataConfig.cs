@@ -1,13 +1,19 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class ShareDataConfig : tsf4g_csharp_interface
     {
+        public int iID;
+        public byte[] szContent;
+        public byte[] szFriendTypeFlag;
+        public byte[] szTitle;
 
         public ShareDataConfig()
         {
+            szContent = new byte[256];
+            szFriendTypeFlag = new byte[64];
+            szTitle = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +42,30 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readInt32(ref iID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szContent, 256);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szFriendTypeFlag, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szTitle, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,13 +1,23 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class StationFormation : tsf4g_csharp_interface
     {
+        public uint[] FormGroupID;
+        public byte bGenerateType;
+        public uint dwEndDistance;
+        public uint dwItemID;
+        public uint dwMaxRowSpace;
+        public uint dwMinRowSpace;
+        public uint dwStartDistance;
+        public uint dwStationFormID;
+        public byte[] szItemRes;
 
         public StationFormation()
         {
+            FormGroupID = new uint[8];
+            szItemRes = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +46,63 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            for (int i = 0; i < 8; i++)
+            {
+                iRet = srcBuf.readUInt32(ref FormGroupID[i]);
+                if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+                {
+                    return iRet;
+                }
+            }
+
+            iRet = srcBuf.readUInt8(ref bGenerateType);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwEndDistance);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwItemID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwMaxRowSpace);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwMinRowSpace);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwStartDistance);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwStationFormID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szItemRes, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

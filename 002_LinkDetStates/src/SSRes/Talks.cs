@@ -1,13 +1,20 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class Talks : tsf4g_csharp_interface
     {
+        public byte bDirection;
+        public int iPartID;
+        public byte[] szContent;
+        public byte[] szHeadID;
+        public byte[] szNPCName;
 
         public Talks()
         {
+            szContent = new byte[256];
+            szHeadID = new byte[64];
+            szNPCName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +43,36 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bDirection);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iPartID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szContent, 256);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szHeadID, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szNPCName, 64);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

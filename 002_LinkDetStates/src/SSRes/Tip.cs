@@ -1,10 +1,14 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
+    /// <summary>
+    /// Row of LocalConfig/TipsFormat: result id iID counts as success when chSuccess > 0; the text is the language key TipsFormat_&lt;id&gt;.
+    /// </summary>
     public class Tip : tsf4g_csharp_interface
     {
+        public sbyte chSuccess;
+        public int iID;
 
         public Tip()
         {
@@ -36,6 +40,18 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readInt8(ref chSuccess);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readInt32(ref iID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,10 +1,14 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class VehicleJewelLevelLimit : tsf4g_csharp_interface
     {
+        public byte bCarRate;
+        public byte bRateALvl;
+        public byte bRateBLvl;
+        public byte bRateCLvl;
+        public byte bRateSLvl;
 
         public VehicleJewelLevelLimit()
         {
@@ -36,6 +40,36 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bCarRate);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bRateALvl);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bRateBLvl);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bRateCLvl);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bRateSLvl);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -1,10 +1,12 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace SSRes
 {
     public class VehicleJewelParam : tsf4g_csharp_interface
     {
+        public byte bCanPunchFlag;
+        public byte bCarRate;
+        public byte bOwnHoleFlag;
 
         public VehicleJewelParam()
         {
@@ -36,6 +38,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt8(ref bCanPunchFlag);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bCarRate);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt8(ref bOwnHoleFlag);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             return iRet;

@@ -2,5 +2,6 @@ namespace SSRes
 {
     public enum VehicleType
     {
+        TRACTOR = 1,
     }
 }

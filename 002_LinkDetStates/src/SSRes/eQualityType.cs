@@ -2,5 +2,6 @@ namespace SSRes
 {
     public enum eQualityType
     {
+        QUALITY_1 = 1,
     }
 }

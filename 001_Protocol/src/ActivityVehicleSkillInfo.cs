@@ -1,0 +1,108 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record ActivityVehicleSkillInfo.</summary>
+public class ActivityVehicleSkillInfo
+{
+	public byte bSkillNum;
+	public VehicleSkill[] astSkill;
+	public uint dwVehicleID;
+
+	public ActivityVehicleSkillInfo()
+	{
+		astSkill = new VehicleSkill[32];
+		for (int i = 0; i < 32; i++)
+		{
+			astSkill[i] = new VehicleSkill();
+		}
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt8(bSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillNum; i++)
+		{
+			iRet = astSkill[i].pack(ref destBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		iRet = destBuf.writeUInt32(dwVehicleID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillNum; i++)
+		{
+			iRet = astSkill[i].unpack(ref srcBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		iRet = srcBuf.readUInt32(ref dwVehicleID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+}
+}

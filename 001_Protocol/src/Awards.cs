@@ -1,0 +1,73 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Record Awards, nested in protocol messages.
+    public class Awards
+    {
+        public byte bAwardNum;
+        public AwardInfo[] astAwards;
+
+        public Awards()
+        {
+            astAwards = new AwardInfo[100];
+            for (int i = 0; i < 100; i++) astAwards[i] = new AwardInfo();
+        }
+
+        public static readonly uint BASEVERSION = 1;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            bAwardNum = 0;
+            for (int i = 0; i < 100; i++)
+            {
+                ret = astAwards[i].construct();
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = destBuf.writeUInt8(bAwardNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < bAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bAwardNum; i++)
+                {
+                    ret = astAwards[i].pack(ref destBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = srcBuf.readUInt8(ref bAwardNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < bAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bAwardNum; i++)
+                {
+                    ret = astAwards[i].unpack(ref srcBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
+            }
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,296 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record BossBaseStatistics.</summary>
+public class BossBaseStatistics
+{
+	public byte bAssessValue;
+	public byte bHasCrazyRushState;
+	public byte bHasWonBoss;
+	public uint dwAccJumpOverTime;
+	public uint dwBattleMissileItemDamage;
+	public uint dwBossAppearHp;
+	public uint dwBossEventTotalAddGasValue;
+	public uint dwBossID;
+	public uint dwDistance;
+	public uint dwMapEventIndex;
+	public uint dwMaxOneJumpOverTime;
+	public uint dwTotalBossInjury;
+	public uint dwTotalBossTime;
+	public uint dwTotalPlayerInjury;
+	public BonusAccInfo stBonusAcc;
+	public BossMinionInfo stBossMinionInfo;
+	public ushort wUseNuclearBoomNum;
+	public ushort wWonRefuelGas;
+
+	public BossBaseStatistics()
+	{
+		stBonusAcc = new BonusAccInfo();
+		stBossMinionInfo = new BossMinionInfo();
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		iRet = stBonusAcc.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stBossMinionInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt8(bAssessValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bHasCrazyRushState);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bHasWonBoss);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwAccJumpOverTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwBattleMissileItemDamage);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwBossAppearHp);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwBossEventTotalAddGasValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwBossID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwDistance);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMapEventIndex);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMaxOneJumpOverTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwTotalBossInjury);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwTotalBossTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwTotalPlayerInjury);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stBonusAcc.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stBossMinionInfo.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt16(wUseNuclearBoomNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt16(wWonRefuelGas);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bAssessValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bHasCrazyRushState);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bHasWonBoss);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwAccJumpOverTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwBattleMissileItemDamage);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwBossAppearHp);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwBossEventTotalAddGasValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwBossID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwDistance);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMapEventIndex);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMaxOneJumpOverTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwTotalBossInjury);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwTotalBossTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwTotalPlayerInjury);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stBonusAcc.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stBossMinionInfo.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt16(ref wUseNuclearBoomNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt16(ref wWonRefuelGas);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+}
+}

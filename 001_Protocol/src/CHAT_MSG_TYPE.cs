@@ -1,0 +1,13 @@
+namespace Protocol
+{
+/// <summary>Protocol enum CHAT_MSG_TYPE.</summary>
+public enum CHAT_MSG_TYPE
+{
+	CHAT_MSG_TYPE_NORMAL = 0,
+	CHAT_MSG_TYPE_PRIVATE = 1,
+	CHAT_MSG_TYPE_REDPACKET = 2,
+	CHAT_MSG_TYPE_RED_PACKET = 3,
+	CHAT_MSG_TYPE_SYSTEM = 4,
+	CHAT_MSG_TYPE_SYSTEM_PROMP = 5,
+}
+}

@@ -1,0 +1,108 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Notification MsgSegment, server to client.
+    public class CSNtyMsgSegmentPara
+    {
+        public uint dwSequenceID;
+        public byte bCurIdx;
+        public byte bTotalNum;
+        public uint dwDataLen;
+        public byte[] szData;
+
+        public CSNtyMsgSegmentPara()
+        {
+            szData = new byte[256];
+        }
+
+        public static readonly uint BASEVERSION = 1;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            dwSequenceID = 0;
+            bCurIdx = 0;
+            bTotalNum = 0;
+            dwDataLen = 0;
+            Array.Clear(szData, 0, szData.Length);
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = destBuf.writeUInt32(dwSequenceID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bCurIdx);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bTotalNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwDataLen);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                int countOff = destBuf.getUsedSize();
+                ret = destBuf.reserve(4);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                int begin = destBuf.getUsedSize();
+                int len = TdrTypeUtil.cstrlen(szData);
+                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                ret = destBuf.writeCString(szData, len);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt8((byte)0);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = srcBuf.readUInt32(ref dwSequenceID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bCurIdx);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bTotalNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwDataLen);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                uint size = 0;
+                ret = srcBuf.readUInt32(ref size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+                if ((int)size > szData.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+                ret = srcBuf.readCString(ref szData, (int)size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (szData[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+                if (size != TdrTypeUtil.cstrlen(szData) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+            }
+            return ret;
+        }
+    }
+}

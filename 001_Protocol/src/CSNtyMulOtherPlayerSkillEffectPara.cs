@@ -1,0 +1,53 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // A skill hit a racer (relayed).
+    public class CSNtyMulOtherPlayerSkillEffectPara
+    {
+        public uint dwUID;
+        public uint dwSrcUID;
+        public ushort wSkillID;
+        public byte bResult;
+        public PVPSkill stPVPSkill;
+
+        public CSNtyMulOtherPlayerSkillEffectPara()
+        {
+            stPVPSkill = new PVPSkill();
+        }
+
+        public static readonly uint BASEVERSION = 265;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            return TdrError.ErrorType.TDR_NO_ERROR;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            ret = destBuf.writeUInt32(dwUID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = destBuf.writeUInt32(dwSrcUID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = destBuf.writeUInt16(wSkillID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = destBuf.writeUInt8(bResult); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = stPVPSkill.pack(ref destBuf, cutVer); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            ret = srcBuf.readUInt32(ref dwUID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = srcBuf.readUInt32(ref dwSrcUID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = srcBuf.readUInt16(ref wSkillID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = srcBuf.readUInt8(ref bResult); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = stPVPSkill.unpack(ref srcBuf, cutVer); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            return ret;
+        }
+    }
+}

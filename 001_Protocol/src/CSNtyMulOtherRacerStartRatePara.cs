@@ -1,0 +1,43 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Another racer's start rating.
+    public class CSNtyMulOtherRacerStartRatePara
+    {
+        public uint dwSrcUID;
+        public byte bRate;
+
+        public CSNtyMulOtherRacerStartRatePara()
+        {
+        }
+
+        public static readonly uint BASEVERSION = 265;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            return TdrError.ErrorType.TDR_NO_ERROR;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            ret = destBuf.writeUInt32(dwSrcUID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = destBuf.writeUInt8(bRate); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            ret = srcBuf.readUInt32(ref dwSrcUID); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = srcBuf.readUInt8(ref bRate); if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            return ret;
+        }
+    }
+}

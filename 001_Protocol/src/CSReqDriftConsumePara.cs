@@ -1,0 +1,69 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Request DriftConsume, client to server.
+    public class CSReqDriftConsumePara
+    {
+        public uint dwVersion;
+        public uint dwMaterialID;
+        public uint dwMaterialNum;
+
+        public CSReqDriftConsumePara()
+        {
+        }
+
+        public static readonly uint BASEVERSION = 628;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            dwVersion = 0;
+            dwMaterialID = 0;
+            dwMaterialNum = 0;
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = destBuf.writeUInt32(dwVersion);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwMaterialID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwMaterialNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = srcBuf.readUInt32(ref dwVersion);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwMaterialID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwMaterialNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+    }
+}

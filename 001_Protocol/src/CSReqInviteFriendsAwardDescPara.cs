@@ -1,0 +1,59 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Request InviteFriendsAwardDesc, client to server.
+    public class CSReqInviteFriendsAwardDescPara
+    {
+        public ushort wSequence;
+        public byte bReduceTipsNum;
+
+        public CSReqInviteFriendsAwardDescPara()
+        {
+        }
+
+        public static readonly uint BASEVERSION = 698;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            wSequence = 0;
+            bReduceTipsNum = 0;
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = destBuf.writeUInt16(wSequence);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bReduceTipsNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = srcBuf.readUInt16(ref wSequence);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bReduceTipsNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+    }
+}

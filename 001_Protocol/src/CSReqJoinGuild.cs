@@ -1,0 +1,59 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Request JoinGuild, client to server.
+    public class CSReqJoinGuild
+    {
+        public uint dwGuildID;
+        public uint dwIndex;
+
+        public CSReqJoinGuild()
+        {
+        }
+
+        public static readonly uint BASEVERSION = 500;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            dwGuildID = 0;
+            dwIndex = 0;
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = destBuf.writeUInt32(dwGuildID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwIndex);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = srcBuf.readUInt32(ref dwGuildID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwIndex);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+    }
+}

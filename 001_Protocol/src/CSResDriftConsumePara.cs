@@ -1,0 +1,105 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Response DriftConsume, server to client.
+    public class CSResDriftConsumePara
+    {
+        public PromptInfo stResultInfo;
+        public byte bMaterialNum;
+        public AwardInfo[] astAwardInfo;
+        public uint dwMaterialID;
+        public uint dwMaterialLeftNum;
+
+        public CSResDriftConsumePara()
+        {
+            stResultInfo = new PromptInfo();
+            astAwardInfo = new AwardInfo[100];
+            for (int i = 0; i < 100; i++) astAwardInfo[i] = new AwardInfo();
+        }
+
+        public static readonly uint BASEVERSION = 628;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            ret = stResultInfo.construct();
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            bMaterialNum = 0;
+            for (int i = 0; i < 100; i++)
+            {
+                ret = astAwardInfo[i].construct();
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            dwMaterialID = 0;
+            dwMaterialLeftNum = 0;
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = stResultInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bMaterialNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < bMaterialNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bMaterialNum; i++)
+                {
+                    ret = astAwardInfo[i].pack(ref destBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
+            }
+            {
+                ret = destBuf.writeUInt32(dwMaterialID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwMaterialLeftNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = stResultInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bMaterialNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < bMaterialNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bMaterialNum; i++)
+                {
+                    ret = astAwardInfo[i].unpack(ref srcBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwMaterialID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwMaterialLeftNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Response GetMyGuildInfo, server to client.
+    public class CSResGetMyGuildInfo
+    {
+        public PromptInfo stResultInfo;
+        public GuildInfo stGuildInfo;
+
+        public CSResGetMyGuildInfo()
+        {
+            stResultInfo = new PromptInfo();
+            stGuildInfo = new GuildInfo();
+        }
+
+        public static readonly uint BASEVERSION = 500;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            ret = stResultInfo.construct();
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = stGuildInfo.construct();
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = stResultInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stGuildInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = stResultInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stGuildInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+    }
+}

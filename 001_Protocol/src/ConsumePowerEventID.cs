@@ -1,0 +1,8 @@
+namespace Protocol
+{
+/// <summary>Protocol enum ConsumePowerEventID.</summary>
+public enum ConsumePowerEventID
+{
+	CarCollision = 0,
+}
+}

@@ -1,0 +1,102 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record DFModeVisibleInfo.</summary>
+public class DFModeVisibleInfo
+{
+	public uint dwCarID;
+	public uint dwMainWeaponHighScore;
+	public uint dwMainWeaponID;
+	public ushort wMainWeaponLvl;
+
+	public DFModeVisibleInfo()
+	{
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt32(dwCarID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMainWeaponHighScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMainWeaponID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt16(wMainWeaponLvl);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwCarID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMainWeaponHighScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMainWeaponID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt16(ref wMainWeaponLvl);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,95 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record DriftCarPartInfoArray.</summary>
+public class DriftCarPartInfoArray
+{
+	public byte bNum;
+	public DriftCarPartInfo[] astDriftCarPartInfo;
+
+	public DriftCarPartInfoArray()
+	{
+		astDriftCarPartInfo = new DriftCarPartInfo[32];
+		for (int i = 0; i < 32; i++)
+		{
+			astDriftCarPartInfo[i] = new DriftCarPartInfo();
+		}
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt8(bNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bNum; i++)
+		{
+			iRet = astDriftCarPartInfo[i].pack(ref destBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bNum; i++)
+		{
+			iRet = astDriftCarPartInfo[i].unpack(ref srcBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,115 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record DriftEndGameResult.</summary>
+public class DriftEndGameResult
+{
+	public uint dwDriftCarID;
+	public uint dwFinishLineDistance;
+	public uint dwFinishTime;
+	public uint dwRank;
+	public uint dwScore;
+
+	public DriftEndGameResult()
+	{
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt32(dwDriftCarID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwFinishLineDistance);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwFinishTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwRank);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwDriftCarID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwFinishLineDistance);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwFinishTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwRank);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,112 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record FireBoxEntry.</summary>
+public class FireBoxEntry
+{
+	public byte bShowAwardNum;
+	public AwardInfo[] astShowAwardArray;
+	public sbyte chBoxID;
+
+	public FireBoxEntry()
+	{
+		astShowAwardArray = new AwardInfo[32];
+		for (int i = 0; i < 32; i++)
+		{
+			astShowAwardArray[i] = new AwardInfo();
+		}
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt8(bShowAwardNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bShowAwardNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bShowAwardNum; i++)
+		{
+			iRet = astShowAwardArray[i].pack(ref destBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		iRet = destBuf.writeUInt8((byte)(chBoxID));
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bShowAwardNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bShowAwardNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bShowAwardNum; i++)
+		{
+			iRet = astShowAwardArray[i].unpack(ref srcBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		{
+			byte tmpchBoxID = 0;
+			iRet = srcBuf.readUInt8(ref tmpchBoxID);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			chBoxID = (sbyte)tmpchBoxID;
+		}
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,10 @@
+namespace Protocol
+{
+/// <summary>Protocol enum GAME_ERROR_CODE.</summary>
+public enum GAME_ERROR_CODE
+{
+	ECODE_EXTEND_GEMBAGSIZE = 0,
+	ECODE_MONACCLOGINAWARD_DIFMONTHAND = 1,
+	ECODE_MONACCLOGINAWARD_RAWARDED = 2,
+}
+}

@@ -1,0 +1,14 @@
+namespace Protocol
+{
+/// <summary>Protocol enum GUILD_DUTY_TYPE.</summary>
+public enum GUILD_DUTY_TYPE
+{
+	GUILD_DUTY_CHAIRMAN = 0,
+	GUILD_DUTY_MEMBER = 1,
+	GUILD_DUTY_TEAMLEADER = 2,
+	GUILD_DUTY_TYPE_MASTER = 3,
+	GUILD_DUTY_TYPE_NORMAL = 4,
+	GUILD_DUTY_TYPE_QUIT = 5,
+	GUILD_DUTY_TYPE_VP = 6,
+}
+}

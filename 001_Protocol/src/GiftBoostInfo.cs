@@ -1,0 +1,159 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record GiftBoostInfo.</summary>
+public class GiftBoostInfo
+{
+	public byte bBoostType;
+	public uint dwBeginDate;
+	public uint dwEndDate;
+	public byte[] szRandomItemFlag;
+
+	public GiftBoostInfo()
+	{
+		szRandomItemFlag = new byte[32];
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt8(bBoostType);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwBeginDate);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwEndDate);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			int countInfoOff = destBuf.getUsedSize();
+			iRet = destBuf.reserve(4);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			int iBegin = destBuf.getUsedSize();
+			int iCount = TdrTypeUtil.cstrlen(szRandomItemFlag);
+			if (iCount >= 32)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			iRet = destBuf.writeCString(szRandomItemFlag, iCount);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt8((byte)0);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bBoostType);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwBeginDate);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwEndDate);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			uint szUsedSize = 0;
+			iRet = srcBuf.readUInt32(ref szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if ((int)szUsedSize > srcBuf.getLeftSize())
+			{
+				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+			}
+			if (szUsedSize > 32)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			if (szUsedSize < 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+			}
+			if (szRandomItemFlag == null || szRandomItemFlag.Length < 32)
+			{
+				szRandomItemFlag = new byte[32];
+			}
+			iRet = srcBuf.readCString(ref szRandomItemFlag, (int)szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if (szRandomItemFlag[szUsedSize - 1] != (byte)0)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+			if (szUsedSize != TdrTypeUtil.cstrlen(szRandomItemFlag) + 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+		}
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,10 @@
+namespace Protocol
+{
+/// <summary>Protocol enum IR_RACESTART_QTERESULT.</summary>
+public enum IR_RACESTART_QTERESULT
+{
+	IR_RACESTART_QTERESULT_FAIL = 0,
+	IR_RACESTART_QTERESULT_GOOD = 1,
+	IR_RACESTART_QTERESULT_PERFRCT = 2,
+}
+}

@@ -1,0 +1,133 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record InviteJoinGuild.</summary>
+public class InviteJoinGuild
+{
+	public uint dwGuildID;
+	public byte[] szGuildName;
+
+	public InviteJoinGuild()
+	{
+		szGuildName = new byte[128];
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt32(dwGuildID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			int countInfoOff = destBuf.getUsedSize();
+			iRet = destBuf.reserve(4);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			int iBegin = destBuf.getUsedSize();
+			int iCount = TdrTypeUtil.cstrlen(szGuildName);
+			if (iCount >= 128)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			iRet = destBuf.writeCString(szGuildName, iCount);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt8((byte)0);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwGuildID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			uint szUsedSize = 0;
+			iRet = srcBuf.readUInt32(ref szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if ((int)szUsedSize > srcBuf.getLeftSize())
+			{
+				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+			}
+			if (szUsedSize > 128)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			if (szUsedSize < 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+			}
+			if (szGuildName == null || szGuildName.Length < 128)
+			{
+				szGuildName = new byte[128];
+			}
+			iRet = srcBuf.readCString(ref szGuildName, (int)szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if (szGuildName[szUsedSize - 1] != (byte)0)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+			if (szUsedSize != TdrTypeUtil.cstrlen(szGuildName) + 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+		}
+		return iRet;
+	}
+}
+}

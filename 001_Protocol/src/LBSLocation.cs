@@ -1,0 +1,85 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record LBSLocation.</summary>
+public class LBSLocation
+{
+	public double dLatitude;
+	public double dLongitude;
+
+	public LBSLocation()
+	{
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt64(BitConverter.DoubleToUInt64Bits(dLatitude));
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt64(BitConverter.DoubleToUInt64Bits(dLongitude));
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		{
+			ulong tmpdLatitude = 0;
+			iRet = srcBuf.readUInt64(ref tmpdLatitude);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			dLatitude = BitConverter.UInt64BitsToDouble(tmpdLatitude);
+		}
+
+		{
+			ulong tmpdLongitude = 0;
+			iRet = srcBuf.readUInt64(ref tmpdLongitude);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			dLongitude = BitConverter.UInt64BitsToDouble(tmpdLongitude);
+		}
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,614 @@
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+/// <summary>Protocol record PlayerVisibleBaseInfoForFriendList.</summary>
+public class PlayerVisibleBaseInfoForFriendList
+{
+	public byte bGender;
+	public byte bHasLastWeekDFModeVisibleInfo;
+	public byte bLanguage;
+	public byte bNobleLevel;
+	public byte bVipLevel;
+	public uint dwCurRacerID;
+	public uint dwLastLoginTime;
+	public uint dwLastResetWeekRecordTime;
+	public uint dwLatestUnlockedStationID;
+	public uint dwMaxSingleGameScoreLastWeek;
+	public uint dwMaxSingleGameScoreThisWeek;
+	public uint dwMaxSingleGameScoreVehicleLastWeek;
+	public uint dwMaxSingleGameScoreVehicleThisWeek;
+	public uint dwUID;
+	public DriftWorldCombatRankInfo stDriftWorldCombatRankInfo;
+	public DFModeVisibleInfo stLastWeekDFModeVisibleInfo;
+	public MultiPVPRecord stMultiPVPRecord;
+	public RelayModeRecord stRelayModeRecord;
+	public StarModeRecord stStarModeRecord;
+	public DFModeVisibleInfo stThisWeekDFModeVisibleInfo;
+	public PlayerDailyReportData stYesPlayerDailyReportData;
+	public byte[] szName;
+	public byte[] szPlayerPotraitURL;
+	public byte[] szPrivacyFlag;
+	public ulong ullEnlareMaxSingleGameScoreLastWeek;
+	public ulong ullEnlareMaxSingleGameScoreThisWeek;
+	public ushort wLevel;
+
+	public PlayerVisibleBaseInfoForFriendList()
+	{
+		stDriftWorldCombatRankInfo = new DriftWorldCombatRankInfo();
+		stLastWeekDFModeVisibleInfo = new DFModeVisibleInfo();
+		stMultiPVPRecord = new MultiPVPRecord();
+		stRelayModeRecord = new RelayModeRecord();
+		stStarModeRecord = new StarModeRecord();
+		stThisWeekDFModeVisibleInfo = new DFModeVisibleInfo();
+		stYesPlayerDailyReportData = new PlayerDailyReportData();
+		szName = new byte[128];
+		szPlayerPotraitURL = new byte[256];
+		szPrivacyFlag = new byte[32];
+	}
+
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
+
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		iRet = stDriftWorldCombatRankInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stLastWeekDFModeVisibleInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stMultiPVPRecord.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stRelayModeRecord.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stStarModeRecord.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stThisWeekDFModeVisibleInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stYesPlayerDailyReportData.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = destBuf.writeUInt8(bGender);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bHasLastWeekDFModeVisibleInfo);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bLanguage);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bNobleLevel);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bVipLevel);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwCurRacerID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwLastLoginTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwLastResetWeekRecordTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwLatestUnlockedStationID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMaxSingleGameScoreLastWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMaxSingleGameScoreThisWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMaxSingleGameScoreVehicleLastWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwMaxSingleGameScoreVehicleThisWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwUID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stDriftWorldCombatRankInfo.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stLastWeekDFModeVisibleInfo.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stMultiPVPRecord.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stRelayModeRecord.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stStarModeRecord.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stThisWeekDFModeVisibleInfo.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stYesPlayerDailyReportData.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			int countInfoOff = destBuf.getUsedSize();
+			iRet = destBuf.reserve(4);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			int iBegin = destBuf.getUsedSize();
+			int iCount = TdrTypeUtil.cstrlen(szName);
+			if (iCount >= 128)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			iRet = destBuf.writeCString(szName, iCount);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt8((byte)0);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		{
+			int countInfoOff = destBuf.getUsedSize();
+			iRet = destBuf.reserve(4);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			int iBegin = destBuf.getUsedSize();
+			int iCount = TdrTypeUtil.cstrlen(szPlayerPotraitURL);
+			if (iCount >= 256)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			iRet = destBuf.writeCString(szPlayerPotraitURL, iCount);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt8((byte)0);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		{
+			int countInfoOff = destBuf.getUsedSize();
+			iRet = destBuf.reserve(4);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			int iBegin = destBuf.getUsedSize();
+			int iCount = TdrTypeUtil.cstrlen(szPrivacyFlag);
+			if (iCount >= 32)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			iRet = destBuf.writeCString(szPrivacyFlag, iCount);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt8((byte)0);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		iRet = destBuf.writeUInt64(ullEnlareMaxSingleGameScoreLastWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt64(ullEnlareMaxSingleGameScoreThisWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt16(wLevel);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bGender);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bHasLastWeekDFModeVisibleInfo);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bLanguage);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bNobleLevel);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bVipLevel);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwCurRacerID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwLastLoginTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwLastResetWeekRecordTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwLatestUnlockedStationID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMaxSingleGameScoreLastWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMaxSingleGameScoreThisWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMaxSingleGameScoreVehicleLastWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwMaxSingleGameScoreVehicleThisWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwUID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stDriftWorldCombatRankInfo.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stLastWeekDFModeVisibleInfo.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stMultiPVPRecord.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stRelayModeRecord.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stStarModeRecord.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stThisWeekDFModeVisibleInfo.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stYesPlayerDailyReportData.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			uint szUsedSize = 0;
+			iRet = srcBuf.readUInt32(ref szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if ((int)szUsedSize > srcBuf.getLeftSize())
+			{
+				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+			}
+			if (szUsedSize > 128)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			if (szUsedSize < 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+			}
+			if (szName == null || szName.Length < 128)
+			{
+				szName = new byte[128];
+			}
+			iRet = srcBuf.readCString(ref szName, (int)szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if (szName[szUsedSize - 1] != (byte)0)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+			if (szUsedSize != TdrTypeUtil.cstrlen(szName) + 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+		}
+
+		{
+			uint szUsedSize = 0;
+			iRet = srcBuf.readUInt32(ref szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if ((int)szUsedSize > srcBuf.getLeftSize())
+			{
+				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+			}
+			if (szUsedSize > 256)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			if (szUsedSize < 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+			}
+			if (szPlayerPotraitURL == null || szPlayerPotraitURL.Length < 256)
+			{
+				szPlayerPotraitURL = new byte[256];
+			}
+			iRet = srcBuf.readCString(ref szPlayerPotraitURL, (int)szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if (szPlayerPotraitURL[szUsedSize - 1] != (byte)0)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+			if (szUsedSize != TdrTypeUtil.cstrlen(szPlayerPotraitURL) + 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+		}
+
+		{
+			uint szUsedSize = 0;
+			iRet = srcBuf.readUInt32(ref szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if ((int)szUsedSize > srcBuf.getLeftSize())
+			{
+				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+			}
+			if (szUsedSize > 32)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			if (szUsedSize < 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+			}
+			if (szPrivacyFlag == null || szPrivacyFlag.Length < 32)
+			{
+				szPrivacyFlag = new byte[32];
+			}
+			iRet = srcBuf.readCString(ref szPrivacyFlag, (int)szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if (szPrivacyFlag[szUsedSize - 1] != (byte)0)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+			if (szUsedSize != TdrTypeUtil.cstrlen(szPrivacyFlag) + 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+		}
+
+		iRet = srcBuf.readUInt64(ref ullEnlareMaxSingleGameScoreLastWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt64(ref ullEnlareMaxSingleGameScoreThisWeek);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt16(ref wLevel);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,9 @@
+namespace Protocol
+{
+/// <summary>Protocol enum SERVERSPENDMONEYTYPE.</summary>
+public enum SERVERSPENDMONEYTYPE
+{
+	SERVERSPENDMONEYTYPE_REDTROPHY = 0,
+	SERVERSPENDMONEYTYPE_TROPHY = 1,
+}
+}

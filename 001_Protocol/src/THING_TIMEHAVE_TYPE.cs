@@ -1,0 +1,10 @@
+namespace Protocol
+{
+/// <summary>Protocol enum THING_TIMEHAVE_TYPE.</summary>
+public enum THING_TIMEHAVE_TYPE
+{
+	THING_TIME_HAVE_THING_NUM_TYPE = 0,
+	THING_TIME_HAVE_TIMELIMT_TIME_TYPE = 1,
+	THING_TIME_HAVE_VIHICLE_NUM_TYPE = 2,
+}
+}

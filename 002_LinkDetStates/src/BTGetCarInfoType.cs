@@ -1,0 +1,7 @@
+/// <summary>
+/// Which car BTGetCarInfo reads.
+/// </summary>
+public enum BTGetCarInfoType
+{
+    PlayerCar,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Condition a scene trigger is created with (ISceneTriggerMgr.CreatSceneTrigger).
+/// </summary>
+public class NssCondition
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Parameters of a scene condition (ISceneCondition.Init).
+/// </summary>
+public class NssConditionParam
+{
+}

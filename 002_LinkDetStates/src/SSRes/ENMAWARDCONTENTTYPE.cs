@@ -1,6 +1,0 @@
-namespace SSRes
-{
-    public enum ENMAWARDCONTENTTYPE
-    {
-    }
-}

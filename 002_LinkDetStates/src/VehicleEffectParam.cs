@@ -1,0 +1,6 @@
+/// <summary>
+/// Parameters of a vehicle effect (IVehicleEffect.GetVehicleEffectParam).
+/// </summary>
+public class VehicleEffectParam
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Tutorial settings of the item race HUD (MenuInGameIR).
+/// </summary>
+public class irItemRaceTutorialCfg : MonoBehaviour
+{
+}
