@@ -7,7 +7,7 @@ namespace Protocol
     public class CSResAdvancedDriftCarPartsPara
     {
         public PromptInfo stResultInfo;
-        public SliverCoinUseInfo stSliverCoinUseInfo;
+        public MoneyUseInfo stSliverCoinUseInfo;
         public ItemUseInfoArray stItemUseInfoArray;
         public DriftCarInfoArray stDriftCarInfoArray;
         public byte bPartIdx;
@@ -16,7 +16,7 @@ namespace Protocol
         public CSResAdvancedDriftCarPartsPara()
         {
             stResultInfo = new PromptInfo();
-            stSliverCoinUseInfo = new SliverCoinUseInfo();
+            stSliverCoinUseInfo = new MoneyUseInfo();
             stItemUseInfoArray = new ItemUseInfoArray();
             stDriftCarInfoArray = new DriftCarInfoArray();
         }

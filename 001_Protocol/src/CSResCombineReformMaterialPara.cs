@@ -7,7 +7,7 @@ namespace Protocol
     public class CSResCombineReformMaterialPara
     {
         public PromptInfo stResultInfo;
-        public SliverCoinUseInfo stSliverCoinUseInfo;
+        public MoneyUseInfo stSliverCoinUseInfo;
         public ItemUseInfoArray stItemUseInfoArray;
         public byte bHasCombine;
         public AwardInfo stItemInfo;
@@ -15,7 +15,7 @@ namespace Protocol
         public CSResCombineReformMaterialPara()
         {
             stResultInfo = new PromptInfo();
-            stSliverCoinUseInfo = new SliverCoinUseInfo();
+            stSliverCoinUseInfo = new MoneyUseInfo();
             stItemUseInfoArray = new ItemUseInfoArray();
             stItemInfo = new AwardInfo();
         }

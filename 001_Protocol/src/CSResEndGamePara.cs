@@ -36,10 +36,10 @@ namespace Protocol
         public AwardInfo[] astVehicleFragBoxAward;
         public byte bHasTreasureBoxAward;
         public AwardInfo stTreasureBoxAward;
-        public byte bVipExpAward;
-        public byte bWXCUUExpAward;
         public byte bVipGoldAward;
         public byte bVipScoreAward;
+        public byte bVipExpAward;
+        public byte bWXCUUExpAward;
 
         public CSResEndGamePara()
         {
@@ -127,10 +127,10 @@ namespace Protocol
             bHasTreasureBoxAward = 0;
             ret = stTreasureBoxAward.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            bVipExpAward = 0;
-            bWXCUUExpAward = 0;
             bVipGoldAward = 0;
             bVipScoreAward = 0;
+            bVipExpAward = 0;
+            bWXCUUExpAward = 0;
             return ret;
         }
 
@@ -284,19 +284,19 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = destBuf.writeUInt8(bVipExpAward);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = destBuf.writeUInt8(bWXCUUExpAward);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
                 ret = destBuf.writeUInt8(bVipGoldAward);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
                 ret = destBuf.writeUInt8(bVipScoreAward);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bVipExpAward);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bWXCUUExpAward);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;
@@ -452,19 +452,19 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = srcBuf.readUInt8(ref bVipExpAward);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = srcBuf.readUInt8(ref bWXCUUExpAward);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
                 ret = srcBuf.readUInt8(ref bVipGoldAward);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
                 ret = srcBuf.readUInt8(ref bVipScoreAward);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bVipExpAward);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bWXCUUExpAward);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;

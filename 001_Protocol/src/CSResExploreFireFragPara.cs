@@ -11,7 +11,7 @@ namespace Protocol
         public byte bAwardNum;
         public AwardInfo[] astAwardArray;
         public byte bCurPlaceID;
-        public ExplorePointUseInfo stExplorePointUseInfo;
+        public MoneyUseInfo stExplorePointUseInfo;
         public FireBoxComInfo stFireBoxComInfo;
 
         public CSResExploreFireFragPara()
@@ -19,7 +19,7 @@ namespace Protocol
             stResultInfo = new PromptInfo();
             astAwardArray = new AwardInfo[100];
             for (int i = 0; i < 100; i++) astAwardArray[i] = new AwardInfo();
-            stExplorePointUseInfo = new ExplorePointUseInfo();
+            stExplorePointUseInfo = new MoneyUseInfo();
             stFireBoxComInfo = new FireBoxComInfo();
         }
 

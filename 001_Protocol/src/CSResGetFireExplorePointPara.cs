@@ -7,7 +7,7 @@ namespace Protocol
     public class CSResGetFireExplorePointPara
     {
         public PromptInfo stResultInfo;
-        public TrophyUseInfo stTrophyUseInfo;
+        public MoneyUseInfo stTrophyUseInfo;
         public uint dwLeftFreeExplorePointCnt;
         public uint dwNextGetTrophyCost;
         public uint dwCurTotalNum;
@@ -19,7 +19,7 @@ namespace Protocol
         public CSResGetFireExplorePointPara()
         {
             stResultInfo = new PromptInfo();
-            stTrophyUseInfo = new TrophyUseInfo();
+            stTrophyUseInfo = new MoneyUseInfo();
         }
 
         public static readonly uint BASEVERSION = 548;

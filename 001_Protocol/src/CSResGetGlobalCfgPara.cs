@@ -26,7 +26,7 @@ namespace Protocol
         public byte bNeedUpdateJewelMaterial;
         public JewelMaterialPriceCfg stJewelMaterialPriceCfg;
         public byte bNeedUpdateJewelAttriPriceCfg;
-        public STJewelAttriPriceCfg stJewelAttriPriceCfg;
+        public JewelAttriPriceCfg stJewelAttriPriceCfg;
         public byte bNeedUpdateContinuedLoginAwardInfo;
         public ContinuedLoginAwardInfo stContinuedLoginAwardInfo;
         public byte bNeedUpdateVehicleDefSkill;
@@ -70,7 +70,7 @@ namespace Protocol
             stDriftWorldCfg = new DriftWorldCfg();
             stPVPCfg = new PVPCfg();
             stJewelMaterialPriceCfg = new JewelMaterialPriceCfg();
-            stJewelAttriPriceCfg = new STJewelAttriPriceCfg();
+            stJewelAttriPriceCfg = new JewelAttriPriceCfg();
             stContinuedLoginAwardInfo = new ContinuedLoginAwardInfo();
             stVehicleSkillInfoArray = new VehicleSkillInfoArray();
             stRacerDFSkillArray = new RacerDFSkillArray();

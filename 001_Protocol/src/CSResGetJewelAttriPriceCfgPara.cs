@@ -10,15 +10,15 @@ namespace Protocol
         public uint dwCurVersion;
         public STJewelAttriPriceCfg stJewelAttriPriceCfg;
         public byte bAttriNum;
-        public STJewelLvlWithAttriNumCfg[] astJewelLvlWithAttriNumCfg;
+        public JewelLvlWithAttriNumCfg[] astJewelLvlWithAttriNumCfg;
         public byte bNeedUpdate;
 
         public CSResGetJewelAttriPriceCfgPara()
         {
             stResultInfo = new PromptInfo();
             stJewelAttriPriceCfg = new STJewelAttriPriceCfg();
-            astJewelLvlWithAttriNumCfg = new STJewelLvlWithAttriNumCfg[100];
-            for (int i = 0; i < 100; i++) astJewelLvlWithAttriNumCfg[i] = new STJewelLvlWithAttriNumCfg();
+            astJewelLvlWithAttriNumCfg = new JewelLvlWithAttriNumCfg[100];
+            for (int i = 0; i < 100; i++) astJewelLvlWithAttriNumCfg[i] = new JewelLvlWithAttriNumCfg();
         }
 
         public static readonly uint BASEVERSION = 191;

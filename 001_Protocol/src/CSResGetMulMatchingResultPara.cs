@@ -14,8 +14,8 @@ namespace Protocol
         public ushort wTcpPort;
         public byte[] szPvpGamesvrUDPIP;
         public ushort wUdpPort;
-        public uint dwRoomID;
         public uint dwAccessCode;
+        public uint dwRoomID;
 
         public CSResGetMulMatchingResultPara()
         {
@@ -47,8 +47,8 @@ namespace Protocol
             wTcpPort = 0;
             Array.Clear(szPvpGamesvrUDPIP, 0, szPvpGamesvrUDPIP.Length);
             wUdpPort = 0;
-            dwRoomID = 0;
             dwAccessCode = 0;
+            dwRoomID = 0;
             return ret;
         }
 
@@ -114,11 +114,11 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = destBuf.writeUInt32(dwRoomID);
+                ret = destBuf.writeUInt32(dwAccessCode);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = destBuf.writeUInt32(dwAccessCode);
+                ret = destBuf.writeUInt32(dwRoomID);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;
@@ -182,11 +182,11 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = srcBuf.readUInt32(ref dwRoomID);
+                ret = srcBuf.readUInt32(ref dwAccessCode);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = srcBuf.readUInt32(ref dwAccessCode);
+                ret = srcBuf.readUInt32(ref dwRoomID);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;

@@ -8,13 +8,13 @@ namespace Protocol
     {
         public PromptInfo stResultInfo;
         public byte bNeedUpdateCfg;
-        public CDNFileInfo stCDNFileInfo;
+        public CSCDNFileInfo stCDNFileInfo;
         public byte bCurLanguage;
 
         public CSResSwitchLanguagePara()
         {
             stResultInfo = new PromptInfo();
-            stCDNFileInfo = new CDNFileInfo();
+            stCDNFileInfo = new CSCDNFileInfo();
         }
 
         public static readonly uint BASEVERSION = 1;

@@ -7,13 +7,13 @@ namespace Protocol
     public class CSResUpgradeDriftCarPara
     {
         public PromptInfo stResultInfo;
-        public PoolExpUseInfo stPoolExpUseInfo;
+        public MoneyUseInfo stPoolExpUseInfo;
         public DriftCarInfoArray stDriftCarInfoArray;
 
         public CSResUpgradeDriftCarPara()
         {
             stResultInfo = new PromptInfo();
-            stPoolExpUseInfo = new PoolExpUseInfo();
+            stPoolExpUseInfo = new MoneyUseInfo();
             stDriftCarInfoArray = new DriftCarInfoArray();
         }
 

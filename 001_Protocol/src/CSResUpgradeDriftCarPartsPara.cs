@@ -7,7 +7,7 @@ namespace Protocol
     public class CSResUpgradeDriftCarPartsPara
     {
         public PromptInfo stResultInfo;
-        public SliverCoinUseInfo stSliverCoinUseInfo;
+        public MoneyUseInfo stSliverCoinUseInfo;
         public DriftCarInfoArray stDriftCarInfoArray;
         public byte bPartIdx;
         public ushort wToLv;
@@ -15,7 +15,7 @@ namespace Protocol
         public CSResUpgradeDriftCarPartsPara()
         {
             stResultInfo = new PromptInfo();
-            stSliverCoinUseInfo = new SliverCoinUseInfo();
+            stSliverCoinUseInfo = new MoneyUseInfo();
             stDriftCarInfoArray = new DriftCarInfoArray();
         }
 

@@ -7,7 +7,7 @@ namespace Protocol
     public class CSResUpgradeDriftCarSkillPara
     {
         public PromptInfo stResultInfo;
-        public SliverCoinUseInfo stSliverCoinUseInfo;
+        public MoneyUseInfo stSliverCoinUseInfo;
         public DriftCarInfoArray stDriftCarInfoArray;
         public uint dwCurTechPoint;
         public ulong ullNextTechPointChargeTime;
@@ -17,7 +17,7 @@ namespace Protocol
         public CSResUpgradeDriftCarSkillPara()
         {
             stResultInfo = new PromptInfo();
-            stSliverCoinUseInfo = new SliverCoinUseInfo();
+            stSliverCoinUseInfo = new MoneyUseInfo();
             stDriftCarInfoArray = new DriftCarInfoArray();
         }
 

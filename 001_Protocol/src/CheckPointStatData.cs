@@ -13,16 +13,17 @@ public class CheckPointStatData
 	public uint[] ScoreType;
 	public uint dwAddPowerNum;
 	public AddPowerEventCount[] astAddPowerEventCount;
+	public byte bBossWeaponNum;
 	public BossDamageStatistics[] astBossDamageStatistics;
 	public uint dwConsumePowerNum;
 	public ConsumePowerEventCount[] astConsumePowerEventCount;
 	public byte bItemPickInfoNum;
 	public ItemPickInfo[] astItemPickInfo;
+	public byte bPlayerWeaponNum;
 	public PlayerDamageStatistics[] astPlayerDamageStatistics;
 	public byte bRelayChaStatLen;
 	public RelayChaStatInfo[] astRelayChaStatInfoArray;
 	public byte bAwardStageCount;
-	public byte bBossWeaponNum;
 	public byte bDefeatNPCCarNum;
 	public byte bDestroyedHelicopterNum;
 	public byte bFlyModeCount;
@@ -32,7 +33,6 @@ public class CheckPointStatData
 	public byte bHijackTruckNum;
 	public byte bNPCCarNum;
 	public byte bPerfectDodgeNum;
-	public byte bPlayerWeaponNum;
 	public byte bRCarHasAccEnergyScoreSkill;
 	public byte bRCarHasNpcToPennyScoreSkill;
 	public byte bRockModeCount;
@@ -110,8 +110,8 @@ public class CheckPointStatData
 		{
 			astAddPowerEventCount[i] = new AddPowerEventCount();
 		}
-		astBossDamageStatistics = new BossDamageStatistics[16];
-		for (int i = 0; i < 16; i++)
+		astBossDamageStatistics = new BossDamageStatistics[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astBossDamageStatistics[i] = new BossDamageStatistics();
 		}
@@ -125,8 +125,8 @@ public class CheckPointStatData
 		{
 			astItemPickInfo[i] = new ItemPickInfo();
 		}
-		astPlayerDamageStatistics = new PlayerDamageStatistics[16];
-		for (int i = 0; i < 16; i++)
+		astPlayerDamageStatistics = new PlayerDamageStatistics[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astPlayerDamageStatistics[i] = new PlayerDamageStatistics();
 		}
@@ -258,7 +258,17 @@ public class CheckPointStatData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bBossWeaponNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bBossWeaponNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bBossWeaponNum; i++)
 		{
 			iRet = astBossDamageStatistics[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -305,7 +315,17 @@ public class CheckPointStatData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bPlayerWeaponNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bPlayerWeaponNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPlayerWeaponNum; i++)
 		{
 			iRet = astPlayerDamageStatistics[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -334,12 +354,6 @@ public class CheckPointStatData
 		}
 
 		iRet = destBuf.writeUInt8(bAwardStageCount);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bBossWeaponNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -394,12 +408,6 @@ public class CheckPointStatData
 		}
 
 		iRet = destBuf.writeUInt8(bPerfectDodgeNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bPlayerWeaponNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -891,7 +899,17 @@ public class CheckPointStatData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bBossWeaponNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bBossWeaponNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bBossWeaponNum; i++)
 		{
 			iRet = astBossDamageStatistics[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -938,7 +956,17 @@ public class CheckPointStatData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bPlayerWeaponNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bPlayerWeaponNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPlayerWeaponNum; i++)
 		{
 			iRet = astPlayerDamageStatistics[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -967,12 +995,6 @@ public class CheckPointStatData
 		}
 
 		iRet = srcBuf.readUInt8(ref bAwardStageCount);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bBossWeaponNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -1027,12 +1049,6 @@ public class CheckPointStatData
 		}
 
 		iRet = srcBuf.readUInt8(ref bPerfectDodgeNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bPlayerWeaponNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

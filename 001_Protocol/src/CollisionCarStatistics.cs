@@ -5,14 +5,14 @@ namespace Protocol
 /// <summary>Protocol record CollisionCarStatistics.</summary>
 public class CollisionCarStatistics
 {
-	public SpecialCollisionCarInfo[] astSpecialCollisionCarInfo;
 	public uint dwCollisionCarNum;
+	public SpecialCollisionCarInfo[] astSpecialCollisionCarInfo;
 	public uint dwTotalDamange;
 
 	public CollisionCarStatistics()
 	{
-		astSpecialCollisionCarInfo = new SpecialCollisionCarInfo[16];
-		for (int i = 0; i < 16; i++)
+		astSpecialCollisionCarInfo = new SpecialCollisionCarInfo[64];
+		for (int i = 0; i < 64; i++)
 		{
 			astSpecialCollisionCarInfo[i] = new SpecialCollisionCarInfo();
 		}
@@ -39,19 +39,23 @@ public class CollisionCarStatistics
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt32(dwCollisionCarNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < dwCollisionCarNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < dwCollisionCarNum; i++)
 		{
 			iRet = astSpecialCollisionCarInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt32(dwCollisionCarNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwTotalDamange);
@@ -74,19 +78,23 @@ public class CollisionCarStatistics
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt32(ref dwCollisionCarNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < dwCollisionCarNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < dwCollisionCarNum; i++)
 		{
 			iRet = astSpecialCollisionCarInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt32(ref dwCollisionCarNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwTotalDamange);

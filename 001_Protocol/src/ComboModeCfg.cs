@@ -5,8 +5,8 @@ namespace Protocol
 /// <summary>Protocol record ComboModeCfg.</summary>
 public class ComboModeCfg
 {
-	public AddPowerComboInfo[] astAddPowerComboArray;
 	public uint dwAddPowerValueComboNum;
+	public AddPowerComboInfo[] astAddPowerComboArray;
 	public uint dwAddPowerValueDestroyCar;
 	public uint dwAddPowerValueEachGold;
 	public uint dwCliNeedLargerTime;
@@ -17,8 +17,8 @@ public class ComboModeCfg
 
 	public ComboModeCfg()
 	{
-		astAddPowerComboArray = new AddPowerComboInfo[16];
-		for (int i = 0; i < 16; i++)
+		astAddPowerComboArray = new AddPowerComboInfo[64];
+		for (int i = 0; i < 64; i++)
 		{
 			astAddPowerComboArray[i] = new AddPowerComboInfo();
 		}
@@ -45,19 +45,23 @@ public class ComboModeCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt32(dwAddPowerValueComboNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < dwAddPowerValueComboNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < dwAddPowerValueComboNum; i++)
 		{
 			iRet = astAddPowerComboArray[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt32(dwAddPowerValueComboNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwAddPowerValueDestroyCar);
@@ -116,19 +120,23 @@ public class ComboModeCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt32(ref dwAddPowerValueComboNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < dwAddPowerValueComboNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < dwAddPowerValueComboNum; i++)
 		{
 			iRet = astAddPowerComboArray[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt32(ref dwAddPowerValueComboNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwAddPowerValueDestroyCar);

@@ -5,6 +5,7 @@ namespace Protocol
 /// <summary>Protocol record DCopyCfg.</summary>
 public class DCopyCfg
 {
+	public ushort wLevelNum;
 	public CopyLevelCfg[] astCopyLevelCfgs;
 	public byte bAwardRatio;
 	public byte bUnlockLevel;
@@ -13,14 +14,13 @@ public class DCopyCfg
 	public byte[] szTitle;
 	public ushort wChallNum;
 	public ushort wGroupID;
-	public ushort wLevelNum;
 	public ushort wNeedFuel;
 	public ushort wPictureID;
 
 	public DCopyCfg()
 	{
-		astCopyLevelCfgs = new CopyLevelCfg[16];
-		for (int i = 0; i < 16; i++)
+		astCopyLevelCfgs = new CopyLevelCfg[64];
+		for (int i = 0; i < 64; i++)
 		{
 			astCopyLevelCfgs[i] = new CopyLevelCfg();
 		}
@@ -55,7 +55,17 @@ public class DCopyCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt16(wLevelNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < wLevelNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < wLevelNum; i++)
 		{
 			iRet = astCopyLevelCfgs[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -154,12 +164,6 @@ public class DCopyCfg
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt16(wLevelNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
 		iRet = destBuf.writeUInt16(wNeedFuel);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -186,7 +190,17 @@ public class DCopyCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt16(ref wLevelNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < wLevelNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < wLevelNum; i++)
 		{
 			iRet = astCopyLevelCfgs[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -296,12 +310,6 @@ public class DCopyCfg
 		}
 
 		iRet = srcBuf.readUInt16(ref wGroupID);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt16(ref wLevelNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -5,13 +5,13 @@ namespace Protocol
 /// <summary>Protocol record DRoundAwards.</summary>
 public class DRoundAwards
 {
-	public DAwardGroup[] astDAwardGroup;
 	public byte bGroupNum;
+	public DAwardGroup[] astDAwardGroup;
 
 	public DRoundAwards()
 	{
-		astDAwardGroup = new DAwardGroup[16];
-		for (int i = 0; i < 16; i++)
+		astDAwardGroup = new DAwardGroup[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astDAwardGroup[i] = new DAwardGroup();
 		}
@@ -38,19 +38,23 @@ public class DRoundAwards
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bGroupNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bGroupNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bGroupNum; i++)
 		{
 			iRet = astDAwardGroup[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bGroupNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}
@@ -67,19 +71,23 @@ public class DRoundAwards
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bGroupNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bGroupNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bGroupNum; i++)
 		{
 			iRet = astDAwardGroup[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bGroupNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}

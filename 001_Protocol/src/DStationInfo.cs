@@ -5,15 +5,15 @@ namespace Protocol
 /// <summary>Protocol record DStationInfo.</summary>
 public class DStationInfo
 {
+	public ushort wStationNum;
 	public OneDStationInfo[] astStaionInfo;
 	public uint dwLastPlayTime;
 	public ushort wCurStation;
-	public ushort wStationNum;
 
 	public DStationInfo()
 	{
-		astStaionInfo = new OneDStationInfo[16];
-		for (int i = 0; i < 16; i++)
+		astStaionInfo = new OneDStationInfo[64];
+		for (int i = 0; i < 64; i++)
 		{
 			astStaionInfo[i] = new OneDStationInfo();
 		}
@@ -40,7 +40,17 @@ public class DStationInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt16(wStationNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < wStationNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < wStationNum; i++)
 		{
 			iRet = astStaionInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -60,12 +70,6 @@ public class DStationInfo
 		{
 			return iRet;
 		}
-
-		iRet = destBuf.writeUInt16(wStationNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
 		return iRet;
 	}
 
@@ -81,7 +85,17 @@ public class DStationInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt16(ref wStationNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < wStationNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < wStationNum; i++)
 		{
 			iRet = astStaionInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -97,12 +111,6 @@ public class DStationInfo
 		}
 
 		iRet = srcBuf.readUInt16(ref wCurStation);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt16(ref wStationNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -5,15 +5,15 @@ namespace Protocol
 /// <summary>Protocol record DriftCarParam.</summary>
 public class DriftCarParam
 {
-	public SkillResult[] astSkillResult;
 	public byte bCarSkillNum;
+	public SkillResult[] astSkillResult;
 	public uint dwAIFactor;
 	public DriCarBaseParam stDriCarBaseParam;
 
 	public DriftCarParam()
 	{
-		astSkillResult = new SkillResult[16];
-		for (int i = 0; i < 16; i++)
+		astSkillResult = new SkillResult[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astSkillResult[i] = new SkillResult();
 		}
@@ -46,19 +46,23 @@ public class DriftCarParam
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bCarSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bCarSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bCarSkillNum; i++)
 		{
 			iRet = astSkillResult[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bCarSkillNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwAIFactor);
@@ -87,19 +91,23 @@ public class DriftCarParam
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bCarSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bCarSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bCarSkillNum; i++)
 		{
 			iRet = astSkillResult[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bCarSkillNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwAIFactor);

@@ -5,16 +5,16 @@ namespace Protocol
 /// <summary>Protocol record DriftWorldCfg.</summary>
 public class DriftWorldCfg
 {
-	public DCopyCfg[] astDCopyCfgs;
 	public byte bCopyNum;
+	public DCopyCfg[] astDCopyCfgs;
 	public uint dwVersion;
 	public DStationCfg stEliteStationCfg;
 	public DStationCfg stNormalStationCfg;
 
 	public DriftWorldCfg()
 	{
-		astDCopyCfgs = new DCopyCfg[16];
-		for (int i = 0; i < 16; i++)
+		astDCopyCfgs = new DCopyCfg[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astDCopyCfgs[i] = new DCopyCfg();
 		}
@@ -53,19 +53,23 @@ public class DriftWorldCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bCopyNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bCopyNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bCopyNum; i++)
 		{
 			iRet = astDCopyCfgs[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bCopyNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwVersion);
@@ -100,19 +104,23 @@ public class DriftWorldCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bCopyNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bCopyNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bCopyNum; i++)
 		{
 			iRet = astDCopyCfgs[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bCopyNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwVersion);

@@ -9,7 +9,9 @@ public class EndGameData
 	public uint[] FrontCollisionTimeInfo;
 	public byte bAwardStageStatNum;
 	public AwardStageStatInfo[] astAwardStageStatInfo;
+	public byte bPassedCheckPointNum;
 	public CheckPointStatData[] astCheckPointStatData;
+	public byte bAddGasEventNum;
 	public GameAddGasEvent[] astGameAddGasEvent;
 	public byte bItemEffectInfoNum;
 	public ItemEffectInfo[] astItemEffectInfo;
@@ -21,11 +23,9 @@ public class EndGameData
 	public StarNitroStatInfo[] astStarNitroStatInfo;
 	public byte bStoneSkillStatNum;
 	public StoneSkillStatInfo[] astStoneSkillStat;
-	public byte bAddGasEventNum;
 	public byte bDriftCount;
 	public byte bHasStationStat;
 	public byte bHasTCarStatInfo;
-	public byte bPassedCheckPointNum;
 	public byte bRCarDeadBoostNum;
 	public byte bRCarHasAccEnergySkill;
 	public byte bRCarHasCrazyPassingSkill;
@@ -163,13 +163,13 @@ public class EndGameData
 		{
 			astAwardStageStatInfo[i] = new AwardStageStatInfo();
 		}
-		astCheckPointStatData = new CheckPointStatData[16];
-		for (int i = 0; i < 16; i++)
+		astCheckPointStatData = new CheckPointStatData[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astCheckPointStatData[i] = new CheckPointStatData();
 		}
-		astGameAddGasEvent = new GameAddGasEvent[16];
-		for (int i = 0; i < 16; i++)
+		astGameAddGasEvent = new GameAddGasEvent[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astGameAddGasEvent[i] = new GameAddGasEvent();
 		}
@@ -302,7 +302,17 @@ public class EndGameData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bPassedCheckPointNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bPassedCheckPointNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPassedCheckPointNum; i++)
 		{
 			iRet = astCheckPointStatData[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -311,7 +321,17 @@ public class EndGameData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bAddGasEventNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bAddGasEventNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bAddGasEventNum; i++)
 		{
 			iRet = astGameAddGasEvent[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -415,12 +435,6 @@ public class EndGameData
 			}
 		}
 
-		iRet = destBuf.writeUInt8(bAddGasEventNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
 		iRet = destBuf.writeUInt8(bDriftCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -434,12 +448,6 @@ public class EndGameData
 		}
 
 		iRet = destBuf.writeUInt8(bHasTCarStatInfo);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bPassedCheckPointNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -1289,7 +1297,17 @@ public class EndGameData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bPassedCheckPointNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bPassedCheckPointNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPassedCheckPointNum; i++)
 		{
 			iRet = astCheckPointStatData[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -1298,7 +1316,17 @@ public class EndGameData
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bAddGasEventNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bAddGasEventNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bAddGasEventNum; i++)
 		{
 			iRet = astGameAddGasEvent[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -1402,12 +1430,6 @@ public class EndGameData
 			}
 		}
 
-		iRet = srcBuf.readUInt8(ref bAddGasEventNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
 		iRet = srcBuf.readUInt8(ref bDriftCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -1421,12 +1443,6 @@ public class EndGameData
 		}
 
 		iRet = srcBuf.readUInt8(ref bHasTCarStatInfo);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bPassedCheckPointNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -5,14 +5,14 @@ namespace Protocol
 /// <summary>Protocol record FireBoxCfg.</summary>
 public class FireBoxCfg
 {
-	public FireBoxEntry[] astFireBoxArray;
 	public byte bBoxNum;
+	public FireBoxEntry[] astFireBoxArray;
 	public uint dwVersion;
 
 	public FireBoxCfg()
 	{
-		astFireBoxArray = new FireBoxEntry[16];
-		for (int i = 0; i < 16; i++)
+		astFireBoxArray = new FireBoxEntry[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astFireBoxArray[i] = new FireBoxEntry();
 		}
@@ -39,19 +39,23 @@ public class FireBoxCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bBoxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bBoxNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bBoxNum; i++)
 		{
 			iRet = astFireBoxArray[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bBoxNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwVersion);
@@ -74,19 +78,23 @@ public class FireBoxCfg
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bBoxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bBoxNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bBoxNum; i++)
 		{
 			iRet = astFireBoxArray[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bBoxNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwVersion);

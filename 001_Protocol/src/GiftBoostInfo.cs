@@ -54,30 +54,9 @@ public class GiftBoostInfo
 			return iRet;
 		}
 
+		for (int i = 0; i < 32; i++)
 		{
-			int countInfoOff = destBuf.getUsedSize();
-			iRet = destBuf.reserve(4);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			int iBegin = destBuf.getUsedSize();
-			int iCount = TdrTypeUtil.cstrlen(szRandomItemFlag);
-			if (iCount >= 32)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-			}
-			iRet = destBuf.writeCString(szRandomItemFlag, iCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRet = destBuf.writeUInt8((byte)0);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			iRet = destBuf.writeUInt8(szRandomItemFlag[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
@@ -116,41 +95,12 @@ public class GiftBoostInfo
 			return iRet;
 		}
 
+		for (int i = 0; i < 32; i++)
 		{
-			uint szUsedSize = 0;
-			iRet = srcBuf.readUInt32(ref szUsedSize);
+			iRet = srcBuf.readUInt8(ref szRandomItemFlag[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
-			}
-			if ((int)szUsedSize > srcBuf.getLeftSize())
-			{
-				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
-			}
-			if (szUsedSize > 32)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-			}
-			if (szUsedSize < 1)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
-			}
-			if (szRandomItemFlag == null || szRandomItemFlag.Length < 32)
-			{
-				szRandomItemFlag = new byte[32];
-			}
-			iRet = srcBuf.readCString(ref szRandomItemFlag, (int)szUsedSize);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			if (szRandomItemFlag[szUsedSize - 1] != (byte)0)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-			}
-			if (szUsedSize != TdrTypeUtil.cstrlen(szRandomItemFlag) + 1)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
 			}
 		}
 		return iRet;

@@ -7,12 +7,12 @@ public class GuildInfo
 {
 	public byte bApplyNum;
 	public GuildApplyItem[] astApplyList;
+	public byte bLogNum;
 	public GuildLog[] astGuildLog;
 	public byte bMemberNum;
 	public GuildMember[] astMember;
 	public byte bJoinFalg;
 	public byte bJoinLevel;
-	public byte bLogNum;
 	public uint dwJoinScore;
 	public uint dwTotalMilage;
 	public GuildBriefInfo stBriefInfo;
@@ -25,8 +25,8 @@ public class GuildInfo
 		{
 			astApplyList[i] = new GuildApplyItem();
 		}
-		astGuildLog = new GuildLog[16];
-		for (int i = 0; i < 16; i++)
+		astGuildLog = new GuildLog[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astGuildLog[i] = new GuildLog();
 		}
@@ -84,7 +84,17 @@ public class GuildInfo
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bLogNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bLogNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bLogNum; i++)
 		{
 			iRet = astGuildLog[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -119,12 +129,6 @@ public class GuildInfo
 		}
 
 		iRet = destBuf.writeUInt8(bJoinLevel);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bLogNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -211,7 +215,17 @@ public class GuildInfo
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bLogNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bLogNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bLogNum; i++)
 		{
 			iRet = astGuildLog[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -246,12 +260,6 @@ public class GuildInfo
 		}
 
 		iRet = srcBuf.readUInt8(ref bJoinLevel);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bLogNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

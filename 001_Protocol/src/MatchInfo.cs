@@ -5,8 +5,8 @@ namespace Protocol
 /// <summary>Protocol record MatchInfo.</summary>
 public class MatchInfo
 {
-	public MatchAwardInfo[] astMatchAwardInfo;
 	public byte bAwardRankNum;
+	public MatchAwardInfo[] astMatchAwardInfo;
 	public byte bGamePlay;
 	public byte bMaxPlayerNum;
 	public uint dwBeginTime;
@@ -22,8 +22,8 @@ public class MatchInfo
 
 	public MatchInfo()
 	{
-		astMatchAwardInfo = new MatchAwardInfo[16];
-		for (int i = 0; i < 16; i++)
+		astMatchAwardInfo = new MatchAwardInfo[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astMatchAwardInfo[i] = new MatchAwardInfo();
 		}
@@ -59,19 +59,23 @@ public class MatchInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bAwardRankNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bAwardRankNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bAwardRankNum; i++)
 		{
 			iRet = astMatchAwardInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bAwardRankNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt8(bGamePlay);
@@ -232,19 +236,23 @@ public class MatchInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bAwardRankNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bAwardRankNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bAwardRankNum; i++)
 		{
 			iRet = astMatchAwardInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bAwardRankNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt8(ref bGamePlay);

@@ -5,15 +5,15 @@ namespace Protocol
 /// <summary>Protocol record MonthAccLoginTaskInfo.</summary>
 public class MonthAccLoginTaskInfo
 {
+	public byte bDayNum;
 	public CurAwardInfo[] astAwardInfo;
 	public byte bAlreadyTakenAwardToday;
 	public byte bCurAwardIdx;
-	public byte bDayNum;
 
 	public MonthAccLoginTaskInfo()
 	{
-		astAwardInfo = new CurAwardInfo[16];
-		for (int i = 0; i < 16; i++)
+		astAwardInfo = new CurAwardInfo[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astAwardInfo[i] = new CurAwardInfo();
 		}
@@ -40,7 +40,17 @@ public class MonthAccLoginTaskInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bDayNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bDayNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bDayNum; i++)
 		{
 			iRet = astAwardInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -60,12 +70,6 @@ public class MonthAccLoginTaskInfo
 		{
 			return iRet;
 		}
-
-		iRet = destBuf.writeUInt8(bDayNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
 		return iRet;
 	}
 
@@ -81,7 +85,17 @@ public class MonthAccLoginTaskInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bDayNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bDayNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bDayNum; i++)
 		{
 			iRet = astAwardInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -97,12 +111,6 @@ public class MonthAccLoginTaskInfo
 		}
 
 		iRet = srcBuf.readUInt8(ref bCurAwardIdx);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bDayNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

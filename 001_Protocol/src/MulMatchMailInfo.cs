@@ -5,13 +5,13 @@ namespace Protocol
 /// <summary>Protocol record MulMatchMailInfo.</summary>
 public class MulMatchMailInfo
 {
-	public MulMathResult[] astMulMathResult;
 	public byte bPlayerNum;
+	public MulMathResult[] astMulMathResult;
 
 	public MulMatchMailInfo()
 	{
-		astMulMathResult = new MulMathResult[16];
-		for (int i = 0; i < 16; i++)
+		astMulMathResult = new MulMathResult[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astMulMathResult[i] = new MulMathResult();
 		}
@@ -38,19 +38,23 @@ public class MulMatchMailInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bPlayerNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bPlayerNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPlayerNum; i++)
 		{
 			iRet = astMulMathResult[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bPlayerNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}
@@ -67,19 +71,23 @@ public class MulMatchMailInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bPlayerNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bPlayerNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPlayerNum; i++)
 		{
 			iRet = astMulMathResult[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bPlayerNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}

@@ -8,7 +8,6 @@ public class PlayerBaseInfo
 	public byte bBuyEnergyRemainNum;
 	public byte bFreeSilverLotteryLeft;
 	public byte bNobleRefreshCDNum;
-	public byte bOptionFlagLen;
 	public byte bRecvEnergyRemainNum;
 	public byte bSingleGameBonusTaskExpRatio;
 	public byte bSingleGameBonusTaskScoreRatio;
@@ -54,6 +53,7 @@ public class PlayerBaseInfo
 	public DStationInfo stStationInfo;
 	public VehicleExchangeInfo stVehicleExchangeInfo;
 	public PlayerVisibleBaseInfo stVisibleInfo;
+	public byte bOptionFlagLen;
 	public byte[] szOptionFlag;
 	public ulong ullDriftCarPoolExp;
 
@@ -168,12 +168,6 @@ public class PlayerBaseInfo
 		}
 
 		iRet = destBuf.writeUInt8(bNobleRefreshCDNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bOptionFlagLen);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -449,30 +443,19 @@ public class PlayerBaseInfo
 			return iRet;
 		}
 
+		iRet = destBuf.writeUInt8(bOptionFlagLen);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			int countInfoOff = destBuf.getUsedSize();
-			iRet = destBuf.reserve(4);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			int iBegin = destBuf.getUsedSize();
-			int iCount = TdrTypeUtil.cstrlen(szOptionFlag);
-			if (iCount >= 32)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-			}
-			iRet = destBuf.writeCString(szOptionFlag, iCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRet = destBuf.writeUInt8((byte)0);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			return iRet;
+		}
+
+		if (32 < bOptionFlagLen)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bOptionFlagLen; i++)
+		{
+			iRet = destBuf.writeUInt8(szOptionFlag[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
@@ -512,12 +495,6 @@ public class PlayerBaseInfo
 		}
 
 		iRet = srcBuf.readUInt8(ref bNobleRefreshCDNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bOptionFlagLen);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -797,41 +774,22 @@ public class PlayerBaseInfo
 			return iRet;
 		}
 
+		iRet = srcBuf.readUInt8(ref bOptionFlagLen);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint szUsedSize = 0;
-			iRet = srcBuf.readUInt32(ref szUsedSize);
+			return iRet;
+		}
+
+		if (32 < bOptionFlagLen)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bOptionFlagLen; i++)
+		{
+			iRet = srcBuf.readUInt8(ref szOptionFlag[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
-			}
-			if ((int)szUsedSize > srcBuf.getLeftSize())
-			{
-				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
-			}
-			if (szUsedSize > 32)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-			}
-			if (szUsedSize < 1)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
-			}
-			if (szOptionFlag == null || szOptionFlag.Length < 32)
-			{
-				szOptionFlag = new byte[32];
-			}
-			iRet = srcBuf.readCString(ref szOptionFlag, (int)szUsedSize);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			if (szOptionFlag[szUsedSize - 1] != (byte)0)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-			}
-			if (szUsedSize != TdrTypeUtil.cstrlen(szOptionFlag) + 1)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
 			}
 		}
 

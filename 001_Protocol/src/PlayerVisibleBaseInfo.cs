@@ -422,30 +422,9 @@ public class PlayerVisibleBaseInfo
 			}
 		}
 
+		for (int i = 0; i < 32; i++)
 		{
-			int countInfoOff = destBuf.getUsedSize();
-			iRet = destBuf.reserve(4);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			int iBegin = destBuf.getUsedSize();
-			int iCount = TdrTypeUtil.cstrlen(szPrivacyFlag);
-			if (iCount >= 32)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-			}
-			iRet = destBuf.writeCString(szPrivacyFlag, iCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRet = destBuf.writeUInt8((byte)0);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			iRet = destBuf.writeUInt8(szPrivacyFlag[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
@@ -800,41 +779,12 @@ public class PlayerVisibleBaseInfo
 			}
 		}
 
+		for (int i = 0; i < 32; i++)
 		{
-			uint szUsedSize = 0;
-			iRet = srcBuf.readUInt32(ref szUsedSize);
+			iRet = srcBuf.readUInt8(ref szPrivacyFlag[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
-			}
-			if ((int)szUsedSize > srcBuf.getLeftSize())
-			{
-				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
-			}
-			if (szUsedSize > 32)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-			}
-			if (szUsedSize < 1)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
-			}
-			if (szPrivacyFlag == null || szPrivacyFlag.Length < 32)
-			{
-				szPrivacyFlag = new byte[32];
-			}
-			iRet = srcBuf.readCString(ref szPrivacyFlag, (int)szUsedSize);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			if (szPrivacyFlag[szUsedSize - 1] != (byte)0)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-			}
-			if (szUsedSize != TdrTypeUtil.cstrlen(szPrivacyFlag) + 1)
-			{
-				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
 			}
 		}
 

@@ -5,15 +5,15 @@ namespace Protocol
 /// <summary>Protocol record RacerInfo.</summary>
 public class RacerInfo
 {
+	public byte bSkillInfoNum;
 	public RacerSkillInfo[] astRacerSkillInfo;
 	public byte bLevel;
-	public byte bSkillInfoNum;
 	public uint dwID;
 
 	public RacerInfo()
 	{
-		astRacerSkillInfo = new RacerSkillInfo[16];
-		for (int i = 0; i < 16; i++)
+		astRacerSkillInfo = new RacerSkillInfo[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astRacerSkillInfo[i] = new RacerSkillInfo();
 		}
@@ -40,7 +40,17 @@ public class RacerInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bSkillInfoNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillInfoNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillInfoNum; i++)
 		{
 			iRet = astRacerSkillInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -50,12 +60,6 @@ public class RacerInfo
 		}
 
 		iRet = destBuf.writeUInt8(bLevel);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bSkillInfoNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -81,7 +85,17 @@ public class RacerInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bSkillInfoNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillInfoNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillInfoNum; i++)
 		{
 			iRet = astRacerSkillInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -91,12 +105,6 @@ public class RacerInfo
 		}
 
 		iRet = srcBuf.readUInt8(ref bLevel);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bSkillInfoNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -5,14 +5,14 @@ namespace Protocol
 /// <summary>Protocol record SkillResult.</summary>
 public class SkillResult
 {
-	public SkillEffect[] astSkillEffect;
 	public byte bEffectNum;
+	public SkillEffect[] astSkillEffect;
 	public uint dwSkillID;
 
 	public SkillResult()
 	{
-		astSkillEffect = new SkillEffect[16];
-		for (int i = 0; i < 16; i++)
+		astSkillEffect = new SkillEffect[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astSkillEffect[i] = new SkillEffect();
 		}
@@ -39,19 +39,23 @@ public class SkillResult
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bEffectNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bEffectNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bEffectNum; i++)
 		{
 			iRet = astSkillEffect[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bEffectNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwSkillID);
@@ -74,19 +78,23 @@ public class SkillResult
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bEffectNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bEffectNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bEffectNum; i++)
 		{
 			iRet = astSkillEffect[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bEffectNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwSkillID);

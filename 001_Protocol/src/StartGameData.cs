@@ -5,7 +5,9 @@ namespace Protocol
 /// <summary>Protocol record StartGameData.</summary>
 public class StartGameData
 {
+	public byte bJewelStoneBoxNum;
 	public uint[] JewelStoneCheckPoint;
+	public byte bVehicleFragBoxNum;
 	public uint[] VehicleFragCheckPoint;
 	public byte bVehicleSkillNum;
 	public VehicleSkill[] astVehicleSkill;
@@ -17,8 +19,6 @@ public class StartGameData
 	public byte bHasStationStartParam;
 	public byte bHasTCarParam;
 	public byte bHasThemeTrackInfo;
-	public byte bJewelStoneBoxNum;
-	public byte bVehicleFragBoxNum;
 	public uint dwEmergencyGasGoldPrice;
 	public uint dwEmergencyGasTrophyPrice;
 	public uint dwFuncFlag;
@@ -151,7 +151,17 @@ public class StartGameData
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = destBuf.writeUInt8(bJewelStoneBoxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bJewelStoneBoxNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bJewelStoneBoxNum; i++)
 		{
 			iRet = destBuf.writeUInt32(JewelStoneCheckPoint[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -160,7 +170,17 @@ public class StartGameData
 			}
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = destBuf.writeUInt8(bVehicleFragBoxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bVehicleFragBoxNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bVehicleFragBoxNum; i++)
 		{
 			iRet = destBuf.writeUInt32(VehicleFragCheckPoint[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -231,18 +251,6 @@ public class StartGameData
 		}
 
 		iRet = destBuf.writeUInt8(bHasThemeTrackInfo);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bJewelStoneBoxNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bVehicleFragBoxNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -388,7 +396,17 @@ public class StartGameData
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = srcBuf.readUInt8(ref bJewelStoneBoxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bJewelStoneBoxNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bJewelStoneBoxNum; i++)
 		{
 			iRet = srcBuf.readUInt32(ref JewelStoneCheckPoint[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -397,7 +415,17 @@ public class StartGameData
 			}
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = srcBuf.readUInt8(ref bVehicleFragBoxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bVehicleFragBoxNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bVehicleFragBoxNum; i++)
 		{
 			iRet = srcBuf.readUInt32(ref VehicleFragCheckPoint[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -468,18 +496,6 @@ public class StartGameData
 		}
 
 		iRet = srcBuf.readUInt8(ref bHasThemeTrackInfo);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bJewelStoneBoxNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bVehicleFragBoxNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -5,8 +5,8 @@ namespace Protocol
 /// <summary>Protocol record StationStat.</summary>
 public class StationStat
 {
-	public uint[] StationParam;
 	public byte bParamNum;
+	public uint[] StationParam;
 	public ushort wDropGemNum;
 	public ushort wDropN2ONum;
 	public ushort wPickGemNum;
@@ -37,19 +37,23 @@ public class StationStat
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = destBuf.writeUInt8(bParamNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bParamNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bParamNum; i++)
 		{
 			iRet = destBuf.writeUInt32(StationParam[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bParamNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt16(wDropGemNum);
@@ -84,19 +88,23 @@ public class StationStat
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = srcBuf.readUInt8(ref bParamNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bParamNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bParamNum; i++)
 		{
 			iRet = srcBuf.readUInt32(ref StationParam[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bParamNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt16(ref wDropGemNum);

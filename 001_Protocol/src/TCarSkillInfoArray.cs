@@ -5,13 +5,13 @@ namespace Protocol
 /// <summary>Protocol record TCarSkillInfoArray.</summary>
 public class TCarSkillInfoArray
 {
-	public TCarOneSkillInfo[] astTCarSkillInfo;
 	public byte bSkillNum;
+	public TCarOneSkillInfo[] astTCarSkillInfo;
 
 	public TCarSkillInfoArray()
 	{
-		astTCarSkillInfo = new TCarOneSkillInfo[16];
-		for (int i = 0; i < 16; i++)
+		astTCarSkillInfo = new TCarOneSkillInfo[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astTCarSkillInfo[i] = new TCarOneSkillInfo();
 		}
@@ -38,19 +38,23 @@ public class TCarSkillInfoArray
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillNum; i++)
 		{
 			iRet = astTCarSkillInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bSkillNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}
@@ -67,19 +71,23 @@ public class TCarSkillInfoArray
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillNum; i++)
 		{
 			iRet = astTCarSkillInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bSkillNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}

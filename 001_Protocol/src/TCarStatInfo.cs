@@ -7,8 +7,8 @@ public class TCarStatInfo
 {
 	public byte bEnergyNum;
 	public uint[] EnergyValue;
-	public TCarSkillStatInfo[] astTCarSkillStatInfo;
 	public byte bSkillNum;
+	public TCarSkillStatInfo[] astTCarSkillStatInfo;
 	public uint dwAddTransformEnergyCnt;
 	public uint dwConsumeEnergy;
 	public uint dwDecEnergyTransTime;
@@ -24,8 +24,8 @@ public class TCarStatInfo
 	public TCarStatInfo()
 	{
 		EnergyValue = new uint[64];
-		astTCarSkillStatInfo = new TCarSkillStatInfo[16];
-		for (int i = 0; i < 16; i++)
+		astTCarSkillStatInfo = new TCarSkillStatInfo[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astTCarSkillStatInfo[i] = new TCarSkillStatInfo();
 		}
@@ -71,19 +71,23 @@ public class TCarStatInfo
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillNum; i++)
 		{
 			iRet = astTCarSkillStatInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bSkillNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwAddTransformEnergyCnt);
@@ -185,19 +189,23 @@ public class TCarStatInfo
 			}
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bSkillNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bSkillNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bSkillNum; i++)
 		{
 			iRet = astTCarSkillStatInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bSkillNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwAddTransformEnergyCnt);

@@ -5,15 +5,15 @@ namespace Protocol
 /// <summary>Protocol record VehicleChangePowerArray.</summary>
 public class VehicleChangePowerArray
 {
+	public ushort wPowerLvlNum;
 	public VehicleOnePowerLvl[] astVehiclePowerLvlCfg;
 	public uint dwVersion;
 	public DataVersion stClientVersion;
-	public ushort wPowerLvlNum;
 
 	public VehicleChangePowerArray()
 	{
-		astVehiclePowerLvlCfg = new VehicleOnePowerLvl[16];
-		for (int i = 0; i < 16; i++)
+		astVehiclePowerLvlCfg = new VehicleOnePowerLvl[64];
+		for (int i = 0; i < 64; i++)
 		{
 			astVehiclePowerLvlCfg[i] = new VehicleOnePowerLvl();
 		}
@@ -46,7 +46,17 @@ public class VehicleChangePowerArray
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt16(wPowerLvlNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < wPowerLvlNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < wPowerLvlNum; i++)
 		{
 			iRet = astVehiclePowerLvlCfg[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -66,12 +76,6 @@ public class VehicleChangePowerArray
 		{
 			return iRet;
 		}
-
-		iRet = destBuf.writeUInt16(wPowerLvlNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
 		return iRet;
 	}
 
@@ -87,7 +91,17 @@ public class VehicleChangePowerArray
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt16(ref wPowerLvlNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < wPowerLvlNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < wPowerLvlNum; i++)
 		{
 			iRet = astVehiclePowerLvlCfg[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -103,12 +117,6 @@ public class VehicleChangePowerArray
 		}
 
 		iRet = stClientVersion.unpack(ref srcBuf, cutVer);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt16(ref wPowerLvlNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -5,11 +5,11 @@ namespace Protocol
 /// <summary>Protocol record VehiclePhyParam.</summary>
 public class VehiclePhyParam
 {
+	public byte bScoreTypeNum;
 	public int[] ScoreDelta;
 	public uint[] ScoreRatio;
 	public byte bAccelerationCurveID;
 	public byte bCarType;
-	public byte bScoreTypeNum;
 	public byte bWinAccelCurveID;
 	public uint dwAccelCoef;
 	public uint dwBigBoostTime;
@@ -85,7 +85,17 @@ public class VehiclePhyParam
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = destBuf.writeUInt8(bScoreTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bScoreTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bScoreTypeNum; i++)
 		{
 			iRet = destBuf.writeUInt32((uint)(ScoreDelta[i]));
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -94,7 +104,11 @@ public class VehiclePhyParam
 			}
 		}
 
-		for (int i = 0; i < 64; i++)
+		if (64 < bScoreTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bScoreTypeNum; i++)
 		{
 			iRet = destBuf.writeUInt32(ScoreRatio[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -110,12 +124,6 @@ public class VehiclePhyParam
 		}
 
 		iRet = destBuf.writeUInt8(bCarType);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bScoreTypeNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -417,7 +425,17 @@ public class VehiclePhyParam
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = srcBuf.readUInt8(ref bScoreTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bScoreTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bScoreTypeNum; i++)
 		{
 			{
 				uint tmpItem = 0;
@@ -430,7 +448,11 @@ public class VehiclePhyParam
 			}
 		}
 
-		for (int i = 0; i < 64; i++)
+		if (64 < bScoreTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bScoreTypeNum; i++)
 		{
 			iRet = srcBuf.readUInt32(ref ScoreRatio[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -446,12 +468,6 @@ public class VehiclePhyParam
 		}
 
 		iRet = srcBuf.readUInt8(ref bCarType);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bScoreTypeNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

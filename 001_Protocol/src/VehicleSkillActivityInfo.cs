@@ -5,15 +5,15 @@ namespace Protocol
 /// <summary>Protocol record VehicleSkillActivityInfo.</summary>
 public class VehicleSkillActivityInfo
 {
-	public ActivityVehicleSkillInfo[] astActivityVehicleSkillInfo;
 	public byte bVehicleNum;
+	public ActivityVehicleSkillInfo[] astActivityVehicleSkillInfo;
 	public uint dwBeginDateTime;
 	public uint dwEndDateTime;
 
 	public VehicleSkillActivityInfo()
 	{
-		astActivityVehicleSkillInfo = new ActivityVehicleSkillInfo[16];
-		for (int i = 0; i < 16; i++)
+		astActivityVehicleSkillInfo = new ActivityVehicleSkillInfo[32];
+		for (int i = 0; i < 32; i++)
 		{
 			astActivityVehicleSkillInfo[i] = new ActivityVehicleSkillInfo();
 		}
@@ -40,19 +40,23 @@ public class VehicleSkillActivityInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bVehicleNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bVehicleNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bVehicleNum; i++)
 		{
 			iRet = astActivityVehicleSkillInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bVehicleNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwBeginDateTime);
@@ -81,19 +85,23 @@ public class VehicleSkillActivityInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bVehicleNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (32 < bVehicleNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bVehicleNum; i++)
 		{
 			iRet = astActivityVehicleSkillInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bVehicleNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwBeginDateTime);

@@ -5,8 +5,8 @@ namespace Protocol
 /// <summary>Protocol record WorldDomainListInfo.</summary>
 public class WorldDomainListInfo
 {
-	public WorldIDTypeDomainListInfo[] astWorldIDTypeDomainListInfo;
 	public byte bIDTypeNum;
+	public WorldIDTypeDomainListInfo[] astWorldIDTypeDomainListInfo;
 
 	public WorldDomainListInfo()
 	{
@@ -38,19 +38,23 @@ public class WorldDomainListInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 8; i++)
+		iRet = destBuf.writeUInt8(bIDTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (8 < bIDTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bIDTypeNum; i++)
 		{
 			iRet = astWorldIDTypeDomainListInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bIDTypeNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}
@@ -67,19 +71,23 @@ public class WorldDomainListInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 8; i++)
+		iRet = srcBuf.readUInt8(ref bIDTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (8 < bIDTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bIDTypeNum; i++)
 		{
 			iRet = astWorldIDTypeDomainListInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bIDTypeNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 		return iRet;
 	}

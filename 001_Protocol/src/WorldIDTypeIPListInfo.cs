@@ -5,9 +5,9 @@ namespace Protocol
 /// <summary>Protocol record WorldIDTypeIPListInfo.</summary>
 public class WorldIDTypeIPListInfo
 {
+	public byte bNetworkTypeNum;
 	public IPAddrArray[] astNetworkIPArray;
 	public byte bIDType;
-	public byte bNetworkTypeNum;
 
 	public WorldIDTypeIPListInfo()
 	{
@@ -39,7 +39,17 @@ public class WorldIDTypeIPListInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 4; i++)
+		iRet = destBuf.writeUInt8(bNetworkTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (4 < bNetworkTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bNetworkTypeNum; i++)
 		{
 			iRet = astNetworkIPArray[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -49,12 +59,6 @@ public class WorldIDTypeIPListInfo
 		}
 
 		iRet = destBuf.writeUInt8(bIDType);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = destBuf.writeUInt8(bNetworkTypeNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -74,7 +78,17 @@ public class WorldIDTypeIPListInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 4; i++)
+		iRet = srcBuf.readUInt8(ref bNetworkTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (4 < bNetworkTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bNetworkTypeNum; i++)
 		{
 			iRet = astNetworkIPArray[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -84,12 +98,6 @@ public class WorldIDTypeIPListInfo
 		}
 
 		iRet = srcBuf.readUInt8(ref bIDType);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		iRet = srcBuf.readUInt8(ref bNetworkTypeNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -5,8 +5,8 @@ namespace Protocol
 /// <summary>Protocol record WorldIPListInfo.</summary>
 public class WorldIPListInfo
 {
-	public WorldIDTypeIPListInfo[] astWorldIDTypeIPListInfo;
 	public byte bIDTypeNum;
+	public WorldIDTypeIPListInfo[] astWorldIDTypeIPListInfo;
 	public byte[] szName;
 
 	public WorldIPListInfo()
@@ -40,19 +40,23 @@ public class WorldIPListInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 8; i++)
+		iRet = destBuf.writeUInt8(bIDTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (8 < bIDTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bIDTypeNum; i++)
 		{
 			iRet = astWorldIDTypeIPListInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bIDTypeNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		{
@@ -99,19 +103,23 @@ public class WorldIPListInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 8; i++)
+		iRet = srcBuf.readUInt8(ref bIDTypeNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (8 < bIDTypeNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bIDTypeNum; i++)
 		{
 			iRet = astWorldIDTypeIPListInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bIDTypeNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		{

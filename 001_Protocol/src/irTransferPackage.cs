@@ -5,8 +5,8 @@ namespace Protocol
 /// <summary>Protocol record irTransferPackage.</summary>
 public class irTransferPackage
 {
-	public uint[] LastReceivedTimeArray;
 	public byte bPlayersNum;
+	public uint[] LastReceivedTimeArray;
 	public uint dwTimeStamp;
 	public int iPosX;
 	public int iPosY;
@@ -41,19 +41,23 @@ public class irTransferPackage
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = destBuf.writeUInt8(bPlayersNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bPlayersNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPlayersNum; i++)
 		{
 			iRet = destBuf.writeUInt32(LastReceivedTimeArray[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bPlayersNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt32(dwTimeStamp);
@@ -112,19 +116,23 @@ public class irTransferPackage
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		iRet = srcBuf.readUInt8(ref bPlayersNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < bPlayersNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bPlayersNum; i++)
 		{
 			iRet = srcBuf.readUInt32(ref LastReceivedTimeArray[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bPlayersNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt32(ref dwTimeStamp);

@@ -16,20 +16,17 @@ namespace UnityEngine
         private static float s_UnscaledDeltaTime;
         private static float s_FixedTime;
         private static float s_SavedDeltaTime;
-        private static float s_LevelLoadTime;
         private static int s_FrameCount;
         private static float s_TimeScale = 1f;
 
         public static float time { get { return s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
         public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-        public static float smoothDeltaTime { get { return s_DeltaTime; } }
         public static float fixedTime { get { return s_FixedTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get { return s_FrameCount; } }
         public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
-        public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
 
         public static float timeScale
         {
@@ -59,8 +56,6 @@ namespace UnityEngine
         }
 
         internal static void EndFixedStep() { s_DeltaTime = s_SavedDeltaTime; }
-
-        internal static void LevelLoaded() { s_LevelLoadTime = s_Time; }
     }
 
     public enum RuntimePlatform
@@ -137,11 +132,7 @@ namespace UnityEngine
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
-        public static string openedURL { get; private set; }
 
         public static NetworkReachability internetReachability
         {
@@ -179,13 +170,9 @@ namespace UnityEngine
 
         public static string loadedLevelName { get { return s_LoadedLevelName; } }
         public static int loadedLevel { get { return s_LoadedLevel; } }
-        public static bool isLoadingLevel { get { return s_Pending != null; } }
 
         public static void LoadLevel(string name) { Request(name, -1, false); }
         public static void LoadLevel(int index) { Request(null, index, false); }
-        public static void LoadLevelAdditive(string name) { Request(name, -1, true); }
-        public static void LoadLevelAdditive(int index) { Request(null, index, true); }
-        public static AsyncOperation LoadLevelAsync(string name) { return Request(name, -1, false).Operation; }
         public static AsyncOperation LoadLevelAsync(int index) { return Request(null, index, false).Operation; }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Request(name, -1, true).Operation; }
         public static AsyncOperation LoadLevelAdditiveAsync(int index) { return Request(null, index, true).Operation; }
@@ -209,22 +196,18 @@ namespace UnityEngine
             s_LoadedLevelName = level.Name;
             s_LoadedLevel = level.Index;
             level.Operation.m_IsDone = true;
-            Time.LevelLoaded();
         }
 
         public static void Quit() { s_QuitRequested = true; }
 
         public static void OpenURL(string url)
         {
-            openedURL = url;
             Debug.Log("OpenURL: " + url);
         }
 
         public static void CaptureScreenshot(string filename) { Debug.Log("CaptureScreenshot: " + filename + " (nothing is rendered)"); }
-        public static void CaptureScreenshot(string filename, int superSize) { CaptureScreenshot(filename); }
 
         public static void RegisterLogCallback(LogCallback handler) { s_LogCallback = handler; }
-        public static void RegisterLogCallbackThreaded(LogCallback handler) { s_LogCallback = handler; }
     }
 
     public enum ScreenOrientation
@@ -242,23 +225,17 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static bool fullScreen { get; set; } = true;
-        public static float dpi { get; set; } = 160f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
         public static bool autorotateToPortrait { get; set; }
         public static bool autorotateToPortraitUpsideDown { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; } = true;
         public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static int sleepTimeout { get; set; }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
-
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { SetResolution(width, height, fullscreen); }
     }
 
     public static class SystemInfo
@@ -266,25 +243,8 @@ namespace UnityEngine
         public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
         public static int graphicsMemorySize { get { return 0; } }
         public static string graphicsDeviceName { get { return "Null Device"; } }
-        public static string graphicsDeviceVendor { get { return string.Empty; } }
         public static string graphicsDeviceVersion { get { return "NULL 1.0 [stand-in: nothing is rendered]"; } }
         public static string deviceModel { get { return Environment.MachineName; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static string processorType { get { return System.Runtime.InteropServices.RuntimeInformation.ProcessArchitecture.ToString(); } }
-
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                using (System.Security.Cryptography.SHA1 sha = System.Security.Cryptography.SHA1.Create())
-                {
-                    byte[] h = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
-                    return BitConverter.ToString(h).Replace("-", string.Empty).ToLowerInvariant();
-                }
-            }
-        }
     }
 
     public static class PlayerPrefs
@@ -302,7 +262,6 @@ namespace UnityEngine
             return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
             object v;
@@ -318,20 +277,11 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
         public static void DeleteKey(string key) { s_Values.Remove(key); }
-        public static void DeleteAll() { s_Values.Clear(); }
         public static void Save() { }
     }
 
     public static class Debug
     {
-        public static bool isDebugBuild
-        {
-#if DEBUG
-            get { return true; }
-#else
-            get { return false; }
-#endif
-        }
 
         private static void Write(LogType type, object message)
         {
@@ -347,40 +297,30 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-        public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 
     public class UnityException : Exception
     {
-        public UnityException() : base("A Unity Runtime error occurred!") { }
         public UnityException(string message) : base(message) { }
-        public UnityException(string message, Exception innerException) : base(message, innerException) { }
     }
 
     public class MissingReferenceException : Exception
     {
-        public MissingReferenceException() { }
         public MissingReferenceException(string message) : base(message) { }
     }
 
     public static class Profiler
     {
-        public static bool enabled { get; set; }
         public static uint usedHeapSize { get { return (uint)Math.Min(GC.GetTotalMemory(false), uint.MaxValue); } }
         public static int GetRuntimeMemorySize(Object o) { return (object)o == null ? 0 : o.RuntimeMemorySize; }
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
     }
 }

@@ -210,7 +210,6 @@ namespace UnityEngine
             go.m_ActiveSelf = src.m_ActiveSelf;
             go.m_Tag = src.m_Tag;
             go.m_Layer = src.m_Layer;
-            go.isStatic = src.isStatic;
             created.Add(go);
             map[src] = go;
             Transform st = src.transform, t = go.transform;

@@ -3,13 +3,12 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-    // Record SliverCoinUseInfo, nested in protocol messages.
-    public class SliverCoinUseInfo
+    // Record JewelLvlWithAttriNumCfg, nested in protocol messages.
+    public class JewelLvlWithAttriNumCfg
     {
-        public uint dwUseValue;
-        public uint dwRemainValue;
+        public byte bOwnAttriNum;
 
-        public SliverCoinUseInfo()
+        public JewelLvlWithAttriNumCfg()
         {
         }
 
@@ -19,8 +18,7 @@ namespace Protocol
         public TdrError.ErrorType construct()
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            dwUseValue = 0;
-            dwRemainValue = 0;
+            bOwnAttriNum = 0;
             return ret;
         }
 
@@ -30,11 +28,7 @@ namespace Protocol
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
-                ret = destBuf.writeUInt32(dwUseValue);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = destBuf.writeUInt32(dwRemainValue);
+                ret = destBuf.writeUInt8(bOwnAttriNum);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;
@@ -46,11 +40,7 @@ namespace Protocol
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
-                ret = srcBuf.readUInt32(ref dwUseValue);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = srcBuf.readUInt32(ref dwRemainValue);
+                ret = srcBuf.readUInt8(ref bOwnAttriNum);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;
