@@ -1,61 +1,82 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-    // Record AddInGameFriendInfo, nested in protocol messages.
-    public class AddInGameFriendInfo
-    {
-        public byte bType;
-        public AddInGameFriendInfoInfo stInfo;
+/// <summary>Protocol record AddInGameFriendInfo.</summary>
+public class AddInGameFriendInfo
+{
+	public byte bType;
+	public AddInGameFriendData stInfo;
 
-        public AddInGameFriendInfo()
-        {
-            stInfo = new AddInGameFriendInfoInfo();
-        }
+	public AddInGameFriendInfo()
+	{
+		stInfo = new AddInGameFriendData();
+	}
 
-        public static readonly uint BASEVERSION = 1;
-        public static readonly uint CURRVERSION = 714;
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
 
-        public TdrError.ErrorType construct()
-        {
-            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            bType = 0;
-            ret = stInfo.construct();
-            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            return ret;
-        }
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		iRet = stInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
 
-        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
-        {
-            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
-            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
-            {
-                ret = destBuf.writeUInt8(bType);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = stInfo.pack(ref destBuf, cutVer);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            return ret;
-        }
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
 
-        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
-        {
-            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
-            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
-            {
-                ret = srcBuf.readUInt8(ref bType);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = stInfo.unpack(ref srcBuf, cutVer);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            return ret;
-        }
-    }
+		iRet = destBuf.writeUInt8(bType);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stInfo.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bType);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stInfo.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+}
 }

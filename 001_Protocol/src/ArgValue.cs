@@ -1,4 +1,3 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace Protocol
@@ -48,13 +47,13 @@ public class ArgValue
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32(BitConverter.SingleToUInt32Bits(fFloatValue));
+		iRet = destBuf.writeFloat(fFloatValue);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iIntValue));
+		iRet = destBuf.writeInt32(iIntValue);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -86,24 +85,16 @@ public class ArgValue
 			return iRet;
 		}
 
+		iRet = srcBuf.readFloat(ref fFloatValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpfFloatValue = 0;
-			iRet = srcBuf.readUInt32(ref tmpfFloatValue);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			fFloatValue = BitConverter.UInt32BitsToSingle(tmpfFloatValue);
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iIntValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiIntValue = 0;
-			iRet = srcBuf.readUInt32(ref tmpiIntValue);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iIntValue = (int)tmpiIntValue;
+			return iRet;
 		}
 
 		iRet = stStringValue.unpack(ref srcBuf, cutVer);

@@ -13,7 +13,7 @@ public class AwardStageInfo
 
 	public AwardStageInfo()
 	{
-		EnterAwardStageCondArray = new int[64];
+		EnterAwardStageCondArray = new int[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -43,13 +43,13 @@ public class AwardStageInfo
 			return iRet;
 		}
 
-		if (64 < bEnterAwardStageCondNum)
+		if (128 < bEnterAwardStageCondNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < bEnterAwardStageCondNum; i++)
 		{
-			iRet = destBuf.writeUInt32((uint)(EnterAwardStageCondArray[i]));
+			iRet = destBuf.writeInt32(EnterAwardStageCondArray[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
@@ -94,20 +94,16 @@ public class AwardStageInfo
 			return iRet;
 		}
 
-		if (64 < bEnterAwardStageCondNum)
+		if (128 < bEnterAwardStageCondNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < bEnterAwardStageCondNum; i++)
 		{
+			iRet = srcBuf.readInt32(ref EnterAwardStageCondArray[i]);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
-				uint tmpItem = 0;
-				iRet = srcBuf.readUInt32(ref tmpItem);
-				if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-				{
-					return iRet;
-				}
-				EnterAwardStageCondArray[i] = (int)tmpItem;
+				return iRet;
 			}
 		}
 

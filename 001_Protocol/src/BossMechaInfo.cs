@@ -80,43 +80,43 @@ public class BossMechaInfo
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iAcceleration));
+		iRet = destBuf.writeInt32(iAcceleration);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iMaxDelayTime));
+		iRet = destBuf.writeInt32(iMaxDelayTime);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iScore));
+		iRet = destBuf.writeInt32(iScore);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iShootStateTime));
+		iRet = destBuf.writeInt32(iShootStateTime);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iShootTime));
+		iRet = destBuf.writeInt32(iShootTime);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSpeed));
+		iRet = destBuf.writeInt32(iSpeed);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iWeapon));
+		iRet = destBuf.writeInt32(iWeapon);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -172,74 +172,46 @@ public class BossMechaInfo
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iAcceleration);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiAcceleration = 0;
-			iRet = srcBuf.readUInt32(ref tmpiAcceleration);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iAcceleration = (int)tmpiAcceleration;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iMaxDelayTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiMaxDelayTime = 0;
-			iRet = srcBuf.readUInt32(ref tmpiMaxDelayTime);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iMaxDelayTime = (int)tmpiMaxDelayTime;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiScore = 0;
-			iRet = srcBuf.readUInt32(ref tmpiScore);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iScore = (int)tmpiScore;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iShootStateTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiShootStateTime = 0;
-			iRet = srcBuf.readUInt32(ref tmpiShootStateTime);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iShootStateTime = (int)tmpiShootStateTime;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iShootTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiShootTime = 0;
-			iRet = srcBuf.readUInt32(ref tmpiShootTime);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iShootTime = (int)tmpiShootTime;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSpeed);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSpeed = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSpeed);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSpeed = (int)tmpiSpeed;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iWeapon);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiWeapon = 0;
-			iRet = srcBuf.readUInt32(ref tmpiWeapon);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iWeapon = (int)tmpiWeapon;
+			return iRet;
 		}
 		return iRet;
 	}

@@ -8,14 +8,14 @@ namespace Protocol
     {
         public uint dwVersion;
         public byte bType;
-        public DrawInfo stDrawInfo;
+        public LotteryDrawInfo stDrawInfo;
         public byte bVipLevel;
         public byte bIsFreeJewelLottery;
         public uint dwClientTotalRedDiamond;
 
         public CSReqDrawLotteryPara()
         {
-            stDrawInfo = new DrawInfo();
+            stDrawInfo = new LotteryDrawInfo();
         }
 
         public static readonly uint BASEVERSION = 1;

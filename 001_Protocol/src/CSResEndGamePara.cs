@@ -32,7 +32,7 @@ namespace Protocol
         public UpdatedAchievement stUpdatedAchievement;
         public byte bQQVipExpAward;
         public byte bLevelUpAwardNum;
-        public LevelUpAward[] astLevelUpAward;
+        public AwardInfo[] astLevelUpAward;
         public AwardInfo[] astVehicleFragBoxAward;
         public byte bHasTreasureBoxAward;
         public AwardInfo stTreasureBoxAward;
@@ -55,8 +55,8 @@ namespace Protocol
             astSweepTicketBoxAward = new AwardInfo[100];
             for (int i = 0; i < 100; i++) astSweepTicketBoxAward[i] = new AwardInfo();
             stUpdatedAchievement = new UpdatedAchievement();
-            astLevelUpAward = new LevelUpAward[10];
-            for (int i = 0; i < 10; i++) astLevelUpAward[i] = new LevelUpAward();
+            astLevelUpAward = new AwardInfo[100];
+            for (int i = 0; i < 100; i++) astLevelUpAward[i] = new AwardInfo();
             astVehicleFragBoxAward = new AwardInfo[100];
             for (int i = 0; i < 100; i++) astVehicleFragBoxAward[i] = new AwardInfo();
             stTreasureBoxAward = new AwardInfo();
@@ -114,7 +114,7 @@ namespace Protocol
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             bQQVipExpAward = 0;
             bLevelUpAwardNum = 0;
-            for (int i = 0; i < 10; i++)
+            for (int i = 0; i < 100; i++)
             {
                 ret = astLevelUpAward[i].construct();
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
@@ -260,7 +260,7 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                if (10 < bLevelUpAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                if (100 < bLevelUpAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
                 for (int i = 0; i < (int)bLevelUpAwardNum; i++)
                 {
                     ret = astLevelUpAward[i].pack(ref destBuf, cutVer);
@@ -428,7 +428,7 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                if (10 < bLevelUpAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                if (100 < bLevelUpAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
                 for (int i = 0; i < (int)bLevelUpAwardNum; i++)
                 {
                     ret = astLevelUpAward[i].unpack(ref srcBuf, cutVer);

@@ -10,9 +10,9 @@ namespace Protocol
         public DataVersion stNewVersion;
         public byte bByIncrement;
         public ushort wAddNum;
-        public AddInfo[] astAddInfo;
+        public FriendDetailInfo[] astAddInfo;
         public ushort wUpdateNum;
-        public UpdateInfo[] astUpdateInfo;
+        public FriendDetailInfo[] astUpdateInfo;
         public ushort wDelNum;
         public uint[] DelUID;
         public uint dwTimeToClear;
@@ -29,10 +29,10 @@ namespace Protocol
         {
             stResultInfo = new PromptInfo();
             stNewVersion = new DataVersion();
-            astAddInfo = new AddInfo[32];
-            for (int i = 0; i < 32; i++) astAddInfo[i] = new AddInfo();
-            astUpdateInfo = new UpdateInfo[32];
-            for (int i = 0; i < 32; i++) astUpdateInfo[i] = new UpdateInfo();
+            astAddInfo = new FriendDetailInfo[32];
+            for (int i = 0; i < 32; i++) astAddInfo[i] = new FriendDetailInfo();
+            astUpdateInfo = new FriendDetailInfo[32];
+            for (int i = 0; i < 32; i++) astUpdateInfo[i] = new FriendDetailInfo();
             DelUID = new uint[100];
         }
 

@@ -10,15 +10,15 @@ namespace Protocol
         public uint dwCurVersion;
         public STJewelAttriPriceCfg stJewelAttriPriceCfg;
         public byte bAttriNum;
-        public JewelLvlWithAttriNumCfg[] astJewelLvlWithAttriNumCfg;
+        public STJewelLvlWithAttriNumCfg[] astJewelLvlWithAttriNumCfg;
         public byte bNeedUpdate;
 
         public CSResGetJewelAttriPriceCfgPara()
         {
             stResultInfo = new PromptInfo();
             stJewelAttriPriceCfg = new STJewelAttriPriceCfg();
-            astJewelLvlWithAttriNumCfg = new JewelLvlWithAttriNumCfg[100];
-            for (int i = 0; i < 100; i++) astJewelLvlWithAttriNumCfg[i] = new JewelLvlWithAttriNumCfg();
+            astJewelLvlWithAttriNumCfg = new STJewelLvlWithAttriNumCfg[100];
+            for (int i = 0; i < 100; i++) astJewelLvlWithAttriNumCfg[i] = new STJewelLvlWithAttriNumCfg();
         }
 
         public static readonly uint BASEVERSION = 191;

@@ -11,7 +11,7 @@ public class ChallBuyCfg
 
 	public ChallBuyCfg()
 	{
-		BuyCost = new int[64];
+		BuyCost = new int[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -41,13 +41,13 @@ public class ChallBuyCfg
 			return iRet;
 		}
 
-		if (64 < bBuyNum)
+		if (128 < bBuyNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < bBuyNum; i++)
 		{
-			iRet = destBuf.writeUInt32((uint)(BuyCost[i]));
+			iRet = destBuf.writeInt32(BuyCost[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
@@ -80,20 +80,16 @@ public class ChallBuyCfg
 			return iRet;
 		}
 
-		if (64 < bBuyNum)
+		if (128 < bBuyNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < bBuyNum; i++)
 		{
+			iRet = srcBuf.readInt32(ref BuyCost[i]);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
-				uint tmpItem = 0;
-				iRet = srcBuf.readUInt32(ref tmpItem);
-				if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-				{
-					return iRet;
-				}
-				BuyCost[i] = (int)tmpItem;
+				return iRet;
 			}
 		}
 

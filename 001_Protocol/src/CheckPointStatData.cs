@@ -102,9 +102,9 @@ public class CheckPointStatData
 
 	public CheckPointStatData()
 	{
-		ChaCounts = new uint[64];
-		PickGoldNum = new uint[64];
-		ScoreType = new uint[64];
+		ChaCounts = new uint[128];
+		PickGoldNum = new uint[128];
+		ScoreType = new uint[128];
 		astAddPowerEventCount = new AddPowerEventCount[64];
 		for (int i = 0; i < 64; i++)
 		{
@@ -188,7 +188,7 @@ public class CheckPointStatData
 			return iRet;
 		}
 
-		if (64 < bChaCountsLen)
+		if (128 < bChaCountsLen)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -207,7 +207,7 @@ public class CheckPointStatData
 			return iRet;
 		}
 
-		if (64 < bPickGoldNumLen)
+		if (128 < bPickGoldNumLen)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -226,7 +226,7 @@ public class CheckPointStatData
 			return iRet;
 		}
 
-		if (64 < bScoreTypeLen)
+		if (128 < bScoreTypeLen)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -587,19 +587,19 @@ public class CheckPointStatData
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iCPRaceJumpCount));
+		iRet = destBuf.writeInt32(iCPRaceJumpCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iCPRaceLeftCount));
+		iRet = destBuf.writeInt32(iCPRaceLeftCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iCPRaceRightCount));
+		iRet = destBuf.writeInt32(iCPRaceRightCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -829,7 +829,7 @@ public class CheckPointStatData
 			return iRet;
 		}
 
-		if (64 < bChaCountsLen)
+		if (128 < bChaCountsLen)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -848,7 +848,7 @@ public class CheckPointStatData
 			return iRet;
 		}
 
-		if (64 < bPickGoldNumLen)
+		if (128 < bPickGoldNumLen)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -867,7 +867,7 @@ public class CheckPointStatData
 			return iRet;
 		}
 
-		if (64 < bScoreTypeLen)
+		if (128 < bScoreTypeLen)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -1228,34 +1228,22 @@ public class CheckPointStatData
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iCPRaceJumpCount);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiCPRaceJumpCount = 0;
-			iRet = srcBuf.readUInt32(ref tmpiCPRaceJumpCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iCPRaceJumpCount = (int)tmpiCPRaceJumpCount;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iCPRaceLeftCount);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiCPRaceLeftCount = 0;
-			iRet = srcBuf.readUInt32(ref tmpiCPRaceLeftCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iCPRaceLeftCount = (int)tmpiCPRaceLeftCount;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iCPRaceRightCount);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiCPRaceRightCount = 0;
-			iRet = srcBuf.readUInt32(ref tmpiCPRaceRightCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iCPRaceRightCount = (int)tmpiCPRaceRightCount;
+			return iRet;
 		}
 
 		iRet = stBossBaseStatistics.unpack(ref srcBuf, cutVer);

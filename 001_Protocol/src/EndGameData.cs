@@ -157,7 +157,7 @@ public class EndGameData
 
 	public EndGameData()
 	{
-		FrontCollisionTimeInfo = new uint[64];
+		FrontCollisionTimeInfo = new uint[128];
 		astAwardStageStatInfo = new AwardStageStatInfo[32];
 		for (int i = 0; i < 32; i++)
 		{
@@ -270,7 +270,7 @@ public class EndGameData
 			return iRet;
 		}
 
-		if (64 < dwFrontCollisionNum)
+		if (128 < dwFrontCollisionNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -855,127 +855,127 @@ public class EndGameData
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iHijackTruckCount1));
+		iRet = destBuf.writeInt32(iHijackTruckCount1);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iHijackTruckCount2));
+		iRet = destBuf.writeInt32(iHijackTruckCount2);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iJumpUpMax));
+		iRet = destBuf.writeInt32(iJumpUpMax);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iJumpUpTotalTime));
+		iRet = destBuf.writeInt32(iJumpUpTotalTime);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRaceFCMin));
+		iRet = destBuf.writeInt32(iRaceFCMin);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRaceJumpCount));
+		iRet = destBuf.writeInt32(iRaceJumpCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRaceLeftCount));
+		iRet = destBuf.writeInt32(iRaceLeftCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRaceRightCount));
+		iRet = destBuf.writeInt32(iRaceRightCount);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRaceSpeedUpMax));
+		iRet = destBuf.writeInt32(iRaceSpeedUpMax);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRaceSpeedUpTime));
+		iRet = destBuf.writeInt32(iRaceSpeedUpTime);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecBOSS_Count1));
+		iRet = destBuf.writeInt32(iSecBOSS_Count1);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecBOSS_Count2));
+		iRet = destBuf.writeInt32(iSecBOSS_Count2);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecBOSS_MaxRange));
+		iRet = destBuf.writeInt32(iSecBOSS_MaxRange);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecBOSS_MinRange));
+		iRet = destBuf.writeInt32(iSecBOSS_MinRange);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecSR_Count1));
+		iRet = destBuf.writeInt32(iSecSR_Count1);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecSR_Count2));
+		iRet = destBuf.writeInt32(iSecSR_Count2);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecSR_MaxRange));
+		iRet = destBuf.writeInt32(iSecSR_MaxRange);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecSR_MinRange));
+		iRet = destBuf.writeInt32(iSecSR_MinRange);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSecSR_Score));
+		iRet = destBuf.writeInt32(iSecSR_Score);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSpeedDebuffMax));
+		iRet = destBuf.writeInt32(iSpeedDebuffMax);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iSpeedDebuffMin));
+		iRet = destBuf.writeInt32(iSpeedDebuffMin);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -1265,7 +1265,7 @@ public class EndGameData
 			return iRet;
 		}
 
-		if (64 < dwFrontCollisionNum)
+		if (128 < dwFrontCollisionNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -1850,214 +1850,130 @@ public class EndGameData
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iHijackTruckCount1);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiHijackTruckCount1 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiHijackTruckCount1);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iHijackTruckCount1 = (int)tmpiHijackTruckCount1;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iHijackTruckCount2);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiHijackTruckCount2 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiHijackTruckCount2);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iHijackTruckCount2 = (int)tmpiHijackTruckCount2;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iJumpUpMax);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiJumpUpMax = 0;
-			iRet = srcBuf.readUInt32(ref tmpiJumpUpMax);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iJumpUpMax = (int)tmpiJumpUpMax;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iJumpUpTotalTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiJumpUpTotalTime = 0;
-			iRet = srcBuf.readUInt32(ref tmpiJumpUpTotalTime);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iJumpUpTotalTime = (int)tmpiJumpUpTotalTime;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRaceFCMin);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRaceFCMin = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRaceFCMin);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRaceFCMin = (int)tmpiRaceFCMin;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRaceJumpCount);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRaceJumpCount = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRaceJumpCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRaceJumpCount = (int)tmpiRaceJumpCount;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRaceLeftCount);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRaceLeftCount = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRaceLeftCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRaceLeftCount = (int)tmpiRaceLeftCount;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRaceRightCount);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRaceRightCount = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRaceRightCount);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRaceRightCount = (int)tmpiRaceRightCount;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRaceSpeedUpMax);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRaceSpeedUpMax = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRaceSpeedUpMax);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRaceSpeedUpMax = (int)tmpiRaceSpeedUpMax;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRaceSpeedUpTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRaceSpeedUpTime = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRaceSpeedUpTime);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRaceSpeedUpTime = (int)tmpiRaceSpeedUpTime;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecBOSS_Count1);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecBOSS_Count1 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecBOSS_Count1);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecBOSS_Count1 = (int)tmpiSecBOSS_Count1;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecBOSS_Count2);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecBOSS_Count2 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecBOSS_Count2);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecBOSS_Count2 = (int)tmpiSecBOSS_Count2;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecBOSS_MaxRange);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecBOSS_MaxRange = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecBOSS_MaxRange);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecBOSS_MaxRange = (int)tmpiSecBOSS_MaxRange;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecBOSS_MinRange);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecBOSS_MinRange = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecBOSS_MinRange);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecBOSS_MinRange = (int)tmpiSecBOSS_MinRange;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecSR_Count1);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecSR_Count1 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecSR_Count1);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecSR_Count1 = (int)tmpiSecSR_Count1;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecSR_Count2);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecSR_Count2 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecSR_Count2);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecSR_Count2 = (int)tmpiSecSR_Count2;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecSR_MaxRange);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecSR_MaxRange = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecSR_MaxRange);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecSR_MaxRange = (int)tmpiSecSR_MaxRange;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecSR_MinRange);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecSR_MinRange = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecSR_MinRange);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecSR_MinRange = (int)tmpiSecSR_MinRange;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSecSR_Score);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSecSR_Score = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSecSR_Score);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSecSR_Score = (int)tmpiSecSR_Score;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSpeedDebuffMax);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSpeedDebuffMax = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSpeedDebuffMax);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSpeedDebuffMax = (int)tmpiSpeedDebuffMax;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iSpeedDebuffMin);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiSpeedDebuffMin = 0;
-			iRet = srcBuf.readUInt32(ref tmpiSpeedDebuffMin);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iSpeedDebuffMin = (int)tmpiSpeedDebuffMin;
+			return iRet;
 		}
 
 		iRet = stGameRelayInfo.unpack(ref srcBuf, cutVer);

@@ -33,13 +33,13 @@ public class FireBoxComInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = destBuf.writeUInt8((byte)(chCurBoxID));
+		iRet = destBuf.writeInt8(chCurBoxID);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt8((byte)(chNextBoxID));
+		iRet = destBuf.writeInt8(chNextBoxID);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -59,24 +59,16 @@ public class FireBoxComInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
+		iRet = srcBuf.readInt8(ref chCurBoxID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			byte tmpchCurBoxID = 0;
-			iRet = srcBuf.readUInt8(ref tmpchCurBoxID);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			chCurBoxID = (sbyte)tmpchCurBoxID;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt8(ref chNextBoxID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			byte tmpchNextBoxID = 0;
-			iRet = srcBuf.readUInt8(ref tmpchNextBoxID);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			chNextBoxID = (sbyte)tmpchNextBoxID;
+			return iRet;
 		}
 		return iRet;
 	}

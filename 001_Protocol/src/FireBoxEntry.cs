@@ -58,7 +58,7 @@ public class FireBoxEntry
 			}
 		}
 
-		iRet = destBuf.writeUInt8((byte)(chBoxID));
+		iRet = destBuf.writeInt8(chBoxID);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -97,14 +97,10 @@ public class FireBoxEntry
 			}
 		}
 
+		iRet = srcBuf.readInt8(ref chBoxID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			byte tmpchBoxID = 0;
-			iRet = srcBuf.readUInt8(ref tmpchBoxID);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			chBoxID = (sbyte)tmpchBoxID;
+			return iRet;
 		}
 		return iRet;
 	}

@@ -23,7 +23,7 @@ public class GiftInfo
 
 	public GiftInfo()
 	{
-		CtrlAwardItem = new uint[64];
+		CtrlAwardItem = new uint[128];
 		astBuyFlagInfo = new STBuyFlagInfo[32];
 		for (int i = 0; i < 32; i++)
 		{
@@ -68,7 +68,7 @@ public class GiftInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		for (int i = 0; i < 128; i++)
 		{
 			iRet = destBuf.writeUInt32(CtrlAwardItem[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -196,7 +196,7 @@ public class GiftInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		for (int i = 0; i < 128; i++)
 		{
 			iRet = srcBuf.readUInt32(ref CtrlAwardItem[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)

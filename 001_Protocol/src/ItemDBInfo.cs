@@ -53,7 +53,7 @@ public class ItemDBInfo
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iItemValue));
+		iRet = destBuf.writeInt32(iItemValue);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -91,14 +91,10 @@ public class ItemDBInfo
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iItemValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiItemValue = 0;
-			iRet = srcBuf.readUInt32(ref tmpiItemValue);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iItemValue = (int)tmpiItemValue;
+			return iRet;
 		}
 		return iRet;
 	}

@@ -39,7 +39,7 @@ public class ItemValue
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iItemValue));
+		iRet = destBuf.writeInt32(iItemValue);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -65,14 +65,10 @@ public class ItemValue
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iItemValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiItemValue = 0;
-			iRet = srcBuf.readUInt32(ref tmpiItemValue);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iItemValue = (int)tmpiItemValue;
+			return iRet;
 		}
 		return iRet;
 	}

@@ -48,19 +48,19 @@ public class ItemValueInfo
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iExtraPara1));
+		iRet = destBuf.writeInt32(iExtraPara1);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iExtraPara2));
+		iRet = destBuf.writeInt32(iExtraPara2);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iItemValue));
+		iRet = destBuf.writeInt32(iItemValue);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -92,34 +92,22 @@ public class ItemValueInfo
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iExtraPara1);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiExtraPara1 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiExtraPara1);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iExtraPara1 = (int)tmpiExtraPara1;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iExtraPara2);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiExtraPara2 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiExtraPara2);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iExtraPara2 = (int)tmpiExtraPara2;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iItemValue);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiItemValue = 0;
-			iRet = srcBuf.readUInt32(ref tmpiItemValue);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iItemValue = (int)tmpiItemValue;
+			return iRet;
 		}
 		return iRet;
 	}

@@ -10,13 +10,13 @@ namespace Protocol
         public uint dwCurVersion;
         public STJewelAttriPriceCfg stJewelAttriPriceCfg;
         public byte bAttriNum;
-        public JewelLvlWithAttriNumCfg[] astJewelLvlWithAttriNumCfg;
+        public STJewelLvlWithAttriNumCfg[] astJewelLvlWithAttriNumCfg;
 
         public JewelAttriPriceCfg()
         {
             stJewelAttriPriceCfg = new STJewelAttriPriceCfg();
-            astJewelLvlWithAttriNumCfg = new JewelLvlWithAttriNumCfg[100];
-            for (int i = 0; i < 100; i++) astJewelLvlWithAttriNumCfg[i] = new JewelLvlWithAttriNumCfg();
+            astJewelLvlWithAttriNumCfg = new STJewelLvlWithAttriNumCfg[100];
+            for (int i = 0; i < 100; i++) astJewelLvlWithAttriNumCfg[i] = new STJewelLvlWithAttriNumCfg();
         }
 
         public static readonly uint BASEVERSION = 1;

@@ -1,4 +1,3 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace Protocol
@@ -34,13 +33,13 @@ public class LBSLocation
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = destBuf.writeUInt64(BitConverter.DoubleToUInt64Bits(dLatitude));
+		iRet = destBuf.writeDouble(dLatitude);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt64(BitConverter.DoubleToUInt64Bits(dLongitude));
+		iRet = destBuf.writeDouble(dLongitude);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -60,24 +59,16 @@ public class LBSLocation
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
+		iRet = srcBuf.readDouble(ref dLatitude);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			ulong tmpdLatitude = 0;
-			iRet = srcBuf.readUInt64(ref tmpdLatitude);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			dLatitude = BitConverter.UInt64BitsToDouble(tmpdLatitude);
+			return iRet;
 		}
 
+		iRet = srcBuf.readDouble(ref dLongitude);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			ulong tmpdLongitude = 0;
-			iRet = srcBuf.readUInt64(ref tmpdLongitude);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			dLongitude = BitConverter.UInt64BitsToDouble(tmpdLongitude);
+			return iRet;
 		}
 		return iRet;
 	}

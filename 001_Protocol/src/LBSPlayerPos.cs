@@ -32,7 +32,7 @@ public class LBSPlayerPos
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iDistance));
+		iRet = destBuf.writeInt32(iDistance);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -52,14 +52,10 @@ public class LBSPlayerPos
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
+		iRet = srcBuf.readInt32(ref iDistance);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiDistance = 0;
-			iRet = srcBuf.readUInt32(ref tmpiDistance);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iDistance = (int)tmpiDistance;
+			return iRet;
 		}
 		return iRet;
 	}

@@ -13,7 +13,7 @@ public class MatchCondition
 
 	public MatchCondition()
 	{
-		LimitCarID = new uint[64];
+		LimitCarID = new uint[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -43,7 +43,7 @@ public class MatchCondition
 			return iRet;
 		}
 
-		if (64 < bLimitCarNum)
+		if (128 < bLimitCarNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -94,7 +94,7 @@ public class MatchCondition
 			return iRet;
 		}
 
-		if (64 < bLimitCarNum)
+		if (128 < bLimitCarNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

@@ -120,7 +120,7 @@ public class MatchInfo
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt16((ushort)(nRemainGameNum));
+		iRet = destBuf.writeInt16(nRemainGameNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -297,14 +297,10 @@ public class MatchInfo
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt16(ref nRemainGameNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			ushort tmpnRemainGameNum = 0;
-			iRet = srcBuf.readUInt16(ref tmpnRemainGameNum);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			nRemainGameNum = (short)tmpnRemainGameNum;
+			return iRet;
 		}
 
 		iRet = stMatchCondition.unpack(ref srcBuf, cutVer);

@@ -6,16 +6,16 @@ namespace Protocol
 public class MonthAccLoginTaskInfo
 {
 	public byte bDayNum;
-	public CurAwardInfo[] astAwardInfo;
+	public AwardInfo[] astAwardInfo;
 	public byte bAlreadyTakenAwardToday;
 	public byte bCurAwardIdx;
 
 	public MonthAccLoginTaskInfo()
 	{
-		astAwardInfo = new CurAwardInfo[32];
+		astAwardInfo = new AwardInfo[32];
 		for (int i = 0; i < 32; i++)
 		{
-			astAwardInfo[i] = new CurAwardInfo();
+			astAwardInfo[i] = new AwardInfo();
 		}
 	}
 

@@ -80,13 +80,13 @@ public class MulMathResult
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iIntervalChange));
+		iRet = destBuf.writeInt32(iIntervalChange);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRank));
+		iRet = destBuf.writeInt32(iRank);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -143,24 +143,16 @@ public class MulMathResult
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iIntervalChange);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiIntervalChange = 0;
-			iRet = srcBuf.readUInt32(ref tmpiIntervalChange);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iIntervalChange = (int)tmpiIntervalChange;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRank);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRank = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRank);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRank = (int)tmpiRank;
+			return iRet;
 		}
 		return iRet;
 	}

@@ -21,7 +21,7 @@ public class PVPCfg
 
 	public PVPCfg()
 	{
-		PVPNumRefreshCost = new uint[64];
+		PVPNumRefreshCost = new uint[128];
 		astGradeCfg = new SingleGrade[32];
 		for (int i = 0; i < 32; i++)
 		{
@@ -61,7 +61,7 @@ public class PVPCfg
 			return iRet;
 		}
 
-		if (64 < bPVPNumRefreshNum)
+		if (128 < bPVPNumRefreshNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -174,7 +174,7 @@ public class PVPCfg
 			return iRet;
 		}
 
-		if (64 < bPVPNumRefreshNum)
+		if (128 < bPVPNumRefreshNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

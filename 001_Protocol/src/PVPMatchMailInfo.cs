@@ -1,73 +1,101 @@
-using System;
 using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-    // Record PVPMatchMailInfo, nested in protocol messages.
-    public class PVPMatchMailInfo
-    {
-        public MatchVersion stMatchVersion;
-        public byte bType;
-        public PVPMatchMailInfoInfo stInfo;
+/// <summary>Protocol record PVPMatchMailInfo.</summary>
+public class PVPMatchMailInfo
+{
+	public byte bType;
+	public PVPMatchMailData stInfo;
+	public DataVersion stMatchVersion;
 
-        public PVPMatchMailInfo()
-        {
-            stMatchVersion = new MatchVersion();
-            stInfo = new PVPMatchMailInfoInfo();
-        }
+	public PVPMatchMailInfo()
+	{
+		stInfo = new PVPMatchMailData();
+		stMatchVersion = new DataVersion();
+	}
 
-        public static readonly uint BASEVERSION = 1;
-        public static readonly uint CURRVERSION = 714;
+	public static readonly uint BASEVERSION = 1;
+	public static readonly uint CURRVERSION = 714;
 
-        public TdrError.ErrorType construct()
-        {
-            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            ret = stMatchVersion.construct();
-            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            bType = 0;
-            ret = stInfo.construct();
-            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            return ret;
-        }
+	public TdrError.ErrorType construct()
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		iRet = stInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stMatchVersion.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
 
-        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
-        {
-            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
-            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
-            {
-                ret = stMatchVersion.pack(ref destBuf, cutVer);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = destBuf.writeUInt8(bType);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = stInfo.pack(ref destBuf, cutVer);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            return ret;
-        }
+	public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
 
-        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
-        {
-            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
-            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
-            {
-                ret = stMatchVersion.unpack(ref srcBuf, cutVer);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = srcBuf.readUInt8(ref bType);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = stInfo.unpack(ref srcBuf, cutVer);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            return ret;
-        }
-    }
+		iRet = destBuf.writeUInt8(bType);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stInfo.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stMatchVersion.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+
+	public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+	{
+		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		if (0 == cutVer || CURRVERSION < cutVer)
+		{
+			cutVer = CURRVERSION;
+		}
+		if (BASEVERSION > cutVer)
+		{
+			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bType);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stInfo.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stMatchVersion.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		return iRet;
+	}
+}
 }

@@ -12,8 +12,8 @@ public class PVPShopCfg
 
 	public PVPShopCfg()
 	{
-		RefreshCost = new uint[64];
-		ShopSpaceCost = new uint[64];
+		RefreshCost = new uint[128];
+		ShopSpaceCost = new uint[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -43,7 +43,7 @@ public class PVPShopCfg
 			return iRet;
 		}
 
-		if (64 < bRefreshNum)
+		if (128 < bRefreshNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -62,7 +62,7 @@ public class PVPShopCfg
 			return iRet;
 		}
 
-		if (64 < bShopSpaceNum)
+		if (128 < bShopSpaceNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -95,7 +95,7 @@ public class PVPShopCfg
 			return iRet;
 		}
 
-		if (64 < bRefreshNum)
+		if (128 < bRefreshNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -114,7 +114,7 @@ public class PVPShopCfg
 			return iRet;
 		}
 
-		if (64 < bShopSpaceNum)
+		if (128 < bShopSpaceNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

@@ -365,7 +365,7 @@ public class PlayerBaseInfo
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iRandItemPara1));
+		iRet = destBuf.writeInt32(iRandItemPara1);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -692,14 +692,10 @@ public class PlayerBaseInfo
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iRandItemPara1);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiRandItemPara1 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiRandItemPara1);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iRandItemPara1 = (int)tmpiRandItemPara1;
+			return iRet;
 		}
 
 		iRet = stCurCar.unpack(ref srcBuf, cutVer);

@@ -25,7 +25,7 @@ public class STBossInfo
 
 	public STBossInfo()
 	{
-		AssessTime = new uint[64];
+		AssessTime = new uint[128];
 		astBossBattleItem = new BossBattleItem[32];
 		for (int i = 0; i < 32; i++)
 		{
@@ -59,7 +59,7 @@ public class STBossInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		for (int i = 0; i < 128; i++)
 		{
 			iRet = destBuf.writeUInt32(AssessTime[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -192,7 +192,7 @@ public class STBossInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 64; i++)
+		for (int i = 0; i < 128; i++)
 		{
 			iRet = srcBuf.readUInt32(ref AssessTime[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)

@@ -10,7 +10,7 @@ public class ShowOffCarIDArray
 
 	public ShowOffCarIDArray()
 	{
-		CarID = new uint[64];
+		CarID = new uint[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -40,7 +40,7 @@ public class ShowOffCarIDArray
 			return iRet;
 		}
 
-		if (64 < wCarNum)
+		if (128 < wCarNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -73,7 +73,7 @@ public class ShowOffCarIDArray
 			return iRet;
 		}
 
-		if (64 < wCarNum)
+		if (128 < wCarNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

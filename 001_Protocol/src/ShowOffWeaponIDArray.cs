@@ -10,7 +10,7 @@ public class ShowOffWeaponIDArray
 
 	public ShowOffWeaponIDArray()
 	{
-		WeaponID = new uint[64];
+		WeaponID = new uint[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -40,7 +40,7 @@ public class ShowOffWeaponIDArray
 			return iRet;
 		}
 
-		if (64 < wWeaponNum)
+		if (128 < wWeaponNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -73,7 +73,7 @@ public class ShowOffWeaponIDArray
 			return iRet;
 		}
 
-		if (64 < wWeaponNum)
+		if (128 < wWeaponNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

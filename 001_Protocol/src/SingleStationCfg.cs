@@ -113,13 +113,13 @@ public class SingleStationCfg
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPosX));
+		iRet = destBuf.writeInt32(iPosX);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPosY));
+		iRet = destBuf.writeInt32(iPosY);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -338,24 +338,16 @@ public class SingleStationCfg
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iPosX);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPosX = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPosX);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPosX = (int)tmpiPosX;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iPosY);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPosY = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPosY);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPosY = (int)tmpiPosY;
+			return iRet;
 		}
 
 		{

@@ -13,7 +13,7 @@ public class SpecialGameCfg
 
 	public SpecialGameCfg()
 	{
-		ScoreExtraRatio = new uint[64];
+		ScoreExtraRatio = new uint[128];
 		szCheckPointTile = new byte[128];
 	}
 
@@ -44,7 +44,7 @@ public class SpecialGameCfg
 			return iRet;
 		}
 
-		if (64 < dwScoreExtraNum)
+		if (128 < dwScoreExtraNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -119,7 +119,7 @@ public class SpecialGameCfg
 			return iRet;
 		}
 
-		if (64 < dwScoreExtraNum)
+		if (128 < dwScoreExtraNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

@@ -43,8 +43,8 @@ public class StartGameData
 
 	public StartGameData()
 	{
-		JewelStoneCheckPoint = new uint[64];
-		VehicleFragCheckPoint = new uint[64];
+		JewelStoneCheckPoint = new uint[128];
+		VehicleFragCheckPoint = new uint[128];
 		astVehicleSkill = new VehicleSkill[32];
 		for (int i = 0; i < 32; i++)
 		{
@@ -157,7 +157,7 @@ public class StartGameData
 			return iRet;
 		}
 
-		if (64 < bJewelStoneBoxNum)
+		if (128 < bJewelStoneBoxNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -176,7 +176,7 @@ public class StartGameData
 			return iRet;
 		}
 
-		if (64 < bVehicleFragBoxNum)
+		if (128 < bVehicleFragBoxNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -402,7 +402,7 @@ public class StartGameData
 			return iRet;
 		}
 
-		if (64 < bJewelStoneBoxNum)
+		if (128 < bJewelStoneBoxNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -421,7 +421,7 @@ public class StartGameData
 			return iRet;
 		}
 
-		if (64 < bVehicleFragBoxNum)
+		if (128 < bVehicleFragBoxNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

@@ -13,7 +13,7 @@ public class StationStat
 
 	public StationStat()
 	{
-		StationParam = new uint[64];
+		StationParam = new uint[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -43,7 +43,7 @@ public class StationStat
 			return iRet;
 		}
 
-		if (64 < bParamNum)
+		if (128 < bParamNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -94,7 +94,7 @@ public class StationStat
 			return iRet;
 		}
 
-		if (64 < bParamNum)
+		if (128 < bParamNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

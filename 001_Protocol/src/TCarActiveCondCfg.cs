@@ -14,7 +14,7 @@ public class TCarActiveCondCfg
 
 	public TCarActiveCondCfg()
 	{
-		LimitCarIDArray = new uint[64];
+		LimitCarIDArray = new uint[128];
 		szRateString = new byte[128];
 	}
 
@@ -45,7 +45,7 @@ public class TCarActiveCondCfg
 			return iRet;
 		}
 
-		if (64 < bLimitCarNum)
+		if (128 < bLimitCarNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -126,7 +126,7 @@ public class TCarActiveCondCfg
 			return iRet;
 		}
 
-		if (64 < bLimitCarNum)
+		if (128 < bLimitCarNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

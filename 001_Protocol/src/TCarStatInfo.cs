@@ -23,7 +23,7 @@ public class TCarStatInfo
 
 	public TCarStatInfo()
 	{
-		EnergyValue = new uint[64];
+		EnergyValue = new uint[128];
 		astTCarSkillStatInfo = new TCarSkillStatInfo[32];
 		for (int i = 0; i < 32; i++)
 		{
@@ -58,7 +58,7 @@ public class TCarStatInfo
 			return iRet;
 		}
 
-		if (64 < bEnergyNum)
+		if (128 < bEnergyNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -176,7 +176,7 @@ public class TCarStatInfo
 			return iRet;
 		}
 
-		if (64 < bEnergyNum)
+		if (128 < bEnergyNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}

@@ -60,8 +60,8 @@ public class VehiclePhyParam
 
 	public VehiclePhyParam()
 	{
-		ScoreDelta = new int[64];
-		ScoreRatio = new uint[64];
+		ScoreDelta = new int[128];
+		ScoreRatio = new uint[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -91,20 +91,20 @@ public class VehiclePhyParam
 			return iRet;
 		}
 
-		if (64 < bScoreTypeNum)
+		if (128 < bScoreTypeNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < bScoreTypeNum; i++)
 		{
-			iRet = destBuf.writeUInt32((uint)(ScoreDelta[i]));
+			iRet = destBuf.writeInt32(ScoreDelta[i]);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
 				return iRet;
 			}
 		}
 
-		if (64 < bScoreTypeNum)
+		if (128 < bScoreTypeNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -381,7 +381,7 @@ public class VehiclePhyParam
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iCollisionSpeed));
+		iRet = destBuf.writeInt32(iCollisionSpeed);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -431,24 +431,20 @@ public class VehiclePhyParam
 			return iRet;
 		}
 
-		if (64 < bScoreTypeNum)
+		if (128 < bScoreTypeNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < bScoreTypeNum; i++)
 		{
+			iRet = srcBuf.readInt32(ref ScoreDelta[i]);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 			{
-				uint tmpItem = 0;
-				iRet = srcBuf.readUInt32(ref tmpItem);
-				if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-				{
-					return iRet;
-				}
-				ScoreDelta[i] = (int)tmpItem;
+				return iRet;
 			}
 		}
 
-		if (64 < bScoreTypeNum)
+		if (128 < bScoreTypeNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -725,14 +721,10 @@ public class VehiclePhyParam
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iCollisionSpeed);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiCollisionSpeed = 0;
-			iRet = srcBuf.readUInt32(ref tmpiCollisionSpeed);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iCollisionSpeed = (int)tmpiCollisionSpeed;
+			return iRet;
 		}
 
 		iRet = srcBuf.readUInt16(ref wChaDistRatioX);

@@ -35,19 +35,19 @@ public class VehicleSkill
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPara1));
+		iRet = destBuf.writeInt32(iPara1);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPara2));
+		iRet = destBuf.writeInt32(iPara2);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPara3));
+		iRet = destBuf.writeInt32(iPara3);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -73,34 +73,22 @@ public class VehicleSkill
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
+		iRet = srcBuf.readInt32(ref iPara1);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPara1 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPara1);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPara1 = (int)tmpiPara1;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iPara2);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPara2 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPara2);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPara2 = (int)tmpiPara2;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iPara3);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPara3 = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPara3);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPara3 = (int)tmpiPara3;
+			return iRet;
 		}
 
 		iRet = srcBuf.readUInt16(ref wID);

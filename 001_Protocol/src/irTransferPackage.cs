@@ -17,7 +17,7 @@ public class irTransferPackage
 
 	public irTransferPackage()
 	{
-		LastReceivedTimeArray = new uint[64];
+		LastReceivedTimeArray = new uint[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -47,7 +47,7 @@ public class irTransferPackage
 			return iRet;
 		}
 
-		if (64 < bPlayersNum)
+		if (128 < bPlayersNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -66,31 +66,31 @@ public class irTransferPackage
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPosX));
+		iRet = destBuf.writeInt32(iPosX);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPosY));
+		iRet = destBuf.writeInt32(iPosY);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iPosZ));
+		iRet = destBuf.writeInt32(iPosZ);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iVecX));
+		iRet = destBuf.writeInt32(iVecX);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeUInt32((uint)(iVecZ));
+		iRet = destBuf.writeInt32(iVecZ);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -122,7 +122,7 @@ public class irTransferPackage
 			return iRet;
 		}
 
-		if (64 < bPlayersNum)
+		if (128 < bPlayersNum)
 		{
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
@@ -141,54 +141,34 @@ public class irTransferPackage
 			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iPosX);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPosX = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPosX);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPosX = (int)tmpiPosX;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iPosY);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPosY = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPosY);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPosY = (int)tmpiPosY;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iPosZ);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiPosZ = 0;
-			iRet = srcBuf.readUInt32(ref tmpiPosZ);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iPosZ = (int)tmpiPosZ;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iVecX);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiVecX = 0;
-			iRet = srcBuf.readUInt32(ref tmpiVecX);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iVecX = (int)tmpiVecX;
+			return iRet;
 		}
 
+		iRet = srcBuf.readInt32(ref iVecZ);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
-			uint tmpiVecZ = 0;
-			iRet = srcBuf.readUInt32(ref tmpiVecZ);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-			iVecZ = (int)tmpiVecZ;
+			return iRet;
 		}
 
 		iRet = srcBuf.readUInt16(ref wRacerState);

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public delegate void OnFacebookLogin(FacebookWebAuthRes auth);
-
 public class FacebookWebAuthRes
 {
 	public string openid;

@@ -1,22 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// 弯道方向
-/// </summary>
-public enum TrackBendDir
-{
-    /// <summary>
-    /// 左弯道
-    /// </summary>
-    Left,
-
-    /// <summary>
-    /// 右弯道
-    /// </summary>
-    Right
-}
-
-/// <summary>
 /// 弯道信息接口
 /// </summary>
 public interface ITrackBend

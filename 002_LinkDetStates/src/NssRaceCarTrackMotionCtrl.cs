@@ -857,7 +857,7 @@ public class NssRaceCarTrackMotionCtrl : NssVehicleBaseMotionCtrl
 		}
 	}
 
-	public virtual void DelCollisionCallback(DriftVehicleCollideProc cb)
+	public override void DelCollisionCallback(DriftVehicleCollideProc cb)
 	{	
 		if(mLaneCurveCollider.mInput.mCollisionProc.Contains(cb))
 		{

@@ -204,7 +204,7 @@ public class irMenuSkillInfo : MenuComponent<irMenuSkillInfo>
 	}
 
 
-	void RefreshAttribute( Transform trans, SkillAttr attr)
+	void RefreshAttribute( Transform trans, SSRes.SkillAttr attr)
 	{
 		trans.gameObject.SetActiveRecursively(true);
 

@@ -504,12 +504,4 @@ public class ssObjectPool : MonoBehaviour
 			RootRef.Target = value;
 		}
 	}
-
-	/// <summary>
-	/// Number of this pool's objects in use now.
-	/// </summary>
-	public int AllocatedCount
-	{
-		get { return bInitialized ? _AllocatedCount : RuntimePool._AllocatedCount; }
-	}
 }

@@ -8,14 +8,6 @@ public partial class ssPlayerVehicle : ssVehicle
 {
     #region TrafficCollisionEffect
 
-    public enum TrafficCollisionEffectType
-    {
-        Type_Gold = 0,
-        Type_Score = 1,
-        Type_CarBroken = 2,
-        ECET_Max,
-    }
-
     public void PlayTrafficCollisionEffct(TrafficCollisionEffectType _type, int _dropNum)
     {
         if (trafficCollisionEffect != null)

@@ -85,6 +85,10 @@ public partial class ssPlayerVehicle : ssVehicle
         /// Multiplier, where 100 is one times.
         /// </summary>
         private IntCrypto _iMulti = new IntCrypto(0); ///< 배율 100 = 1배
+        public float ComboScoreIncrease;
+        public float ComboCritScoreIncrease;
+        public float ComboScoreMultiple;
+        public float ComboCritScoreMultiple;
         public ComboCritScoreCfg(int chance, int multi)
         {
             _iChance.Value = chance;
@@ -109,10 +113,20 @@ public partial class ssPlayerVehicle : ssVehicle
     {
         private IntCrypto _iChance = new IntCrypto(0); ///< 확률(%)
         private IntCrypto _iMulti = new IntCrypto(0); ///< 배율 100 = 1배
+        public int BaseScore;//Multiple                
+        public float ScoreIncreaseByComboNum;
+        public float BaseRandom;
         public AccEnergScoreCfg(int chance, int multi)
         {
             _iChance.Value = chance;
             _iMulti.Value = multi;
+        }
+
+        public AccEnergScoreCfg(int s, float b, float a)
+        {
+            BaseScore = s;
+            ScoreIncreaseByComboNum = a;
+            BaseRandom = b;
         }
         public int iMulti
         {

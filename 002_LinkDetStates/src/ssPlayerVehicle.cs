@@ -797,15 +797,6 @@ public partial class ssPlayerVehicle : ssVehicle
     #region 变形相关资源
 
     private FloatCrypto _TransformEnergy = new FloatCrypto(0.0f);
-
-    /// <summary>
-    /// 变型能量，为了防止冒值，能量统一从0F为开始
-    /// </summary>
-    public float TransformEnergy
-    {
-        get { return _TransformEnergy.Value; }
-        set { _TransformEnergy.Value = value; }
-    }
     private BoolCrypto _bFullTransformEnergy = new BoolCrypto(false);
 
     public BoolCrypto bInSpecialEvent = new BoolCrypto(false);
@@ -1007,14 +998,6 @@ public partial class ssPlayerVehicle : ssVehicle
 
     FloatCrypto _TCarComboScoreIncrease = new FloatCrypto(0.3f);
 
-    struct ComboCritScoreCfg
-    {
-        public float ComboScoreIncrease;
-        public float ComboCritScoreIncrease;
-        public float ComboScoreMultiple;
-        public float ComboCritScoreMultiple;
-    }
-
     ComboCritScoreCfg[,] ComboCritScoreCfgArray =
         new ComboCritScoreCfg[2, 3];//TYPENUM,TYPENUM = PlayerTransformed NPCTransformed
 
@@ -1046,20 +1029,6 @@ public partial class ssPlayerVehicle : ssVehicle
 
     IntCrypto _AccuEnergyNumCombo = new IntCrypto(5);
     IntCrypto _AccuEnergyVehicleType = new IntCrypto(0);
-
-    struct AccEnergScoreCfg
-    {
-        public int BaseScore;//Multiple                
-        public float ScoreIncreaseByComboNum;
-        public float BaseRandom;
-
-        public AccEnergScoreCfg(int s, float b, float a)
-        {
-            BaseScore = s;
-            ScoreIncreaseByComboNum = a;
-            BaseRandom = b;
-        }
-    }
 
     AccEnergScoreCfg[,] AccEmergScoreCfgArray =
         new AccEnergScoreCfg[2, 3];//TYPENUM,TYPENUM = PlayerTransformed NPCTransformed
@@ -1124,8 +1093,6 @@ public partial class ssPlayerVehicle : ssVehicle
     private float lastMileageScoreUpdateTime = 0f;
 
     #region onCollidetest
-    public delegate void OnCollide(Collision collider ,float collisionStayTime);
-
     public OnCollide onCollide;
     private float BeforeCollisionSpeed = 0;
     #endregion

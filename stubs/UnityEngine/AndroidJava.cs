@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine: AndroidJavaClass/AndroidJavaObject. A call reaches a C# stand-in of the named Java class (the device's part).
+// Stand-in for UnityEngine: AndroidJavaClass. A call reaches a C# stand-in of the named Java class (the device's part).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,7 @@ namespace UnityEngine
         public AndroidJavaException(string message) : base(message) { }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public sealed class AndroidJavaClass
     {
         // Java class name -> the C# class that stands in for it on this machine.
         private static readonly Dictionary<string, Type> s_StandIns = new Dictionary<string, Type>
@@ -20,31 +20,25 @@ namespace UnityEngine
             { "com.tencent.imsdk.facebooklikebuttonlib.FacebookLikeButton", typeof(AndroidDevice.FacebookLikeButton) }
         };
 
-        internal readonly Type m_Class;
-        internal readonly object m_Instance;
+        private readonly Type m_Class;
         private readonly string m_ClassName;
 
-        internal AndroidJavaObject(string className, bool isClass)
+        public AndroidJavaClass(string className)
         {
             m_ClassName = className;
             if (!s_StandIns.TryGetValue(className, out m_Class))
                 throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
         }
 
-        public AndroidJavaObject(string className, params object[] args) : this(className, true)
-        {
-            m_Instance = Activator.CreateInstance(m_Class, args);
-        }
-
-        private object Invoke(object target, BindingFlags kind, string methodName, object[] args)
+        private object Invoke(string methodName, object[] args)
         {
             args = args ?? new object[0];
-            foreach (MethodInfo m in m_Class.GetMethods(BindingFlags.Public | kind))
+            foreach (MethodInfo m in m_Class.GetMethods(BindingFlags.Public | BindingFlags.Static))
             {
                 if (m.Name != methodName || m.GetParameters().Length != args.Length) continue;
                 try
                 {
-                    return m.Invoke(target, args);
+                    return m.Invoke(null, args);
                 }
                 catch (TargetInvocationException e)
                 {
@@ -54,31 +48,15 @@ namespace UnityEngine
             throw new AndroidJavaException("java.lang.NoSuchMethodError: " + m_ClassName + "." + methodName);
         }
 
-        private static T Convert<T>(object value)
+        public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
+
+        public T CallStatic<T>(string methodName, params object[] args)
         {
+            object value = Invoke(methodName, args);
             if (value == null) return default(T);
             if (value is T) return (T)value;
-            return (T)System.Convert.ChangeType(value, typeof(T));
+            return (T)Convert.ChangeType(value, typeof(T));
         }
-
-        public void CallStatic(string methodName, params object[] args) { Invoke(null, BindingFlags.Static, methodName, args); }
-        public T CallStatic<T>(string methodName, params object[] args) { return Convert<T>(Invoke(null, BindingFlags.Static, methodName, args)); }
-        public void Call(string methodName, params object[] args) { Invoke(m_Instance, BindingFlags.Instance, methodName, args); }
-        public T Call<T>(string methodName, params object[] args) { return Convert<T>(Invoke(m_Instance, BindingFlags.Instance, methodName, args)); }
-
-        public T GetStatic<T>(string fieldName)
-        {
-            PropertyInfo p = m_Class.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static);
-            if (p == null) throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
-            return Convert<T>(p.GetValue(null));
-        }
-
-        public void Dispose() { }
-    }
-
-    public sealed class AndroidJavaClass : AndroidJavaObject
-    {
-        public AndroidJavaClass(string className) : base(className, true) { }
     }
 
     // The C# stand-ins of the Java classes the game names. They answer from this machine.

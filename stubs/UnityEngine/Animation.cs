@@ -21,21 +21,12 @@ namespace UnityEngine
         StopAll = 4
     }
 
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
-        Additive = 1
-    }
-
     public struct Keyframe
     {
         private float m_Time;
         private float m_Value;
         private float m_InTangent;
         private float m_OutTangent;
-
-        public Keyframe(float time, float value) { m_Time = time; m_Value = value; m_InTangent = 0f; m_OutTangent = 0f; }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent; }
 
         public float time { get { return m_Time; } set { m_Time = value; } }
         public float value { get { return m_Value; } set { m_Value = value; } }
@@ -48,12 +39,6 @@ namespace UnityEngine
     public sealed class AnimationCurve
     {
         private List<Keyframe> m_Keys = new List<Keyframe>();
-
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            if (keys != null) m_Keys.AddRange(keys);
-            Sort();
-        }
 
         public AnimationCurve() { }
 
@@ -70,26 +55,6 @@ namespace UnityEngine
         public Keyframe this[int index] { get { return m_Keys[index]; } }
 
         private void Sort() { m_Keys.Sort((a, b) => a.time.CompareTo(b.time)); }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-        public int AddKey(Keyframe key)
-        {
-            foreach (Keyframe k in m_Keys) if (k.time == key.time) return -1;
-            m_Keys.Add(key);
-            Sort();
-            return m_Keys.IndexOf(key);
-        }
-
-        public int MoveKey(int index, Keyframe key)
-        {
-            m_Keys.RemoveAt(index);
-            m_Keys.Add(key);
-            Sort();
-            return m_Keys.IndexOf(key);
-        }
-
-        public void RemoveKey(int index) { m_Keys.RemoveAt(index); }
 
         public float Evaluate(float time)
         {
@@ -123,27 +88,6 @@ namespace UnityEngine
             }
             return time;
         }
-
-        public void SmoothTangents(int index, float weight)
-        {
-            if (index <= 0 || index >= m_Keys.Count - 1) return;
-            Keyframe p = m_Keys[index - 1], k = m_Keys[index], q = m_Keys[index + 1];
-            float slope = (q.value - p.value) / (q.time - p.time) * (1f - weight);
-            k.inTangent = slope;
-            k.outTangent = slope;
-            m_Keys[index] = k;
-        }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
     }
 
     public sealed class AnimationEvent
@@ -155,7 +99,6 @@ namespace UnityEngine
         public string stringParameter { get; set; } = string.Empty;
         public Object objectReferenceParameter { get; set; }
         public SendMessageOptions messageOptions { get; set; }
-        public AnimationState animationState { get; internal set; }
     }
 
     public sealed class AnimationClip : Object
@@ -177,7 +120,6 @@ namespace UnityEngine
         internal override void OnCloned() { m_Events = new List<AnimationEvent>(m_Events); }
 
         public float length { get { return m_Length; } }
-        public float frameRate { get; set; } = 60f;
         public WrapMode wrapMode { get; set; }
 
         // The length of a clip is the end of its curves.
@@ -185,8 +127,6 @@ namespace UnityEngine
         {
             if (curve != null && curve.length > 0) m_Length = Mathf.Max(m_Length, curve[curve.length - 1].time);
         }
-
-        public void ClearCurves() { m_Length = 0f; }
     }
 
     public class TrackedReference
@@ -211,19 +151,12 @@ namespace UnityEngine
         public float time { get; set; }
         public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public float length { get { return clip.length; } }
 
         public float normalizedTime
         {
             get { return length > 0f ? time / length : 0f; }
             set { time = value * length; }
-        }
-
-        public float normalizedSpeed
-        {
-            get { return length > 0f ? speed / length : 0f; }
-            set { speed = value * length; }
         }
 
         internal AnimationState Copy()
@@ -239,7 +172,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
-        public bool animatePhysics { get; set; }
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
@@ -275,10 +207,7 @@ namespace UnityEngine
             m_States.Add(s);
         }
 
-        public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip(clip, newName); }
-
         public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
-        public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => ReferenceEquals(s.clip, clip)); }
 
         public AnimationClip GetClip(string name)
         {
@@ -295,12 +224,10 @@ namespace UnityEngine
             return null;
         }
 
-        public bool Play() { return Play(PlayMode.StopSameLayer); }
-
-        public bool Play(PlayMode mode)
+        public bool Play()
         {
             AnimationState s = DefaultState();
-            return s != null && Play(s.name, mode);
+            return s != null && Play(s.name, PlayMode.StopSameLayer);
         }
 
         public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
@@ -323,11 +250,9 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
         public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
-        public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
         public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
 
         public void Blend(string animation, float targetWeight, float fadeLength)
@@ -352,12 +277,6 @@ namespace UnityEngine
         public void Rewind()
         {
             foreach (AnimationState s in m_States) s.time = 0f;
-        }
-
-        public void Rewind(string name)
-        {
-            AnimationState s = this[name];
-            if (s != null) s.time = 0f;
         }
 
         public void Sample() { }
@@ -399,7 +318,6 @@ namespace UnityEngine
                 else
                     passed = InWindow(e.time, to, from, len);
                 if (!passed) continue;
-                e.animationState = s;
                 gameObject.SendMessage(e.functionName, e, e.messageOptions);
             }
         }

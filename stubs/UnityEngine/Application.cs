@@ -123,8 +123,9 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         internal static LogCallback s_LogCallback;
 
-        public static string persistentDataPath { get { return s_PersistentDataPath; } }
-        public static string temporaryCachePath { get { return s_TemporaryCachePath; } }
+        // The engine makes sure these folders exist.
+        public static string persistentDataPath { get { Directory.CreateDirectory(s_PersistentDataPath); return s_PersistentDataPath; } }
+        public static string temporaryCachePath { get { Directory.CreateDirectory(s_TemporaryCachePath); return s_TemporaryCachePath; } }
         public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
         public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 
@@ -282,7 +283,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-
         private static void Write(LogType type, object message)
         {
             string text = message == null ? "Null" : message.ToString();

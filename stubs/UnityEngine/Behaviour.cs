@@ -22,11 +22,6 @@ namespace UnityEngine
                 else PlayerLoop.SendDisable(mb);
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -36,8 +31,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal bool m_EnableSent;
 
-        public bool useGUILayout { get; set; } = true;
-
         internal override void ResetForClone()
         {
             m_Awoken = false;
@@ -45,15 +38,11 @@ namespace UnityEngine
             m_EnableSent = false;
         }
 
-        public static void print(object message) { Debug.Log(message); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             return Coroutines.Start(this, routine, null);
         }
-
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -70,15 +59,12 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.m_MethodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => ReferenceEquals(c.m_Root, routine)); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => ReferenceEquals(c, routine)); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Invokes.Cancel(this, null); }
         public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-        public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
         public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public sealed class GUIStyle
     {
         public int fontSize { get; set; }
-        public bool wordWrap { get; set; }
     }
 
     public sealed class GUILayoutOption
@@ -19,9 +18,6 @@ namespace UnityEngine
     public static class GUI
     {
         public static Color color { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
-        public static Color contentColor { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
 
         public static bool Button(Rect position, string text) { return false; }
         public static void Label(Rect position, string text) { }
@@ -37,16 +33,10 @@ namespace UnityEngine
         public static GUILayoutOption Height(float height) { return new GUILayoutOption("Height", height); }
     }
 
-    public class GUIElement : Behaviour
-    {
-    }
-
-    public sealed class GUIText : GUIElement
+    public sealed class GUIText : Behaviour
     {
         public string text { get; set; } = string.Empty;
         public int fontSize { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Vector2 pixelOffset { get; set; }
     }
 
     public static class Gizmos
@@ -56,11 +46,7 @@ namespace UnityEngine
 
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
         public static void DrawIcon(Vector3 center, string name) { }
-        public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
     }
 }

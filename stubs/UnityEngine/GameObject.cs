@@ -122,7 +122,7 @@ namespace UnityEngine
             if (componentType == typeof(Transform)) return m_Transform;
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type need in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                foreach (Type need in new Type[] { rc.m_Type0, rc.m_Type1 })
                     if (need != null && (object)GetComponent(need) == null) AddComponent(need);
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -286,6 +286,7 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
     }
 
@@ -325,6 +326,7 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
     }
 
     // SendMessage: calls the named method, public or not, with no or one argument, on every script.

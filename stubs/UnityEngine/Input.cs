@@ -43,11 +43,8 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -59,8 +56,6 @@ namespace UnityEngine
         private static readonly List<Touch> s_Touches = new List<Touch>();
 
         public static Vector3 mousePosition { get; internal set; }
-        public static Vector3 acceleration { get; internal set; }
-        public static bool multiTouchEnabled { get; set; } = true;
 
         public static bool anyKey { get { return s_Held.Count > 0; } }
         public static bool anyKeyDown { get { return s_Down.Count > 0; } }
@@ -70,7 +65,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetMouseButton(int button) { return s_Held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return s_Down.Contains(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return s_Up.Contains(KeyCode.Mouse0 + button); }
 
         public static float GetAxis(string axisName)
         {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-
     [Flags]
     public enum RigidbodyConstraints
     {

@@ -55,9 +55,7 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public int eventMask { get; set; } = -1;
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture { get; set; }
         public float[] layerCullDistances { get; set; } = new float[32];
@@ -97,8 +95,6 @@ namespace UnityEngine
             }
         }
 
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
         private Vector2 TargetSize
         {
             get
@@ -123,9 +119,6 @@ namespace UnityEngine
                 rect = new Rect(value.x / s.x, value.y / s.y, value.width / s.x, value.height / s.y);
             }
         }
-
-        public float pixelWidth { get { return pixelRect.width; } }
-        public float pixelHeight { get { return pixelRect.height; } }
 
         public float aspect
         {
@@ -171,12 +164,6 @@ namespace UnityEngine
             return new Vector3(p.width == 0f ? 0f : (position.x - p.x) / p.width, p.height == 0f ? 0f : (position.y - p.y) / p.height, position.z);
         }
 
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            Rect p = pixelRect;
-            return new Vector3(p.x + position.x * p.width, p.y + position.y * p.height, position.z);
-        }
-
         public Ray ViewportPointToRay(Vector3 position)
         {
             Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
@@ -192,15 +179,13 @@ namespace UnityEngine
             if ((object)other == null) return;
             fieldOfView = other.fieldOfView; nearClipPlane = other.nearClipPlane; farClipPlane = other.farClipPlane;
             orthographic = other.orthographic; orthographicSize = other.orthographicSize; depth = other.depth;
-            cullingMask = other.cullingMask; eventMask = other.eventMask; clearFlags = other.clearFlags;
-            backgroundColor = other.backgroundColor; rect = other.rect; targetTexture = other.targetTexture;
+            cullingMask = other.cullingMask; clearFlags = other.clearFlags;
+            rect = other.rect; targetTexture = other.targetTexture;
             layerCullDistances = (float[])other.layerCullDistances.Clone();
             Transform t = transform, o = other.transform;
             t.position = o.position;
             t.rotation = o.rotation;
         }
-
-        public void Render() { }
 
         internal override void OnCloned() { layerCullDistances = (float[])layerCullDistances.Clone(); }
     }
@@ -211,32 +196,6 @@ namespace UnityEngine
         private bool m_Enabled = true;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool castShadows { get; set; } = true;
-        public bool receiveShadows { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int lightmapIndex { get; set; } = -1;
-
-        // Nothing is drawn, so nothing is seen.
-        public bool isVisible { get { return false; } }
-
-        public Bounds bounds
-        {
-            get
-            {
-                Transform t = transform;
-                MeshFilter mf = GetComponent<MeshFilter>();
-                Mesh mesh = (object)mf == null ? null : mf.sharedMesh;
-                if ((object)mesh == null) return new Bounds(t.position, Vector3.zero);
-                Bounds local = mesh.bounds;
-                Vector3 mn = local.min, mx = local.max;
-                Bounds world = new Bounds(t.TransformPoint(mn), Vector3.zero);
-                for (int i = 1; i < 8; i++)
-                    world.Encapsulate(t.TransformPoint(new Vector3((i & 1) != 0 ? mx.x : mn.x, (i & 2) != 0 ? mx.y : mn.y, (i & 4) != 0 ? mx.z : mn.z)));
-                return world;
-            }
-        }
 
         public Material sharedMaterial
         {
@@ -278,33 +237,16 @@ namespace UnityEngine
     {
     }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-    }
-
-    public sealed class Sprite : Object
-    {
-        public Rect rect { get; set; }
-        public Texture2D texture { get; set; }
-    }
-
     public sealed class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class LineRenderer : Renderer
     {
         private Vector3[] m_Positions = new Vector3[0];
 
-        public bool useWorldSpace { get; set; } = true;
-        public float startWidth { get; private set; } = 1f;
-        public float endWidth { get; private set; } = 1f;
-        public Color startColor { get; private set; } = Color.white;
-        public Color endColor { get; private set; } = Color.white;
-        public int positionCount { get { return m_Positions.Length; } }
+        private float m_StartWidth = 1f;
+        private float m_EndWidth = 1f;
 
         public void SetVertexCount(int count) { Array.Resize(ref m_Positions, Math.Max(0, count)); }
 
@@ -314,10 +256,7 @@ namespace UnityEngine
             m_Positions[index] = position;
         }
 
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
-
-        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
+        public void SetWidth(float start, float end) { m_StartWidth = start; m_EndWidth = end; }
 
         internal override void OnCloned()
         {
@@ -329,8 +268,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-
-        public int maximumLOD { get; set; }
 
         public static Shader Find(string name)
         {
@@ -353,20 +290,11 @@ namespace UnityEngine
         private Dictionary<string, object> m_Properties = new Dictionary<string, object>();
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
 
         // The stand-in shader has a single pass.
         public int passCount { get { return (object)shader == null ? 0 : 1; } }
 
         public Material(Shader shader) { this.shader = shader; }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            renderQueue = source.renderQueue;
-            name = source.name;
-            m_Properties = new Dictionary<string, object>(source.m_Properties);
-        }
 
         public Material(string contents) { }
 
@@ -389,22 +317,12 @@ namespace UnityEngine
         public void SetColor(string propertyName, Color color) { m_Properties[propertyName] = color; }
         public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
         public void SetFloat(string propertyName, float value) { m_Properties[propertyName] = value; }
-        public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
-        public void SetInt(string propertyName, int value) { m_Properties[propertyName] = (float)value; }
-        public int GetInt(string propertyName) { return (int)Get(propertyName, 0f); }
-        public void SetVector(string propertyName, Vector4 vector) { m_Properties[propertyName] = vector; }
-        public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
         public void SetTexture(string propertyName, Texture texture) { m_Properties[propertyName] = texture; }
         public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
         public void SetTextureOffset(string propertyName, Vector2 offset) { m_Properties[propertyName + "_ST.offset"] = offset; }
         public Vector2 GetTextureOffset(string propertyName) { return Get(propertyName + "_ST.offset", Vector2.zero); }
         public void SetTextureScale(string propertyName, Vector2 scale) { m_Properties[propertyName + "_ST.scale"] = scale; }
         public Vector2 GetTextureScale(string propertyName) { return Get(propertyName + "_ST.scale", Vector2.one); }
-
-        public void CopyPropertiesFromMaterial(Material mat)
-        {
-            foreach (KeyValuePair<string, object> p in mat.m_Properties) m_Properties[p.Key] = p.Value;
-        }
 
         internal override void OnCloned() { m_Properties = new Dictionary<string, object>(m_Properties); }
     }
@@ -418,8 +336,6 @@ namespace UnityEngine
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
 
         internal override int RuntimeMemorySize { get { return m_Width * m_Height * 4; } }
     }
@@ -428,8 +344,7 @@ namespace UnityEngine
     {
         private Color32[] m_Pixels;
 
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-        public int mipmapCount { get; private set; } = 1;
+        private TextureFormat m_Format;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
@@ -437,37 +352,16 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-            this.format = format;
+            m_Format = format;
             m_Pixels = new Color32[Math.Max(0, width * height)];
         }
 
         internal Texture2D() : this(0, 0) { }
 
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Width == 0 || m_Height == 0) return Color.clear;
-            x = Mathf.Clamp(x, 0, m_Width - 1);
-            y = Mathf.Clamp(y, 0, m_Height - 1);
-            return m_Pixels[y * m_Width + x];
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
             m_Pixels[y * m_Width + x] = color;
-        }
-
-        public Color[] GetPixels()
-        {
-            Color[] r = new Color[m_Pixels.Length];
-            for (int i = 0; i < r.Length; i++) r[i] = m_Pixels[i];
-            return r;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            int n = Math.Min(colors.Length, m_Pixels.Length);
-            for (int i = 0; i < n; i++) m_Pixels[i] = colors[i];
         }
 
         public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
@@ -478,8 +372,6 @@ namespace UnityEngine
         }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
         public bool Resize(int width, int height)
         {
@@ -487,12 +379,6 @@ namespace UnityEngine
             m_Height = height;
             m_Pixels = new Color32[Math.Max(0, width * height)];
             return true;
-        }
-
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            this.format = format;
-            return Resize(width, height);
         }
 
         // Nothing is rendered, so what is read from the screen or a render target is blank.
@@ -503,10 +389,7 @@ namespace UnityEngine
                     SetPixel(destX + x, destY + y, Color.clear);
         }
 
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
-
-        public byte[] EncodeToPNG() { return ImageCodec.EncodePng(m_Width, m_Height, m_Pixels); }
-        public byte[] EncodeToJPG() { return EncodeToPNG(); }
+        internal byte[] EncodeToPNG() { return ImageCodec.EncodePng(m_Width, m_Height, m_Pixels); }
         public byte[] EncodeToJPG(int quality) { return EncodeToPNG(); }
 
         public bool LoadImage(byte[] data)
@@ -534,7 +417,6 @@ namespace UnityEngine
         private bool m_Created;
 
         public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
         public bool isPowerOfTwo { get; set; }
         public bool useMipMap { get; set; }
 
@@ -547,14 +429,11 @@ namespace UnityEngine
             m_Width = width;
             m_Height = height;
             this.depth = depth;
-            this.format = format;
         }
 
         public bool Create() { m_Created = true; return true; }
         public void Release() { m_Created = false; }
-        public bool IsCreated() { return m_Created; }
 
-        public static RenderTexture GetTemporary(int width, int height) { return GetTemporary(width, height, 0); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }
         public static void ReleaseTemporary(RenderTexture temp) { if ((object)temp != null) temp.Release(); }
@@ -567,46 +446,20 @@ namespace UnityEngine
         public Vector3[] vertices
         {
             get { return (Vector3[])m_Vertices.Clone(); }
-            set { m_Vertices = value == null ? new Vector3[0] : (Vector3[])value.Clone(); RecalculateBounds(); }
+            set { m_Vertices = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
         }
 
         public Vector2[] uv { get; set; } = new Vector2[0];
         public int[] triangles { get; set; } = new int[0];
-        public Color[] colors { get; set; } = new Color[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public int vertexCount { get { return m_Vertices.Length; } }
-        public Bounds bounds { get; set; }
 
         public void Clear()
         {
             m_Vertices = new Vector3[0];
             uv = new Vector2[0];
             triangles = new int[0];
-            colors = new Color[0];
             normals = new Vector3[0];
-            bounds = new Bounds();
-        }
-
-        public void RecalculateBounds()
-        {
-            if (m_Vertices.Length == 0) { bounds = new Bounds(); return; }
-            Bounds b = new Bounds(m_Vertices[0], Vector3.zero);
-            foreach (Vector3 v in m_Vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-
-        public void RecalculateNormals()
-        {
-            Vector3[] n = new Vector3[m_Vertices.Length];
-            int[] tris = triangles;
-            for (int i = 0; i + 2 < tris.Length; i += 3)
-            {
-                Vector3 a = m_Vertices[tris[i]], b = m_Vertices[tris[i + 1]], c = m_Vertices[tris[i + 2]];
-                Vector3 f = Vector3.Cross(b - a, c - a);
-                n[tris[i]] += f; n[tris[i + 1]] += f; n[tris[i + 2]] += f;
-            }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-            normals = n;
         }
 
         internal override void OnCloned() { m_Vertices = (Vector3[])m_Vertices.Clone(); }
@@ -639,9 +492,7 @@ namespace UnityEngine
 
     public sealed class Light : Behaviour
     {
-        public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
     }
 
     public sealed class Font : Object
@@ -656,7 +507,6 @@ namespace UnityEngine
         public static float fogDensity { get; set; } = 0.01f;
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
     }
 
     public static class QualitySettings

@@ -10,8 +10,6 @@ namespace UnityEngine
     {
         private readonly byte[] m_Bytes;
 
-        public TextAsset() { m_Bytes = new byte[0]; }
-
         internal TextAsset(string name, byte[] bytes)
         {
             this.name = name;
@@ -111,14 +109,6 @@ namespace UnityEngine
             return r.ToArray();
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            Object[] all = LoadAll(path, typeof(T));
-            T[] r = new T[all.Length];
-            for (int i = 0; i < r.Length; i++) r[i] = (T)all[i];
-            return r;
-        }
-
         public static Object[] FindObjectsOfTypeAll(Type type)
         {
             List<Object> r = new List<Object>();
@@ -156,17 +146,7 @@ namespace UnityEngine
 
         public Object mainAsset { get; internal set; }
 
-        public static AssetBundle CreateFromFile(string path)
-        {
-            if (!File.Exists(path)) return null;
-            AssetBundle b = new AssetBundle();
-            b.name = Path.GetFileNameWithoutExtension(path);
-            return b;
-        }
-
         public bool Contains(string name) { return m_Assets.ContainsKey(name); }
-
-        public Object Load(string name) { return Load(name, typeof(Object)); }
 
         public Object Load(string name, Type type)
         {

@@ -14,9 +14,6 @@ namespace UnityEngine
         private readonly List<Tuple<string, byte[], string, string>> m_Files = new List<Tuple<string, byte[], string, string>>();
 
         public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream"); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, "application/octet-stream"); }
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) { m_Files.Add(Tuple.Create(fieldName, contents, fileName, mimeType)); }
 
         internal HttpContent ToContent()
@@ -50,8 +47,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, (HttpContent)null) { }
 
         public WWW(string url, WWWForm form) : this(url, form == null ? null : form.ToContent()) { }
-
-        public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
 
         private WWW(string url, HttpContent post)
         {
@@ -97,7 +92,6 @@ namespace UnityEngine
         }
 
         public float progress { get { return isDone ? 1f : 0f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
 
         public string error
         {
@@ -110,7 +104,6 @@ namespace UnityEngine
         }
 
         public int size { get { return bytes.Length; } }
-        public int bytesDownloaded { get { return bytes.Length; } }
 
         public string text
         {
@@ -135,10 +128,6 @@ namespace UnityEngine
             }
         }
 
-        public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
-
-        public AudioClip audioClip { get { return GetAudioClip(true, false); } }
-        public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false); }
         public AudioClip GetAudioClip(bool threeD, bool stream) { return AudioClip.FromFile(Path.GetFileNameWithoutExtension(url), bytes); }
 
         public AssetBundle assetBundle
@@ -153,9 +142,6 @@ namespace UnityEngine
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 
         public void Dispose()
         {

@@ -3,17 +3,18 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-    // Record UpdateInfo, nested in protocol messages.
-    public class UpdateInfo
+    // Record FriendDetailInfo, nested in protocol messages.
+    public class FriendDetailInfo
     {
         public PlayerVisibleBaseInfoForFriendList stVisibleInfo;
         public uint dwClientFriendFlag;
-        public byte bQQVipFlag;
         public byte bFriendFundStatus;
         public uint dwFriendFundGoldNum;
+        public ushort wTimeToNextGift;
+        public byte bQQVipFlag;
         public uint dwTimeToNextFriendRelay;
 
-        public UpdateInfo()
+        public FriendDetailInfo()
         {
             stVisibleInfo = new PlayerVisibleBaseInfoForFriendList();
         }
@@ -27,9 +28,10 @@ namespace Protocol
             ret = stVisibleInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             dwClientFriendFlag = 0;
-            bQQVipFlag = 0;
             bFriendFundStatus = 0;
             dwFriendFundGoldNum = 0;
+            wTimeToNextGift = 0;
+            bQQVipFlag = 0;
             dwTimeToNextFriendRelay = 0;
             return ret;
         }
@@ -48,15 +50,19 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = destBuf.writeUInt8(bQQVipFlag);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
                 ret = destBuf.writeUInt8(bFriendFundStatus);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
                 ret = destBuf.writeUInt32(dwFriendFundGoldNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt16(wTimeToNextGift);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bQQVipFlag);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
@@ -80,15 +86,19 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = srcBuf.readUInt8(ref bQQVipFlag);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
                 ret = srcBuf.readUInt8(ref bFriendFundStatus);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
                 ret = srcBuf.readUInt32(ref dwFriendFundGoldNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt16(ref wTimeToNextGift);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bQQVipFlag);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
