@@ -19,7 +19,7 @@ namespace Protocol
             szTitle = new byte[256];
             szContend = new byte[256];
             szDiscountType = new byte[256];
-            szDiscountURL = new byte[256];
+            szDiscountURL = new byte[512];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -95,7 +95,7 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 int begin = destBuf.getUsedSize();
                 int len = TdrTypeUtil.cstrlen(szDiscountURL);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (len >= 512) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
                 ret = destBuf.writeCString(szDiscountURL, len);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 ret = destBuf.writeUInt8((byte)0);

@@ -6,9 +6,9 @@ namespace Protocol
     // Notification DriftLevelUp, server to client.
     public class CSNtyDriftLevelUpPara
     {
-        public ushort wPreLevel;
         public ushort wLevel;
         public uint dwCurPhysicalPoint;
+        public ushort wPreLevel;
 
         public CSNtyDriftLevelUpPara()
         {
@@ -20,9 +20,9 @@ namespace Protocol
         public TdrError.ErrorType construct()
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            wPreLevel = 0;
             wLevel = 0;
             dwCurPhysicalPoint = 0;
+            wPreLevel = 0;
             return ret;
         }
 
@@ -32,15 +32,15 @@ namespace Protocol
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
-                ret = destBuf.writeUInt16(wPreLevel);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
                 ret = destBuf.writeUInt16(wLevel);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
                 ret = destBuf.writeUInt32(dwCurPhysicalPoint);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt16(wPreLevel);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;
@@ -52,15 +52,15 @@ namespace Protocol
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
-                ret = srcBuf.readUInt16(ref wPreLevel);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
                 ret = srcBuf.readUInt16(ref wLevel);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
                 ret = srcBuf.readUInt32(ref dwCurPhysicalPoint);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt16(ref wPreLevel);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;

@@ -14,7 +14,7 @@ namespace Protocol
 
         public CSNtyMsgSegmentPara()
         {
-            szData = new byte[256];
+            szData = new byte[51200];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -53,18 +53,12 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                int countOff = destBuf.getUsedSize();
-                ret = destBuf.reserve(4);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                int begin = destBuf.getUsedSize();
-                int len = TdrTypeUtil.cstrlen(szData);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                ret = destBuf.writeCString(szData, len);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt8((byte)0);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (51200 < dwDataLen) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)dwDataLen; i++)
+                {
+                    ret = destBuf.writeUInt8(szData[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }
@@ -91,16 +85,12 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                uint size = 0;
-                ret = srcBuf.readUInt32(ref size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
-                if ((int)size > szData.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
-                ret = srcBuf.readCString(ref szData, (int)size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if (szData[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-                if (size != TdrTypeUtil.cstrlen(szData) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+                if (51200 < dwDataLen) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)dwDataLen; i++)
+                {
+                    ret = srcBuf.readUInt8(ref szData[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }

@@ -14,7 +14,7 @@ namespace Protocol
         {
             stResultInfo = new PromptInfo();
             stClientVersion_Android = new DataVersion();
-            szDownloadURL_Android = new byte[256];
+            szDownloadURL_Android = new byte[512];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -50,7 +50,7 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 int begin = destBuf.getUsedSize();
                 int len = TdrTypeUtil.cstrlen(szDownloadURL_Android);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (len >= 512) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
                 ret = destBuf.writeCString(szDownloadURL_Android, len);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 ret = destBuf.writeUInt8((byte)0);

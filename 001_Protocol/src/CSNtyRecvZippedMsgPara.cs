@@ -6,12 +6,12 @@ namespace Protocol
     // Notification RecvZippedMsg, server to client.
     public class CSNtyRecvZippedMsgPara
     {
-        public byte[] szMsgData;
         public uint dwMsgSize;
+        public byte[] szMsgData;
 
         public CSNtyRecvZippedMsgPara()
         {
-            szMsgData = new byte[256];
+            szMsgData = new byte[51200];
         }
 
         public static readonly uint BASEVERSION = 53;
@@ -20,8 +20,8 @@ namespace Protocol
         public TdrError.ErrorType construct()
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
-            Array.Clear(szMsgData, 0, szMsgData.Length);
             dwMsgSize = 0;
+            Array.Clear(szMsgData, 0, szMsgData.Length);
             return ret;
         }
 
@@ -31,22 +31,16 @@ namespace Protocol
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
-                int countOff = destBuf.getUsedSize();
-                ret = destBuf.reserve(4);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                int begin = destBuf.getUsedSize();
-                int len = TdrTypeUtil.cstrlen(szMsgData);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                ret = destBuf.writeCString(szMsgData, len);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt8((byte)0);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
+                ret = destBuf.writeUInt32(dwMsgSize);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                ret = destBuf.writeUInt32(dwMsgSize);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (51200 < dwMsgSize) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)dwMsgSize; i++)
+                {
+                    ret = destBuf.writeUInt8(szMsgData[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }
@@ -57,20 +51,16 @@ namespace Protocol
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
-                uint size = 0;
-                ret = srcBuf.readUInt32(ref size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
-                if ((int)size > szMsgData.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
-                ret = srcBuf.readCString(ref szMsgData, (int)size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if (szMsgData[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-                if (size != TdrTypeUtil.cstrlen(szMsgData) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-            }
-            {
                 ret = srcBuf.readUInt32(ref dwMsgSize);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (51200 < dwMsgSize) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)dwMsgSize; i++)
+                {
+                    ret = srcBuf.readUInt8(ref szMsgData[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }

@@ -7,6 +7,7 @@ namespace Protocol
     public class CSReqGetGlobalCfgPara
     {
         public ulong ullFlag;
+        public uint dwVersionTCarActive;
         public uint dwVersionGiftPackage;
         public uint dwVersionDriftCarCommonCfg;
         public uint dwVersionDriftWorldCfg;
@@ -42,6 +43,7 @@ namespace Protocol
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ullFlag = 0;
+            dwVersionTCarActive = 0;
             dwVersionGiftPackage = 0;
             dwVersionDriftCarCommonCfg = 0;
             dwVersionDriftWorldCfg = 0;
@@ -75,6 +77,10 @@ namespace Protocol
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
                 ret = destBuf.writeUInt64(ullFlag);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwVersionTCarActive);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
@@ -171,6 +177,10 @@ namespace Protocol
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
                 ret = srcBuf.readUInt64(ref ullFlag);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwVersionTCarActive);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {

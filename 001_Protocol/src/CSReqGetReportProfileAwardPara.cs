@@ -13,7 +13,7 @@ namespace Protocol
         public CSReqGetReportProfileAwardPara()
         {
             szName = new byte[256];
-            szPlayerPotraitURL = new byte[256];
+            szPlayerPotraitURL = new byte[512];
         }
 
         public static readonly uint BASEVERSION = 696;
@@ -57,7 +57,7 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 int begin = destBuf.getUsedSize();
                 int len = TdrTypeUtil.cstrlen(szPlayerPotraitURL);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (len >= 512) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
                 ret = destBuf.writeCString(szPlayerPotraitURL, len);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 ret = destBuf.writeUInt8((byte)0);

@@ -13,7 +13,7 @@ namespace Protocol
         public CSReqLoginPara()
         {
             stPlayerID = new PlayerID();
-            szToken = new byte[256];
+            szToken = new byte[1024];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -48,7 +48,7 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 int begin = destBuf.getUsedSize();
                 int len = TdrTypeUtil.cstrlen(szToken);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (len >= 1024) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
                 ret = destBuf.writeCString(szToken, len);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 ret = destBuf.writeUInt8((byte)0);

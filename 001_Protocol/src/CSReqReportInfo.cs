@@ -12,7 +12,7 @@ namespace Protocol
 
         public CSReqReportInfo()
         {
-            szReportMsg = new byte[256];
+            szReportMsg = new byte[1024];
         }
 
         public static readonly uint BASEVERSION = 700;
@@ -46,7 +46,7 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 int begin = destBuf.getUsedSize();
                 int len = TdrTypeUtil.cstrlen(szReportMsg);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (len >= 1024) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
                 ret = destBuf.writeCString(szReportMsg, len);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
                 ret = destBuf.writeUInt8((byte)0);

@@ -11,7 +11,7 @@ namespace Protocol
 
         public CSReqSetPrivacyFlagPara()
         {
-            szPrivacyFlag = new byte[256];
+            szPrivacyFlag = new byte[32];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -35,18 +35,12 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                int countOff = destBuf.getUsedSize();
-                ret = destBuf.reserve(4);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                int begin = destBuf.getUsedSize();
-                int len = TdrTypeUtil.cstrlen(szPrivacyFlag);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                ret = destBuf.writeCString(szPrivacyFlag, len);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt8((byte)0);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (32 < bPrivacyFlagLen) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bPrivacyFlagLen; i++)
+                {
+                    ret = destBuf.writeUInt8(szPrivacyFlag[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }
@@ -61,16 +55,12 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                uint size = 0;
-                ret = srcBuf.readUInt32(ref size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
-                if ((int)size > szPrivacyFlag.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
-                ret = srcBuf.readCString(ref szPrivacyFlag, (int)size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if (szPrivacyFlag[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-                if (size != TdrTypeUtil.cstrlen(szPrivacyFlag) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+                if (32 < bPrivacyFlagLen) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bPrivacyFlagLen; i++)
+                {
+                    ret = srcBuf.readUInt8(ref szPrivacyFlag[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }

@@ -9,6 +9,8 @@ namespace Protocol
         public PromptInfo stResultInfo;
         public byte bNeedUpdateMonthAccLoginTaskInfo;
         public MonthAccLoginTaskInfo stMonthAccLoginTaskInfo;
+        public byte bNeedUpdateTCarActiveCfg;
+        public TCarActiveCfgArray stTCarActiveCfgArray;
         public byte bNeedUpdateGiftPackageInfo;
         public GiftPackageInfo stGiftPackageInfo;
         public byte bNeedUpdateFireComCfg;
@@ -62,6 +64,7 @@ namespace Protocol
         {
             stResultInfo = new PromptInfo();
             stMonthAccLoginTaskInfo = new MonthAccLoginTaskInfo();
+            stTCarActiveCfgArray = new TCarActiveCfgArray();
             stGiftPackageInfo = new GiftPackageInfo();
             stFireComCfg = new FireComCfg();
             stFireBoxCfg = new FireBoxCfg();
@@ -96,6 +99,9 @@ namespace Protocol
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             bNeedUpdateMonthAccLoginTaskInfo = 0;
             ret = stMonthAccLoginTaskInfo.construct();
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            bNeedUpdateTCarActiveCfg = 0;
+            ret = stTCarActiveCfgArray.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             bNeedUpdateGiftPackageInfo = 0;
             ret = stGiftPackageInfo.construct();
@@ -185,6 +191,14 @@ namespace Protocol
             }
             {
                 ret = stMonthAccLoginTaskInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bNeedUpdateTCarActiveCfg);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stTCarActiveCfgArray.pack(ref destBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
@@ -397,6 +411,14 @@ namespace Protocol
             }
             {
                 ret = stMonthAccLoginTaskInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bNeedUpdateTCarActiveCfg);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stTCarActiveCfgArray.unpack(ref srcBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {

@@ -7,10 +7,14 @@ namespace Protocol
     public class CSResGetVehicleCombatInfo
     {
         public PromptInfo stResultInfo;
+        public ushort wVehicleCombatNum;
+        public VehicleCombatInfo[] astVehicleCombatInfo;
 
         public CSResGetVehicleCombatInfo()
         {
             stResultInfo = new PromptInfo();
+            astVehicleCombatInfo = new VehicleCombatInfo[100];
+            for (int i = 0; i < 100; i++) astVehicleCombatInfo[i] = new VehicleCombatInfo();
         }
 
         public static readonly uint BASEVERSION = 237;
@@ -21,6 +25,12 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ret = stResultInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            wVehicleCombatNum = 0;
+            for (int i = 0; i < 100; i++)
+            {
+                ret = astVehicleCombatInfo[i].construct();
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
 
@@ -33,6 +43,18 @@ namespace Protocol
                 ret = stResultInfo.pack(ref destBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
+            {
+                ret = destBuf.writeUInt16(wVehicleCombatNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < wVehicleCombatNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)wVehicleCombatNum; i++)
+                {
+                    ret = astVehicleCombatInfo[i].pack(ref destBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
+            }
             return ret;
         }
 
@@ -44,6 +66,18 @@ namespace Protocol
             {
                 ret = stResultInfo.unpack(ref srcBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt16(ref wVehicleCombatNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < wVehicleCombatNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)wVehicleCombatNum; i++)
+                {
+                    ret = astVehicleCombatInfo[i].unpack(ref srcBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }

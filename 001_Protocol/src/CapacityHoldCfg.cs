@@ -2,7 +2,7 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-/// <summary>Protocol record CapacityHoldCfg.</summary>
+/// <summary>Bag capacity settings handed to ssBagCapacityMgr.UpdateCapacityHoldCfg; the game reads no field of it directly.</summary>
 public class CapacityHoldCfg
 {
 

@@ -2,7 +2,7 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-/// <summary>Protocol record ExchangeSilverCoinCfg.</summary>
+/// <summary>Silver coin exchange settings kept in ssSilverInfo.m_ExchangeSilverCoinCfg; the game reads no field of it directly.</summary>
 public class ExchangeSilverCoinCfg
 {
 

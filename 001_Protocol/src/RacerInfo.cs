@@ -5,18 +5,31 @@ namespace Protocol
 /// <summary>Protocol record RacerInfo.</summary>
 public class RacerInfo
 {
+	public RacerDFSkillInfo[] astRacerDFSkillInfo;
 	public byte bSkillInfoNum;
 	public RacerSkillInfo[] astRacerSkillInfo;
+	public byte bDFSkillInfoNum;
+	public byte bIsOwnNpcToOilSkill;
+	public byte bIsOwnRandomSkill;
 	public byte bLevel;
 	public uint dwID;
+	public RacerNpcToOilSkillInfo stRacerNpcToOilSkillInfo;
+	public RacerRandomSkillInfo stRacerRandomSkillInfo;
 
 	public RacerInfo()
 	{
+		astRacerDFSkillInfo = new RacerDFSkillInfo[16];
+		for (int i = 0; i < 16; i++)
+		{
+			astRacerDFSkillInfo[i] = new RacerDFSkillInfo();
+		}
 		astRacerSkillInfo = new RacerSkillInfo[32];
 		for (int i = 0; i < 32; i++)
 		{
 			astRacerSkillInfo[i] = new RacerSkillInfo();
 		}
+		stRacerNpcToOilSkillInfo = new RacerNpcToOilSkillInfo();
+		stRacerRandomSkillInfo = new RacerRandomSkillInfo();
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -25,6 +38,16 @@ public class RacerInfo
 	public TdrError.ErrorType construct()
 	{
 		TdrError.ErrorType iRet = TdrError.ErrorType.TDR_NO_ERROR;
+		iRet = stRacerNpcToOilSkillInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+		iRet = stRacerRandomSkillInfo.construct();
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
 		return iRet;
 	}
 
@@ -38,6 +61,15 @@ public class RacerInfo
 		if (BASEVERSION > cutVer)
 		{
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		for (int i = 0; i < 16; i++)
+		{
+			iRet = astRacerDFSkillInfo[i].pack(ref destBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
 		}
 
 		iRet = destBuf.writeUInt8(bSkillInfoNum);
@@ -59,6 +91,24 @@ public class RacerInfo
 			}
 		}
 
+		iRet = destBuf.writeUInt8(bDFSkillInfoNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bIsOwnNpcToOilSkill);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bIsOwnRandomSkill);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
 		iRet = destBuf.writeUInt8(bLevel);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -66,6 +116,18 @@ public class RacerInfo
 		}
 
 		iRet = destBuf.writeUInt32(dwID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stRacerNpcToOilSkillInfo.pack(ref destBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stRacerRandomSkillInfo.pack(ref destBuf, cutVer);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -83,6 +145,15 @@ public class RacerInfo
 		if (BASEVERSION > cutVer)
 		{
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		for (int i = 0; i < 16; i++)
+		{
+			iRet = astRacerDFSkillInfo[i].unpack(ref srcBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
 		}
 
 		iRet = srcBuf.readUInt8(ref bSkillInfoNum);
@@ -104,6 +175,24 @@ public class RacerInfo
 			}
 		}
 
+		iRet = srcBuf.readUInt8(ref bDFSkillInfoNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bIsOwnNpcToOilSkill);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bIsOwnRandomSkill);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
 		iRet = srcBuf.readUInt8(ref bLevel);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -111,6 +200,18 @@ public class RacerInfo
 		}
 
 		iRet = srcBuf.readUInt32(ref dwID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stRacerNpcToOilSkillInfo.unpack(ref srcBuf, cutVer);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = stRacerRandomSkillInfo.unpack(ref srcBuf, cutVer);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -15,7 +15,7 @@ namespace Protocol
         {
             astRelayVehicleInfoArray = new RelayVehicleInfoArray[100];
             for (int i = 0; i < 100; i++) astRelayVehicleInfoArray[i] = new RelayVehicleInfoArray();
-            szSkillIDArray = new byte[256];
+            szSkillIDArray = new byte[32];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -57,18 +57,12 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                int countOff = destBuf.getUsedSize();
-                ret = destBuf.reserve(4);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                int begin = destBuf.getUsedSize();
-                int len = TdrTypeUtil.cstrlen(szSkillIDArray);
-                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                ret = destBuf.writeCString(szSkillIDArray, len);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt8((byte)0);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (32 < bTeamSkillNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bTeamSkillNum; i++)
+                {
+                    ret = destBuf.writeUInt8(szSkillIDArray[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }
@@ -95,16 +89,12 @@ namespace Protocol
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             {
-                uint size = 0;
-                ret = srcBuf.readUInt32(ref size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
-                if ((int)size > szSkillIDArray.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
-                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
-                ret = srcBuf.readCString(ref szSkillIDArray, (int)size);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                if (szSkillIDArray[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
-                if (size != TdrTypeUtil.cstrlen(szSkillIDArray) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+                if (32 < bTeamSkillNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bTeamSkillNum; i++)
+                {
+                    ret = srcBuf.readUInt8(ref szSkillIDArray[i]);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             return ret;
         }

@@ -1,3 +1,4 @@
+using UnityEngine;
 public class Arsenal : MonoBehaviour
 {
     private static Arsenal m_Instance;

@@ -89,7 +89,7 @@ public abstract class BaseBehaviour : MonoBehaviour
     /// Gives the object back to its pool after delayTime seconds (at once when negative); an
     /// object without a pool is destroyed.
     /// </summary>
-    public void Recycle(float delayTime = -1f)
+    public virtual void Recycle(float delayTime = -1f)
     {
         ssObjectPool pool = CachedPool;
         if (pool != null)

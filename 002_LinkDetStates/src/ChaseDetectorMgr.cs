@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SSDecode;
 
 /// <summary>
 /// Creates one chase detector per player and rival car and updates each one every frame.

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using GameNet;
 
 public class ChatPanel : MenuComponent<ChatPanel>
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using SSCSharpRes;
 public class GemsBag : MenuComponent<GemsBag>
 {
     public enum ApplyCondition

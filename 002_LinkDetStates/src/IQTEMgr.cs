@@ -1,4 +1,3 @@
-using Fp;
 
 /// <summary>
 /// QTE管理器

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetTextureDownloadDef;
 using Protocol;
 
 public class ItemFriendIR : MonoBehaviour

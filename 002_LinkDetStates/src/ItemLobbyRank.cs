@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using Constant;
 using Protocol;
-using RedeemCodeTools;
 using Tencent.iMSDK;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Protocol;
-using SSUI;
-using SSGame;
 
 /// <summary>
 /// List entry for one inbox mail: fills sender, portrait, message text and the first attached

@@ -1,7 +1,5 @@
 using UnityEngine;
 using Protocol;
-using SSGame;
-using SSUI;
 
 
 /// <summary>

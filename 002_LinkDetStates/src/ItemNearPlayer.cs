@@ -1,7 +1,5 @@
 using UnityEngine;
 using Protocol;
-using SSGame;
-using SSUI;
 
 /// <summary>
 /// List entry for a nearby player: week's best score, distance, class of car used and send-message

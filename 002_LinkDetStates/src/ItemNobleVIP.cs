@@ -1,6 +1,5 @@
 using UnityEngine;
 using Protocol;
-using SSGame;
 
 /// <summary>
 /// List entry showing what one membership level grants, one filled row per benefit.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Protocol;
-using RedeemCode;
 
 /// <summary>
 /// Random shop slot: requests a random item, plays the buy effect and after a delay shows the

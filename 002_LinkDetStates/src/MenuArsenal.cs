@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 #if UNITY_ANDROID
-using RedeemCodeTools;
 #endif
 
 public class MenuArsenal : MenuComponent<MenuArsenal>

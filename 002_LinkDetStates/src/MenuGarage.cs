@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SSObject;
 using Protocol;
 
 public class MenuGarage : MenuComponent<MenuGarage>

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using SSProtocol;
-using protocol.exchangecode.platform;
 
 public class MenuGems : MenuComponent<MenuGems>
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JALVEDOR.Game;
 
 /// <summary>
 /// A single spinning overlay shared by every caller. A reference count keeps it alive until each

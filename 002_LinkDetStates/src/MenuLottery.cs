@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using Protocol;
-using ProtoTable;
 
 // 摇奖界面
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using ProtoCNV;
 using Protocol.RespondData;
 using Protocol.RequestData;
 

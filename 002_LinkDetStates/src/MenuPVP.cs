@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Protocol;
-using GameLogic;
 
 /// <summary>
 /// Challenge list screen: one prefab row per friend challenge, built from ssPvpData and

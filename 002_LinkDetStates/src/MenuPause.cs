@@ -1,6 +1,5 @@
 using UnityEngine;
 using Protocol;
-using GameLogic;
 
 /// <summary>
 /// Pause menu whose button sets are hidden depending on guest state and on whether this is a normal

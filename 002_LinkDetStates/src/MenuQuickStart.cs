@@ -1,4 +1,3 @@
-using RedeemCodeTools;
 using System.Security.Cryptography;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ssGUI;
 
 /// <summary>
 /// Car refit screen. The left column shows up to MAX_SKILL_NUM stat widgets for the current level.

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 
 using UnityEngine;
-using ssUIRes;
 using SSRes;
 
 public class MenuRefittingMod : MenuComponent<MenuRefittingMod>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ssGUI;
 using Protocol;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using AssetManager;
 using Tencent.iMSDK;
 
 #region 有关游戏设置的绘制

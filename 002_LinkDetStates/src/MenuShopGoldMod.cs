@@ -7,7 +7,6 @@ using Protocol;
 using MiniJSON;
 #if IgnoreGame_Contest
 #else
-using Contest;
 #endif
 using Tencent;
 

@@ -12,6 +12,10 @@ public class MotionCtrlParams
     public float mExtraAcceleration;
     public float mExtraTopSpeed;
     public float mExtraOffsetAcceleration;
+    /// <summary>
+    /// Turn angle of the curve ahead as the cruise control measured it.
+    /// </summary>
+    public float mPreTurnAngle;
     public bool mIsFreeze;
     /// <summary>
     /// Sideways acceleration collisions gave this frame.

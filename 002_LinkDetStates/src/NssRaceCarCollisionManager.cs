@@ -1,5 +1,4 @@
 using UnityEngine;
-using NssProedural;
 
 public enum CarCarCollisionType
 {

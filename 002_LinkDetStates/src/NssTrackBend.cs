@@ -1,5 +1,4 @@
 using UnityEngine;
-using Nss.SSJ.Proto;
 
 /// <summary>
 /// One scored bend: entry and exit points on the track curve, the turn side, and symmetric

@@ -32,6 +32,11 @@ public abstract class NssVehicleBaseACC : IVehicleACC
         mBendGroup = bendGroup;
     }
 
+    public ITrackBendGroup BendGroup
+    {
+        get { return mBendGroup; }
+    }
+
     public ITrackBendGroup GetCurrentTrackBendGroup()
     {
         return mBendGroup;

@@ -19,6 +19,14 @@ public abstract class NssVehicleBaseMotionCtrl : IVehicleMotionCtrl
     protected InnerTrackData mTrackData = new InnerTrackData();
     protected NssCurveSampler mCurveSampler;
 
+    /// <summary>
+    /// The commands of the current frame.
+    /// </summary>
+    public MotionCtrlParams MotionParams
+    {
+        get { return mMotionParams; }
+    }
+
     public void Accelerate(float throttleVal)
     {
         mMotionParams.mIsPowerCutoff = false;

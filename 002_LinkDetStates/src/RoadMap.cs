@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Nss.SSJ.Proto;
 using SSRes;
-using SGL;
 
 /// <summary>
 /// Owns the track data read from the scene object "TrackObject" and wires the level config's

@@ -1,5 +1,4 @@
 using UnityEngine;
-using csproto;
 
 public interface IInputModule:IModule
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using System.Security.Cryptography;
 using System.Text;
 
-using ss.Schema;
 using Tencent.iMSDK;
 
 public static class Utility
@@ -324,16 +323,16 @@ public static class Utility
 /// </summary>
 /// <typeparam name="T"> Any UnityEngine.Object type </typeparam>
 /// <example>
-/// WeakRef<Camera> camRef = new WeakRef<Camera>(transform.GetComponent<Camera>);
+/// ssWeakRef<Camera> camRef = new ssWeakRef<Camera>(transform.GetComponent<Camera>);
 /// 
 /// if(cameraRef.IsValid)
 /// {
 ///  cameraRef.Target.clearFlags = CameraClearFlags.Nothing;
 /// }
 /// </example>
-public class WeakRef<T> where T : UnityEngine.Object
+public class ssWeakRef<T> where T : UnityEngine.Object
 {
-  public WeakRef(T target)
+  public ssWeakRef(T target)
   {
     internalRef = new System.WeakReference(target);
   }

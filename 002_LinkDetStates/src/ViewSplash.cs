@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Protocol;
 using System.IO;
-using Renderer;
-using Device;
 using Tencent;
 using Tencent.iMSDK;
 using ProtoBuf;

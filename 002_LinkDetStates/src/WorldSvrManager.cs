@@ -3,7 +3,6 @@ using UnityEngine;
 using tsf4g_tdr_csharp;
 using System;
 using Protocol;
-using IXNOREN;
 using System.Linq;
 
 public class WorldSvrManager

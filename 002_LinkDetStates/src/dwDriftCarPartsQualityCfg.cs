@@ -1,8 +1,6 @@
 using UnityEngine;
-using ss;
 using System.Collections.Generic;
 using SSRes;
-using Config;
 
 public class dwDriftCarPartsQualityCfg {
 	static Dictionary<uint,List<DriftCarPartsQuality>> _DriftCarPartsQualityList = null;

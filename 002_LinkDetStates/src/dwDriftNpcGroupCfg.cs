@@ -1,8 +1,6 @@
 using UnityEngine;
-using ss;
 using System.Collections.Generic;
 using SSRes;
-using Config;
 
 public class dwDriftNpcGroupCfg {
      static List<DriftNpcGroupConfig> _NpcGroupConfig = null;

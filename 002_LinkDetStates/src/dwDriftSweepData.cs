@@ -1,5 +1,4 @@
 using UnityEngine;
-using ss;
 using Protocol;
 
 public class dwDriftSweepData

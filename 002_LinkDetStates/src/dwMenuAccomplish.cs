@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Protocol;
-using SSMessage;
 using UnityEngine;
 
 /// <summary>

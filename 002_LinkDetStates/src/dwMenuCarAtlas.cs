@@ -1,5 +1,4 @@
 using Protocol;
-using SSMessage;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

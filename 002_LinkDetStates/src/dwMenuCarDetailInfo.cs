@@ -1,4 +1,3 @@
-using SSMessage;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using SSRes;
 using Protocol;
-using DriftWorldProtocol;
 using System.Collections.Generic;
 
 public class dwMenuDailyTask : MenuComponent<dwMenuDailyTask>

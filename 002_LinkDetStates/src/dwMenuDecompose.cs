@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SSRes;
 using Protocol;
-using Common;
 
 public class dwMenuDecompose : MonoBehaviour
 {

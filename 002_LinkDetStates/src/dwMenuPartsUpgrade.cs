@@ -2,11 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Protocol;
-using SSProtocol;
-using SSGameLogic;
-using SSDataTable;
 using SSRes;
-using dwCFG;
 
 public class dwMenuPartsUpgrade : MenuComponent<dwMenuPartsUpgrade>
 {

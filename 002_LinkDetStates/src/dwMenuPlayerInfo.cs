@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SSXml;
 
 /// <summary>
 /// Player panel shown over the UI camera; at most one instance lives at a time, tracked in

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SSXml;
 
 /// <summary>
 /// Paged friend leaderboard of 30 entries per page, with page up and page down items placed inside

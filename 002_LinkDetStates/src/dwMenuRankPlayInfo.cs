@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SSXml;
 
 /// <summary>
 /// Detail popup for one leaderboard entry; own data is shown directly, others are requested from

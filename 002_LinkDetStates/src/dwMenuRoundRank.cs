@@ -1,8 +1,6 @@
 using UnityEngine;
-using SSXml;
 using Protocol;
 using ProtoBuf;
-using MobileMenu;
 
 /// <summary>
 /// Round result with one row per car for each team and the win or loss banner.

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using RedeemCodeTools;
 
 public class dwMenuWebView : MenuComponent<dwMenuWebView>
 {

@@ -2,10 +2,7 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Protocol;
-using Engine;
-using Engine.Utility;
 using SSRes;
-using xc.ugc;
 
 /// <summary>
 ///  漂移舰队管理

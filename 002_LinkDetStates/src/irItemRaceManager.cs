@@ -1,10 +1,7 @@
 using Protocol;
-using RedeemCodeTools;
 using System.Collections.Generic;
 using System.Collections;
-using ssClient;
 using UnityEngine;
-using ssGameSystem;
 
 /// <summary>
 ///道具赛道的总管理器

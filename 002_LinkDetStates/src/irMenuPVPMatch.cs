@@ -1,6 +1,4 @@
 using UnityEngine;
-using ScoreServerLib;
-using DataTable;
 using Protocol;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ScoreServerLib;
-using DataTable;
 using Protocol;
 using SSRes;
 

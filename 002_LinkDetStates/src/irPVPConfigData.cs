@@ -1,8 +1,5 @@
 using System;
 using Protocol;
-using SSGame;
-using SSProtocol;
-using SSUtility;
 using System.Collections.Generic;
 using UnityEngine;
 

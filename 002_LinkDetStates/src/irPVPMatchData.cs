@@ -1,8 +1,5 @@
 using System;
 using Protocol;
-using SSGame;
-using SSProtocol;
-using SSUtility;
 using UnityEngine;
 
 /// <summary>
@@ -223,7 +220,7 @@ public class irPVPMatchData
                 // cleared straight after so later popups use the default keys.
                 MenuPopUp.OverrideBtnKey("irPVPMatchVersionLowOK", "irPVPMatchVersionLowCancel");
                 // The yes button calls UpdateGameVersion on the ssGame object by message name.
-                MenuPopUp.Create(MenuPopUp.eStyle.YesNo, SSGame.ssGame.Instance.gameObject, "UpdateGameVersion", null, string.Format(Localization.instance.Get("irPVPMatchVersionLow"), LoginInfo.Instance.m_LatestVer));
+                MenuPopUp.Create(MenuPopUp.eStyle.YesNo, ssGame.Instance.gameObject, "UpdateGameVersion", null, string.Format(Localization.instance.Get("irPVPMatchVersionLow"), LoginInfo.Instance.m_LatestVer));
                 MenuPopUp.OverrideBtnKey(null, null);
             }
             else

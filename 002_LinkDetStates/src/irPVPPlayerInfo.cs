@@ -1,8 +1,5 @@
 using System;
 using Protocol;
-using SSGame;
-using SSProtocol;
-using SSUtility;
 
 /// <summary>
 /// Static cache of the local player's battle data: skills, skill slots and record.

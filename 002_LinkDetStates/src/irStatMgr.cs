@@ -1,7 +1,6 @@
 using UnityEngine;
 using Protocol;
 using System;
-using RedeemCodeTools;
 
 public class irStatMgr
 {

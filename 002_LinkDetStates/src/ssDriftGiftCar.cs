@@ -1,6 +1,4 @@
 using Protocol;
-using ProtocolCmdType;
-using ProtocolCmdMsg;
 
 //漂移车详细信息
 public class ssDriftGiftCar

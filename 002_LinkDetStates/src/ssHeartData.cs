@@ -1,5 +1,4 @@
 using UnityEngine;
-using CyUtility;
 using Protocol;
 
 /// <summary>

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Protocol;
 using SSRes;
-using NetworkService;
 
 //各种Item的基类（Point，Tire，TireNum，Gold，勋章，碎片）
 public class ssItemData

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 
 using Tencent.iMSDK;
-using RedeemCodeTools;
 
 using Protocol;
 using UnityEngine;
@@ -1340,7 +1339,7 @@ public class ssPlayerInfo
         }
         AddSingleTask(SingleTask.UITutorial);
         
-        if(RedeemCodeTools.UserCodeExtractor.Code != null && RedeemCodeTools.UserCodeExtractor.Code.Length > 0)
+        if(UserCodeExtractor.Code != null && UserCodeExtractor.Code.Length > 0)
         {
             AddSingleTask(SingleTask.InputCode);
         }

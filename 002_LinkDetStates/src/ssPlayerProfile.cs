@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using SSRes;
-using SSDefine;
 using ResData = SSRes;
 using UnityEngine;
 using Protocol;

@@ -6,8 +6,6 @@ using Time = UnityEngine.Time;
 using Debug = UnityEngine.Debug;
 using Random = UnityEngine.Random;
 using System.Xml.Serialization;
-using PlayerBuffer;
-using PlayerBuffer.SkillEffect;
 using Enumerable = System.Linq.Enumerable;
 using IEnumerable = System.Collections.IEnumerable;
 using IEnumerator = System.Collections.IEnumerator;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Kart;
 using System.Collections.Generic;
 
 /// <summary>

@@ -2065,7 +2065,7 @@ public static class ssUtil
         return true;
     }
 
-    public static void SetVisible(GameObject obj, bool bVisible)
+    public static void SetVisible(this GameObject obj, bool bVisible)
     {
         if (obj)
         {
@@ -2570,7 +2570,7 @@ public static class ssUtil
         child.localRotation = localRot;
     }
 
-    public static void Attach2Parent(Transform child, Transform parent)
+    public static void Attach2Parent(this Transform child, Transform parent)
     {
         Vector3 localPos = child.localPosition;
         Quaternion localRot = child.localRotation;

@@ -5629,7 +5629,7 @@ public class ssVehicle : PhysicalObject, IMotionable
         float minSpreadPos = 0;
         float maxSpreadPos = 0;
 
-        if (Protocol.Message.g_ReadyPara.bPlayerNum == 2)
+        if (irItemRaceInfo.LoginReadyPara.bPlayerNum == 2)
         {
             // Two players spread over x from -5 to 5, and more players over -10 to 10.
             minSpreadPos = -5;
@@ -5641,11 +5641,11 @@ public class ssVehicle : PhysicalObject, IMotionable
             maxSpreadPos = 10;
         }
         
-        int startIndex = Protocol.Message.GetPlayerStartPosIndex(param.dwPlayerUID);
+        int startIndex = irItemRaceInfo.GetPlayerStartPosIndex(param.dwPlayerUID);
         // Ranks start at 1 from the zero-based start slot.
         irPlayerRank = startIndex + 1;
 
-        float startPosX = irItemRaceManager.Instance.CalcSpread(minSpreadPos, maxSpreadPos, startIndex, Protocol.Message.g_ReadyPara.bPlayerNum);
+        float startPosX = irItemRaceManager.Instance.CalcSpread(minSpreadPos, maxSpreadPos, startIndex, irItemRaceInfo.LoginReadyPara.bPlayerNum);
         transform.position = new Vector3(startPosX, 0, 1);
         irPlayerSkill = new Protocol.IR_PLAYER_SKILL[irItemRaceManager.IR_MAX_SKILL_NUM_PER_PLAYER];
 

@@ -365,7 +365,7 @@ namespace UnityEngine
             q = Normalized(q);
             float sinX = 2f * (q.w * q.x - q.y * q.z);
             float ex, ey, ez;
-            if (Mathf.Abs(sinX) >= 0.99999f)
+            if (Mathf.Abs(sinX) >= 0.9999995f)
             {
                 ex = Mathf.PI * 0.5f * Mathf.Sign(sinX);
                 ey = Mathf.Atan2(-2f * (q.x * q.z - q.w * q.y), 1f - 2f * (q.y * q.y + q.z * q.z));

@@ -193,6 +193,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         private Material[] m_Materials = new Material[0];
+        private bool[] m_Owned = new bool[0];
         private bool m_Enabled = true;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
@@ -202,35 +203,61 @@ namespace UnityEngine
             get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
             set
             {
-                if (m_Materials.Length == 0) m_Materials = new Material[1];
+                if (m_Materials.Length == 0) { m_Materials = new Material[1]; m_Owned = new bool[1]; }
                 m_Materials[0] = value;
+                m_Owned[0] = false;
             }
         }
 
         public Material[] sharedMaterials
         {
             get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
+            set
+            {
+                m_Materials = value == null ? new Material[0] : (Material[])value.Clone();
+                m_Owned = new bool[m_Materials.Length];
+            }
+        }
+
+        // Reading material(s) gives this renderer its own copies, as the engine does.
+        private Material Own(int i)
+        {
+            if (!m_Owned[i])
+            {
+                Material shared = m_Materials[i];
+                Material own = (object)shared == null ? new Material((Shader)null) : (Material)Instantiate(shared);
+                if ((object)shared != null) own.name = shared.name + " (Instance)";
+                m_Materials[i] = own;
+                m_Owned[i] = true;
+            }
+            return m_Materials[i];
         }
 
         public Material material
         {
             get
             {
-                if (m_Materials.Length == 0) m_Materials = new Material[1];
-                if ((object)m_Materials[0] == null) m_Materials[0] = new Material((Shader)null);
-                return m_Materials[0];
+                if (m_Materials.Length == 0) { m_Materials = new Material[1]; m_Owned = new bool[1]; }
+                return Own(0);
             }
             set { sharedMaterial = value; }
         }
 
         public Material[] materials
         {
-            get { return (Material[])m_Materials.Clone(); }
+            get
+            {
+                for (int i = 0; i < m_Materials.Length; i++) Own(i);
+                return (Material[])m_Materials.Clone();
+            }
             set { sharedMaterials = value; }
         }
 
-        internal override void OnCloned() { m_Materials = (Material[])m_Materials.Clone(); }
+        internal override void OnCloned()
+        {
+            m_Materials = (Material[])m_Materials.Clone();
+            m_Owned = new bool[m_Materials.Length];
+        }
     }
 
     public class MeshRenderer : Renderer

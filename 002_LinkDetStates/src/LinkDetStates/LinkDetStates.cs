@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using NBC;
-using NBC.SimpSample;
 namespace LinkDetStates
 {
     public class CancelDouBtnHighlight<T> :EventAtom<T>
