@@ -16,6 +16,7 @@ static class Program
         string data = Path.Combine(Path.GetTempPath(), "linkdetstates-player");
         Directory.CreateDirectory(data);
         EnginePlayer.SetPaths(Path.Combine(root, "002_LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
+        EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), null);
         // The server setting the game reads: CustomConfig.txt "host:port" under Utility.LocalStoragePath.
         Directory.CreateDirectory(Utility.LocalStoragePath);
         File.WriteAllText(Path.Combine(Utility.LocalStoragePath, "CustomConfig.txt"), server);
@@ -26,6 +27,7 @@ static class Program
         {
             EnginePlayer.Step(1f / 30f);
         }
+        EnginePlayer.Shutdown();
         Debug.Log("Player: stopped after " + Time.frameCount + " frames");
         return 0;
     }

@@ -7,10 +7,15 @@ namespace Protocol
     public class CSResGetAnniversaryGameAwardPara
     {
         public PromptInfo stResultInfo;
+        public byte bAwardNum;
+        public AwardInfo[] astAwardInfo;
+        public int iCheckPointID;
 
         public CSResGetAnniversaryGameAwardPara()
         {
             stResultInfo = new PromptInfo();
+            astAwardInfo = new AwardInfo[100];
+            for (int i = 0; i < 100; i++) astAwardInfo[i] = new AwardInfo();
         }
 
         public static readonly uint BASEVERSION = 343;
@@ -21,6 +26,13 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ret = stResultInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            bAwardNum = 0;
+            for (int i = 0; i < 100; i++)
+            {
+                ret = astAwardInfo[i].construct();
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            iCheckPointID = 0;
             return ret;
         }
 
@@ -33,6 +45,22 @@ namespace Protocol
                 ret = stResultInfo.pack(ref destBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
+            {
+                ret = destBuf.writeUInt8(bAwardNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < bAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bAwardNum; i++)
+                {
+                    ret = astAwardInfo[i].pack(ref destBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
+            }
+            {
+                ret = destBuf.writeInt32(iCheckPointID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
 
@@ -43,6 +71,22 @@ namespace Protocol
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
                 ret = stResultInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bAwardNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (100 < bAwardNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bAwardNum; i++)
+                {
+                    ret = astAwardInfo[i].unpack(ref srcBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
+            }
+            {
+                ret = srcBuf.readInt32(ref iCheckPointID);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;

@@ -7,6 +7,9 @@ namespace Protocol
     public class CSResGetLotteryInfoPara
     {
         public PromptInfo stResultInfo;
+        public byte bIsOpen;
+        public byte bLotteryInfoNum;
+        public LotteryInfo[] astLotteryInfo;
         public byte bJewelLotteryInfoNum;
         public LotteryInfo[] astJewelLotteryInfo;
         public byte bDriftLotteryInfoNum;
@@ -15,19 +18,16 @@ namespace Protocol
         public uint dwCurVersion;
         public byte bIsVipDisCount;
         public byte bNeedUpdate;
-        public byte bIsOpen;
-        public byte bLotteryInfoNum;
-        public LotteryInfo[] astLotteryInfo;
 
         public CSResGetLotteryInfoPara()
         {
             stResultInfo = new PromptInfo();
+            astLotteryInfo = new LotteryInfo[32];
+            for (int i = 0; i < 32; i++) astLotteryInfo[i] = new LotteryInfo();
             astJewelLotteryInfo = new LotteryInfo[32];
             for (int i = 0; i < 32; i++) astJewelLotteryInfo[i] = new LotteryInfo();
             astDriftLotteryInfo = new LotteryInfo[32];
             for (int i = 0; i < 32; i++) astDriftLotteryInfo[i] = new LotteryInfo();
-            astLotteryInfo = new LotteryInfo[32];
-            for (int i = 0; i < 32; i++) astLotteryInfo[i] = new LotteryInfo();
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -38,6 +38,13 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ret = stResultInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            bIsOpen = 0;
+            bLotteryInfoNum = 0;
+            for (int i = 0; i < 32; i++)
+            {
+                ret = astLotteryInfo[i].construct();
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             bJewelLotteryInfoNum = 0;
             for (int i = 0; i < 32; i++)
             {
@@ -54,13 +61,6 @@ namespace Protocol
             dwCurVersion = 0;
             bIsVipDisCount = 0;
             bNeedUpdate = 0;
-            bIsOpen = 0;
-            bLotteryInfoNum = 0;
-            for (int i = 0; i < 32; i++)
-            {
-                ret = astLotteryInfo[i].construct();
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
             return ret;
         }
 
@@ -72,6 +72,22 @@ namespace Protocol
             {
                 ret = stResultInfo.pack(ref destBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bIsOpen);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bLotteryInfoNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (32 < bLotteryInfoNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bLotteryInfoNum; i++)
+                {
+                    ret = astLotteryInfo[i].pack(ref destBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             {
                 ret = destBuf.writeUInt8(bJewelLotteryInfoNum);
@@ -113,22 +129,6 @@ namespace Protocol
                 ret = destBuf.writeUInt8(bNeedUpdate);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
-            {
-                ret = destBuf.writeUInt8(bIsOpen);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = destBuf.writeUInt8(bLotteryInfoNum);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                if (32 < bLotteryInfoNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
-                for (int i = 0; i < (int)bLotteryInfoNum; i++)
-                {
-                    ret = astLotteryInfo[i].pack(ref destBuf, cutVer);
-                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                }
-            }
             return ret;
         }
 
@@ -140,6 +140,22 @@ namespace Protocol
             {
                 ret = stResultInfo.unpack(ref srcBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bIsOpen);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bLotteryInfoNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                if (32 < bLotteryInfoNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+                for (int i = 0; i < (int)bLotteryInfoNum; i++)
+                {
+                    ret = astLotteryInfo[i].unpack(ref srcBuf, cutVer);
+                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                }
             }
             {
                 ret = srcBuf.readUInt8(ref bJewelLotteryInfoNum);
@@ -180,22 +196,6 @@ namespace Protocol
             {
                 ret = srcBuf.readUInt8(ref bNeedUpdate);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = srcBuf.readUInt8(ref bIsOpen);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                ret = srcBuf.readUInt8(ref bLotteryInfoNum);
-                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-            }
-            {
-                if (32 < bLotteryInfoNum) return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
-                for (int i = 0; i < (int)bLotteryInfoNum; i++)
-                {
-                    ret = astLotteryInfo[i].unpack(ref srcBuf, cutVer);
-                    if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
-                }
             }
             return ret;
         }

@@ -21,7 +21,7 @@ namespace Protocol
         public uint dwLatestVersionMinor;
         public ulong ullServerTime;
         public byte bHasLoginSpecifiedWorldInfo;
-        public LoginSpecifiedWorldInfo stLoginSpecifiedWorldInfo;
+        public IPListInfo stLoginSpecifiedWorldInfo;
         public byte bNeedUpdateCDNFileNum;
         public CDNFileInfo[] astCDNFileInfo;
 
@@ -32,7 +32,7 @@ namespace Protocol
             stDomainListInfo = new DomainListInfo();
             szSvrInfo = new byte[256];
             stPlayerID = new PlayerID();
-            stLoginSpecifiedWorldInfo = new LoginSpecifiedWorldInfo();
+            stLoginSpecifiedWorldInfo = new IPListInfo();
             astCDNFileInfo = new CDNFileInfo[32];
             for (int i = 0; i < 32; i++) astCDNFileInfo[i] = new CDNFileInfo();
         }

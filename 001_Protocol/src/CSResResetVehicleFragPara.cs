@@ -7,10 +7,13 @@ namespace Protocol
     public class CSResResetVehicleFragPara
     {
         public PromptInfo stResultInfo;
+        public VehicleExchangeInfo stVehicleExchangeInfo;
+        public uint dwCurTrophy;
 
         public CSResResetVehicleFragPara()
         {
             stResultInfo = new PromptInfo();
+            stVehicleExchangeInfo = new VehicleExchangeInfo();
         }
 
         public static readonly uint BASEVERSION = 338;
@@ -21,6 +24,9 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ret = stResultInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = stVehicleExchangeInfo.construct();
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            dwCurTrophy = 0;
             return ret;
         }
 
@@ -33,6 +39,14 @@ namespace Protocol
                 ret = stResultInfo.pack(ref destBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
+            {
+                ret = stVehicleExchangeInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwCurTrophy);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
 
@@ -43,6 +57,14 @@ namespace Protocol
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
                 ret = stResultInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stVehicleExchangeInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwCurTrophy);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;

@@ -7,10 +7,14 @@ namespace Protocol
     public class CSResVehicleExchangePara
     {
         public PromptInfo stResultInfo;
+        public VehicleExchangeInfo stVehicleExchangeInfo;
+        public AwardInfo stAwardInfo;
 
         public CSResVehicleExchangePara()
         {
             stResultInfo = new PromptInfo();
+            stVehicleExchangeInfo = new VehicleExchangeInfo();
+            stAwardInfo = new AwardInfo();
         }
 
         public static readonly uint BASEVERSION = 337;
@@ -20,6 +24,10 @@ namespace Protocol
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ret = stResultInfo.construct();
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = stVehicleExchangeInfo.construct();
+            if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            ret = stAwardInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             return ret;
         }
@@ -33,6 +41,14 @@ namespace Protocol
                 ret = stResultInfo.pack(ref destBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
+            {
+                ret = stVehicleExchangeInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stAwardInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
 
@@ -43,6 +59,14 @@ namespace Protocol
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
                 ret = stResultInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stVehicleExchangeInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = stAwardInfo.unpack(ref srcBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;

@@ -2,9 +2,12 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-/// <summary>Bag capacity settings handed to ssBagCapacityMgr.UpdateCapacityHoldCfg; the game reads no field of it directly.</summary>
+/// <summary>Protocol record CapacityHoldCfg.</summary>
 public class CapacityHoldCfg
 {
+	public uint dwDriftCarBagCapacity;
+	public uint dwDriftItemBagCapacity;
+	public uint dwSingleItemLimit;
 
 	public CapacityHoldCfg()
 	{
@@ -30,6 +33,24 @@ public class CapacityHoldCfg
 		{
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
+
+		iRet = destBuf.writeUInt32(dwDriftCarBagCapacity);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwDriftItemBagCapacity);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwSingleItemLimit);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
 		return iRet;
 	}
 
@@ -43,6 +64,24 @@ public class CapacityHoldCfg
 		if (BASEVERSION > cutVer)
 		{
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwDriftCarBagCapacity);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwDriftItemBagCapacity);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwSingleItemLimit);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
 		}
 		return iRet;
 	}

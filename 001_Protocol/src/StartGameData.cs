@@ -24,6 +24,7 @@ public class StartGameData
 	public uint dwFuncFlag;
 	public uint dwGameRandSeq;
 	public uint dwRandItemID;
+	public int iRandItemPara1;
 	public AwardStageInfo stAwardStageInfo;
 	public ComboModeCfg stComboModeCfg;
 	public DFModeInfo stDFModeInfo;
@@ -286,6 +287,12 @@ public class StartGameData
 			return iRet;
 		}
 
+		iRet = destBuf.writeInt32(iRandItemPara1);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
 		iRet = stAwardStageInfo.pack(ref destBuf, cutVer);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -526,6 +533,12 @@ public class StartGameData
 		}
 
 		iRet = srcBuf.readUInt32(ref dwRandItemID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readInt32(ref iRandItemPara1);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

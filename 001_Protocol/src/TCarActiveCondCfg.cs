@@ -9,6 +9,7 @@ public class TCarActiveCondCfg
 	public uint[] LimitCarIDArray;
 	public byte bLevel;
 	public byte bTransformerComponent;
+	public sbyte chRate;
 	public uint dwJumpCarID;
 	public byte[] szRateString;
 
@@ -65,6 +66,12 @@ public class TCarActiveCondCfg
 		}
 
 		iRet = destBuf.writeUInt8(bTransformerComponent);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeInt8(chRate);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -146,6 +153,12 @@ public class TCarActiveCondCfg
 		}
 
 		iRet = srcBuf.readUInt8(ref bTransformerComponent);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readInt8(ref chRate);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

@@ -6,6 +6,9 @@ namespace Protocol
 public class ThemeTrackInfo
 {
 	public byte bOneGoldToHowCoin;
+	public ushort wBigCoinScore;
+	public ushort wBonusBaseScore;
+	public ushort wSmallCoinScore;
 
 	public ThemeTrackInfo()
 	{
@@ -37,6 +40,24 @@ public class ThemeTrackInfo
 		{
 			return iRet;
 		}
+
+		iRet = destBuf.writeUInt16(wBigCoinScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt16(wBonusBaseScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt16(wSmallCoinScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
 		return iRet;
 	}
 
@@ -53,6 +74,24 @@ public class ThemeTrackInfo
 		}
 
 		iRet = srcBuf.readUInt8(ref bOneGoldToHowCoin);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt16(ref wBigCoinScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt16(ref wBonusBaseScore);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt16(ref wSmallCoinScore);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

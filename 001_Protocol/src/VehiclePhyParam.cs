@@ -12,6 +12,7 @@ public class VehiclePhyParam
 	public byte bCarType;
 	public byte bWinAccelCurveID;
 	public uint dwAccelCoef;
+	public uint dwBigBoostForce;
 	public uint dwBigBoostTime;
 	public uint dwBounciness;
 	public uint dwChangeSubTrackMaxSpeed;
@@ -46,6 +47,7 @@ public class VehiclePhyParam
 	public uint dwShootScoreRatio;
 	public uint dwShootTime;
 	public uint dwSpecialMiniBoostTime;
+	public uint dwSuperNitroForce;
 	public uint dwSuperNitroTime;
 	public uint dwTCarEnergySpeed;
 	public uint dwTCarLastTime;
@@ -136,6 +138,12 @@ public class VehiclePhyParam
 		}
 
 		iRet = destBuf.writeUInt32(dwAccelCoef);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwBigBoostForce);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -345,6 +353,12 @@ public class VehiclePhyParam
 			return iRet;
 		}
 
+		iRet = destBuf.writeUInt32(dwSuperNitroForce);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
 		iRet = destBuf.writeUInt32(dwSuperNitroTime);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -476,6 +490,12 @@ public class VehiclePhyParam
 		}
 
 		iRet = srcBuf.readUInt32(ref dwAccelCoef);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwBigBoostForce);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -680,6 +700,12 @@ public class VehiclePhyParam
 		}
 
 		iRet = srcBuf.readUInt32(ref dwSpecialMiniBoostTime);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwSuperNitroForce);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

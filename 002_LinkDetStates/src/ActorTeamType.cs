@@ -23,4 +23,6 @@ public enum ActorTeamType
     /// 战斗者中的最大类型.
     /// </summary>
     TeamTypeMax,
+    Player = TeamTypeMine,
+    Rival = TeamTypeEnemy,
 }

@@ -6,4 +6,5 @@ public enum AnimationCureValueType
     TYPE_SCALE_UNSHORT,
     TYPE_FLOAT,
     TYPE_CONST,
+    int16 = TYPE_SCALE_UNSHORT,
 }

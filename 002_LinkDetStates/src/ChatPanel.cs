@@ -439,7 +439,7 @@ public class ChatPanel : MenuComponent<ChatPanel>
             }
             else
             {
-                maxCacheNum = ssChatData.GetChannelMaxCacheNum(m_CurrentChannelTab);
+                maxCacheNum = ssChatData.GetChannelMaxCacheNum((CHAT_CHANNEL_TYPE)m_CurrentChannelTab);
             }
             // Trims the oldest rows from the top of the grid until there is room for one more, so
             // the shown list never exceeds maxCacheNum. A cap of 0 or less still leaves the grid

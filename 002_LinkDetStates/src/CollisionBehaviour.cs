@@ -28,6 +28,14 @@ public abstract class CollisionBehaviour : BaseBehaviour
 
         Trigger         = 0x4000,
         FunctionTile    = 0x8000,
+        Static          = 0x100,
+        Barrable        = 0x200,
+        Npc             = NpcVehicle,
+        NPC             = NpcVehicle,
+        Player          = Mecha,
+        OtherPlayer     = Mecha,
+        PlayerItems     = Mecha,
+        Boss            = EnemyMecha,
 
     }
 

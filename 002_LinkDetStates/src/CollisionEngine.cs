@@ -132,6 +132,39 @@ public static class CollisionEngine
         return index;
     }
 
+    unsafe public static void DestroyObject(int Index)
+    {
+        if (bInitialized && 0 <= Index && Index < MAX_OBJ_COUNT)
+        {
+            fixed (FCollisionObject* p = &(CollisionObjectArray[Index]))
+            {
+                DestroyCollisionObject(p);
+            }
+
+            ColliderObjectExtraInfo info = ColliderObjExtraInfoArray[Index];
+            if (info != null)
+            {
+                info.colliderOwner = null;
+                info.group = (int)CollisionBehaviour.EColliderGroup.None;
+            }
+            FreedIndexQueue.Enqueue(Index);
+        }
+    }
+
+    unsafe public static void SyncCollisionObject(int Index, ref Vector3 position, ref Vector3 extent)
+    {
+        if (bInitialized && 0 <= Index && Index < MAX_OBJ_COUNT)
+        {
+            fixed (FCollisionObject* p = &(CollisionObjectArray[Index]))
+            {
+                fixed (Vector3* pos = &position, e = &extent)
+                {
+                    SyncCollisionObject(p, pos, e);
+                }
+            }
+        }
+    }
+
     /// <summary>
     /// Results go into QueryResult and stay valid only until the next query of any kind overwrites
     /// them.

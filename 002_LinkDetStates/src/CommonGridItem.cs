@@ -86,7 +86,7 @@ public class CommonGridItem : MonoBehaviour
         // Items take their name from the thing table; other content types use a localization key
         // built from the type byte, e.g. type 2 gives "Thing_Name_10000002". If the thing lookup
         // returns null the name stays empty.
-        if (award.bContentType == (byte)SSRes.ENMAWARDCONTENTTYPE.ENMAWARDCONTENTTYPE_ITEM)
+        if (award.bContentType == (byte)Protocol.ENMAWARDCONTENTTYPE.ENMAWARDCONTENTTYPE_ITEM)
         {
             uint id = award.stContent.stItemValue.dwItemID;
             SSRes.Thing thing = ssPlayerProfile.Instance.GetThing(id);

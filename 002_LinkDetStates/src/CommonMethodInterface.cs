@@ -58,4 +58,31 @@ public class CommonMethodInterface : MonoBehaviour
     {
         get { return ssBossManager.Instance; }
     }
+
+    protected ssPlayerInfo PlayerInfo
+    {
+        get { return ssPlayerInfo.Instance; }
+    }
+
+    protected ssScoreMgr ScoreMgr
+    {
+        get { return ssScoreMgr.Instance; }
+    }
+
+    ScoreAdded mScoreAdded;
+
+    /// <summary>
+    /// The HUD's floating score labels.
+    /// </summary>
+    protected ScoreAdded uiScoAdded
+    {
+        get
+        {
+            if (mScoreAdded == null && ssGameWorld.Instance != null && ssGameWorld.Instance.GameUI != null)
+            {
+                mScoreAdded = ssGameWorld.Instance.GameUI.GetComponent<ScoreAdded>();
+            }
+            return mScoreAdded;
+        }
+    }
 }

@@ -14,7 +14,7 @@ public class CountDownTimer : MonoBehaviour {
     public delegate void FinishCallBack();
     FinishCallBack finishCallBack;
 
-    public void StartCountDown(float _leftTime, FinishCallBack _finishCallBack)
+    public void StartCountDown(float _leftTime, FinishCallBack _finishCallBack = null)
     {
         // A zero or negative time is ignored, so no callback runs and the timer stays as it was.
         if (_leftTime > 0.0f)

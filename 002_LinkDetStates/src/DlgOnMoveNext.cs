@@ -36,7 +36,7 @@ public class DlgOnMoveNext : MonoBehaviour {
 			// partly typed text would stay on screen.
 			label.text = effect.mText;
 			DestroyImmediate(effect);
-            if (UserTutorialView.currentUITutor != UserTutorialView.EUITutorState.EUT_Completed)
+            if (UserTutorialView.currentUITutor != UserTutorialView.UITutor.NONE)
             {
                 GameObject discountBtn = GameObject.Find("discountBtn");
                 discountBtn.SetActive(false);

@@ -94,6 +94,7 @@ public enum DamageType
     THEME_TRACK_SHARKFIGHTER = 16,//主题赛道鲨鱼战机
     THEME_TRACK_SHELL = 17,//主题赛道贝壳
     THEME_TRACK_STATUE = 18,//主题赛道雕像
+    DamageType_Normal = NONE,
 }
 
 /// <summary>
@@ -165,6 +166,8 @@ public enum EBufferTriggerType
     RacerSkill = 1,            // 角色技能
     VehicleSkill = 2,          // 车辆技能
     RelayTeamSkill = 3,        // 接力赛车队技能
+    EBTT_NONE = Normal,
+    None = Normal,
 }
 
 /// <summary>
@@ -346,6 +349,8 @@ public enum EBufferType
     /// </summary>
     EBT_RacerSkillEnd = 98, //赛车技能状态枚举结束值
 
+    EBT_RacerAddRelayHp = EBT_RacerSkillEnd,
+
     EBT_RacerMonsterTruck = 99, //大脚怪
     EBT_RacerOilComsumeReduce,//大脚怪减少Oil消耗
 
@@ -406,6 +411,14 @@ public enum EBufferType
     /// EBT_MAX is 2001, one past the highest member, so it bounds any table indexed by buff value.
     /// </summary>
     EBT_MAX = 2001, //最大类型
+    EBT_NO_BUFFER = EBT_MAX,
+    EBT_TOP = EBT_MAX,
+
+    EBT_MINIJET = EBT_MINIBOOST,
+    EBT_SPE_MINIBOOST = EBT_SPECIAL_MINIBOOST,
+    EBT_SHOOT_SCORE = EBT_ACCUM_BOOST,
+    EBT_POPCORN_FLY = EBT_FLY,
+    EBT_VALENTINE_BOMB = EBT_NUCLEAR_BOOM,
     
 };
 
@@ -540,6 +553,7 @@ public enum EnemyBehavor
     appear,//开场表现
     win,//玩家胜利
     lose,//玩家失败
+    load = appear,
 }
 
 /// <summary>
@@ -702,4 +716,5 @@ public enum ITEM_CONSUME_TYPE
     ITEM_CONSUME_TYPE_NONE = 0,
     ITEM_CONSUME_TYPE_ITEM = 1,
     ITEM_CONSUME_TYPE_COPY_ITEM = 2,
+    ITEM_CONSUME_TYPE_SKILL = ITEM_CONSUME_TYPE_COPY_ITEM,
 }

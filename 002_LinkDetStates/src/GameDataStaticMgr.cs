@@ -3531,7 +3531,7 @@ public class GameDataStaticMgr : CommonMethodInterface
         if (player.IsJumping && !ssPlayerVehicle.InAwardLevelStatus)
             fJumpUpTotalTime += Time.deltaTime * 1000;
 
-		if (GameWorld.m_GameTimeLineState != GameWorld.TimeLineState.GAME_BEGIN
+		if (GameWorld.m_GameTimeLineState != ssGameWorld.GameTimelineState.COUNT_DOWN
 		    && !player.PossessData.bPossessNPC && !ssPlayerVehicle.InAwardLevelStatus
 		    && !BossMgr.ExcludeMileage()) {
 			// Gas consumption ×1000 feeds a minimum that starts at MinValue. It is skipped before

@@ -90,7 +90,7 @@ public class GameUITCarSkillCDMgr : MonoBehaviour {
 							nTCarSkillIndex++;
 							m_ButtonList.Add(_Parent);
 
-							switch(Skill.SkillId)
+							switch((ENMVEHICLESKILL)Skill.SkillId)
 							{
 								case ENMVEHICLESKILL.ENM_VSK_BOOM_RANG:
 									m_BoomerangButtonList.Add(_Parent);

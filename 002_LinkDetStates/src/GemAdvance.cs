@@ -76,10 +76,10 @@ public class GemAdvance : MenuComponent<GemAdvance>
 		if(iconTran != null)
 		{
 			iconTran.gameObject.SetActiveRecursively(true);
-			UISprite icon = iconTran.GetComponent<UISprite>();
-			if(icon != null)
+			UISprite iconSp = iconTran.GetComponent<UISprite>();
+			if(iconSp != null)
 			{
-				icon.spriteName = curGemInfo.gemServerInfo.dwJEWELID.ToString();					
+				iconSp.spriteName = curGemInfo.gemServerInfo.dwJEWELID.ToString();					
 			}		
 		}	
 		
@@ -116,13 +116,13 @@ public class GemAdvance : MenuComponent<GemAdvance>
 		if(qualityTran != null)
 		{
 			qualityTran.gameObject.SetActiveRecursively(true);
-			UILabel quality = qualityTran.GetComponent<UILabel>();
-			if(quality != null)
+			UILabel qualityLb = qualityTran.GetComponent<UILabel>();
+			if(qualityLb != null)
 			{
-				quality.text = GemsDataManager.Instance.GetQualityExtraLevel(curGemInfo.gemServerInfo.bStoneQuality);						
+				qualityLb.text = GemsDataManager.Instance.GetQualityExtraLevel(curGemInfo.gemServerInfo.bStoneQuality);						
 				if(qualityBgTran != null)
 				{
-					if(quality.text.Length > 0)
+					if(qualityLb.text.Length > 0)
 					{
 						qualityBgTran.gameObject.SetActiveRecursively(true);		
 					}
@@ -159,13 +159,13 @@ public class GemAdvance : MenuComponent<GemAdvance>
 		{
 			if(iconTran != null)
 			{
-				UISprite icon = iconTran.GetComponent<UISprite>();
-				if(icon != null)
+				UISprite iconSp = iconTran.GetComponent<UISprite>();
+				if(iconSp != null)
 				{
-					icon.spriteName = curGemInfo.gemServerInfo.dwJEWELID.ToString();	
+					iconSp.spriteName = curGemInfo.gemServerInfo.dwJEWELID.ToString();	
 					// The next-tier icon is dimmed until the upgrade succeeds;
 					// DoSuccessEffectFinalShow restores full colour.
-					icon.color = new Color(0.5f, 0.5f, 0.5f);				
+					iconSp.color = new Color(0.5f, 0.5f, 0.5f);				
 				}		
 			}	
 			
@@ -199,13 +199,13 @@ public class GemAdvance : MenuComponent<GemAdvance>
 			if(qualityTran != null)
 			{
 				qualityTran.gameObject.SetActiveRecursively(true);
-				UILabel quality = qualityTran.GetComponent<UILabel>();
-				if(quality != null)
+				UILabel qualityLb = qualityTran.GetComponent<UILabel>();
+				if(qualityLb != null)
 				{
-					quality.text = GemsDataManager.Instance.GetQualityExtraLevel((byte)(curGemInfo.gemServerInfo.bStoneQuality + 1));						
+					qualityLb.text = GemsDataManager.Instance.GetQualityExtraLevel((byte)(curGemInfo.gemServerInfo.bStoneQuality + 1));						
 					if(qualityBgTran != null)
 					{
-						if(quality.text.Length > 0)
+						if(qualityLb.text.Length > 0)
 						{
 							qualityBgTran.gameObject.SetActiveRecursively(true);		
 						}

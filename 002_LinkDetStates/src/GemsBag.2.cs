@@ -12,14 +12,17 @@ public class GemsBag : MenuComponent<GemsBag>
         GemAdvance,
         GemExtraAttributeReset,
         Sell,
-        Max
+        Max,
+        None = Normal,
+        GemSell = Sell,
     };
     public enum TabState
     {
         GemsList = 0,
         UpgradeResourceList,
         AdvanceResourceList,
-        Max
+        Max,
+        UpgradeGemList = GemsList,
     }
 
     public UIGrid m_uiGrid;

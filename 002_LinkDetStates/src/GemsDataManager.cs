@@ -27,7 +27,8 @@ public class GemsDataManager
         GemAdvance_Success,
         GemAdvance_Fail,
         GemExtendBag_Success,
-        GemExtendBag_Fail
+        GemExtendBag_Fail,
+        GemUpgradeSuccess = GemUpgrade_Success,
     };
 
     public delegate void RespondEventNotify(EventNotifyType type);

@@ -67,7 +67,7 @@ public class ItemPortriat : MonoBehaviour
     {
         // Polls the texture cache every frame, so the image appears once the download finishes and
         // stays hidden until then.
-        this.image.mainTexture = ssNetTextureMgr.Instance.GetPortrait(imageUrl);
+        this.image.mainTexture = ssNetTextureMgr.Instance.GetPortrait(imageUrl, 0);
         NGUITools.SetActive(this.image.gameObject, this.image.mainTexture != null);
     }
 }

@@ -88,7 +88,7 @@ public class LargeNPCTeam : IActorTeam
     private IActor CreateLargeActor(int iVehicleID, RoadPosition Pos)
     {
         IActor LargeActor = new Actor();
-        LargeActor.Init(mGamePub, iVehicleID, BTType.LargeNPCAI);
+        LargeActor.Init(mGamePub, iVehicleID, BTType.LargeNPCAI, 0, null);
         // 設定車子起始位置
         LargeActor.GetVehicle().MotionCtrl.ResetMotion(Pos);
         return LargeActor;

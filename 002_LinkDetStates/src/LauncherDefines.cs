@@ -22,4 +22,5 @@ public enum SwitchMode
 {
 	PER_BULLET,
 	PER_SHOOT,
+	PER_ROUND = PER_BULLET,
 }

@@ -194,7 +194,7 @@ public class MenuEndPVP : MenuComponent<MenuEndPVP>
                     Protocol.ENMOPENPLATTIPSTYPE.OPEN_PLAT_TIPS_TO_CHALLENGE,
                     ssPvpData.m_PvpInfo.m_OthorID,
                     friendInfo.szName,
-                    friendInfo.bLanguage);
+                    friendInfo.bLanguage, false);
 		        MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("PVPNotify"), new object[] { });
 		    }
 		    else if (ssPlayerInfo.m_RaceMode == Protocol.GameMode.GameMode_PK)
@@ -205,7 +205,7 @@ public class MenuEndPVP : MenuComponent<MenuEndPVP>
                         Protocol.ENMOPENPLATTIPSTYPE.OPEN_PLAT_TIPS_TO_REVENGE,
                         ssPvpData.m_PvpInfo.m_OthorID,
                         friendInfo.szName,
-                        friendInfo.bLanguage);
+                        friendInfo.bLanguage, false);
 
                     MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("PVPNotify"), new object[] { });
                 }

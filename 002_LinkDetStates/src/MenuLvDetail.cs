@@ -98,7 +98,7 @@ public class MenuLvDetail : MenuComponent<MenuLvDetail>
     {
         // The multi-sweep VIP threshold is read separately from the single-sweep one
         // (GetSweepVipLevel(false)).
-        int vipsweepMulti = dwStationCfg.GetSweepVipLevel();
+        int vipsweepMulti = dwStationCfg.GetSweepVipLevel(true);
         //VIP等级不足则不能扫荡
         if (ssVipData.m_DriftNobleVipLevel < vipsweepMulti)
         {
@@ -146,7 +146,7 @@ public class MenuLvDetail : MenuComponent<MenuLvDetail>
         // opens a purchase prompt and returns false, so at most one prompt appears per click.
         if (bIsSweep && ssPlayerInfo.dwDriftSweepTicket < times)
         {
-            ssItemData.dwCreateBuyTip(new MenuPopUp.DelegateOKCancelCallBack(dwDriftSweepData.ReqBuyDriftSweepTicket), (int)dwDriftSweepData.dwSweepTicketPrice, "dwBuyNameSweepTicket", (int)dwDriftSweepData.dwSweepTicketAddNum);
+            ssItemData.dwCreateBuyTip(new MenuPopUp.DelegateOKCancelCallBack(dwDriftSweepData.ReqBuyDriftSweepTicket), (int)dwDriftSweepData.dwSweepTicketPrice, "dwBuyNameSweepTicket", (int)dwDriftSweepData.dwSweepTicketAddNum, -1, true);
             return false;
         }
         // Attempts are checked for both sweeps and normal starts.
@@ -162,7 +162,7 @@ public class MenuLvDetail : MenuComponent<MenuLvDetail>
         // fuel.
         if (dwStationCfg.GetNeedFuel() * times > ssPlayerInfo.dwPhysicalPoint)
         {
-            ssItemData.TryBuyFuel();
+            ssItemData.TryBuyFuel(true);
             return false;
         }
 

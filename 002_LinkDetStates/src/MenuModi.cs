@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using Protocol.RespondData;
-using Protocol.RequestData;
 
 public class MenuModi : MenuComponent<MenuModi>
 {
@@ -169,7 +167,7 @@ public class MenuModi : MenuComponent<MenuModi>
 			ssPlayerInfo.UITutorialFlag = ssUtil.SetUITutorFlag(UserTutorialView.currentUITutor);
 			CSMsg cs = ssProtocolUtility.BuildCSMsg(CSMSGIDS.MSGID_CS_REQ_REPORTGUIDESTATUSOFUI);
 			cs.stMsgPara.stCSReqReportGuideStatusOfUIPara.ullGuideStatusOfUI = ssPlayerInfo.UITutorialFlag;
-			Network.Instance.SendCSMsg(ref cs);
+			Network.Instance.SendCSMsg(ref cs, null);
 			StartCoroutine(ModiTip1());
 			return;
 		}

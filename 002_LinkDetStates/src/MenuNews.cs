@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using Protocol.RequestData;
-using Protocol.RespondData;
 
 
 public class MenuNews : MonoBehaviour 

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using Protocol;
-using Protocol.RespondData;
-using Protocol.RequestData;
 
 public class MenuNobleLevelUp : MonoBehaviour
 {

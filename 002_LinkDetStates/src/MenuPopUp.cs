@@ -26,6 +26,12 @@ public class MenuPopUp : MonoBehaviour
 		Exit = 3,
 		MAX_COUNT_BUTTON_TYPE
 	};
+
+	// Localization keys of button labels; OverrideBtnKey takes them by name.
+	public enum Key
+	{
+		Retry,
+	};
 	
 	public delegate void DelegateOKCancelCallBack();
 	

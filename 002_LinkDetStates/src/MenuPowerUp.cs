@@ -316,7 +316,7 @@ public class MenuPowerUp : MenuComponent<MenuPowerUp> {
 				"MenuPowerUp(Clone)/Root/SkillPanel",
 				UserTutorialView.TutoType.TIPS,
 				null,null,powerUpTips2);
-			utv.setBlackCurtain(given_color:null, alpha:0.7f);
+			utv.setBlackCurtain(null, 0.7f);
 			utv.setTipFrame(95,-246,Localization.instance.Get("UITutorial_RacerTips2"),0,-65);
 		}
 
@@ -340,7 +340,7 @@ public class MenuPowerUp : MenuComponent<MenuPowerUp> {
 				UserTutorialView.TutoType.TIPS,
 				null,null,null);
 			
-			utv1.setBlackCurtain(given_color:null, alpha:0.7f);
+			utv1.setBlackCurtain(null, 0.7f);
 			utv1.setTipFrame(104,119,Localization.instance.Get("UITutorial_RacerTips1"),0,-65);
 		}
 			

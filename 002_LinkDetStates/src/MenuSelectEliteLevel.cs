@@ -579,7 +579,7 @@ public class MenuSelectEliteLevel : MenuComponent<MenuSelectEliteLevel>
         //filter the level type ,exclude the level type is competition
         req.bStationType = (byte)E_STATION_TYPE.STATION_TYPE_ELITE;
         Network.Instance.SendCSMsg(ref cs, ResGetStationInfo);
-        MenuLoading.Create();
+        MenuLoading.Create(string.Empty);
     }
 
     void ResGetStationInfo(CSMsgResult result, CSMsg msg)

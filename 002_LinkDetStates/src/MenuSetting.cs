@@ -256,7 +256,7 @@ public class MenuSetting : MenuComponent<MenuSetting>
         {
             // The loading overlay is released in OnChangeCountry. If no change callback arrives,
             // the overlay stays up.
-            MenuLoading.Create();
+            MenuLoading.Create(string.Empty);
             // The country is read back from the child label text, so this only works while that
             // text equals the string passed to GetCountryID.
             UILabel label = sender.transform.FindChild("Label").GetComponent<UILabel>();
@@ -269,7 +269,7 @@ public class MenuSetting : MenuComponent<MenuSetting>
     {
         if (sender != null)
         {
-            MenuLoading.Create();
+            MenuLoading.Create(string.Empty);
             ItemLanguage item = sender.transform.GetComponent<ItemLanguage>();
 
             // This relies on item.m_Data.assetName being the language name, the same one passed to
@@ -490,7 +490,7 @@ public class MenuSetting : MenuComponent<MenuSetting>
         // bind.
         if (WGPlatform.Instance.WGIsPlatformInstalled(WGPlatform.ePlat.LANMEZA))
         {
-            MenuLoading.Create();
+            MenuLoading.Create(string.Empty);
             Tencent.iMSDK.IMLogin.Instance.Bind("Lanmeza", ConnectSucc);
         }
         else

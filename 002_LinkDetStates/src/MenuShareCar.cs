@@ -74,7 +74,7 @@ public class MenuShareCar : MenuComponent<MenuShareCar>
         // changes.
         if (WGPlatform.Instance.shareflag == true)
         {
-            MenuTip.ShowTip(Localization.instance.Get("ShareProcessing"));
+            MenuTip.ShowTip(Localization.instance.Get("ShareProcessing"), UIAnchor.Side.Center, Color.white, UILabel.Effect.Shadow, Color.black);
             return;
         }
         

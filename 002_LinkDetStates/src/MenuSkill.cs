@@ -157,7 +157,7 @@ public class MenuSkill : MenuComponent<MenuSkill>
         if (!ssFireSeedData.ShouldFireSeedEntryLock())
         {
             // 请求圣火信息
-            ssFireSeedData.ReqGetFireInfo(true);
+            ssFireSeedData.ReqGetFireInfo(true, false);
         }
     }
 

@@ -412,7 +412,7 @@ public class MenuTCarRefit : MenuComponent<MenuTCarRefit>
 
         if (info != null)
         {
-            uint NewRefitLevel = info.bRefitLevel + 1;
+            uint NewRefitLevel = (uint)info.bRefitLevel + 1;
 
             SSRes.TCarLevel LevelData = ssPlayerProfile.Instance.GetTCarLevel(carID, NewRefitLevel);
 
@@ -457,7 +457,7 @@ public class MenuTCarRefit : MenuComponent<MenuTCarRefit>
 
         if (info != null)
         {
-            uint NewRefitLevel = info.bRefitLevel + 1;
+            uint NewRefitLevel = (uint)info.bRefitLevel + 1;
 
             SSRes.TCarLevel LevelData = ssPlayerProfile.Instance.GetTCarLevel(carID, NewRefitLevel);
 

@@ -74,7 +74,7 @@ public class MenuTutorialCombo : MenuComponent<MenuTutorialCombo>
             m_panelBK.SetActiveRecursively(false);
             m_ComboTutStateMgr.InitStates(this);
 
-            m_ComboTutStateMgr.SetState((int)ComboTutStateMgr.ETutStateType.ETST_Start);
+            m_ComboTutStateMgr.SetState((int)ComboTutStateMgr.ETutState.ETS_ShowStart);
         }
 
         m_ComboTutStateMgr.Update(this);
@@ -93,7 +93,7 @@ public class MenuTutorialCombo : MenuComponent<MenuTutorialCombo>
         
         MenuInGameShower<MenuTutorialCombo>.EMenuInGameType eMenuInGameType
                = MenuInGameShower<MenuTutorialCombo>.EMenuInGameType.EMIGT_TutorialCombo;
-        MenuInGameShower<MenuTutorialCombo>.ProcShow(eMenuInGameType,true);
+        MenuInGameShower<MenuTutorialCombo>.ProcShow((int)eMenuInGameType,true);
     }
 
     public static void OnCountDown()

@@ -64,7 +64,7 @@ public class Missile : MonoBehaviour
 		mFollowingTarget = following;
 		mFromLeft = fromLeft;
 
-		ssAudioManager.Instance.playEffect(SoundEffectType.ESET_MISSILE);
+		ssAudioManager.Instance.playEffect(SoundEffectType.ESET_MISSILE, transform.position);
 	}
 
 	void Update()

@@ -91,13 +91,13 @@ public class MonsterTruckBuffer : BufferItem
         if (!ssRacer.Instance.HasUseSkillInfo(ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_MONSTERTRACK))
         {
             _StatAntiAddOnData = new ssRacer.CryptoRacerSkillStatInfo();
-            _StatAntiAddOnData.dwSkillID = (uint)ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_MONSTERTRACK;
+            _StatAntiAddOnData.dwSkillID = (int)ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_MONSTERTRACK;
             _StatAntiAddOnData.dwStatPara1 = 3;//CoNum
             ssRacer.Instance.AddUseSkillInfo(_StatAntiAddOnData);
             // Para3 holds the shortest run so far; 0 means none has been recorded yet.
             _StatAntiAddOnData.dwStatPara3 = 0;
             _StatAntiAddOnData2 = new ssRacer.CryptoRacerSkillStatInfo();
-            _StatAntiAddOnData2.dwSkillID = (uint)ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_MONSTERTRACK;
+            _StatAntiAddOnData2.dwSkillID = (int)ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_MONSTERTRACK;
             ssRacer.Instance.AddUseSkillInfo(_StatAntiAddOnData2);
             _StatAntiAddOnData2.dwStatPara1 = 0;//NoHitNPCnum
         }

@@ -6,6 +6,7 @@ public enum N2oStatu
     ActiveN2o,
     ActiveSuperN2o,
     ActivePerfectN2o,
+    N2oInit = DeActive,
 }
 
 public enum N2oAddType

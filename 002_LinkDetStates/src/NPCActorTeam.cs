@@ -276,7 +276,7 @@ public class NPCActorTeam : IActorTeam
     private IActor CreateNPC(int iVehicleID, RoadPosition Pos)
     {
         IActor bgNpcActor = new Actor();
-        bgNpcActor.Init(mGamePub, iVehicleID, BTType.BackgroundNPCAI);
+        bgNpcActor.Init(mGamePub, iVehicleID, BTType.BackgroundNPCAI, 0, null);
         // Added to the list before positioning, so the team owns it even if later setup fails.
         mActorLst.Add(bgNpcActor);
         // 設定車子起始位置

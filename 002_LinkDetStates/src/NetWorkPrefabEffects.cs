@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
-using Protocol.Code;
-using Protocol.Data;
-using Protocol.Packet;
 
 // Buffer items
 

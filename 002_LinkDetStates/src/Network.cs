@@ -945,7 +945,7 @@ public class Network : MonoBehaviour
 		Reset();
 	}
 
-    public void DefaultErrorHandler(bool showDefaultErrMsg)
+    public void DefaultErrorHandler(bool showDefaultErrMsg = true)
 	{
 		if (showDefaultErrMsg)
         {

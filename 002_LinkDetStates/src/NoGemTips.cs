@@ -27,7 +27,7 @@ public class NoGemTips : MonoBehaviour
         System.Collections.Generic.List<uint> collectionLevel;
 
         // The notch type is 0-based, and the level list takes it plus 1.
-        ssUtil.GetLevelIDList(LevelDataFactory.LevelType.LevelTypeElite, GemsDataManager.Instance.m_curSelNotchType + 1, out collectionLevel);
+        ssUtil.GetLevelIDList(LevelDataFactory.LevelType.LevelTypeElite, (uint)GemsDataManager.Instance.m_curSelNotchType + 1, out collectionLevel);
         Protocol.LotteryDrawInfo lotteryInfo = ssLotteryData.GetLotteryDrawInfo(Protocol.ENMLottery_Type.em_LotteryType_FreeKeyList4);
         if (lotteryInfo != null)
         {

@@ -79,7 +79,7 @@ public class Npc2OilSkillBuffer : BufferItem
         if (!ssRacer.Instance.HasUseSkillInfo(ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_NPCTOOIL))
         {
             _StatAntiAddOnData = new ssRacer.CryptoRacerSkillStatInfo();
-            _StatAntiAddOnData.dwSkillID = (uint)ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_NPCTOOIL;
+            _StatAntiAddOnData.dwSkillID = (int)ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_NPCTOOIL;
             ssRacer.Instance.AddUseSkillInfo(_StatAntiAddOnData);
         }
         //////// </AntiAddCheat> //////////////////////////

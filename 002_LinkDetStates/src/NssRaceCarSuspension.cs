@@ -291,7 +291,7 @@ public class NssRaceCarSuspension : NssVehicleSuspension
 			bool  useSampleCurve = false;
 
 			// 使用曲线压缩悬架.
-			float suspCoef = mRaceCar.GetParamsWrap().SampleSuspPressCoef(coefPressTime, out useSampleCurve);
+			float suspCoef = mRaceCar.GetParamsWrap().SampleSuspPressCoef(coefPressTime, ref useSampleCurve);
 			if (!useSampleCurve) {
 				// With no sampled curve, Cos01 over the clamped 0..1 time shapes how fast the
 				// compression builds.

@@ -80,7 +80,7 @@ public static class ssSceneLoader
     }
 
     /// load entry scene
-    public static void LoadEntryScene(OnSceneTransitionComplete completeCallback, OnCustomLoading customLoadingCallback = null)
+    public static void LoadEntryScene(OnSceneTransitionComplete completeCallback = null, OnCustomLoading customLoadingCallback = null)
     {
         ssLogger.Log("LoadEntryScene");
         SceneLoadingDesc LoadingDesc = new SceneLoadingDesc();
@@ -94,7 +94,7 @@ public static class ssSceneLoader
     }
 
     /// load tutorial scene
-    public static void LoadTutorialScene(OnSceneTransitionComplete completeCallback, OnCustomLoading customLoadingCallback = null)
+    public static void LoadTutorialScene(OnSceneTransitionComplete completeCallback = null, OnCustomLoading customLoadingCallback = null)
     {
         // The race mode is cleared before the tutorial loads.
         ssPlayerInfo.m_RaceMode = Protocol.GameMode.GM_SZONLINE_INVALID;
@@ -113,7 +113,7 @@ public static class ssSceneLoader
     }
 
     /// load garage scene
-    public static void LoadGarageScene(OnSceneTransitionComplete completeCallback, OnCustomLoading customLoadingCallback = null)
+    public static void LoadGarageScene(OnSceneTransitionComplete completeCallback = null, OnCustomLoading customLoadingCallback = null)
     {
         SceneLoadingDesc LoadingDesc = new SceneLoadingDesc();
         LoadingDesc.Reset();

@@ -244,6 +244,11 @@ public enum SoundEffectType
 	TcarB1Pickshadow = 250,		// 记步车大厅视野阴影
 	TcarB1Icerain = 251,		// 记步车大厅冰雨
 
+	// Boss voice lines: boss_speak_1 plus the boss family past 6000 (MenuInGame.ShowBossBattleHead).
+	boss_speak_1 = 252,
+	boss_speak_2 = 253,
+	boss_speak_3 = 254,
+
 
     /// <summary>
     /// COUNT is 252, one past TcarB1Icerain. Because of the gap it is not the member count, which

@@ -18,6 +18,8 @@ public class ThemeModeSelect : MonoBehaviour {
 	{
 		ThemeTrackMode,
 		Normal,
+		SELECT_THEME = ThemeTrackMode,
+		SelectCurMode_Theme = ThemeTrackMode,
 	}
 		
 	private SelectCurMode curMode = SelectCurMode.ThemeTrackMode;

@@ -35,6 +35,7 @@ public enum ThemeTrackType
 	E_TestLand = 5,
 	E_TestSea = 6,
 	Count = 7,
+	E_RandNpc = E_LandRandomNpc,
 }
 
 public enum ThemeTrackCoinType

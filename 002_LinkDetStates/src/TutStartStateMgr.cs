@@ -75,9 +75,9 @@ public class TutStartStateMgr : StateMgr<MenuToturialStart>
     EventAtom<MenuToturialStart> _TCenter() { return new GoCenter< MenuToturialStart>(); }
     EventAtom<MenuToturialStart> _TBtnProc() { return new StartBtnProc(); }
 
-    EventAtom<MenuToturialStart> _TNotifyLeft() { return new InputKey(InputKey.EParaType.EIT_Notify , (int)MenuToturialStart.BtnType.BT_LEFT); }
-    EventAtom<MenuToturialStart> _TNotifyRight() { return new InputKey(InputKey.EParaType.EIT_Notify , (int)MenuToturialStart.BtnType.BT_RIGHT); }
-    EventAtom<MenuToturialStart> _TNotifyJump() { return new InputKey(InputKey.EParaType.EIT_Notify , (int)MenuToturialStart.BtnType.BT_JUMP); }
+    EventAtom<MenuToturialStart> _TNotifyLeft() { return new InputKey(InputKey.EParaType.EIT_Notify , (int)MenuToturialStart.ETutCtrlBtn.EFB_Left); }
+    EventAtom<MenuToturialStart> _TNotifyRight() { return new InputKey(InputKey.EParaType.EIT_Notify , (int)MenuToturialStart.ETutCtrlBtn.EFB_Right); }
+    EventAtom<MenuToturialStart> _TNotifyJump() { return new InputKey(InputKey.EParaType.EIT_Notify , (int)MenuToturialStart.ETutCtrlBtn.EFB_Jump); }
     EventAtom<MenuToturialStart> _TPause() { return new Pause<MenuToturialStart>(true); }
     EventAtom<MenuToturialStart> _TContinue() { return new Pause<MenuToturialStart>(false); }
     EventAtom<MenuToturialStart> _TDlg(int iDlg) { return new ShowDlg(iDlg); }

@@ -22,6 +22,12 @@ public class UserTutorialView : MonoBehaviour {
     GARAGE = 4,
     FRIEND = 5
   }
+
+  /// <summary>setTipFrame's type: NONE (0) puts the talk on the left, UP on the right.</summary>
+  public enum TipArrow {
+    NONE = 0,
+    UP = 1,
+  }
   /// <summary>
   /// NONE marks that the tutorial target could not be found.
   /// </summary>

@@ -18,6 +18,10 @@ public enum VehicleSteerDir
 	None,
 	SteerLeft,
 	SteerRight,
+	Left = SteerLeft,
+	Right = SteerRight,
+	ToNone = None,
+	SteerNone = None,
 }
 
 //车辆漂移状态				   

@@ -149,6 +149,14 @@ public class ViewGarage : MonoBehaviour, IMenuComponentContainer
         DRIFTWORLD_SHARE_DRIFT_CAR,
         DRIFTWORLD_COPY_DIFFCULT, //副本难度选择界面
         DRIFTWORLD_SHOPCAR, //商城车界面
+
+        // Other names the game reads for the states above.
+        NONE = STATE_NULL,
+        UIState_NULL = STATE_NULL,
+        Home = HOME,
+        MAIN_MENU = HOME,
+        FRIEND = FRIEND_CENTER,
+        DRIFTWORLD_GARAGE = DRIFTWORLD_DRIFTCAR_GARAGE,
     }
 
     /// <summary>

@@ -1009,7 +1009,7 @@ public class ViewSplash : MonoBehaviour
                         // hidden, then login is retried on the new world.
                         if (loginPara.bHasLoginSpecifiedWorldInfo == 1)
                         {
-                            WorldSvrManager.Instance.SetAndReSelectSpecifiedSvrIPList(loginPara.stLoginSpecifiedWorldInfo);
+                            WorldSvrManager.Instance.SetAndReSelectSpecifiedSvrIPList(loginPara.stLoginSpecifiedWorldInfo, 0);
                             resetNetShowLoginBtn = false;
                             Network.Instance.Reset(0);
                             MenuLoading.Create(Localization.instance.Get("ConnectToServer"));

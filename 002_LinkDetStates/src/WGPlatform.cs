@@ -366,7 +366,8 @@ public class WGPlatform : MonoBehaviour
         eToken_FB_Pay = 7,
         eToken_Guest_Access = 8,
         eToken_iMSDK_Access = 9,
-        eToken_Count = 10
+        eToken_Count = 10,
+        eToken_Num = eToken_Count
     }
 
     public class AuthToken
@@ -392,7 +393,12 @@ public class WGPlatform : MonoBehaviour
         GOOGLE = 6,
         APPLE = 7,
         GUEST = 8,
-        MAX
+        MAX,
+        WeChat = WX,
+        Zalo = ZALO,
+        Lanmeza = LANMEZA,
+        Facebook = FACEBOOK,
+        Guest = GUEST,
     };
 
     public class AuthRet

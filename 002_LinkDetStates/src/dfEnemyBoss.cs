@@ -1587,6 +1587,7 @@ public class dfEnemyBoss : dfEnemyMecha, IBossBehivour
 	public EBOSSMOVETYPE mMoveType;
     
     public Animation mIdleAnm;
+    public Animation mDeathAnm;
 
     public SSRes.FlightModeBoss stBossInfo;
     public uint uBossBatlleTime;

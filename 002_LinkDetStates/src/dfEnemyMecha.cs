@@ -348,7 +348,7 @@ public class dfEnemyMecha : dfMecha
         // Bosses do not award score here.
         if (SCORE > 0 && eMechaType != EnemyMechaType.Boss)
         {
-            ssScoreMgr.Instance.AddScore(SCORE, Protocol.ScoreType.SCORE_TYPE_DESTROY_PLANE, CachedTM.position, true);
+            ssScoreMgr.Instance.AddScore((int)SCORE, Protocol.ScoreType.SCORE_TYPE_DESTROY_PLANE, CachedTM.position, true);
         }
 		//在destroy后才记得清空状态机，背景销毁会导致状态机的pending销毁
 		base.PostDestory();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -15,6 +16,11 @@ public class dfPickupItem : CollisionBehaviour
     public GameObject PickupEffect;
     public float PickupEffectLife = 2f;
     /// <summary>
+    /// Least time between two pickup effects of items of one kind (many coins taken at once
+    /// show one effect).
+    /// </summary>
+    public float PickupEffectInterval = 0.1f;
+    /// <summary>
     /// Whether NPC racers (item race) can take the item too.
     /// </summary>
     public bool NpcCanPickUp = true;
@@ -26,8 +32,8 @@ public class dfPickupItem : CollisionBehaviour
     public bool bAlive = true;
 
     /// <summary>
-    /// The object config given by the theme track formation (or the brush default), for
-    /// subclasses that read one.
+    /// The object config given by the theme track formation over the brush defaults (see
+    /// ssObjConfig.MergeConfig), for subclasses that read one.
     /// </summary>
     protected byte[] configData;
 
@@ -60,9 +66,9 @@ public class dfPickupItem : CollisionBehaviour
         configData = null;
     }
 
-    public void InitByConfig(byte[] config, byte[] defaultConfig)
+    public void InitByConfig(byte[] config, Dictionary<int, byte[]> defaultConfig)
     {
-        configData = (config != null && config.Length > 0) ? config : defaultConfig;
+        configData = ssObjConfig.MergeConfig(config, defaultConfig);
     }
 
     public bool CanBePickUp(ssVehicle vehicle)
@@ -101,12 +107,23 @@ public class dfPickupItem : CollisionBehaviour
         }
     }
 
+    // Time of the last pickup effect by kind of item.
+    private static Dictionary<System.Type, float> lastEffectTime = new Dictionary<System.Type, float>();
+
+    /// <summary>Whether enough time has passed since the last pickup effect of this kind of item.</summary>
+    public virtual bool CanPlayEffectInInterval()
+    {
+        float last;
+        return !lastEffectTime.TryGetValue(GetType(), out last) || Time.time - last >= PickupEffectInterval;
+    }
+
     protected void PlayPickupEffect()
     {
-        if (PickupEffect == null)
+        if (PickupEffect == null || !CanPlayEffectInInterval())
         {
             return;
         }
+        lastEffectTime[GetType()] = Time.time;
         GameObject effect = Instantiate(PickupEffect, CachedTM.position, CachedTM.rotation) as GameObject;
         if (effect != null)
         {

@@ -121,7 +121,7 @@ public class dwMenuCarLevelUp : MenuComponent<dwMenuCarLevelUp>
 			case dwPlayerDriftCarMgr.CarLevelUpResult.CanLevelUp:
 				uint targetlevel = 0;
 				uint cost = 0;
-				dwPlayerDriftCarMgr.GetLevelUpAllCost(instanceID, out targetlevel, out cost);
+				dwPlayerDriftCarMgr.GetLevelUpAllCost(instanceID, ref targetlevel, ref cost);
 				// The target level is narrowed to ushort for the request.
 				dwPlayerDriftCarMgr.ReqUpgradeDriftCar(instanceID, dwPlayerDriftCarMgr.GetItemID(instanceID), (ushort)targetlevel, cost);
 				break;

@@ -142,7 +142,7 @@ public class dwMenuDriftCarGarage : MenuComponent<dwMenuDriftCarGarage>
                 {
                     // Looks up the next quality step, e.g. current quality 3 reads the config for
                     // quality 4 and shows its required car level.
-                    DriftCarQuality carQuality = dwDriftCarQualityCfg.GetDriftCarQuality(m_carItemID, carInfo.bCarQuality + 1);
+                    DriftCarQuality carQuality = dwDriftCarQualityCfg.GetDriftCarQuality(m_carItemID, (uint)carInfo.bCarQuality + 1);
                     m_labelCarQualityUpTip.text = string.Format(Localization.instance.Get("dwCarQualityUpTip"), carQuality.wNeedLevel);
                 }
             }
@@ -592,7 +592,7 @@ public class dwMenuDriftCarGarage : MenuComponent<dwMenuDriftCarGarage>
                         // Combat and total stats are saved before the request so the quality-up
                         // screen can show the change.
                         dwMenuCarQualityUp.m_oldCombat = dwPlayerDriftCarMgr.GetCarCombat(m_carInstanceID);
-                        dwMenuCarQualityUp.m_oldTotalPerformAttr = dwPlayerDriftCarMgr.GetDriftCarTotalPerformAttr(m_carInstanceID);
+                        dwMenuCarQualityUp.m_oldTotalPerformAttr = dwPlayerDriftCarMgr.GetDriftCarTotalPerformAttr(m_carInstanceID, 0);
 
                         // Asks for exactly the next quality step.
                         dwPlayerDriftCarMgr.ReqDriftCarQualityUp(m_carInstanceID, carInfo.dwCarID, (ushort)(carInfo.bCarQuality + 1));
@@ -604,7 +604,7 @@ public class dwMenuDriftCarGarage : MenuComponent<dwMenuDriftCarGarage>
 
                     case dwPlayerDriftCarMgr.CarQualityUpResult.CarLevelLow:
 
-                        DriftCarQuality carQuality = dwDriftCarQualityCfg.GetDriftCarQuality(carInfo.dwCarID, carInfo.bCarQuality + 1);
+                        DriftCarQuality carQuality = dwDriftCarQualityCfg.GetDriftCarQuality(carInfo.dwCarID, (uint)carInfo.bCarQuality + 1);
                         if (null != carQuality)
                         {
                             // OK jumps to the car upgrade screen so the player can reach the

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Top bar of the drift world's screens: red diamonds (trophy), gold, silver coins and physical
+/// Top bar of the drift world's screens: red diamonds, gold, silver coins and physical
 /// points, the back button and the buy-trophy entry. Back goes to m_StateFrom when a screen recorded
 /// one, else to the drift world home.
 /// </summary>
@@ -19,7 +19,7 @@ public class dwMenuTopNav : MenuComponent<dwMenuTopNav>
     {
         if (m_Trophy != null)
         {
-            m_Trophy.text = ssPlayerInfo.Trophy.ToString();
+            m_Trophy.text = ssPlayerInfo.dwRedTrophy.ToString();
         }
         if (m_Gold != null)
         {

@@ -61,6 +61,7 @@ public class dwPlayerDriftCarMgr
         SkillPointZero,          //技能点不足
         SilverNotEnough,         //星贝不足
         CannotLevelUp,           //不可以升级(错误情况)
+        None = CanLevelUp,
     }
 
     public static ulong m_curCarExp = 0;

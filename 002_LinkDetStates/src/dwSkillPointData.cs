@@ -172,7 +172,7 @@ public class dwSkillPointData
 		csReq.dwBuyNum = (uint)m_skillPointBuyNum + 1;
 
 		Network.Instance.SendCSMsg(ref msg, ResBuyTechnologyPoint);
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	
 
@@ -242,7 +242,7 @@ public class dwSkillPointData
 		req.dwVersionDriftCarCommonCfg = dwSkillPointData.m_skillPointCfgVersion;
 
 		Network.Instance.SendCSMsg( ref msg, ResGetSkillPointCfg );
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	private static void ResGetSkillPointCfg( CSMsgResult result, CSMsg msg )
     {

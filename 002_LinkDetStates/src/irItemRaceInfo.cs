@@ -575,7 +575,7 @@ public class irItemRaceInfo
 			MenuLoading.Create(Localization.instance.Get("Settlement"), new object[0]);
 			MenuLoading.ForceCreate = false;
 		}
-		CSMsg cSMsg = ssProtocolUtility.BuildCSMsg(13);
+		CSMsg cSMsg = ssProtocolUtility.BuildCSMsg((CSMSGIDS)13);
 		CSReqGetMailPara stReqGetMailPara = cSMsg.stMsgPara.stReqGetMailPara;
 		// Mail type 7 is the match-result mail; the response is ignored unless it echoes type 7.
 		stReqGetMailPara.bType = 7;
@@ -942,7 +942,7 @@ public class irItemRaceInfo
 		EBufferType bufferTypeBySkillType = irItemRaceManager.Instance.GetBufferTypeBySkillType(type);
 		if (bufferTypeBySkillType != EBufferType.EBT_NONE)
 		{
-			irBaseSkillBuffer irBaseSkillBuffer = ssBufferMgr.Instance.GetBufferItem(bufferTypeBySkillType) as irBaseSkillBuffer;
+			global::irBaseSkillBuffer irBaseSkillBuffer = ssBufferMgr.Instance.GetBufferItem(bufferTypeBySkillType) as global::irBaseSkillBuffer;
 			if (irBaseSkillBuffer && irBaseSkillBuffer.GetCDTimeRatio() > 0f)
 			{
 				return;
@@ -997,7 +997,7 @@ public class irItemRaceInfo
 				EBufferType bufferTypeBySkillType = irItemRaceManager.Instance.GetBufferTypeBySkillType((IR_PLAYER_SKILL)para.wSkillID);
 				if (bufferTypeBySkillType != EBufferType.EBT_NONE)
 				{
-					irBaseSkillBuffer irBaseSkillBuffer = ssBufferMgr.Instance.GetBufferItem(bufferTypeBySkillType) as irBaseSkillBuffer;
+					global::irBaseSkillBuffer irBaseSkillBuffer = ssBufferMgr.Instance.GetBufferItem(bufferTypeBySkillType) as global::irBaseSkillBuffer;
 					if (irBaseSkillBuffer)
 					{
 						irBaseSkillBuffer.LeftCDTime.Value = irBaseSkillBuffer.CDTime;

@@ -666,7 +666,7 @@ public class irNetworkManager : MonoBehaviour
 
             int udpPort = para.wUdpPort;
             m_ServerIPEndPoint = new IPEndPoint(address2, udpPort);
-            Network.GetInstanceUDP().ConnectGameServer();
+            Network.GetInstanceUDP().ConnectGameServer(null, null, false);
             m_bInited = true;
         }
         return m_bInited;

@@ -127,7 +127,7 @@ public class irPVPShopData
 			req.bPos = (byte)itemIndex;
 			
 			Network.Instance.SendCSMsg( ref m, ResBuyPVPShopItem );
-			MenuLoading.Create();
+			MenuLoading.Create(string.Empty);
 		}
 	}
 	private static void ResBuyPVPShopItem( CSMsgResult result, CSMsg msg )
@@ -207,7 +207,7 @@ public class irPVPShopData
 		req.bIsFree = (byte)( GetRefreshCost( ShopIndex ) > 0 ? 1 : 0 );
 		
 		Network.Instance.SendCSMsg( ref m, ResRefreshPVPShop );
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	private static void ResRefreshPVPShop( CSMsgResult result, CSMsg msg )
 	{
@@ -252,7 +252,7 @@ public class irPVPShopData
 		req.bPos = (byte)itemIndex;
 		
 		Network.Instance.SendCSMsg( ref m, ResUnlockPVPShopItem );
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	private static void ResUnlockPVPShopItem( CSMsgResult result, CSMsg msg )
 	{

@@ -110,7 +110,7 @@ public class irPVPSkillLevelData
 		req.bPVPSkillID = (byte)irPVPSkillData.m_SelectedSkillID;
 
 		Network.Instance.SendCSMsg( ref m, ResInstallPVPSkill );
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	private static void ResInstallPVPSkill( CSMsgResult result, CSMsg msg )
 	{
@@ -147,7 +147,7 @@ public class irPVPSkillLevelData
 		req.bPVPSkillID = (byte)irPVPSkillData.m_SelectedSkillID;
 		
 		Network.Instance.SendCSMsg( ref m, ResUnInstallPVPSkill );
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	private static void ResUnInstallPVPSkill( CSMsgResult result, CSMsg msg )
 	{
@@ -179,7 +179,7 @@ public class irPVPSkillLevelData
 		req.bPVPSkillID = (byte)irPVPSkillData.m_SelectedSkillID;
 		
 		Network.Instance.SendCSMsg( ref m, ResUpgradePVPSkill );
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	private static void ResUpgradePVPSkill( CSMsgResult result, CSMsg msg )
 	{
@@ -214,7 +214,7 @@ public class irPVPSkillLevelData
 		req.bPVPSkillID = (byte)irPVPSkillData.m_SelectedSkillID;
 		
 		Network.Instance.SendCSMsg( ref m, ResComposePVPSkill );
-		MenuLoading.Create();
+		MenuLoading.Create(string.Empty);
 	}
 	private static void ResComposePVPSkill( CSMsgResult result, CSMsg msg )
 	{

@@ -627,7 +627,7 @@ public class ssFireSeedData
 	{
 		if (errorInfo != null)
 		{
-			string Tipstr = ssUtil.GetTipsString(errorInfo.wID);
+			string Tipstr = ssUtil.GetTipsString(errorInfo);
 			
 			Protocol.ENMCLIENTERRORCODE eRet = (Protocol.ENMCLIENTERRORCODE)errorInfo.wID;
 			

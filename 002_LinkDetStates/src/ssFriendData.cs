@@ -638,8 +638,8 @@ public class ssFriendData
 					}
 				}
 				ssPlayerInfo.Instance.ActionAfterGetFriendList();
-				ssFriendFundData.m_wRemainFriendFundNum = (int)stResGetFriendListPara.wRemainFriendFundNum;
-				ssFriendFundData.m_wMaxFriendFundNum = (int)stResGetFriendListPara.wMaxFriendFundNum;
+				ssFriendFundData.m_wRemainFriendFundNum = (ushort)stResGetFriendListPara.wRemainFriendFundNum;
+				ssFriendFundData.m_wMaxFriendFundNum = (uint)stResGetFriendListPara.wMaxFriendFundNum;
 				ssFriendFundData.m_dwMinFriendFundScore = stResGetFriendListPara.dwMinFriendFundScore;
 				// Update listeners run after the list, the leaderboards and the fund data are all
 				// in place.
@@ -790,8 +790,8 @@ public class ssFriendData
 					}
 				}
 				ssPlayerInfo.Instance.ActionAfterGetFriendList();
-				ssFriendFundData.m_wRemainFriendFundNum = (int)stResGetFriendListPara.wRemainFriendFundNum;
-				ssFriendFundData.m_wMaxFriendFundNum = (int)stResGetFriendListPara.wMaxFriendFundNum;
+				ssFriendFundData.m_wRemainFriendFundNum = (ushort)stResGetFriendListPara.wRemainFriendFundNum;
+				ssFriendFundData.m_wMaxFriendFundNum = (uint)stResGetFriendListPara.wMaxFriendFundNum;
 				ssFriendFundData.m_dwMinFriendFundScore = stResGetFriendListPara.dwMinFriendFundScore;
 				if (MenuComponent<MenuFriend>.HasInstance)
 				{

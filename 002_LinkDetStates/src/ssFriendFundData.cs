@@ -86,7 +86,7 @@ public class ssFriendFundData
         Network.Instance.SendCSMsg(ref msg, ResponseSendOpenPlatformTips_Fund);
         // The loading overlay is released first thing in the response handler, so every sent
         // request must reach that handler to close it.
-        MenuLoading.Create();
+        MenuLoading.Create(string.Empty);
     }
     static void ResponseSendOpenPlatformTips_Fund(CSMsgResult result, CSMsg msg)
     {
@@ -124,7 +124,7 @@ public class ssFriendFundData
         CSReqFriendGetFundPara para = msg.stMsgPara.stReqFriendGetFundPara;
         para.dwFriendUID = uid;
         Network.Instance.SendCSMsg(ref msg, ResponseTakeFund);
-        MenuLoading.Create();
+        MenuLoading.Create(string.Empty);
         return true;
     }
     public static void ResponseTakeFund(CSMsgResult result, CSMsg msg)

@@ -77,7 +77,7 @@ public class ssFriendRelayInfo
             // Truncated to ushort; base times above 65535 wrap.
             para.wRelayTime = (ushort)ssFriendRelayInfo.RelayTime;
             Network.Instance.SendCSMsg(ref msg, ResponseBindFriend);
-            MenuLoading.Create();
+            MenuLoading.Create(string.Empty);
         }
     }
     public static void ResponseBindFriend(CSMsgResult result, CSMsg msg)

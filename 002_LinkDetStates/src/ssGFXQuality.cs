@@ -125,7 +125,7 @@ public class ssGFXQuality : MonoBehaviour
         }
     }
 
-    private void OnApplicationPause(bool pause)
+    public void OnAppPause(bool pause)
     {
         if (selector != null)
         {

@@ -81,6 +81,9 @@ public class ssGameWorld : MonoBehaviour, ssIWarmupIngameGoCollector
 		FRIEND_RELAY = 5,
 		AFTER_ASK_GAS = 6,
 		GAME_REFRESHTOKEN = 7,
+		BEFORE_ASK_GAS = 8,
+		NONE = COUNT_DOWN,
+		STEP1_CAMERA_ANIMATION_BEFORE_GAME_START = COUNT_DOWN,
 	};
 		
 	/// <summary>
@@ -2990,7 +2993,7 @@ public class ssGameWorld : MonoBehaviour, ssIWarmupIngameGoCollector
 		List<GameObject> warmupGameObjList = new List<GameObject>();
 		warmupGameObjList.Clear();
 		GetWarmupGameObjects(ref warmupGameObjList);
-		ssUtil.WarmupGameObjectList(warmupGameObjList);
+		ssUtil.WarmupGameObjectList(warmupGameObjList, true);
 		
 		warmupGameObjList.Clear();
 		TextAsset preloadAsset = Resources.Load("LocalConfig/Preload") as TextAsset;
@@ -3028,7 +3031,7 @@ public class ssGameWorld : MonoBehaviour, ssIWarmupIngameGoCollector
 				}
 			}
 		}
-		ssUtil.WarmupGameObjectList(warmupGameObjList);
+		ssUtil.WarmupGameObjectList(warmupGameObjList, true);
 	}
 	
 	public bool isInSpecialCameraA;

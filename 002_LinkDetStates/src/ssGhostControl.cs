@@ -264,7 +264,7 @@ public class ssGhostControl :MonoBehaviour
         if (!HasShowGetGhostTip && MenuComponent<MenuInGame>.HasInstance &&
             ssPlayerVehicle.Instance && !ssPlayerVehicle.Instance.FlyStatus)
         {
-            MenuComponent<MenuInGame>.Instance.StartCloneGhostTips();
+            MenuComponent<MenuInGame>.Instance.StartCloneGhostTips(2.0f);
             HasShowGetGhostTip = true;
         }
     }

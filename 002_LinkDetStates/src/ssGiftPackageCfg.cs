@@ -224,6 +224,26 @@ public class ssGiftPackageCfg
         GiftPayType_LuckyPoint
     }
 
+    /// <summary>The gift's control type (stControlInfo.bType), as the protocol's ENMCONTROLTYPE.</summary>
+    public enum GiftLimitType
+    {
+        GIFT_LIMIT_DAILY_NUM = (int)ENMCONTROLTYPE.ENMCONTROLTYPE_LIMITED_DAILY,
+        GIFT_LIMIT_TIME = (int)ENMCONTROLTYPE.ENMCONTROLTYPE_LIMITED_TIME,
+        GIFT_LIMIT_TOTAL_NUM = (int)ENMCONTROLTYPE.ENMCONTROLTYPE_LIMITED_TOTAL,
+        GIFT_LIMIT_SECONDS = (int)ENMCONTROLTYPE.ENMCONTROLTYPE_SECKILL,
+    }
+
+    /// <summary>
+    /// A buy flag's type (STBuyFlagInfo.bType), in the order of the GiftBuyFlagInfo members it
+    /// selects: bDiscount, stLimitDiscount, stRetAwardInfo.
+    /// </summary>
+    public enum GiftBuyFlagType
+    {
+        GIFT_BUYFLAG_DISCOUNT = 0,
+        GIFT_BUYFLAG_LIMIT_DISCOUNT = 1,
+        GIFT_BUYFLAG_RETURNSAWARD = 2,
+    }
+
     public static void ReqBuyGiftPackage(uint originalPrice, float discountPrice, GiftPayType payType)
     {
         Protocol.CSMsg msg = ssProtocolUtility.BuildCSMsg(Protocol.CSMSGIDS.CS_BUY_GIFT_PACKAGE_REQ);

@@ -197,7 +197,7 @@ public class ssMailData
 							ssMotorcadeData.Reset();
 							ssMotorcadeData.m_AgreeJoinGuildRedPoint = true;
 							ssMotorcadeData.ReqGetMyGuildInfo();
-							ssMotorcadeData.ReqGetChatMsg();
+							ssMotorcadeData.ReqGetChatMsg(0);
 
 							if (MenuComponent<MenuFriend>.HasInstance)
 								MenuComponent<MenuFriend>.Instance.RefreshButtonStateAndCount();

@@ -477,6 +477,7 @@ public class ssPlayerInfo
         LevelType_NULL = -1,
         LevelType_COMMON = 0,
         LevelType_ELITE = 1,
+        LevelType_NORMAL = LevelType_COMMON,
     }
 
     public enum SingleTask {
@@ -2568,7 +2569,7 @@ public class ssPlayerInfo
                 ssNetTextureMgr.Instance.ReleaseAllTextures();
                 ssGameData.m_SingleEndGameResult = null;
 
-                AwardLevelMgr.InitAwardLevel(false);
+                AwardLevelMgr.InitAwardLevel(false, null);
 
                 VehicleSkillBuffer.Clear();
                 ssSceneLoader.LoadTutorialScene();
@@ -2761,7 +2762,7 @@ public class ssPlayerInfo
                 break;
             
             case SingleTask.InputCode:
-                FlexibleMenu<MenuInputCode>.Create("UI/Ieod/MenuInputCode");
+                FlexibleMenu<MenuInputCode>.Create("UI/Ieod/MenuInputCode", null, Vector3.one, new Vector3(0.0f, 0.0f, -10.0f), Quaternion.identity);
                 break;
             
 			case SingleTask.WeekRank:

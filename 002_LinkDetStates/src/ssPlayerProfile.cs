@@ -2324,7 +2324,7 @@ public class ssPlayerProfile
 	/// <summary>
 	/// Falls back to the default prefab when the vehicle is unknown or its resource is missing.
 	/// </summary>
-	public GameObject GetVehiclePrefab(uint vehicleID, bool forGame)
+	public GameObject GetVehiclePrefab(uint vehicleID, bool forGame = false)
     {
 		ResData.VehicleParam param = GetVehicleParam(vehicleID);
         if (param == null)

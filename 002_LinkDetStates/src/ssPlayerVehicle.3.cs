@@ -505,7 +505,7 @@ public partial class ssPlayerVehicle : ssVehicle
 							_bHasProtect = true;
                             MenuComponent<MenuInGame>.Instance.SendMessage("OnUseBreadBigEnergy");
 						}
-						else if(AccumulateEnergy >= ssPlayerVehicle.minOilFreeEnergy)
+						else if(AccumulateEnergy >= minOilFreeEnergy)
 						{
 							_bHasProtect = true;
 							MenuComponent<MenuInGame>.Instance.SendMessage("OnUseOilFreeBuffer");

@@ -67,6 +67,32 @@ public partial class ssPlayerVehicle : ssVehicle
 
 
 
+    public void StopGasConsume()
+    {
+        // Only the first of paired stops stores the speed; ResumeGasConsume restores the unreduced
+        // speed when the count is back at zero and re-applies the oil-consume reduction.
+        if (sGasConsumeRefCount == 0)
+        {
+            if (isInOilComsumeReduce)
+            {
+                isInOilComsumeReduce = false;
+                sStoredGasConsumeSpeed = beforeReduceGasSpeed;
+                if (ssGameWorld.NotifyStopFrozenGas != null)
+                {
+                    ssGameWorld.NotifyStopFrozenGas();
+                }
+            }
+            else
+            {
+                sStoredGasConsumeSpeed = GasConsumeSpeed;
+            }
+            GasConsumeSpeed = 0.0f;
+            ssLogger.LogWarning("StopGasConsume(sStoredGasConsumeSpeed):" + sStoredGasConsumeSpeed);
+            DisableAndStopEnergyAccum();
+        }
+        sGasConsumeRefCount++;
+    }
+
     public void ResumeGasConsume()
     {
         // This is a reference count. Only the call that brings it back to zero restores
@@ -180,6 +206,41 @@ public partial class ssPlayerVehicle : ssVehicle
     {
         InAwardLevelStatus = true;
         Position = pos;
+    }
+
+    /// <summary>
+    /// The flight of the award level: fly control at flySpeed, the height eased to the award
+    /// level's fly height by the fly branch of the vehicle update, until LeaveAwardLevelFly.
+    /// </summary>
+    public virtual void EnterAwardLevelFlyMode(float flySpeed)
+    {
+        ExitTargetJumping(false);
+        ControlMode = EPlayerVehicleControlMode.PVCM_FLY;
+        IsJumping = false;
+        bInitiativeJumping = false;
+        Velocity.y = 0f;
+        m_FlyDestHeight = AwardLevelMgr.AwardLevelFlyHeight.Value;
+        fakeShadow.IsJumping = true;
+        MaxSpeed = flySpeed;
+        Velocity.z = flySpeed;
+    }
+
+    /// <summary>
+    /// Ends the award level flight (invoked flyTime after LeaveAwardLevel): the car drops back to
+    /// the track as a falling jump, as when leaving fly mode.
+    /// </summary>
+    public virtual void LeaveAwardLevelFly()
+    {
+        if (!FlyStatus)
+        {
+            return;
+        }
+        ControlMode = EPlayerVehicleControlMode.PVCM_Normal;
+        ResetSubTrack();
+        IsJumping = true;
+        bInitiativeJumping = true;
+        InitiativeJumpStartTime = Time.time;
+        JumpCDTimer = JumpCD;
     }
 
     protected void EndEnterAwardLevelStatus()
@@ -616,7 +677,7 @@ public partial class ssPlayerVehicle : ssVehicle
             switch (_bType)
             {
                 case DamageType.BULLET_MISSLE:
-                    gameWorld.PlayCameraAnim("Missile_Shake");
+                    gameWorld.PlayCameraAnim("Missile_Shake", 1f);
                     if (!IsPlayingAnimation("PlayerCar_MissleHitShake"))
                     {
                         PlayAnimation("PlayerCar_MissleHitShake", 1.0f);
@@ -985,7 +1046,7 @@ public partial class ssPlayerVehicle : ssVehicle
         {
             if (null == friendVehicle && ssPlayerProfile.Instance != null)
             {
-                GameObject tmpObj = ssPlayerProfile.Instance.GetVehiclePrefab(friendVehiclePhyParam.dwVehicleID);
+                GameObject tmpObj = ssPlayerProfile.Instance.GetVehiclePrefab(friendVehiclePhyParam.dwVehicleID, true);
                 if (tmpObj && null != ssGameWorld.Instance)
                 {
                     GameObject duplicateObj = ssGameWorld.Instance.Duplicate(tmpObj);
@@ -1091,7 +1152,7 @@ public partial class ssPlayerVehicle : ssVehicle
         // The friend car's speed changes feed the relay maximum-speed statistic.
         friendVehicle.Velocity.OnVelocityZChange = friendVehicle.RecordFriendRelayMaxSpeed;
 
-        ChangeVehicle(friendVehicle);
+        ChangeVehicle(friendVehicle, 0.0f);
 
         friendVehicle.friendRelayTime.Value = totalRelayTime.Value;
         friendVehicle.SetNameLabel(ssFriendRelayInfo.dwCurrentBindFriendUID, string.Empty);

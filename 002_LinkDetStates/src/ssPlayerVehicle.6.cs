@@ -83,7 +83,7 @@ public partial class ssPlayerVehicle: ssVehicle {
                 float delta = BossBattleHpRatio - _target.AccumulateEnergy;
                 if (delta > 0)
                 {
-                    _target.AddPureEnergy(delta);
+                    _target.AddPureEnergy(delta, 0);
                 }
                 EnergyFull = false;
 
@@ -523,7 +523,7 @@ public partial class ssPlayerVehicle: ssVehicle {
     {
         bool inBossEvent = ssGameWorld.Instance && ssGameWorld.Instance.EventManager != null;
         inBossEvent &= inBossEvent ? ssGameWorld.Instance.EventManager.IsInBossEvent() : false;
-        inBossEvent &= inBossEvent ? ssGameWorld.Instance.EventManager.GetCurBossEventState() >= EventManager.BossEventState.STATE_APPEAR || ssGameWorld.Instance.EventManager.IsInBossEventBoundaryCondition() : false;
+        inBossEvent &= inBossEvent ? ssGameWorld.Instance.EventManager.GetCurBossEventState() >= dfBossEvent.BossBattleState.BossBattle || ssGameWorld.Instance.EventManager.IsInBossEventBoundaryCondition() : false;
 
         bool inThemeTrack = ssGameWorld.Instance && ssGameWorld.Instance.IsInThemeTrackMode;
 

@@ -1103,12 +1103,17 @@ public partial class ssPlayerVehicle : ssVehicle
     #endregion
 
     private PerfectDodgeChecker mDodgeChecker; // Yuri特有性能，高速情况下增加几率对触碰到的NPC型道具成功避开
+    public PerfectDodgeChecker DodgeChecker
+    {
+        get { return mDodgeChecker; }
+    }
 
     private WeaponSystem mWeaponSystem;        // Dirk特有性能，触碰NPC型道具直接破坏道具
 
 
     private float mCameraShakeTime;
 
+    private int sGasConsumeRefCount;
     private float sStoredGasConsumeSpeed;
     private bool isInOilComsumeReduce;
     private float beforeReduceGasSpeed;

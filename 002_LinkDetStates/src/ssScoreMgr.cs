@@ -1,4 +1,5 @@
 using UnityEngine;
+using AddPowerEventID = Protocol.AddPowerEventID;
 
 public class ssScoreMgr : MonoBehaviour
 {

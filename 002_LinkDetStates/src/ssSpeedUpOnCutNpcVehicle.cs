@@ -264,7 +264,7 @@ public class ssSpeedUpOnCutNpcVehicle : ssStreeringNpcVehicle
         {
             // The bonus check is delayed by the curve length plus knockWallReboundSpeedRadio, so
             // it runs after the thrown items have had time to land.
-            base.Invoke("CheckBonus", checkBonusDelay + this.knockWallReboundSpeedRadio);
+            base.Invoke("CheckBonus", checkBonusDelay + knockWallReboundSpeedRadio);
         }
         CollisionBehaviour.ColliderDesc desc = base.GetColliderById(1);
         if (desc != null)

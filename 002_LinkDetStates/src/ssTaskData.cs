@@ -11,6 +11,7 @@ public class ssTaskData
         dwAccomplishTask,
         dwDailyTask,
         Max,
+        dwStatus_Finished = (int)Protocol.TASKSTATUS.TASK_STATUS_FINISHED,
     }
 
     private static bool m_asTask = false;

@@ -872,7 +872,7 @@ public class ssThemeTrackManager
                     break;
             }
             //产生ScoreAdd协议
-            ssScoreMgr.Instance.AddScore(ScoreType.TT_COIN, ssPlayerVehicle.Instance.Velocity.z, ssPlayerVehicle.Instance.Position, wNum: 1, eTTCoinType: eCoinType);
+            ssScoreMgr.Instance.AddScore(ScoreType.TT_COIN, ssPlayerVehicle.Instance.Velocity.z, ssPlayerVehicle.Instance.Position, combotimes: 1, ThemeCoinType: eCoinType);
             //每收集1G币，SC必然会加一次钱
             int afterAddScoreCoinNum = (SmallCoinNum + BigCoinNum) / stThemeTrackInfo.bOneGoldToHowCoin;
             // Usually runs at most once, because each call adds a single coin.

@@ -86,7 +86,7 @@ public class ssTrainTaskData
         
         // The loading overlay is created after the send and released first thing in
         // ResponseGetTrainTaskList, so every request must reach that handler to clear it.
-        MenuLoading.Create();
+        MenuLoading.Create(string.Empty);
     }
     public static void ResponseGetTrainTaskList(CSMsgResult result, CSMsg msg)
     {
@@ -178,7 +178,7 @@ public class ssTrainTaskData
 	//asking 完成任务
 	public static void RequestGetTrainTaskAward(uint taskID)
 	{
-        MenuLoading.Create();
+        MenuLoading.Create(string.Empty);
 		// Send Request
 		CSMsg msg = ssProtocolUtility.BuildCSMsg(CSMSGIDS.CSMSGID_REQ_GETTRAINTASKAWARD);
 		#region //CSReqGetTrainTaskAwardPara;

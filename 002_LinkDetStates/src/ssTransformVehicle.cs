@@ -97,7 +97,7 @@ public class ssTransformVehicle : ssPlayerVehicle
 
 		if (StartCutTest)
 		{
-			if (ControlMode == CtrlMode.Man)
+			if (ControlMode == EPlayerVehicleControlMode.PVCM_Normal)
 			{
 				// A dead zone of 0.1 on Velocity.x picks the front animation for small lateral
 				// speeds, e.g. -0.05 plays TR_CHARFRONT.

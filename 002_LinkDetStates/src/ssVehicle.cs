@@ -52,6 +52,7 @@ public class ssVehicle : PhysicalObject, IMotionable
         driftSound = 11,
         stopSound = 12,
         count = 13,
+        VST_END = count,
     }
 
     public struct CircleCornerInfo
@@ -5407,7 +5408,7 @@ public class ssVehicle : PhysicalObject, IMotionable
                 }
             }
         }
-        if ((!IsNPC()) && irItemRaceManager.Instance.gameState != Protocol.IR_GAME_STATE.IR_GAME_STATE_LOADING && MenuComponent<MenuInGameIR>.HasInstance)
+        if ((!IsNPC()) && irItemRaceManager.Instance.gameState != IR_GAME_STATE.IR_GAME_STATE_LOADING && MenuComponent<MenuInGameIR>.HasInstance)
         {
             MenuComponent<MenuInGameIR>.Instance.ShowMissleWarning(irIsLockByMissle);
             MenuComponent<MenuInGameIR>.Instance.ShowMissleTarget(IRItemType == Protocol.IR_ITEM_TYPE.IR_ITEM_TYPE_MISSILE || IrCopyItemType == Protocol.IR_ITEM_TYPE.IR_ITEM_TYPE_MISSILE);

@@ -13,11 +13,11 @@ namespace UnityEngine
 
     public sealed class AndroidJavaClass
     {
-        // Java class name -> the C# class that stands in for it on this machine.
+        // Java class (simple name) -> the C# class that stands in for it on this machine.
         private static readonly Dictionary<string, Type> s_StandIns = new Dictionary<string, Type>
         {
-            { "com.tencent.game.infiniteracer2.utility.Utility", typeof(AndroidDevice.Utility) },
-            { "com.tencent.imsdk.facebooklikebuttonlib.FacebookLikeButton", typeof(AndroidDevice.FacebookLikeButton) }
+            { "Utility", typeof(AndroidDevice.Utility) },
+            { "FacebookLikeButton", typeof(AndroidDevice.FacebookLikeButton) }
         };
 
         private readonly Type m_Class;
@@ -26,7 +26,7 @@ namespace UnityEngine
         public AndroidJavaClass(string className)
         {
             m_ClassName = className;
-            if (!s_StandIns.TryGetValue(className, out m_Class))
+            if (!s_StandIns.TryGetValue(className.Substring(className.LastIndexOf('.') + 1), out m_Class))
                 throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
         }
 

@@ -237,6 +237,7 @@ namespace LinkDetStates
 	        EAT_None = -1,
 	
 	        EAT_ManyManyCar = 0,
+	        EUpdater_MCR = EAT_ManyManyCar,
 	
 	        
 	    }

@@ -623,6 +623,11 @@ namespace LinkDetStates
             ESI_PauseBtn = 4,
 
         }
+        /// <summary>The items a menu hides while it is shown over the race: the combo tutorial hides the pause button.</summary>
+        public enum EMenuInGameType
+        {
+            EMIGT_TutorialCombo = (int)EShowItems.ESI_PauseBtn,
+        }
 		bool m_bShow;
 		int m_iShowItemsFlag;
 		

@@ -4,6 +4,7 @@ namespace SSRes
 {
     public class DriftCarBase : tsf4g_csharp_interface
     {
+        public uint dwCarID;
         public DriftCarHole[] astCarHoleArray;
         public byte bOpened;
         public byte bStar;
@@ -45,6 +46,12 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwCarID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             for (int i = 0; i < 6; i++)

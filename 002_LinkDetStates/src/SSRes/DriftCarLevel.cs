@@ -4,10 +4,14 @@ namespace SSRes
 {
     public class DriftCarLevel : tsf4g_csharp_interface
     {
+        public uint dwCarID;
+        public ushort wCarLevel;
+        public DriftCarPerformAttr stPerformAttr;
         public uint dwCurExp;
 
         public DriftCarLevel()
         {
+            stPerformAttr = new DriftCarPerformAttr();
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -36,6 +40,24 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwCarID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readUInt16(ref wCarLevel);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = stPerformAttr.load(ref srcBuf, cutVer);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             iRet = srcBuf.readUInt32(ref dwCurExp);

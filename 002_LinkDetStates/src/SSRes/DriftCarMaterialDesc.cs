@@ -4,6 +4,7 @@ namespace SSRes
 {
     public class DriftCarMaterialDesc : tsf4g_csharp_interface
     {
+        public uint dwItemID;
         public byte bQuality;
 
         public DriftCarMaterialDesc()
@@ -36,6 +37,12 @@ namespace SSRes
             if (BASEVERSION > cutVer)
             {
                 return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            }
+
+            iRet = srcBuf.readUInt32(ref dwItemID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
             }
 
             iRet = srcBuf.readUInt8(ref bQuality);

@@ -3,11 +3,12 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-    // Record LoginSpecifiedWorldInfo, nested in protocol messages.
-    public class LoginSpecifiedWorldInfo
+    // Record SummaryInfo, nested in protocol messages.
+    public class SummaryInfo
     {
+        public uint dwTeamRank;
 
-        public LoginSpecifiedWorldInfo()
+        public SummaryInfo()
         {
         }
 
@@ -17,6 +18,7 @@ namespace Protocol
         public TdrError.ErrorType construct()
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            dwTeamRank = 0;
             return ret;
         }
 
@@ -25,6 +27,10 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = destBuf.writeUInt32(dwTeamRank);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
 
@@ -33,6 +39,10 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = srcBuf.readUInt32(ref dwTeamRank);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
     }
