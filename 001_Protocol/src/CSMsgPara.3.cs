@@ -4,6 +4,9 @@ namespace Protocol
 {
 	public partial class CSMsgPara
 	{
+		public CSReqDelFriendChallengeInfoPara stReqDelFriendChallengeInfoPara;
+		public CSResDelFriendChallengeInfoPara stResDelFriendChallengeInfoPara;
+
 		/// <summary>
 		/// The selector is CSMsgHead.wMsgID (a CSMSGIDS value). Only the member it names is created;
 		/// the others keep what they held. An id with no member creates nothing.
@@ -968,6 +971,14 @@ namespace Protocol
 			case (long)CSMSGIDS.CSMSGID_RESGETFRIENDCHALLENGEINFO:
 				stResGetFriendChallengeInfoPara = new CSResGetFriendChallengeInfoPara();
 				iRet = stResGetFriendChallengeInfoPara.construct();
+				break;
+			case (long)CSMSGIDS.CSMSGID_REQDELFRIENDCHALLENGEINFO:
+				stReqDelFriendChallengeInfoPara = new CSReqDelFriendChallengeInfoPara();
+				iRet = stReqDelFriendChallengeInfoPara.construct();
+				break;
+			case (long)CSMSGIDS.CSMSGID_RESDELFRIENDCHALLENGEINFO:
+				stResDelFriendChallengeInfoPara = new CSResDelFriendChallengeInfoPara();
+				iRet = stResDelFriendChallengeInfoPara.construct();
 				break;
 			case (long)CSMSGIDS.CSMSGID_REQSENDFRIENDTIREGIFT:
 				stReqSendFriendTireGiftPara = new CSReqSendFriendTireGiftPara();
@@ -3811,6 +3822,20 @@ namespace Protocol
 					return TdrError.ErrorType.TDR_ERR_ARG_IS_NULL;
 				}
 				iRet = stResGetFriendChallengeInfoPara.pack(ref destBuf, cutVer);
+				break;
+			case (long)CSMSGIDS.CSMSGID_REQDELFRIENDCHALLENGEINFO:
+				if (null == stReqDelFriendChallengeInfoPara)
+				{
+					return TdrError.ErrorType.TDR_ERR_ARG_IS_NULL;
+				}
+				iRet = stReqDelFriendChallengeInfoPara.pack(ref destBuf, cutVer);
+				break;
+			case (long)CSMSGIDS.CSMSGID_RESDELFRIENDCHALLENGEINFO:
+				if (null == stResDelFriendChallengeInfoPara)
+				{
+					return TdrError.ErrorType.TDR_ERR_ARG_IS_NULL;
+				}
+				iRet = stResDelFriendChallengeInfoPara.pack(ref destBuf, cutVer);
 				break;
 			case (long)CSMSGIDS.CSMSGID_REQSENDFRIENDTIREGIFT:
 				if (VERSION_stReqSendFriendTireGiftPara <= cutVer)
@@ -8366,6 +8391,20 @@ namespace Protocol
 					stResGetFriendChallengeInfoPara = new CSResGetFriendChallengeInfoPara();
 				}
 				iRet = stResGetFriendChallengeInfoPara.unpack(ref srcBuf, cutVer);
+				break;
+			case (long)CSMSGIDS.CSMSGID_REQDELFRIENDCHALLENGEINFO:
+				if (null == stReqDelFriendChallengeInfoPara)
+				{
+					stReqDelFriendChallengeInfoPara = new CSReqDelFriendChallengeInfoPara();
+				}
+				iRet = stReqDelFriendChallengeInfoPara.unpack(ref srcBuf, cutVer);
+				break;
+			case (long)CSMSGIDS.CSMSGID_RESDELFRIENDCHALLENGEINFO:
+				if (null == stResDelFriendChallengeInfoPara)
+				{
+					stResDelFriendChallengeInfoPara = new CSResDelFriendChallengeInfoPara();
+				}
+				iRet = stResDelFriendChallengeInfoPara.unpack(ref srcBuf, cutVer);
 				break;
 			case (long)CSMSGIDS.CSMSGID_REQSENDFRIENDTIREGIFT:
 				if (VERSION_stReqSendFriendTireGiftPara <= cutVer)

@@ -6,6 +6,7 @@ namespace Protocol
     // Request ExchangeSilverCoin, client to server.
     public class CSReqExchangeSilverCoinPara
     {
+        public byte bExchangeType;
 
         public CSReqExchangeSilverCoinPara()
         {
@@ -17,6 +18,7 @@ namespace Protocol
         public TdrError.ErrorType construct()
         {
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            bExchangeType = 0;
             return ret;
         }
 
@@ -25,6 +27,10 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = destBuf.writeUInt8(bExchangeType);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
 
@@ -33,6 +39,10 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                ret = srcBuf.readUInt8(ref bExchangeType);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
     }

@@ -7,6 +7,12 @@ namespace Protocol
     public class CSResExchangeSilverCoinPara
     {
         public PromptInfo stResultInfo;
+        public uint dwCurSilver;
+        public uint dwCurGold;
+        public uint dwCurTrophy;
+        public uint dwCurRedDiamond;
+        public byte bExchangeType;
+        public byte bTodayExchangeNum;
 
         public CSResExchangeSilverCoinPara()
         {
@@ -21,6 +27,12 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ret = stResultInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            dwCurSilver = 0;
+            dwCurGold = 0;
+            dwCurTrophy = 0;
+            dwCurRedDiamond = 0;
+            bExchangeType = 0;
+            bTodayExchangeNum = 0;
             return ret;
         }
 
@@ -33,6 +45,30 @@ namespace Protocol
                 ret = stResultInfo.pack(ref destBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
+            {
+                ret = destBuf.writeUInt32(dwCurSilver);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwCurGold);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwCurTrophy);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt32(dwCurRedDiamond);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bExchangeType);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bTodayExchangeNum);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
             return ret;
         }
 
@@ -43,6 +79,30 @@ namespace Protocol
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
                 ret = stResultInfo.unpack(ref srcBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwCurSilver);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwCurGold);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwCurTrophy);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt32(ref dwCurRedDiamond);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bExchangeType);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bTodayExchangeNum);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;

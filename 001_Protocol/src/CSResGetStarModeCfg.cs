@@ -7,10 +7,15 @@ namespace Protocol
     public class CSResGetStarModeCfg
     {
         public PromptInfo stResultInfo;
+        public byte bScoreMethod;
+        public byte[] szTitle;
+        public byte[] szUrl;
 
         public CSResGetStarModeCfg()
         {
             stResultInfo = new PromptInfo();
+            szTitle = new byte[256];
+            szUrl = new byte[256];
         }
 
         public static readonly uint BASEVERSION = 198;
@@ -21,6 +26,9 @@ namespace Protocol
             TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
             ret = stResultInfo.construct();
             if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            bScoreMethod = 0;
+            Array.Clear(szTitle, 0, szTitle.Length);
+            Array.Clear(szUrl, 0, szUrl.Length);
             return ret;
         }
 
@@ -31,6 +39,38 @@ namespace Protocol
             if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
             {
                 ret = stResultInfo.pack(ref destBuf, cutVer);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt8(bScoreMethod);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                int countOff = destBuf.getUsedSize();
+                ret = destBuf.reserve(4);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                int begin = destBuf.getUsedSize();
+                int len = TdrTypeUtil.cstrlen(szTitle);
+                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                ret = destBuf.writeCString(szTitle, len);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt8((byte)0);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                int countOff = destBuf.getUsedSize();
+                ret = destBuf.reserve(4);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                int begin = destBuf.getUsedSize();
+                int len = TdrTypeUtil.cstrlen(szUrl);
+                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                ret = destBuf.writeCString(szUrl, len);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt8((byte)0);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
             }
             return ret;
@@ -44,6 +84,34 @@ namespace Protocol
             {
                 ret = stResultInfo.unpack(ref srcBuf, cutVer);
                 if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = srcBuf.readUInt8(ref bScoreMethod);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                uint size = 0;
+                ret = srcBuf.readUInt32(ref size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+                if ((int)size > szTitle.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+                ret = srcBuf.readCString(ref szTitle, (int)size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (szTitle[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+                if (size != TdrTypeUtil.cstrlen(szTitle) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+            }
+            {
+                uint size = 0;
+                ret = srcBuf.readUInt32(ref size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+                if ((int)size > szUrl.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+                ret = srcBuf.readCString(ref szUrl, (int)size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (szUrl[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+                if (size != TdrTypeUtil.cstrlen(szUrl) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
             }
             return ret;
         }

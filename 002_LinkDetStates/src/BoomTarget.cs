@@ -228,7 +228,7 @@ public class BoomTarget : MotionObject
     public void HitByMissile()
     {
 		// 低画质不显示爆炸效果
-		if (ssGFXQuality.Instance.CurrentLevel < GFXQuality.EGFXLevel.Medium)
+		if (ssGFXQuality.Instance.CurrentLevel < ssGFXQuality.EQualityLevel.QL_Medium)
 		{
 			if (!EffectPool)
 			{

@@ -144,7 +144,7 @@ public class BridgeMisc : TrackMisc
             {
                 if (deltaY < vehicle.DeadPlane)
                 {
-                    vehicle.Reset();
+                    vehicle.Reset(null);
                 }
 
                 // Clamps the step so the vehicle ends exactly on the deck height.

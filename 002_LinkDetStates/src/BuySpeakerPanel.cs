@@ -1,4 +1,5 @@
 using UnityEngine;
+using SSRes;
 
 public class BuySpeakerPanel : MonoBehaviour 
 {

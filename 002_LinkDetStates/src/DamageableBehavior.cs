@@ -28,13 +28,27 @@ public class DamageableBehavior : CollisionBehaviour
     }
 
     /// <summary>
-    /// Records the hit (amount, what hit and whose it was) and answers the damage taken.
+    /// The sound this object makes when a hit does it damage; none here (the weapon's own
+    /// HitSound plays where it hits), the player's car has its own.
+    /// </summary>
+    protected virtual SoundEffectType hitSound
+    {
+        get { return SoundEffectType.NONE; }
+    }
+
+    /// <summary>
+    /// Records the hit (amount, what hit and whose it was), plays the hit sound when it does
+    /// damage, and answers the damage taken.
     /// </summary>
     public virtual float ApplyDamage(float damage, GameObject killer, GameObject killerOwner, DamageType bType)
     {
         mTotalDamage += damage;
         mLastKiller = killer;
         mLastKillerOwner = killerOwner;
+        if (damage > 0f && hitSound > SoundEffectType.NONE && ssAudioManager.Instance != null)
+        {
+            ssAudioManager.Instance.playEffect(hitSound, transform.position, false);
+        }
         return damage;
     }
 

@@ -1,3 +1,5 @@
+using DataStatistics;
+
 /// <summary>
 /// 排行榜管理器接口.
 /// 维护玩家的排名数据

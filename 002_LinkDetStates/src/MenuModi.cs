@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Protocol;
+using SSRes;
 
 public class MenuModi : MenuComponent<MenuModi>
 {

@@ -13,7 +13,7 @@ public class RootMotion : MonoBehaviour
     public Transform Driver;
 
     [System.NonSerialized]
-    public ssVehicle Owner;
+    public IMotionable Owner;
 
     public Vector3 DeltaPosition { get; private set; }
     public Vector3 DeltaEuler { get; private set; }
@@ -86,7 +86,8 @@ public class RootMotion : MonoBehaviour
             mLastLocalPos = Driver.localPosition;
             mLastLocalEuler = Driver.localEulerAngles;
         }
-        mStartRotation = Owner != null ? Owner.selfTransform.localRotation : Quaternion.identity;
+        Component ownerComp = Owner as Component;
+        mStartRotation = ownerComp != null ? ownerComp.transform.localRotation : Quaternion.identity;
         DeltaPosition = Vector3.zero;
         DeltaEuler = Vector3.zero;
         mPlaying = true;

@@ -245,7 +245,7 @@ public static class ssSceneLoader
                 int iMap = 0;
                 // Above medium quality the pick moves to a second block of scenes 8 indices
                 // higher.
-                if (ssGFXQuality.Instance.CurrentLevel > ssGFXQuality.Quality.QUALITY_MEDIUM)
+                if (ssGFXQuality.Instance.CurrentLevel > ssGFXQuality.EQualityLevel.QL_Medium)
                 {
                     iMap = 8;
                 }

@@ -152,7 +152,7 @@ public class ViewGarage : MonoBehaviour, IMenuComponentContainer
 
         // Other names the game reads for the states above.
         NONE = STATE_NULL,
-        UIState_NULL = STATE_NULL,
+        UIState_NULL = HOME,
         Home = HOME,
         MAIN_MENU = HOME,
         FRIEND = FRIEND_CENTER,

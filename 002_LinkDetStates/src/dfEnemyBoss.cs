@@ -1587,7 +1587,6 @@ public class dfEnemyBoss : dfEnemyMecha, IBossBehivour
 	public EBOSSMOVETYPE mMoveType;
     
     public Animation mIdleAnm;
-    public Animation mDeathAnm;
 
     public SSRes.FlightModeBoss stBossInfo;
     public uint uBossBatlleTime;

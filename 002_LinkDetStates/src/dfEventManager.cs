@@ -195,4 +195,23 @@ public class dfEventManager
             ssScoreMgr.Instance.Level = ssScoreMgr.Instance.Level + 1;
         }
     }
+
+    /// <summary>
+    /// Starts a boss event at once at curDistance, outside the distance-ordered event list (the
+    /// boss of a station boss stage). A running event is replaced.
+    /// </summary>
+    public void StartBossEvent(SSRes.FlightModeEvent cfg, uint curDistance)
+    {
+        if (cfg == null)
+        {
+            return;
+        }
+        dfBossEvent boss = new dfBossEvent();
+        boss.Initialize(cfg, curDistance, (uint)nextEventIndex);
+        curEvent = boss;
+        lastBossEvent = boss;
+        uPreBossEventDis = curDistance;
+        uNextBossEventDis = NextBossDistance(nextEventIndex);
+        curEvent.StartEvent();
+    }
 }

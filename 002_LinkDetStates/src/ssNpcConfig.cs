@@ -9,7 +9,6 @@ public class ssNpcConfig : ssObjConfig
 
     public override void Load(byte[] data, ref int offset)
     {
-        base.Load(data, ref offset);
         collisionDamage = ReadFloat(data, ref offset, collisionDamage);
         enableDistance = ReadFloat(data, ref offset, enableDistance);
     }

@@ -55,9 +55,7 @@ public abstract class ssObjConfig
         return result.ToArray();
     }
 
-    public virtual void Load(byte[] data, ref int offset)
-    {
-    }
+    public abstract void Load(byte[] data, ref int offset);
 
     protected static float ReadFloat(byte[] data, ref int offset, float defaultValue)
     {

@@ -680,6 +680,14 @@ public partial class ssPlayerVehicle : ssVehicle
     static FloatCrypto _PossessStartTime = new FloatCrypto(0.0f);
     #endregion
 
+    /// <summary>
+    /// Lanes a command steers the car to: lanes run from -TrackWidth to TrackWidth, 0 is the centre.
+    /// </summary>
+    public static class CommandAction
+    {
+        public const int Straight = 0;
+    }
+
     #region 玩家基本属性
     IntCrypto _racerID = new IntCrypto();     // 玩家自己的id
     public uint RacerID

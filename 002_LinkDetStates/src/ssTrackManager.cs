@@ -257,6 +257,12 @@ public class ssTrackManager : MonoBehaviour
 
     private void Update()
     {
+        // The player car is put under the compass right after the compass is made, so without it
+        // there is no compass to lay tiles on yet.
+        if (ssPlayerVehicle.Instance == null)
+        {
+            return;
+        }
         Transform compass = Compass;
         if (compass == null)
         {

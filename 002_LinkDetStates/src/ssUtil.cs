@@ -2708,9 +2708,9 @@ public static class ssUtil
         UISlicedSprite BGSprite = Award.FindChild("Background").GetComponent<UISlicedSprite>();
         UISlicedSprite FrameDown = Award.FindChild("FrameDown").GetComponent<UISlicedSprite>();
         UISlicedSprite FrameUp = Award.FindChild("FrameUp").GetComponent<UISlicedSprite>();
-        BGSprite.color = SSRes.GemsDataManager.Instance.GetQualityColor((byte)quality, SSRes.GemsDataManager.QualityColorPart.BACKGROUND);
-        FrameDown.color = SSRes.GemsDataManager.Instance.GetQualityColor((byte)quality, SSRes.GemsDataManager.QualityColorPart.FRAMEWORK);
-        FrameUp.color = SSRes.GemsDataManager.Instance.GetQualityColor((byte)quality, SSRes.GemsDataManager.QualityColorPart.FRAMEWORK);
+        BGSprite.color = GemsDataManager.Instance.GetQualityColor((byte)quality, GemsDataManager.QualityColorPart.BACKGROUND);
+        FrameDown.color = GemsDataManager.Instance.GetQualityColor((byte)quality, GemsDataManager.QualityColorPart.FRAMEWORK);
+        FrameUp.color = GemsDataManager.Instance.GetQualityColor((byte)quality, GemsDataManager.QualityColorPart.FRAMEWORK);
 
     }
 

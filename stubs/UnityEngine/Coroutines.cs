@@ -27,6 +27,10 @@ namespace UnityEngine
         public bool isDone { get { return m_IsDone; } }
     }
 
+    public class AssetBundleRequest : AsyncOperation
+    {
+    }
+
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;

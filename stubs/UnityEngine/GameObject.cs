@@ -296,6 +296,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return (object)m_GameObject == null ? null : m_GameObject.m_Transform; } }
+        public bool active { get { return m_GameObject.active; } set { m_GameObject.active = value; } }
 
         internal override string GetName() { return (object)m_GameObject == null ? base.GetName() : m_GameObject.name; }
         internal override void SetName(string value)

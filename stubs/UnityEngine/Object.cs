@@ -86,7 +86,6 @@ namespace UnityEngine
             return Cloner.Clone(original, true, position, rotation);
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
         public static Object FindObjectOfType(Type type)
         {

@@ -14,5 +14,7 @@ namespace SSRes
         SSRes_CHAT_COMM_CONF_SPEAKER_MAX = 7,
         eChat_Max_Record = 8,
         eChat_Shield_Time = 9,
+        CHAT_COMM_CONF_MAX_CHAT_ANNOUNCE_CNT = 10,
+        CHAT_COMM_CONF_ANNOUNCE_COST_GOLD = 11,
     }
 }

@@ -1,0 +1,78 @@
+using System;
+using tsf4g_tdr_csharp;
+
+namespace Protocol
+{
+    // Record SpecialKey, nested in protocol messages.
+    public class SpecialKey
+    {
+        public byte[] szKey;
+        public ushort wBatchID;
+
+        public SpecialKey()
+        {
+            szKey = new byte[256];
+        }
+
+        public static readonly uint BASEVERSION = 1;
+        public static readonly uint CURRVERSION = 714;
+
+        public TdrError.ErrorType construct()
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            Array.Clear(szKey, 0, szKey.Length);
+            wBatchID = 0;
+            return ret;
+        }
+
+        public TdrError.ErrorType pack(ref TdrWriteBuf destBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                int countOff = destBuf.getUsedSize();
+                ret = destBuf.reserve(4);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                int begin = destBuf.getUsedSize();
+                int len = TdrTypeUtil.cstrlen(szKey);
+                if (len >= 256) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                ret = destBuf.writeCString(szKey, len);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt8((byte)0);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                ret = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - begin), countOff);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            {
+                ret = destBuf.writeUInt16(wBatchID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+
+        public TdrError.ErrorType unpack(ref TdrReadBuf srcBuf, uint cutVer)
+        {
+            TdrError.ErrorType ret = TdrError.ErrorType.TDR_NO_ERROR;
+            if (cutVer == 0 || CURRVERSION < cutVer) cutVer = CURRVERSION;
+            if (BASEVERSION > cutVer) return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+            {
+                uint size = 0;
+                ret = srcBuf.readUInt32(ref size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if ((int)size > srcBuf.getLeftSize()) return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+                if ((int)size > szKey.GetLength(0)) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+                if (size < 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+                ret = srcBuf.readCString(ref szKey, (int)size);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+                if (szKey[size - 1] != (byte)0) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+                if (size != TdrTypeUtil.cstrlen(szKey) + 1) return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+            }
+            {
+                ret = srcBuf.readUInt16(ref wBatchID);
+                if (ret != TdrError.ErrorType.TDR_NO_ERROR) return ret;
+            }
+            return ret;
+        }
+    }
+}
