@@ -20,6 +20,14 @@ public class DamageableBehavior : CollisionBehaviour
     protected GameObject mLastKillerOwner;
 
     /// <summary>
+    /// All the damage the hits did it so far.
+    /// </summary>
+    public float TotalDamage
+    {
+        get { return mTotalDamage; }
+    }
+
+    /// <summary>
     /// Takes hits now: active and not switched off.
     /// </summary>
     public virtual bool IsActivated()

@@ -18,7 +18,7 @@ public class NuclearBoomBuffer : BufferItem
         base.PlayEffects(TheVehicle, eventPos, bufferLife, eTriggerType);
         if (EnableEffect && npcMgr != null)
         {
-            mDestroyedNum = npcMgr.LiveNPCList.Count;
+            mDestroyedNum = ssNPCVehicleManager.totalNPCCount;
             npcMgr.DestroyAllLiveNpc();
         }
     }

@@ -296,6 +296,34 @@ public partial class ssPlayerVehicle: ssVehicle {
         return false;
     }
 
+    /// <summary>
+    /// The racer racerID drives this car from now on (at the car's start, after a car swap and
+    /// after its effects were cleared): the car takes the racer's id and gets the perks a racer
+    /// brings along, the perfect-dodge checker. A positive delayTime sets the perks up that many
+    /// seconds later, as at the start while the race is still being set up.
+    /// </summary>
+    public void DrivenByRacer(uint racerID, float delayTime = 0f)
+    {
+        RacerID = racerID;
+        CancelInvoke("ApplyRacerPerks");
+        if (delayTime > 0f)
+        {
+            Invoke("ApplyRacerPerks", delayTime);
+        }
+        else
+        {
+            ApplyRacerPerks();
+        }
+    }
+
+    void ApplyRacerPerks()
+    {
+        if (mDodgeChecker == null)
+        {
+            mDodgeChecker = new PerfectDodgeChecker(this);
+        }
+    }
+
     void InitVehicleSkillParam(int SkillNum, Protocol.VehicleSkill[] _vehicleSkillArray)
     {
         _vehicleSkillList.Clear();

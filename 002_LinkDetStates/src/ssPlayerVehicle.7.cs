@@ -737,6 +737,177 @@ public partial class ssPlayerVehicle : ssVehicle
         player.UpdateEnergyBar(true);
     }
     #endregion
+    #region Possess
+
+    /// <summary>
+    /// Makes the copy of the car's body (with its shadow) that is left on the road, playing the
+    /// possess animation, while the player drives a taken car. Made once, for the player's own car.
+    /// </summary>
+    protected virtual void PrepareFakeVehicle()
+    {
+        if (FakeVehicle || !PossessData.Native)
+        {
+            return;
+        }
+
+        FakeVehicle = Instantiate(MeshWithAnimObject) as GameObject;
+        GameObject shadow = Instantiate(FakeShadow) as GameObject;
+        Vector3 shadowOffset = FakeShadow.transform.position - meshWithAnimTrans.position;
+        shadow.transform.parent = FakeVehicle.transform;
+        shadow.transform.localPosition = shadowOffset;
+        FakeVehicle.SetActiveRecursively(false);
+    }
+
+    /// <summary>
+    /// The player's own car jumped onto a car that can be taken: the player drives that car (the
+    /// truck) from now on, for up to MaxPossessTime. The truck is the taken NPC's own object, copied
+    /// and driven through the ssPlayerVehicle it carries; the own car is kept in PossessData.Self
+    /// and its body copy stays on the road. False when the car cannot take it now; the caller then
+    /// treats the NPC as an obstacle.
+    /// </summary>
+    public virtual bool TryToPossess(ssNPCVehicle targetVehicle)
+    {
+        if (!targetVehicle || !targetVehicle.CanBePossessed() || PossessData == null || !PossessData.Native || PossessData.bPossessNPC
+            || PossessData.MaxPossessTime <= 0f || gameWorld == null || gameWorld.PlayerVehicle != this || !IsSelfVehicle
+            || InBossBattle || FlyStatus || InAwardLevelStatus || AwardLevelMgr.bInAwardLevelState || bTargetJumping
+            || startingGhostRider.Value || startingFriendRelay.Value || bInSpecialEvent.Value || isMonsterTruck.Value)
+        {
+            return false;
+        }
+
+        if (!targetVehicle.GetComponent<ssPlayerVehicle>())
+        {
+            return false;
+        }
+
+        // The NPC is switched off before it is copied, so the copy starts switched off and its NPC
+        // part, removed at once, never runs; SetPlayerVehicle switches the truck on.
+        Vector3 truckPos = targetVehicle.selfTransform.position;
+        Quaternion truckRot = targetVehicle.selfTransform.rotation;
+        targetVehicle.gameObject.active = false;
+        GameObject truckObj = gameWorld.Duplicate(targetVehicle.gameObject, null);
+        ssPlayerVehicle truck = truckObj.GetComponent<ssPlayerVehicle>();
+        ssNPCVehicle npcPart = truckObj.GetComponent<ssNPCVehicle>();
+        if (npcPart)
+        {
+            DestroyImmediate(npcPart);
+        }
+        truck.enabled = true;
+        truck.selfTransform.position = truckPos;
+        truck.selfTransform.rotation = truckRot;
+
+        if (truck.PossessData == null)
+        {
+            truck.PossessData = new PlayerPossess();
+        }
+        truck.PossessData.Native = false;
+        truck.PossessData.bPossessNPC = true;
+        truck.PossessData.Self = this;
+        truck.PossessData.MaxPossessTime = PossessData.MaxPossessTime;
+
+        targetVehicle.OnPossessed();
+        NPCPossess.Possessed = targetVehicle;
+
+        // The body copy stays where the car was.
+        PrepareFakeVehicle();
+        if (FakeVehicle)
+        {
+            Transform fakeTrans = FakeVehicle.transform;
+            fakeTrans.parent = selfTransform.parent;
+            fakeTrans.position = meshWithAnimTrans.position;
+            fakeTrans.rotation = meshWithAnimTrans.rotation;
+            FakeVehicle.SetActiveRecursively(true);
+        }
+
+        // The truck runs on with the car's speed, fuel and mileage, as a relay car does.
+        truck.Velocity.z = Velocity.z;
+        truck.GasConsumeSpeed = GasConsumeSpeed;
+        truck.sStoredGasConsumeSpeed = sStoredGasConsumeSpeed;
+        truck.sGasConsumeRefCount = sGasConsumeRefCount;
+        truck.CurGasStationMileage = CurGasStationMileage;
+        truck.AwardMileage = AwardMileage;
+        truck.BossMileage = BossMileage;
+        truck._bBeginAccel.Value = _bBeginAccel.Value;
+        truck.realStartGame = realStartGame;
+        gameWorld.SetPlayerVehicle(truck, 1f, true, false);
+
+        _PossessStartTime.Value = Time.time;
+        GameDataStaticMgr.DestroyedCarNumInCurTruck = 0;
+        GameDataStaticMgr.IncHijackTruckNum();
+        return true;
+    }
+
+    /// <summary>
+    /// Ends the possession (called on the truck): the own car takes the truck's place with its
+    /// speed, fuel and mileage, the truck is removed and the body copy hidden. Unless
+    /// bImmediately, the own car comes back jumping off the truck; callers that transform the car
+    /// or start a boss battle right after bring it back at once.
+    /// </summary>
+    public void StopPossess(bool bImmediately = false)
+    {
+        if (PossessData == null || !PossessData.bPossessNPC)
+        {
+            return;
+        }
+        PossessData.bPossessNPC = false;
+
+        float possessTime = Time.time - _PossessStartTime.Value;
+        GameDataStaticMgr stat = GameDataStaticMgr.Instance;
+        if (stat != null && possessTime > 0f)
+        {
+            stat.wAccHijackTruckTime += possessTime;
+            if (possessTime > stat.wMaxHijackTruckTime)
+            {
+                stat.wMaxHijackTruckTime = (ushort)Mathf.Min(possessTime, ushort.MaxValue);
+            }
+        }
+
+        ssPlayerVehicle self = PossessData.Self;
+        PossessData.Self = null;
+        if (!self || gameWorld == null)
+        {
+            return;
+        }
+
+        if (self.FakeVehicle)
+        {
+            self.FakeVehicle.SetActiveRecursively(false);
+        }
+
+        self.selfTransform.position = selfTransform.position;
+        self.selfTransform.eulerAngles = selfTransform.eulerAngles;
+        self.Velocity.z = Velocity.z;
+        self.GasConsumeSpeed = GasConsumeSpeed;
+        self.sStoredGasConsumeSpeed = sStoredGasConsumeSpeed;
+        self.sGasConsumeRefCount = sGasConsumeRefCount;
+        self.CurGasStationMileage = CurGasStationMileage;
+        self.AwardMileage = AwardMileage;
+        self.BossMileage = BossMileage;
+        gameWorld.SetPlayerVehicle(self, 0f, true, true);
+
+        if (!bImmediately)
+        {
+            self.Jump();
+        }
+    }
+
+    /// <summary>
+    /// Each frame of the truck: the possession ends once MaxPossessTime has passed since the
+    /// take-over.
+    /// </summary>
+    protected void UpdatePossessState()
+    {
+        if (PossessData == null || !PossessData.bPossessNPC)
+        {
+            return;
+        }
+
+        if (Time.time - _PossessStartTime.Value >= PossessData.MaxPossessTime)
+        {
+            StopPossess(false);
+        }
+    }
+    #endregion
     #region gundam wing
 
     protected override void CreateGundamWing()

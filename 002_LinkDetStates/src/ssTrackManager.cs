@@ -590,6 +590,8 @@ public class ssTrackManager : MonoBehaviour
         ssPlayerVehicle.Instance.SetEnterAwardMask(
             awardLevelSetting.enterEffect, awardLevelSetting.enterTime, awardLevelSetting.enteEffectPos,
             awardLevelSetting.leaveEffect, awardLevelSetting.leaveTime, awardLevelSetting.leaveEffectPos);
+        // The car flies up to the award level's height on the way in; LeaveAwardLevel lands it.
+        ssPlayerVehicle.Instance.EnterAwardLevelFlyMode(AwardLevelMgr.AwardLevelFlySpeed.Value);
         CancelInvoke("RealEnterAwardLevel");
         Invoke("RealEnterAwardLevel", awardLevelSetting.flyTime);
     }
