@@ -2,9 +2,15 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-/// <summary>Silver coin exchange settings kept in ssSilverInfo.m_ExchangeSilverCoinCfg; the game reads no field of it directly.</summary>
+/// <summary>Silver coin exchange settings (kept in ssSilverInfo.m_ExchangeSilverCoinCfg): daily exchange caps, cost and silver gained per exchange, by gold and by trophy.</summary>
 public class ExchangeSilverCoinCfg
 {
+	public byte bGoldExchangeMaxNum;
+	public byte bTrophyExchangeMaxNum;
+	public uint dwGoldCost;
+	public uint dwSilverByGold;
+	public uint dwSilverByTrophy;
+	public uint dwTrophyCost;
 
 	public ExchangeSilverCoinCfg()
 	{
@@ -30,6 +36,42 @@ public class ExchangeSilverCoinCfg
 		{
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
+
+		iRet = destBuf.writeUInt8(bGoldExchangeMaxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt8(bTrophyExchangeMaxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwGoldCost);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwSilverByGold);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwSilverByTrophy);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = destBuf.writeUInt32(dwTrophyCost);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
 		return iRet;
 	}
 
@@ -43,6 +85,42 @@ public class ExchangeSilverCoinCfg
 		if (BASEVERSION > cutVer)
 		{
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
+		}
+
+		iRet = srcBuf.readUInt8(ref bGoldExchangeMaxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt8(ref bTrophyExchangeMaxNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwGoldCost);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwSilverByGold);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwSilverByTrophy);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwTrophyCost);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
 		}
 		return iRet;
 	}

@@ -6,9 +6,12 @@ namespace Protocol
 public class RecommendFriendInfo
 {
 	public byte bStatus;
+	public uint dwUID;
+	public byte[] szName;
 
 	public RecommendFriendInfo()
 	{
+		szName = new byte[128];
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -37,6 +40,42 @@ public class RecommendFriendInfo
 		{
 			return iRet;
 		}
+
+		iRet = destBuf.writeUInt32(dwUID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			int countInfoOff = destBuf.getUsedSize();
+			iRet = destBuf.reserve(4);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			int iBegin = destBuf.getUsedSize();
+			int iCount = TdrTypeUtil.cstrlen(szName);
+			if (iCount >= 128)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			iRet = destBuf.writeCString(szName, iCount);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt8((byte)0);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			iRet = destBuf.writeUInt32((uint)(destBuf.getUsedSize() - iBegin), countInfoOff);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
 		return iRet;
 	}
 
@@ -56,6 +95,50 @@ public class RecommendFriendInfo
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwUID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		{
+			uint szUsedSize = 0;
+			iRet = srcBuf.readUInt32(ref szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if ((int)szUsedSize > srcBuf.getLeftSize())
+			{
+				return TdrError.ErrorType.TDR_ERR_SHORT_BUF_FOR_READ;
+			}
+			if (szUsedSize > 128)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_BIG;
+			}
+			if (szUsedSize < 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_TOO_SMALL;
+			}
+			if (szName == null || szName.Length < 128)
+			{
+				szName = new byte[128];
+			}
+			iRet = srcBuf.readCString(ref szName, (int)szUsedSize);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+			if (szName[szUsedSize - 1] != (byte)0)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
+			if (szUsedSize != TdrTypeUtil.cstrlen(szName) + 1)
+			{
+				return TdrError.ErrorType.TDR_ERR_STR_LEN_CONFLICT;
+			}
 		}
 		return iRet;
 	}

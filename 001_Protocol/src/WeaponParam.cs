@@ -6,6 +6,7 @@ namespace Protocol
 public class WeaponParam
 {
 	public uint dwWeaponID;
+	public uint dwWeaponLevel;
 
 	public WeaponParam()
 	{
@@ -37,6 +38,12 @@ public class WeaponParam
 		{
 			return iRet;
 		}
+
+		iRet = destBuf.writeUInt32(dwWeaponLevel);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
 		return iRet;
 	}
 
@@ -53,6 +60,12 @@ public class WeaponParam
 		}
 
 		iRet = srcBuf.readUInt32(ref dwWeaponID);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		iRet = srcBuf.readUInt32(ref dwWeaponLevel);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;

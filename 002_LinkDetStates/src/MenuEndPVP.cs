@@ -70,7 +70,7 @@ public class MenuEndPVP : MenuComponent<MenuEndPVP>
 
         // The opponent's car class is also looked up in the local player's own vehicle table, so
         // the indexer must hold both car IDs.
-        Protocol.RoleVehicle VehicleInfo = ssGame.Instance.m_PlayerProfile.m_VehicleData[Result.m_SelfCarID];
+        SSRes.VehicleParam VehicleInfo = ssGame.Instance.m_PlayerProfile.m_VehicleData[Result.m_SelfCarID];
         sbyte ChRate = VehicleInfo.chRate;
         Protocol.VEHICLE_TYPE VehicleType = (Protocol.VEHICLE_TYPE)VehicleInfo.bVehicleType;
         // Class sprite name is a prefix plus the rate, e.g. a race car with rate 3 gives

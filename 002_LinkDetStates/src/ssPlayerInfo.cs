@@ -314,7 +314,7 @@ public class ssPlayerInfo
 				// the entry at 100.
 				for(int i = 0; i < dwCarTeamGradeData.m_DriftExp.Count-1; i++)
 				{				
-					if(value >= (long)dwCarTeamGradeData.m_DriftExp[i].ullMinExp && (long)value < dwCarTeamGradeData.m_DriftExp[i+1].ullMinExp)
+					if(value >= (long)dwCarTeamGradeData.m_DriftExp[i].ullMinExp && (long)value < (long)dwCarTeamGradeData.m_DriftExp[i+1].ullMinExp)
 					{
 						dwCarTeamLv = dwCarTeamGradeData.m_DriftExp[i].iLevel;
 						return;

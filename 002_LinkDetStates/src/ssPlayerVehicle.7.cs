@@ -780,11 +780,9 @@ public partial class ssPlayerVehicle : ssVehicle
             return false;
         }
 
-        // The NPC is switched off before it is copied, so the copy starts switched off and its NPC
-        // part, removed at once, never runs; SetPlayerVehicle switches the truck on.
+        // The copy's NPC part is removed at once, before it starts; the NPC itself is recycled.
         Vector3 truckPos = targetVehicle.selfTransform.position;
         Quaternion truckRot = targetVehicle.selfTransform.rotation;
-        targetVehicle.gameObject.active = false;
         GameObject truckObj = gameWorld.Duplicate(targetVehicle.gameObject, null);
         ssPlayerVehicle truck = truckObj.GetComponent<ssPlayerVehicle>();
         ssNPCVehicle npcPart = truckObj.GetComponent<ssNPCVehicle>();

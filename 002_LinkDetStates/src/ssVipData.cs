@@ -28,7 +28,7 @@ public class ssVipData
     public static NobleCfg m_NobleCfg;
 
     // Drift noble.
-    public static int m_DriftNobleVipLevel;
+    public static uint m_DriftNobleVipLevel;
     public static uint m_DriftNobleAccSaveValue;
     public static DriftNobleCfg m_DriftNobleCfg;
 
@@ -65,7 +65,7 @@ public class ssVipData
     /// <summary>
     /// Config of drift noble level (the drift table starts at level 0); null when unknown.
     /// </summary>
-    public static DriftNobleInfo GetDriftNobleInfo(int level)
+    public static DriftNobleInfo GetDriftNobleInfo(uint level)
     {
         if (m_DriftNobleCfg == null)
         {
@@ -213,7 +213,7 @@ public class ssVipData
             return;
         }
         int oldNoble = m_NobleVipLevel;
-        int oldDriftNoble = m_DriftNobleVipLevel;
+        uint oldDriftNoble = m_DriftNobleVipLevel;
         m_NobleVipLevel = para.bNobleLevel;
         m_NobleAccSaveValue = para.dwNobleAccSaveValue;
         m_DriftNobleVipLevel = para.bDriftNobleLevel;

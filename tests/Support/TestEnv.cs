@@ -1,0 +1,42 @@
+// The tests' part of the player: points the engine stand-in at the repository's resources and at a
+// scratch data folder, and runs frames. Tests share the game's static state, so they run one at a time.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestEnv
+{
+    static bool s_Ready;
+
+    public static string Root
+    {
+        get
+        {
+            string dir = AppContext.BaseDirectory;
+            while (dir != null && !File.Exists(Path.Combine(dir, "Game.sln")) && !Directory.Exists(Path.Combine(dir, "002_LinkDetStates", "Resources")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            return dir ?? "/work/main";
+        }
+    }
+
+    public static void Init()
+    {
+        if (s_Ready) return;
+        s_Ready = true;
+        string data = Path.Combine(Path.GetTempPath(), "linkdetstates-tests-" + Environment.ProcessId);
+        Directory.CreateDirectory(data);
+        EnginePlayer.SetPaths(Path.Combine(Root, "002_LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
+        EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), null);
+    }
+
+    public static void Frames(int count, float dt = 1f / 30f)
+    {
+        Init();
+        for (int i = 0; i < count; i++) EnginePlayer.Step(dt);
+    }
+}
