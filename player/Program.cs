@@ -5,6 +5,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 static class Program
 {
@@ -16,16 +17,28 @@ static class Program
         string data = Path.Combine(Path.GetTempPath(), "linkdetstates-player");
         Directory.CreateDirectory(data);
         EnginePlayer.SetPaths(Path.Combine(root, "002_LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
-        EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), null);
+        // The installed app version the device reports (the game falls back to this number off the device).
+        EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), "1.1.0.1700");
         // The server setting the game reads: CustomConfig.txt "host:port" under Utility.LocalStoragePath.
         Directory.CreateDirectory(Utility.LocalStoragePath);
         File.WriteAllText(Path.Combine(Utility.LocalStoragePath, "CustomConfig.txt"), server);
+
+        // The built game's prefabs that boot reads a script from (their art is not part of the build here).
+        EnginePlayer.CreatePrefab("GFX/ssGFXQuality", typeof(ssGFXQuality));
 
         GameObject boot = new GameObject("ssGame");
         boot.AddComponent<ssGame>();
         for (int i = 0; i < frames && !EnginePlayer.QuitRequested; i++)
         {
             EnginePlayer.Step(1f / 30f);
+            if (i == 0 || (i + 1) % 100 == 0)
+            {
+                Debug.Log("Player: frame " + Time.frameCount + ", " + Object.FindObjectsOfType(typeof(MonoBehaviour)).Length + " scripts running");
+            }
+        }
+        foreach (Object o in Object.FindObjectsOfType(typeof(MonoBehaviour)))
+        {
+            Debug.Log("Player: script " + o.GetType().Name + " on '" + o.name + "'");
         }
         EnginePlayer.Shutdown();
         Debug.Log("Player: stopped after " + Time.frameCount + " frames");

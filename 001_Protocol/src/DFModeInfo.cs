@@ -5,9 +5,9 @@ namespace Protocol
 /// <summary>Protocol record DFModeInfo.</summary>
 public class DFModeInfo
 {
-	public uint dwBossMechaNum;
-	public STBossInfo[] astBossInfo;
 	public uint dwBossNum;
+	public STBossInfo[] astBossInfo;
+	public uint dwBossMechaNum;
 	public BossMechaInfo[] astBossMechaInfo;
 	public uint dwDropItemNum;
 	public DropItemInfo[] astDropItemInfo;
@@ -72,25 +72,6 @@ public class DFModeInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = destBuf.writeUInt32(dwBossMechaNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		if (64 < dwBossMechaNum)
-		{
-			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
-		}
-		for (int i = 0; i < dwBossMechaNum; i++)
-		{
-			iRet = astBossInfo[i].pack(ref destBuf, cutVer);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-		}
-
 		iRet = destBuf.writeUInt32(dwBossNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -102,6 +83,25 @@ public class DFModeInfo
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < dwBossNum; i++)
+		{
+			iRet = astBossInfo[i].pack(ref destBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		iRet = destBuf.writeUInt32(dwBossMechaNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < dwBossMechaNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < dwBossMechaNum; i++)
 		{
 			iRet = astBossMechaInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -204,25 +204,6 @@ public class DFModeInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = srcBuf.readUInt32(ref dwBossMechaNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
-		}
-
-		if (64 < dwBossMechaNum)
-		{
-			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
-		}
-		for (int i = 0; i < dwBossMechaNum; i++)
-		{
-			iRet = astBossInfo[i].unpack(ref srcBuf, cutVer);
-			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-			{
-				return iRet;
-			}
-		}
-
 		iRet = srcBuf.readUInt32(ref dwBossNum);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
@@ -234,6 +215,25 @@ public class DFModeInfo
 			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
 		}
 		for (int i = 0; i < dwBossNum; i++)
+		{
+			iRet = astBossInfo[i].unpack(ref srcBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
+		}
+
+		iRet = srcBuf.readUInt32(ref dwBossMechaNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (64 < dwBossMechaNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < dwBossMechaNum; i++)
 		{
 			iRet = astBossMechaInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)

@@ -1,13 +1,13 @@
 namespace Protocol
 {
-/// <summary>Protocol enum ETRANSCODE.</summary>
+/// <summary>Protocol enum ETRANSCODE: login result ids (PromptInfo.wID of the login reply), numbered from 1; 0 is the success id (the success row of LocalConfig/TipsFormat), so no error code takes it.</summary>
 public enum ETRANSCODE
 {
-	ETS_Account_WGAccountKeyInvalid = 0,
-	ETS_LoginSpecifiedWorld_NotExist = 1,
-	ETS_Login_Block = 2,
-	ETS_Login_Version_Required = 3,
-	ETS_Login_Version_Upgrade = 4,
-	ETS_World_NeedWaiting = 5,
+	ETS_Account_WGAccountKeyInvalid = 1,
+	ETS_LoginSpecifiedWorld_NotExist = 2,
+	ETS_Login_Block = 3,
+	ETS_Login_Version_Required = 4,
+	ETS_Login_Version_Upgrade = 5,
+	ETS_World_NeedWaiting = 6,
 }
 }

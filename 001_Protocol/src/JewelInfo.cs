@@ -6,6 +6,7 @@ namespace Protocol
 public class JewelInfo
 {
 	public byte bAttriNum;
+	public JewelAttri[] astAttri;
 	public byte bStoneQuality;
 	public uint dwCurVehicleID;
 	public uint dwJEWELID;
@@ -14,6 +15,11 @@ public class JewelInfo
 
 	public JewelInfo()
 	{
+		astAttri = new JewelAttri[8];
+		for (int i = 0; i < 8; i++)
+		{
+			astAttri[i] = new JewelAttri();
+		}
 	}
 
 	public static readonly uint BASEVERSION = 1;
@@ -41,6 +47,19 @@ public class JewelInfo
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
+		}
+
+		if (8 < bAttriNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bAttriNum; i++)
+		{
+			iRet = astAttri[i].pack(ref destBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
 		}
 
 		iRet = destBuf.writeUInt8(bStoneQuality);
@@ -91,6 +110,19 @@ public class JewelInfo
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
+		}
+
+		if (8 < bAttriNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bAttriNum; i++)
+		{
+			iRet = astAttri[i].unpack(ref srcBuf, cutVer);
+			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+			{
+				return iRet;
+			}
 		}
 
 		iRet = srcBuf.readUInt8(ref bStoneQuality);

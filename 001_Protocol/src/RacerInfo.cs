@@ -5,10 +5,10 @@ namespace Protocol
 /// <summary>Protocol record RacerInfo.</summary>
 public class RacerInfo
 {
+	public byte bDFSkillInfoNum;
 	public RacerDFSkillInfo[] astRacerDFSkillInfo;
 	public byte bSkillInfoNum;
 	public RacerSkillInfo[] astRacerSkillInfo;
-	public byte bDFSkillInfoNum;
 	public byte bIsOwnNpcToOilSkill;
 	public byte bIsOwnRandomSkill;
 	public byte bLevel;
@@ -63,7 +63,17 @@ public class RacerInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = destBuf.writeUInt8(bDFSkillInfoNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (16 < bDFSkillInfoNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bDFSkillInfoNum; i++)
 		{
 			iRet = astRacerDFSkillInfo[i].pack(ref destBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -89,12 +99,6 @@ public class RacerInfo
 			{
 				return iRet;
 			}
-		}
-
-		iRet = destBuf.writeUInt8(bDFSkillInfoNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = destBuf.writeUInt8(bIsOwnNpcToOilSkill);
@@ -147,7 +151,17 @@ public class RacerInfo
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		for (int i = 0; i < 16; i++)
+		iRet = srcBuf.readUInt8(ref bDFSkillInfoNum);
+		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+		{
+			return iRet;
+		}
+
+		if (16 < bDFSkillInfoNum)
+		{
+			return TdrError.ErrorType.TDR_ERR_REFER_SURPASS_COUNT;
+		}
+		for (int i = 0; i < bDFSkillInfoNum; i++)
 		{
 			iRet = astRacerDFSkillInfo[i].unpack(ref srcBuf, cutVer);
 			if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
@@ -173,12 +187,6 @@ public class RacerInfo
 			{
 				return iRet;
 			}
-		}
-
-		iRet = srcBuf.readUInt8(ref bDFSkillInfoNum);
-		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
-		{
-			return iRet;
 		}
 
 		iRet = srcBuf.readUInt8(ref bIsOwnNpcToOilSkill);

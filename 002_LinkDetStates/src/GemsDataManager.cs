@@ -57,7 +57,7 @@ public class GemsDataManager
             if (_gemsLevelData == null)
             {
                 _gemsLevelData = new Dictionary<uint, Dictionary<byte, SSRes.JewelLevel>>();
-                if (ssPlayerProfile.Instance.LoadDataLocal(ssPlayerProfile.NetTaskType.JewelLvel))
+                if (!ssPlayerProfile.Instance.LoadDataLocal(ssPlayerProfile.NetTaskType.JewelLvel))
                 {
                     LoadGemsLevelData();
                 }

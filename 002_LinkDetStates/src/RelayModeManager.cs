@@ -55,12 +55,24 @@ public static class RelayModeManager
     public static void Initialize()
     {
         ClearStartGameData();
+        m_ConPerfectComboNum = 0;
+        VehicleDataInfoList.Clear();
+        TotalPerfectComboNum.Value = 0;
+        TotalGreatComboNum.Value = 0;
+        TotalGoodComboNum.Value = 0;
+        TotalEnoughGasCrashNum.Value = 0;
+        TotalConsumeGasByCrash.Value = 0;
+        MaxConPerfectComboNum.Value = 0;
         if (ssPlayerInfo.m_RaceMode == GameMode.GAMEMODE_RELAY)
         {
             ssVehicleRelayData.GetCarIDSelected(ref m_RelayCarIDs);
         }
     }
 
+    /// <summary>
+    /// Forgets the team and the relay cars of the race; the statistics stay, they go out with the
+    /// end of the game.
+    /// </summary>
     public static void ClearStartGameData()
     {
         m_RelayCarIDs.Clear();
@@ -74,14 +86,6 @@ public static class RelayModeManager
         m_RelayVehicles.Clear();
         m_CurVehicleIndex = 0;
         m_IsChangeCar = false;
-        m_ConPerfectComboNum = 0;
-        VehicleDataInfoList.Clear();
-        TotalPerfectComboNum.Value = 0;
-        TotalGreatComboNum.Value = 0;
-        TotalGoodComboNum.Value = 0;
-        TotalEnoughGasCrashNum.Value = 0;
-        TotalConsumeGasByCrash.Value = 0;
-        MaxConPerfectComboNum.Value = 0;
     }
 
     /// <summary>

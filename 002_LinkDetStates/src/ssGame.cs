@@ -186,7 +186,17 @@ public class ssGame : MonoBehaviour
     public bool InDriftGame
     {
         get { return _InDriftGame; }
-        set { _InDriftGame = value; }
+        set
+        {
+            // The drift scene's modules belong to the game state from the moment the drift scene
+            // is chosen until another scene is; leaving it releases them.
+            if (value != _InDriftGame)
+            {
+                if (value) GamePub.GetInstance().InitModule(ModuleStateType.ModuleStateGame);
+                else GamePub.GetInstance().DeInitModule(ModuleStateType.ModuleStateGame);
+            }
+            _InDriftGame = value;
+        }
     }
 
     public static Camera UICamera

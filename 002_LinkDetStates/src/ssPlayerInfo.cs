@@ -1298,6 +1298,8 @@ public class ssPlayerInfo
                     ViewGarage.Instance.SetUIState(ViewGarage.UIState.DRIFTWORLD_HOME);
                 }
             }
+            MenuQuest.DelayShow();
+            MenuTrainTask.DelayShow();
         }
         else if (ssGame.Instance != null && ssGame.Instance.InGameMode == false && ssGame.Instance.InDriftGame == false)
         {

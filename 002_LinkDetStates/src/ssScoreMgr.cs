@@ -689,6 +689,16 @@ public class ssScoreMgr : MonoBehaviour
                     _ExtraComboScoreBuffer.extraComboScore.Value += _extraScore;
                 }
             }
+            if (ssBufferMgr.Instance && ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_GHOST_COMBO_SCORE))
+            {
+                GhostComboScoreBuffer ghostBuffer = ssBufferMgr.Instance.GetBufferItem(EBufferType.EBT_GHOST_COMBO_SCORE) as GhostComboScoreBuffer;
+                if (ghostBuffer)
+                {
+                    int ghostExtraScore = (int)(_originalScore * ghostBuffer.ComboScoreRatio);
+                    GameDataStaticMgr.AddExtraComboScoreWhenUsingBuff(EBufferType.EBT_GHOST_COMBO_SCORE, ghostExtraScore);
+                    _extraScore += ghostExtraScore;
+                }
+            }
         }
 
         return _extraScore;

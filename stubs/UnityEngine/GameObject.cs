@@ -126,6 +126,7 @@ namespace UnityEngine
                     if (need != null && (object)GetComponent(need) == null) AddComponent(need);
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            Serialization.FillDefaults(c);
             c.m_GameObject = this;
             m_Components.Add(c);
             if (!m_IsAsset) PlayerLoop.ComponentAdded(c);

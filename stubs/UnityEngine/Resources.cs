@@ -36,6 +36,8 @@ namespace UnityEngine
     {
         internal static string s_Folder = Path.Combine(AppContext.BaseDirectory, "Resources");
         private static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+        // Assets of the built game that the player hands in (EnginePlayer.CreatePrefab).
+        internal static readonly Dictionary<string, Object> s_Registered = new Dictionary<string, Object>();
 
         // The extensions the engine imports as text assets.
         private static readonly string[] s_TextExtensions = { ".bytes", ".txt", ".xml", ".json", ".csv", ".htm", ".html", ".yaml", ".fnt" };
@@ -73,6 +75,12 @@ namespace UnityEngine
         private static Object Create(string path, Type type)
         {
             string name = LastPart(path);
+            Object reg;
+            if (s_Registered.TryGetValue(path, out reg))
+            {
+                if (type.IsInstanceOfType(reg)) return reg;
+                if (typeof(Component).IsAssignableFrom(type)) return ((GameObject)reg).GetComponent(type);
+            }
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
                 string file = TextFile(path);

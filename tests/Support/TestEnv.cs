@@ -31,7 +31,8 @@ public static class TestEnv
         string data = Path.Combine(Path.GetTempPath(), "linkdetstates-tests-" + Environment.ProcessId);
         Directory.CreateDirectory(data);
         EnginePlayer.SetPaths(Path.Combine(Root, "002_LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
-        EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), null);
+        // The installed app version the device reports (the game falls back to this number off the device).
+        EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), "1.1.0.1700");
     }
 
     public static void Frames(int count, float dt = 1f / 30f)

@@ -5,9 +5,11 @@ namespace SSRes
     public class JewelAddtionAttriInfo : tsf4g_csharp_interface
     {
         public byte bAttriID;
+        public byte[] szAttriName;
 
         public JewelAddtionAttriInfo()
         {
+            szAttriName = new byte[64];
         }
 
         public static readonly uint BASEVERSION = 1;
@@ -39,6 +41,12 @@ namespace SSRes
             }
 
             iRet = srcBuf.readUInt8(ref bAttriID);
+            if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
+            {
+                return iRet;
+            }
+
+            iRet = srcBuf.readCString(ref szAttriName, 64);
             if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
             {
                 return iRet;

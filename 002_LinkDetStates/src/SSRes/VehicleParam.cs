@@ -70,21 +70,6 @@ namespace SSRes
             szResName = new byte[64];
         }
 
-        /// <summary>
-        /// The vehicle's class (rate and type) in the protocol's RoleVehicle form; null stays null.
-        /// </summary>
-        public static implicit operator Protocol.RoleVehicle(VehicleParam param)
-        {
-            if (param == null)
-            {
-                return null;
-            }
-            Protocol.RoleVehicle role = new Protocol.RoleVehicle();
-            role.chRate = param.chRate;
-            role.bVehicleType = param.bVehicleType;
-            return role;
-        }
-
         public static readonly uint BASEVERSION = 1;
         public static readonly uint CURRVERSION = 1;
 

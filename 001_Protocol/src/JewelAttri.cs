@@ -2,13 +2,13 @@ using tsf4g_tdr_csharp;
 
 namespace Protocol
 {
-/// <summary>A vehicle's class as shown for a player: rate (chRate) and VEHICLE_TYPE (bVehicleType); SSRes.VehicleParam converts to it.</summary>
-public class RoleVehicle
+/// <summary>One extra attribute of a gem: its id (SSRes.JewelAddtionAttriInfo.bAttriID) and value.</summary>
+public class JewelAttri
 {
-	public byte bVehicleType;
-	public sbyte chRate;
+	public byte bAttriID;
+	public uint dwAttriValue;
 
-	public RoleVehicle()
+	public JewelAttri()
 	{
 	}
 
@@ -33,13 +33,13 @@ public class RoleVehicle
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = destBuf.writeUInt8(bVehicleType);
+		iRet = destBuf.writeUInt8(bAttriID);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = destBuf.writeInt8(chRate);
+		iRet = destBuf.writeUInt32(dwAttriValue);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
@@ -59,13 +59,13 @@ public class RoleVehicle
 			return TdrError.ErrorType.TDR_ERR_CUTVER_TOO_SMALL;
 		}
 
-		iRet = srcBuf.readUInt8(ref bVehicleType);
+		iRet = srcBuf.readUInt8(ref bAttriID);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
 		}
 
-		iRet = srcBuf.readInt8(ref chRate);
+		iRet = srcBuf.readUInt32(ref dwAttriValue);
 		if (TdrError.ErrorType.TDR_NO_ERROR != iRet)
 		{
 			return iRet;
