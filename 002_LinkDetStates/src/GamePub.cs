@@ -87,8 +87,9 @@ public class GamePub : IGamePub
     }
 
     /// <summary>
-    /// Releases and drops the modules registered under state t; leaving the game state returns
-    /// to the lobby state.
+    /// Releases and drops the modules registered under state t, the latest first; they are
+    /// dropped only after all of them are released, so a module can still reach the others while
+    /// it releases. Leaving the game state returns to the lobby state.
     /// </summary>
     public void DeInitModule(ModuleStateType t)
     {
@@ -98,12 +99,15 @@ public class GamePub : IGamePub
             if (mModules[i].state == t)
             {
                 released.Add(mModules[i]);
-                mModules.RemoveAt(i);
             }
         }
         for (int i = 0; i < released.Count; ++i)
         {
             released[i].module.Release();
+        }
+        for (int i = 0; i < released.Count; ++i)
+        {
+            mModules.Remove(released[i]);
             released[i].module.SetGamePub(null);
         }
         if (mState == t)

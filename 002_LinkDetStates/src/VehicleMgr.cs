@@ -53,8 +53,9 @@ public class VehicleMgr : MonoBaseModule, IVehicleMgr
     }
 
     /// <summary>
-    /// A copy of the car's tuning row, so the server values laid over it stay with this car; null
-    /// when the table has no row for it (the car then keeps its prefab tuning).
+    /// The tuning table is loaded on the first car. A copy of the car's tuning row, so the server
+    /// values laid over it stay with this car; null when the table has no row for it (the car
+    /// then keeps its prefab tuning).
     /// </summary>
     private static SSRes.DrifRaceCarParams FindCarData(IGamePub gamePub, int carID)
     {
@@ -62,6 +63,10 @@ public class VehicleMgr : MonoBaseModule, IVehicleMgr
         if (tdrMgr == null)
         {
             return null;
+        }
+        if (tdrMgr.GetCount<SSRes.DrifRaceCarParams>() == 0)
+        {
+            tdrMgr.LoadConfig<SSRes.DrifRaceCarParams>(tdrMgr.GetTdrBinPath<SSRes.DrifRaceCarParams>());
         }
         List<SSRes.DrifRaceCarParams> rows = tdrMgr.GetList<SSRes.DrifRaceCarParams>();
         for (int i = 0; i < rows.Count; ++i)

@@ -27,9 +27,12 @@ public class ViewInGameDrift : MonoBaseModule, IViewInGameDrift
         MenuComponent<MenuPause>.Create(this, cachedGo, m_UICamera, "UI/Normal/MenuPause", false);
     }
 
+    /// <summary>
+    /// Showing builds the menu on first use; hiding touches only a menu that exists.
+    /// </summary>
     public void ShowMenuInGame(bool bShow)
     {
-        if (MenuComponent<dwMenuInGame>.HasInstance)
+        if (bShow || MenuComponent<dwMenuInGame>.HasInstance)
         {
             MenuComponent<dwMenuInGame>.Instance.Visable(bShow);
         }
@@ -40,7 +43,7 @@ public class ViewInGameDrift : MonoBaseModule, IViewInGameDrift
     /// </summary>
     public void ShowMenuStartSkill(bool bShow, bool bDestory = false)
     {
-        if (!MenuComponent<dwMenuStartSkill>.HasInstance)
+        if (!bShow && !MenuComponent<dwMenuStartSkill>.HasInstance)
         {
             return;
         }
@@ -53,7 +56,7 @@ public class ViewInGameDrift : MonoBaseModule, IViewInGameDrift
 
     public void ShowPauseMenu(bool pause)
     {
-        if (MenuComponent<MenuPause>.HasInstance)
+        if (pause || MenuComponent<MenuPause>.HasInstance)
         {
             MenuComponent<MenuPause>.Instance.Visable(pause);
         }
@@ -66,7 +69,7 @@ public class ViewInGameDrift : MonoBaseModule, IViewInGameDrift
     public bool CanShowPauseMenu()
     {
         IInGameMgr inGameMgr = GamePub.GetInstance().GetModule<IInGameMgr>();
-        if (inGameMgr == null || !MenuComponent<MenuPause>.HasInstance)
+        if (inGameMgr == null)
         {
             return false;
         }

@@ -1258,6 +1258,10 @@ public class ssGame : MonoBehaviour
             HandleNtyItemOverduePara(CSMsgResult.NoError, cachedNtfItemOverdue);
             cachedNtfItemOverdue = null;
         }
+        if (InDriftGame)
+        {
+            DriftGameModules.CreateMissing();
+        }
     }
 
     CSMsg cachedNtfItemOverdue = null;
