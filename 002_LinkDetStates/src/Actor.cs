@@ -82,6 +82,7 @@ public class Actor : IActor
         mPlayerBeh = mGameBhvMgr.CreateVehicleBehaviour(mVehicle, type);
         mBehParam.mGamePub = mGamePub;
         mBehParam.mVehicle = mVehicle;
+        mBehParam.mDriftCtrl = new CarDriftCtrl(mVehicle);
 
         if(type == BTType.Player)
         {

@@ -4,7 +4,8 @@ using BehaviorDesigner.Runtime;
 /// <summary>
 /// Runs one drift car's behaviour tree: the tree object from the AI prefab is put under the car
 /// with an NPCAIParams that hands the tree's tasks the actor's behaviour parameters, which are
-/// refreshed every frame before the car itself updates.
+/// refreshed every frame before the car itself updates; the player's car first takes the player's
+/// input of the frame (PlayerCarInput).
 /// </summary>
 public class DriftGameBehaviour : IGameBehaviour
 {
@@ -12,6 +13,7 @@ public class DriftGameBehaviour : IGameBehaviour
     private IVehicle mVehicle;
     private GameObject mTreeObject;
     private NPCAIParams mAIParams;
+    private PlayerCarInput mPlayerInput;
 
     public string Name
     {
@@ -27,6 +29,7 @@ public class DriftGameBehaviour : IGameBehaviour
     {
         mVehicle = vhc;
         mName = strAIPrefabName ?? string.Empty;
+        mPlayerInput = (vhc != null && vhc.GetActorType() == ActorType.ActorTypePlayer) ? new PlayerCarInput(gamepub) : null;
         if (vhc == null || string.IsNullOrEmpty(strAIPrefabName))
         {
             return;
@@ -68,6 +71,10 @@ public class DriftGameBehaviour : IGameBehaviour
         {
             mAIParams.GBParams = _params;
         }
+        if (mPlayerInput != null)
+        {
+            mPlayerInput.Apply(_params);
+        }
         return mVehicle != null && mVehicle.Update(deltaTime);
     }
 
@@ -79,6 +86,7 @@ public class DriftGameBehaviour : IGameBehaviour
         }
         mTreeObject = null;
         mAIParams = null;
+        mPlayerInput = null;
         mVehicle = null;
     }
 }

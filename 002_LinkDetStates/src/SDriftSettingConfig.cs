@@ -2,6 +2,7 @@
 /// Performance settings of the drift race: how often far cars update, from how far effects are
 /// shown, and the share of the NPC count kept alive.
 /// </summary>
+[System.Serializable]
 public class SDriftSettingConfig
 {
     /// <summary>

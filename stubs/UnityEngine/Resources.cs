@@ -57,6 +57,14 @@ namespace UnityEngine
             return slash < 0 ? p : p.Substring(slash + 1);
         }
 
+        // Drops what earlier loads of this path cached, so a newly handed-in asset is found.
+        internal static void Forget(string path)
+        {
+            List<string> keys = new List<string>();
+            foreach (string k in s_Loaded.Keys) if (k.StartsWith(path + "|")) keys.Add(k);
+            foreach (string k in keys) s_Loaded.Remove(k);
+        }
+
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }

@@ -33,6 +33,9 @@ public static class TestEnv
         EnginePlayer.SetPaths(Path.Combine(Root, "002_LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
         // The installed app version the device reports (the game falls back to this number off the device).
         EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), "1.1.0.1700");
+        Directory.CreateDirectory(Utility.LocalStoragePath);
+        // The prefab boot reads a script from, handed in as the player does.
+        EnginePlayer.CreatePrefab("GFX/ssGFXQuality", typeof(ssGFXQuality));
     }
 
     public static void Frames(int count, float dt = 1f / 30f)

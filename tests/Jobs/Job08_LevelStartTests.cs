@@ -1,0 +1,172 @@
+using System.Collections.Generic;
+using Protocol;
+using UnityEngine;
+using Xunit;
+
+namespace Jobs
+{
+    // Job 8: choose a level and start a classic (station) race.
+    public class Job08_LevelStartTests
+    {
+        // Three common stations with 3 free plays each; the selected one has `used` plays spent.
+        static ssBaseLevelData CommonLevels(uint selected, int used, int energyCost)
+        {
+            RaceSupport.Boot();
+            RaceSupport.ClearSent();
+            ssGameData.m_IsStartGame = false;
+            ssGameData.m_StartGameMode = ssGameData.StartGameMode.Normal;
+            ssPlayerInfo.m_RaceMode = GameMode.GAMEMODE_STATION;
+            ssPlayerInfo.m_LevelType = ssPlayerInfo.LevelType.LevelType_COMMON;
+            ssPlayerInfo.m_SelfPlayerBaseInfo = new PlayerBaseInfo();
+            ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.wStationNum = 3;
+            ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.astStaionInfo[selected].bFreePlayNum = (byte)used;
+            ssPlayerInfo.Energy = 10;
+            ssVipData.m_NobleVipLevel = 0;
+            MenuShop.m_Checked.Clear();
+            ssVehicleData.m_VehicleList[ssPlayerInfo.CurVehicleID] = new ssVehicleInfo(ssPlayerInfo.CurVehicleID, 777);
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.LEVEL_INFO;
+            LevelDataFactory.Instance().Clear();
+            LevelDataFactory.Instance().ChangeLevelDataState();
+            ssBaseLevelData levels = LevelDataFactory.Instance().GetLevelDataObj();
+            for (int i = 0; i < 3; i++)
+            {
+                SingleStationCfg cfg = new SingleStationCfg { bFreePlayNum = 3, bRateNum = 1 };
+                cfg.astRateCfgs[0].bRateStar = 2;
+                cfg.astRateCfgs[0].wEnergyCost = (ushort)energyCost;
+                levels.m_LevelCfg.Add(cfg);
+            }
+            levels.m_SelectedLevelID = selected;
+            levels.m_SelectedRateID = 2;
+            levels.m_dwVersion = 9;
+            return levels;
+        }
+
+        [Fact]
+        public void RequestStartGameQueuesAStartRequestForTheSelectedLevelAndRating()
+        {
+            CommonLevels(2, 1, 5);
+            ssGameData.RequestStartGame();
+
+            CSMsg start = Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+            CSReqStartGamePara req = start.stMsgPara.stReqStartGamePara;
+            Assert.Equal((ushort)2, req.wStartStationID);
+            Assert.Equal((byte)2, req.bStartRateID);
+            Assert.Equal(9u, req.dwStationCfgVersion);
+            Assert.Equal((byte)0, req.bStationType);
+            Assert.Equal((byte)GameMode.GAMEMODE_STATION, req.bGameMode);
+            Assert.Equal(777u, req.dwVehicleID);
+            Assert.True(ssGameData.m_IsStartGame);
+        }
+
+        [Fact]
+        public void SweepAfterTheFirstTipQueuesASweepOfTheSelectedLevelWhileTicketsLast()
+        {
+            CommonLevels(1, 0, 5);
+            ssPlayerInfo.ID = 515;
+            PlayerPrefs.DeleteKey("FirstInCommonSweep515");
+            ssPlayerInfo.SweepTicket = 3;
+            CSResGetSweepTicketCfgPara cfg = new CSResGetSweepTicketCfgPara();
+            cfg.stSweepTicketCfg.bConsumeSweepTicketEachStation = 2;
+            ssPlayerProfile.Instance.SaveStationSweepInfo(cfg);
+            MenuLevelInfo menu = new GameObject("MenuLevelInfo").AddComponent<MenuLevelInfo>();
+
+            menu.SendMessage("OnSweep");                 // the first press only shows the tip
+            Assert.Empty(RaceSupport.Sent(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION));
+            menu.SendMessage("OnSweep");
+            CSReqSweepStationPara req = Assert.Single(RaceSupport.Sent(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION)).stMsgPara.stReqSweepStationPara;
+            Assert.Equal(((ushort)1, (byte)2, 9u, 2u), (req.wStartStationID, req.bStartRateID, req.dwStationCfgVersion, req.dwConsumeSweepTicket));
+
+            ssPlayerInfo.SweepTicket = 0;
+            menu.SendMessage("OnSweep");
+            Assert.Single(RaceSupport.Sent(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION));
+            Object.Destroy(menu.gameObject);
+        }
+
+        [Fact]
+        public void StartIsRefusedWithoutFreePlaysOrEnergyAndWhileOneIsPending()
+        {
+            CommonLevels(1, 3, 5);                       // 3 free plays, 3 used
+            ssGameData.RequestStartGame();
+            Assert.Empty(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+
+            CommonLevels(1, 0, 11);                      // costs 11 energy, player has 10
+            ssGameData.RequestStartGame();
+            Assert.Empty(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+
+            CommonLevels(1, 0, 10);                      // exactly enough energy: starts, once
+            ssGameData.RequestStartGame();
+            ssGameData.RequestStartGame();
+            Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+        }
+
+        [Fact]
+        public void CommonLevelOpenPassedAndRateRules()
+        {
+            ssBaseLevelData levels = CommonLevels(0, 0, 0);
+            PlayerBaseInfo p = ssPlayerInfo.m_SelfPlayerBaseInfo;
+            p.stVisibleInfo.dwLatestUnlockedStationID = 1;
+            Assert.True(levels.IsLevelOpened(1));
+            Assert.False(levels.IsLevelOpened(2));
+
+            byte[] records = { 0, 4, 5 };                // wStationNum is 3
+            for (int i = 0; i < 3; i++) p.stStationInfo.astStaionInfo[i].bRateRecord = records[i];
+            p.stStationInfo.astStaionInfo[3].bRateRecord = 1;
+            Assert.Equal(new[] { false, true, false, false },
+                new[] { levels.IsLevelPassed(0), levels.IsLevelPassed(1), levels.IsLevelPassed(2), levels.IsLevelPassed(3) });
+            Assert.Equal((byte)4, levels.GetRateRecord(1));
+            Assert.Equal((byte)0, levels.GetRateRecord(2));
+            Assert.True(levels.IsRateRecordPassed(1, 3));
+            Assert.False(levels.IsRateRecordPassed(1, 4));
+            Assert.False(levels.IsAllLevelPassed());
+            p.stStationInfo.astStaionInfo[0].bRateRecord = 1;
+            p.stStationInfo.astStaionInfo[2].bRateRecord = 3;
+            Assert.True(levels.IsAllLevelPassed());
+        }
+
+        [Fact]
+        public void EliteLevelRulesAndTheFactorysChoiceFollowTheGarageState()
+        {
+            CommonLevels(0, 0, 0);
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.SELECT_ELITE_LEVEL;
+            LevelDataFactory.Instance().ChangeLevelDataState();
+            ssBaseLevelData elite = LevelDataFactory.Instance().GetLevelDataObj();
+            Assert.IsType<ssEliteLevelData>(elite);
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.HOME;  // other states keep the choice
+            LevelDataFactory.Instance().ChangeLevelDataState();
+            Assert.Same(elite, LevelDataFactory.Instance().GetLevelDataObj());
+            LevelDataFactory.Instance().Clear();
+            Assert.Null(LevelDataFactory.Instance().GetLevelDataObj());
+
+            DStationInfo e = ssPlayerInfo.m_SelfPlayerBaseInfo.stEStationInfo;
+            e.wStationNum = 3;
+            e.astStaionInfo[0].bIsUnlocked = 1;
+            byte[] records = { 1, 2, 3 };
+            for (int i = 0; i < 3; i++) e.astStaionInfo[i].bRateRecord = records[i];
+            e.astStaionInfo[3].bRateRecord = 1;
+            Assert.True(elite.IsLevelOpened(0));
+            Assert.False(elite.IsLevelOpened(1));
+            Assert.Equal(new[] { true, true, false, false },
+                new[] { elite.IsLevelPassed(0), elite.IsLevelPassed(1), elite.IsLevelPassed(2), elite.IsLevelPassed(3) });
+            Assert.Equal((byte)2, elite.GetRateRecord(1));
+            Assert.Equal((byte)0, elite.GetRateRecord(2));
+            Assert.False(elite.IsAllLevelPassed());
+        }
+
+        [Fact]
+        public void FreePlaysLeftAddTheNobleBonusAndNeverGoBelowZero()
+        {
+            ssBaseLevelData levels = CommonLevels(0, 4, 0);
+            ssVipData.m_NobleCfg = new NobleCfg { bLevelNum = 1 };
+            ssVipData.m_NobleCfg.astNobleInfo[0].bStationNormalPlayNum = 2;
+            ssVipData.m_NobleVipLevel = 1;
+            Assert.Equal((byte)1, levels.GetLeftFreePlayNum(0));     // 3 + 2 - 4
+            ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.astStaionInfo[0].bFreePlayNum = 6;
+            Assert.Equal((byte)0, levels.GetLeftFreePlayNum(0));     // 3 + 2 - 6, floored
+            ssVipData.m_NobleVipLevel = 0;
+            ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.astStaionInfo[0].bFreePlayNum = 2;
+            Assert.Equal((byte)1, levels.GetLeftFreePlayNum(0));
+            Assert.Equal((byte)0, levels.GetLeftFreePlayNum(7));     // no such station
+            ssVipData.m_NobleCfg = null;
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using UnityEngine;
+using Xunit;
+
+namespace Jobs
+{
+    // Job 9: drive a classic race — lanes, steering and the speed lock of a vehicle.
+    public class Job09_DriveTests
+    {
+        [Fact]
+        public void SteeringMovesTheTargetLaneAndReversesAChangeInProgress()
+        {
+            TestEnv.Init();
+            ssVehicle car = new GameObject("car").AddComponent<ssVehicle>();
+            car.Position = new Vector3(7f, 0f, 0f);               // 1.4 lanes from the middle
+            car.ApplyPosToSubTrack();
+            Assert.Equal((1, 1), (car.CurrentSubTrack, car.TargetSubTrack));
+
+            car.TurnRight();                                      // 1 -> 2
+            Assert.Equal((1, 2), (car.CurrentSubTrack, car.TargetSubTrack));
+            car.TurnLeft();                                       // reverses: back towards 1
+            Assert.Equal((2, 1), (car.CurrentSubTrack, car.TargetSubTrack));
+            car.TurnLeft();                                       // already heading left: no change
+            Assert.Equal((2, 1), (car.CurrentSubTrack, car.TargetSubTrack));
+
+            car.Turn2Channel(-9);                                 // clamped to the outermost lane
+            Assert.Equal(-ssTrackManager.TrackWidth, car.TargetSubTrack);
+            car.Position = new Vector3(-30f, 0f, 0f);
+            car.ApplyPosToSubTrack();
+            Assert.Equal((-2, -2), (car.CurrentSubTrack, car.TargetSubTrack));
+            Object.Destroy(car.gameObject);
+        }
+
+        [Theory]
+        [InlineData(0f, 0f, 0f, true)]
+        [InlineData(7f, 2f, 5f, false)]
+        [InlineData(8f, -2f, 10f, false)]
+        [InlineData(-8f, -2f, -10f, false)]
+        [InlineData(2.5f, 2.5f, 0f, false)]
+        [InlineData(-15f, 0f, -15f, true)]
+        public void TrackCentreHelpersFindTheNearestLaneCentre(float x, float offset, float centre, bool onCentre)
+        {
+            Assert.Equal(offset, ssUtil.GetOffsetToTrackCenter(x), 3);
+            Assert.Equal(centre, ssUtil.GetNearstCenter(x), 3);
+            Assert.Equal(onCentre, ssUtil.IsInTrackCenter(x));
+        }
+
+        [Fact]
+        public void ALockedVelocityAxisTakesOnlySpeedsUpToTheLock()
+        {
+            ssVehicle.VehicleVelocity v = new ssVehicle.VehicleVelocity();
+            int changes = 0;
+            v.OnVelocityZChange = s => changes++;
+            v.LockZ(true, 30f);
+            v.z = 40f;
+            Assert.Equal(0f, v.z);
+            v.z = 30f;
+            Assert.Equal(30f, v.z);
+            v.LockZ(false);
+            v.z = 40f;
+            Assert.Equal(40f, v.z);
+            Assert.Equal(2, changes);
+            Assert.False(v.IsXLock());
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using Protocol;
+using UnityEngine;
+using Xunit;
+
+namespace Jobs
+{
+    // Job 10: items (buffers) and score.
+    public class Job10_ItemsScoreTests
+    {
+        [Fact]
+        public void ASlowdownBufferBrakesTheCarByItsMassAboveWalkingSpeed()
+        {
+            TestEnv.Init();
+            ssVehicle car = new GameObject("car").AddComponent<ssVehicle>();
+            AccelBandingBuffer band = new GameObject("band").AddComponent<AccelBandingBuffer>();
+            band.Target = car;
+            car.Mass = 500f;
+            band.Acceleration = -2f;
+            Assert.Equal(-4f, band.GetAcceleration(20f));
+            Assert.Equal(0f, band.GetAcceleration(10f));          // not above 10: no braking
+            band.Acceleration = 3f;                                // a boost does not act here
+            Assert.Equal(0f, band.GetAcceleration(20f));
+            Object.Destroy(car.gameObject);
+            Object.Destroy(band.gameObject);
+        }
+
+        [Fact]
+        public void ServerBufferDurationsHoldForTheRaceAndGoBackInMilliseconds()
+        {
+            RaceSupport.Boot();
+            ssPlayerInfo.Instance.StartGameDataParam = new StartGameData { bHasDFModeInfo = 1 };
+            ssPlayerInfo.Instance.StartGameDataParam.stDFModeInfo.dwNuclearBoomCDFlushTime = 4000;
+            ssBufferMgr mgr = new GameObject("buffers").AddComponent<ssBufferMgr>();
+            ssBufferMgr.ClearBufferLife();
+
+            mgr.SeverUpdateBufferLife(new VehiclePhyParam { dwBigBoostTime = 2500, dwMagnetTime = 8000 });
+            Assert.Equal(4f, ssBufferMgr.BufferTotalCoolTime[(int)EBufferType.EBT_VALENTINE_BOMB].Value);
+            mgr.SeverUpdateBufferLife(new VehiclePhyParam { dwBigBoostTime = 9999 });   // kept until cleared
+            VehiclePhyParam back = new VehiclePhyParam();
+            mgr.SaveUpdateBufferLife(ref back);
+            Assert.Equal((2500u, 8000u), (back.dwBigBoostTime, back.dwMagnetTime));
+
+            ssBufferMgr.ClearBufferLife();
+            VehiclePhyParam untouched = new VehiclePhyParam { dwBigBoostTime = 7 };
+            mgr.SaveUpdateBufferLife(ref untouched);
+            Assert.Equal(7u, untouched.dwBigBoostTime);
+            Object.Destroy(mgr.gameObject);
+        }
+
+        [Fact]
+        public void RockDodgeScoresFallWithCollisionsAndNothingScoresWhileScoringIsOff()
+        {
+            Assert.Equal(50000, ssScoreMgr.GetPerfectRockDodgeScore(0));
+            Assert.Equal(50000, ssScoreMgr.GetPerfectRockDodgeScore(-1));
+            Assert.Equal(10000, ssScoreMgr.GetPerfectRockDodgeScore(1));
+            Assert.Equal(6000, ssScoreMgr.GetPerfectRockDodgeScore(2));
+
+            RaceSupport.Boot();
+            ssScoreMgr score = new GameObject("score").AddComponent<ssScoreMgr>();
+            score.EnableScoreAndCoin = false;
+            long before = GameDataStaticMgr.Score;
+            Assert.Equal(0, score.AddScore(500, ScoreType.BOSS_KILL, Vector3.zero, false));
+            Assert.Equal(0, score.AddScore(ScoreType.CHA, 40f, Vector3.zero));
+            Assert.Equal(before, GameDataStaticMgr.Score);
+            Object.Destroy(score.gameObject);
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using Protocol;
+using Xunit;
+
+namespace Jobs
+{
+    // Job 15: real-time item-race PVP matchmaking (irPVPMatchData).
+    public class Job15_ItemRacePvpTests
+    {
+        static CSMsg ReadyNotice(uint major, uint minor)
+        {
+            CSMsg msg = ssProtocolUtility.BuildCSMsg(CSMSGIDS.CSMSGID_NTYMULMATCHINGREADY);
+            msg.stMsgPara.stCSNtyMulMatchingReadyPara.stReqVersion.dwMajor = major;
+            msg.stMsgPara.stCSNtyMulMatchingReadyPara.stReqVersion.dwMinor = minor;
+            return msg;
+        }
+
+        [Fact]
+        public void Matching_AsksForTheRivalsAndThenFetchesThemForThatRequest()
+        {
+            Tests3Net.Boot();
+            Tests3Net.Drain();
+            irPVPMatchData.m_PlayerNum = 4;
+            irPVPMatchData.ReqMulMatching();
+            var sent = Tests3Net.Drain();
+            Assert.Single(sent);
+            Assert.Equal((ushort)CSMSGIDS.CS_REQ_MUL_MATCHING, sent[0].stHead.wMsgID);
+            Assert.Equal(3u, sent[0].stMsgPara.stCSReqMulMatchingPara.dwRivalNum);
+
+            irPVPMatchData.m_RequestVersion = new DataVersion { dwMajor = 7, dwMinor = 2 };
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.MENU_PVP_MATCH_IR;
+            irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NoError, ReadyNotice(7, 2));
+            sent = Tests3Net.Drain();
+            Assert.Single(sent);
+            Assert.Equal((ushort)CSMSGIDS.CS_REQ_MUL_MATCHING_RESULT, sent[0].stHead.wMsgID);
+            Assert.Equal(7u, sent[0].stMsgPara.stCSReqGetMulMatchingResultPara.stReqVersion.dwMajor);
+            Assert.Equal(2u, sent[0].stMsgPara.stCSReqGetMulMatchingResultPara.stReqVersion.dwMinor);
+        }
+
+        [Fact]
+        public void ReadyNotice_IgnoredWhenStaleFailedOrOffTheMatchScreen()
+        {
+            Tests3Net.Boot();
+            Tests3Net.Drain();
+            irPVPMatchData.m_RequestVersion = new DataVersion { dwMajor = 7, dwMinor = 2 };
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.MENU_PVP_MATCH_IR;
+            irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NoError, ReadyNotice(7, 1));
+            irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NoError, ReadyNotice(6, 2));
+            irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NetworkError, ReadyNotice(7, 2));
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.CHOOSE_CAR;
+            irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NoError, ReadyNotice(7, 2));
+            Assert.Empty(Tests3Net.Drain());
+        }
+
+        [Fact]
+        public void MatchedRace_LogsIntoTheRoomOverTheRaceTcpConnection()
+        {
+            Tests3Net.Boot();
+            var match = new CSResGetMulMatchingResultPara { dwRoomID = 55, dwAccessCode = 99, wTcpPort = 7100, wUdpPort = 7101 };
+            match.szPvpGamesvrIP = System.Text.Encoding.UTF8.GetBytes("127.0.0.1\0");
+            match.szPvpGamesvrUDPIP = System.Text.Encoding.UTF8.GetBytes("127.0.0.1\0");
+            irPVPMatchData.MatchingResult = match;
+            Tests3Net.Drain(Network.GetInstanceTCP());
+
+            irPVPMatchData.InvokeMulLogin();                          // what the match screen runs 2 s after the VS effect
+            var sent = Tests3Net.Drain(Network.GetInstanceTCP());
+            irPVPMatchData.MatchingResult = null;
+            irNetworkManager.Instance.Reset();                        // leave the race connection closed
+
+            Assert.Single(sent);
+            CSMulMsgHolderPara holder = sent[0].stMsgPara.stCSMulMsgHolderPara;
+            Assert.Equal(99u, holder.dwAccessCode);
+            CSReqMulLoginPara login = holder.stMsgPara.stCSReqMulLoginPara;
+            Assert.Equal(55u, login.dwRoomID);
+            Assert.Equal(99u, login.dwAccessCode);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+// Support for the Job25-38 tests: the booted game (GameBoot), requests the game queued, and config
+// tables as the server sends them.
+using System.Collections.Generic;
+using System.IO;
+using Protocol;
+
+namespace Jobs
+{
+    static class Tests4Support
+    {
+        public static ssGame Game()
+        {
+            return GameBoot.Boot();
+        }
+
+        public static void ClearQueued()
+        {
+            GameBoot.Get<Queue<Network.MsgQueueInfo>>(Network.Instance, "mCSMsgQueue").Clear();
+        }
+
+        public static List<CSMsg> Queued(CSMSGIDS id)
+        {
+            return GameBoot.Queued().FindAll(m => m.stHead.wMsgID == (ushort)id);
+        }
+
+        // The TRES head (magic, version, row size, count), then the rows, little-endian.
+        public static byte[] Table(int rowSize, params byte[][] rows)
+        {
+            MemoryStream m = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(m);
+            w.Write(0x53455254); w.Write(1); w.Write(rowSize); w.Write(rows.Length);
+            foreach (byte[] r in rows) w.Write(r);
+            return m.ToArray();
+        }
+
+        // Saves a table where the player keeps downloaded config; null deletes it.
+        public static void Downloaded(string name, byte[] table)
+        {
+            string path = Path.Combine(Utility.LocalStoragePath, "Config", Localization.instance.currentLanguage, name + ".bytes");
+            if (table == null) { File.Delete(path); return; }
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, table);
+        }
+    }
+}

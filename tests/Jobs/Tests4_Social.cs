@@ -1,0 +1,296 @@
+// Jobs 30-35: tasks, mail, friends, chat, motorcade, leaderboards.
+using System.Collections.Generic;
+using System.Text;
+using Protocol;
+using Xunit;
+
+namespace Jobs
+{
+    public class Job30_TasksTests
+    {
+        static TaskInfoForClient Task(uint id, bool finished, byte type, uint progress, uint total)
+        {
+            TaskInfoForClient t = new TaskInfoForClient();
+            t.stTaskInfo.dwID = id;
+            t.stTaskInfo.bStatus = (byte)(finished ? TASKSTATUS.TASK_STATUS_FINISHED : TASKSTATUS.TASK_STATUS_CANCELD);
+            t.stTaskInfo.dwProgress = progress;
+            t.stDescInfo.bType = type;
+            t.stDescInfo.dwTotalProgress = total;
+            return t;
+        }
+
+        [Fact]
+        public void TaskListPutsFinishedThenKindThenProgressFirst()
+        {
+            List<TaskInfoForClient> list = new List<TaskInfoForClient>
+            {
+                Task(1, false, 1, 1, 4), Task(2, false, 1, 3, 4), Task(3, false, 5, 0, 4),
+                Task(4, false, 11, 0, 4), Task(5, false, 12, 0, 4), Task(6, true, 1, 4, 4), Task(7, false, 1, 1, 4),
+            };
+            list.Sort(ssTaskData.SortByTask);
+            Assert.Equal(new uint[] { 6, 5, 4, 3, 2, 1, 7 }, list.ConvertAll(t => t.stTaskInfo.dwID).ToArray());
+        }
+    }
+
+    public class Job30_RedeemCodeTests
+    {
+        [Fact]
+        public void RedeemCodeIsSentOnlyWhenItParses()
+        {
+            Tests4Support.Game();
+            Tests4Support.ClearQueued();
+            MenuInputCode.SetKey("12345678");
+            MenuInputCode menu = new UnityEngine.GameObject("MenuInputCode").AddComponent<MenuInputCode>();
+            menu.inputLabel = menu.gameObject.AddComponent<UILabel>();
+            string code = new BasicAlgorithm.CodeGenerator("12345678").Generate(new BasicAlgorithm.CodeGenerator.CodeInfo(1, 7, 12345)).ToUpper();
+
+            menu.inputLabel.text = code.Substring(0, 12);
+            menu.OnOK();
+            menu.inputLabel.text = code.Substring(0, 12) + (code[12] == '0' ? "1" : "0");
+            menu.OnOK();
+            Assert.Empty(Tests4Support.Queued(CSMSGIDS.CSMSGID_REQEXCHANGECDKEY));
+
+            menu.inputLabel.text = code;
+            menu.OnOK();
+            CSReqExchangeCDkeyPara para = Assert.Single(Tests4Support.Queued(CSMSGIDS.CSMSGID_REQEXCHANGECDKEY)).stMsgPara.stCSReqExchangeCDkeyPara;
+            Assert.Equal(code.ToLower(), StringUtility.UTF8BytesToString(ref para.szCDKey));
+            UnityEngine.Object.Destroy(menu.gameObject);
+        }
+    }
+
+    public class Job31_MailTests
+    {
+        static MailInfo Mail(uint major, uint minor)
+        {
+            MailInfo m = new MailInfo();
+            m.stHead.stVersion.dwMajor = major;
+            m.stHead.stVersion.dwMinor = minor;
+            return m;
+        }
+
+        [Fact]
+        public void MailListSortsNewestFirst()
+        {
+            List<MailInfo> mails = new List<MailInfo> { Mail(1, 9), Mail(2, 1), Mail(1, 10), Mail(0, 99) };
+            mails.Sort(ssMailData.SortMailInfo);
+            Assert.Equal(new ulong[] { (2UL << 32) | 1, (1UL << 32) | 10, (1UL << 32) | 9, 99 },
+                mails.ConvertAll(m => ssUtil.MailVersionToLong(m.stHead.stVersion)).ToArray());
+            Assert.Equal(0, ssMailData.SortMailInfo(Mail(3, 3), Mail(3, 3)));
+        }
+
+        [Fact]
+        public void MailVersionPacksMajorHighAndRoundTrips()
+        {
+            DataVersion v = new DataVersion { dwMajor = 0xFFFFFFFF, dwMinor = 0x80000001 };
+            ulong packed = ssUtil.MailVersionToLong(v);
+            Assert.Equal(0xFFFFFFFF80000001UL, packed);
+            DataVersion back = ssUtil.LongToMailVersion(packed);
+            Assert.Equal(v.dwMajor, back.dwMajor);
+            Assert.Equal(v.dwMinor, back.dwMinor);
+            Assert.True(ssUtil.MailVersionToLong(new DataVersion { dwMajor = 2 }) > ssUtil.MailVersionToLong(new DataVersion { dwMajor = 1, dwMinor = uint.MaxValue }));
+        }
+    }
+
+    public class Job32_FriendsTests
+    {
+        static PlayerVisibleBaseInfoForFriendList Friend(uint uid, ulong thisWeek, ulong lastWeek)
+        {
+            PlayerVisibleBaseInfoForFriendList f = new PlayerVisibleBaseInfoForFriendList();
+            f.dwUID = uid;
+            f.ullEnlareMaxSingleGameScoreThisWeek = thisWeek;
+            f.ullEnlareMaxSingleGameScoreLastWeek = lastWeek;
+            return f;
+        }
+
+        [Fact]
+        public void FriendBoardRanksFriendsAndSelfByWeeklyScore()
+        {
+            Tests4Support.Game();
+            ssPlayerInfo.ID = 500;
+            ssPlayerInfo.m_SelfPlayerBaseInfo = new PlayerBaseInfo();
+            ssPlayerInfo.m_SelfPlayerBaseInfo.stVisibleInfo.stID.dwUID = 500;
+            ssPlayerInfo.m_SelfPlayerBaseInfo.stVisibleInfo.ullEnlareMaxSingleGameScoreThisWeek = 300;
+            ssFriendData.m_FriendList.Clear();
+            ssFriendData.m_FriendList[1] = Friend(1, 100, 0);
+            ssFriendData.m_FriendList[2] = Friend(2, 400, 0);
+            ssFriendData.m_FriendList[3] = Friend(3, 100, 50);
+
+            ssFriendData.RebuildSortedFriendList();
+
+            Assert.Equal(new uint[] { 2, 500, 3, 1 }, ssFriendData.m_SortedFriendList.ConvertAll(f => f.dwUID).ToArray());
+            Assert.Equal(1, ssFriendData.MeSortedFriendListIndex);
+            Assert.True(ssFriendData.IsFriend(3));
+            Assert.False(ssFriendData.IsFriend(500));
+            ssFriendData.m_FriendList.Clear();
+            ssPlayerInfo.m_SelfPlayerBaseInfo = null;
+        }
+
+        [Fact]
+        public void FighterBoardPutsSelfAheadOnlyOnATie()
+        {
+            ssPlayerInfo.ID = 500;
+            PlayerVisibleBaseInfoForFriendList self = Friend(500, 0, 0), other = Friend(7, 0, 0);
+            self.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore = 500;
+            other.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore = 500;
+            Assert.Equal(-1, ssFriendData.FighterFriendComparer(self, other));
+            Assert.Equal(1, ssFriendData.FighterFriendComparer(other, self));
+            other.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore = 501;
+            Assert.Equal(1, ssFriendData.FighterFriendComparer(self, other));
+            self.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore = 0;
+            other.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore = 0;
+            Assert.Equal(0, ssFriendData.FighterFriendComparer(self, other));
+        }
+    }
+
+    public class Job33_ChatTests
+    {
+        static void Configure(ushort worldCache, int totalCache)
+        {
+            ssChatData.ResetAllRecordList();
+            SSRes.ChatChannelConf world = new SSRes.ChatChannelConf();
+            world.wChannelType = (ushort)CHAT_CHANNEL_TYPE.CHANNEL_WORLD;
+            world.wCacheCnt = worldCache;
+            ssChatData.m_ChannelConfDict = new Dictionary<CHAT_CHANNEL_TYPE, SSRes.ChatChannelConf> { { CHAT_CHANNEL_TYPE.CHANNEL_WORLD, world } };
+            SSRes.ChatCommonConf total = new SSRes.ChatCommonConf();
+            total.dwID = (uint)SSRes.CHAT_COMM_CONF.CHAT_COMM_CONF_TOTAL_CACHE_NUM;
+            total.iIntVal = totalCache;
+            ssChatData.m_CommonConfList = new List<SSRes.ChatCommonConf> { total };
+        }
+
+        // Empty tables load again from the config on next use.
+        static void Restore()
+        {
+            ssChatData.ResetAllRecordList();
+            ssChatData.m_ChannelConfDict = new Dictionary<CHAT_CHANNEL_TYPE, SSRes.ChatChannelConf>();
+            ssChatData.m_CommonConfList = new List<SSRes.ChatCommonConf>();
+        }
+
+        static ChatRecord Record(CHAT_CHANNEL_TYPE channel, string text)
+        {
+            return new ChatRecord { channel = channel, textContent = text };
+        }
+
+        [Fact]
+        public void ChannelCacheKeepsTheNewestRecordsPerChannelAndOverall()
+        {
+            Configure(2, 3);
+            ssChatData chat = new ssChatData();
+            foreach (string t in new[] { "w1", "w2", "w3" }) chat.AddToChannelCacheList(Record(CHAT_CHANNEL_TYPE.CHANNEL_WORLD, t));
+            chat.AddToChannelCacheList(Record(CHAT_CHANNEL_TYPE.CHANNEL_PRIVATE, "p1"));
+
+            Assert.Equal(new[] { "w2", "w3" }, chat.GetChatRecordList(CHAT_CHANNEL_TYPE.CHANNEL_WORLD).ConvertAll(r => r.textContent).ToArray());
+            Assert.Equal(new[] { "p1" }, chat.GetChatRecordList(CHAT_CHANNEL_TYPE.CHANNEL_PRIVATE).ConvertAll(r => r.textContent).ToArray());
+            Assert.Equal(new[] { "w2", "w3", "p1" }, chat.GetCompositeChatRecordList().ConvertAll(r => r.textContent).ToArray());
+            Assert.Equal(10, ssChatData.GetChannelMaxCacheNum(CHAT_CHANNEL_TYPE.CHANNEL_PRIVATE));
+            Restore();
+        }
+
+        static byte[] Bytes(string s, int size)
+        {
+            byte[] b = new byte[size];
+            Encoding.UTF8.GetBytes(s).CopyTo(b, 0);
+            return b;
+        }
+
+        static CSMsg WorldMessage(uint sender, string name, string text)
+        {
+            CSMsg msg = GameBoot.Reply(CSMSGIDS.CSMSGID_NTYCHATMSG, 0);
+            NtyChatInfo nty = msg.stMsgPara.stCSNtyChatInfo.stNtyChatInfo;
+            nty.bMsgType = (byte)CHAT_MSG_TYPE.CHAT_MSG_TYPE_NORMAL;
+            nty.bChannel = (byte)CHAT_CHANNEL_TYPE.CHANNEL_WORLD;
+            nty.stChatInfo.construct((long)CHAT_CHANNEL_TYPE.CHANNEL_WORLD);
+            WorldChatInfo w = nty.stChatInfo.stWorldChatInfo;
+            w.dwSenderUID = sender; w.dwGuildID = 7; w.dwCreateTime = 1234;
+            w.szSenderName = Bytes(name, w.szSenderName.Length);
+            w.szChatMsg = Bytes(text, w.szChatMsg.Length);
+            return msg;
+        }
+
+        [Fact]
+        public void IncomingWorldMessageIsCachedAndCountedUnreadUnlessItIsOwn()
+        {
+            Tests4Support.Game();
+            ssChatData.Instance.Reset();
+            ssPlayerInfo.ID = 500;
+            GameBoot.Dispatch(WorldMessage(42, "Ann", "hello"));
+            GameBoot.Dispatch(WorldMessage(500, "me", "hi"));
+
+            List<ChatRecord> world = ssChatData.Instance.GetChatRecordList(CHAT_CHANNEL_TYPE.CHANNEL_WORLD);
+            Assert.Equal(2, world.Count);
+            ChatRecord r = world[0];
+            Assert.Equal(new object[] { 42u, "Ann", 7u, "hello", 1234u, false },
+                new object[] { r.senderId, r.senderName, r.motorcadeId, r.textContent, r.createTime, r.isLocalMade });
+            Assert.Equal(1u, ssChatData.GetChannelNewMsgCnt(CHAT_CHANNEL_TYPE.CHANNEL_WORLD));
+            Assert.Equal(1u, ssChatData.GetAllChannelNewMsgCnt());
+            ssChatData.Instance.Reset();
+        }
+
+        [Fact]
+        public void RedPacketLineGoesToTheMotorcadeAsARedPacket()
+        {
+            Configure(10, 10);
+            ssChatData chat = new ssChatData();
+            chat.MakeRedPacketRecord(77, 500, "me", "gift");
+            ChatRedPacketRecord r = Assert.IsType<ChatRedPacketRecord>(Assert.Single(chat.GetChatRecordList(CHAT_CHANNEL_TYPE.CHANNEL_MOTORCADE)));
+            Assert.Equal(77ul, r.redPacketId);
+            Assert.Equal(CHAT_MSG_TYPE.CHAT_MSG_TYPE_REDPACKET, r.msgType);
+            Assert.Equal(1u, ssChatData.GetChannelNewMsgCnt(CHAT_CHANNEL_TYPE.CHANNEL_MOTORCADE));
+            Restore();
+        }
+
+        [Fact]
+        public void PrivateEchoOfOwnMessageTakesTheLastReceiver()
+        {
+            ssPlayerInfo.ID = 500;
+            ssPlayerInfo.NickName = "me";
+            ssChatData chat = new ssChatData();
+            CSNtyChatInfo priv = new CSNtyChatInfo();
+            priv.stNtyChatInfo.bChannel = (byte)CHAT_CHANNEL_TYPE.CHANNEL_PRIVATE;
+            priv.stNtyChatInfo.stChatInfo.construct((long)CHAT_CHANNEL_TYPE.CHANNEL_PRIVATE);
+            priv.stNtyChatInfo.stChatInfo.stPrivateChatInfo.dwSenderUID = 42;
+            Assert.Equal(new object[] { 500u, "me" }, new object[] { chat.GenerateChatRecord(priv).receiverId, chat.GenerateChatRecord(priv).receiverName });
+            ssChatData.m_LastSendInfo = new ChatSendInfo { receiverId = 42, receiverName = "Ann" };
+            priv.stNtyChatInfo.stChatInfo.stPrivateChatInfo.dwSenderUID = 500;
+            Assert.Equal(42u, chat.GenerateChatRecord(priv).receiverId);
+            ssChatData.m_LastSendInfo = null;
+        }
+    }
+
+    public class Job34_MotorcadeTests
+    {
+        [Fact]
+        public void MembersSortByVitalityThenScoreThenLastLogin()
+        {
+            List<GuildMember> members = new List<GuildMember>
+            {
+                new GuildMember { dwUID = 1, dwVitality = 5, ullMaxScore64 = 10, dwLastLogin = 100 },
+                new GuildMember { dwUID = 2, dwVitality = 9, ullMaxScore64 = 1, dwLastLogin = 1 },
+                new GuildMember { dwUID = 3, dwVitality = 5, ullMaxScore64 = 10, dwLastLogin = 200 },
+                new GuildMember { dwUID = 4, dwVitality = 5, ullMaxScore64 = 20, dwLastLogin = 1 },
+            };
+            members.Sort(ssMotorcadeData.SortByMember);
+            Assert.Equal(new uint[] { 2, 4, 3, 1 }, members.ConvertAll(m => m.dwUID).ToArray());
+        }
+    }
+
+    public class Job35_RankTests
+    {
+        [Fact]
+        public void WorldRankPageIsRequestedOnce()
+        {
+            Tests4Support.Game();
+            Tests4Support.ClearQueued();
+            int answered = 0;
+            ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => answered++);
+            ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => answered++);
+
+            List<CSMsg> sent = Tests4Support.Queued(CSMSGIDS.CS_PERFORM_WORLD_RANK);
+            Assert.Single(sent);
+            CSReqMatchWorldRankingPara para = sent[0].stMsgPara.stReqMatchWorldRankingPara;
+            Assert.Equal((byte)ssWorldRankData.RequestType.Rank, para.bReqFlag);
+            Assert.Equal(30u, para.dwOffset);
+            Assert.Equal(30u, para.dwLength);
+            Assert.Equal(1, answered);
+        }
+    }
+}
