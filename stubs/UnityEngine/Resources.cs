@@ -92,7 +92,12 @@ namespace UnityEngine
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
                 string file = TextFile(path);
-                if (file != null) return new TextAsset(name, File.ReadAllBytes(file));
+                if (file != null)
+                {
+                    byte[] data = File.ReadAllBytes(file);
+                    PlayerLoop.Trace("Resources.Load " + path + " (" + data.Length + " bytes from " + Path.GetFileName(file) + ")");
+                    return new TextAsset(name, data);
+                }
                 if (type == typeof(TextAsset)) return null;
             }
             // Anything else is a blank stand-in of the asked kind; an untyped load is taken as a prefab.
