@@ -251,8 +251,8 @@ public enum SoundEffectType
 
 
     /// <summary>
-    /// COUNT is 252, one past TcarB1Icerain. Because of the gap it is not the member count, which
-    /// is 161; it only bounds the value range.
+    /// COUNT is 255, one past boss_speak_3. Because of the gap it is not the member count, which
+    /// is 164; it only bounds the value range.
     /// </summary>
     COUNT,
 };

@@ -108,9 +108,9 @@ public class ssMailData
 		if (m_AsTask)
 			ssPlayerInfo.Instance.FinishCurrentTask();
 
-		// The response is processed only when result equals CS_MSG_RESULT_ERROR. Everything else
-		// goes to the default error handler. The real success check is the result info inside the
-		// payload.
+		// The response is processed only when the message arrived (CS_MSG_RESULT_ERROR is NoError).
+		// Everything else goes to the default error handler. The real success check is the result
+		// info inside the payload.
 		if (result == CSMsgResult.CS_MSG_RESULT_ERROR)
 		{
 			CSResGetMailPara para = msg.stMsgPara.stResGetMailPara;
