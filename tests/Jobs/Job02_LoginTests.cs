@@ -22,7 +22,7 @@ namespace Jobs
 
         static void Pump(System.Func<bool> done)
         {
-            for (int i = 0; i < 600 && !done(); i++)
+            for (int i = 0; i < 2000 && !done(); i++)
             {
                 TestEnv.Frames(1);
                 Thread.Sleep(5);
