@@ -23,11 +23,6 @@ public class BossHelicopter : MonoBehaviour
     private int mAttackTimes = 0;
     private bool mFromLeft = true;
 
-    public int AttackTimes
-    {
-        get { return mAttackTimes; }
-    }
-
     void OnEnable()
     {
         mAttackTimes = 0;

@@ -54,11 +54,6 @@ public class CloneBeastBuffer : TCarSkillBuffer
         get { return EBufferType.EBT_TCarCloneBeast; }
     }
 
-    public bool HasBeast
-    {
-        get { return m_Beast != null; }
-    }
-
     public override bool CanPlay(ssVehicle theVehicle)
     {
         return base.CanPlay(theVehicle) && theVehicle.bRobotForm && BeastPrefab != null && !ssGhostControl.HasGhostInstance();

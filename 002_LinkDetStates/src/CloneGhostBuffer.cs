@@ -57,15 +57,6 @@ public class CloneGhostBuffer : BufferItem
         set { _MaxAICarNum.Value = value; }
     }
 
-    IntCrypto _ChaCount = new IntCrypto(0);
-    /// <summary>
-    /// Grazes the ghosts made during this activation.
-    /// </summary>
-    public int ChaCount
-    {
-        get { return _ChaCount.Value; }
-    }
-
     private int m_SpawnedNum = 0;
     private int m_AliveNum = 0;
     private float m_LastSpawnTime = 0f;
@@ -83,7 +74,6 @@ public class CloneGhostBuffer : BufferItem
         {
             m_SpawnedNum = 0;
             m_AliveNum = 0;
-            _ChaCount.Value = 0;
             // Ghosts live for their own life time; the buffer lasts at least that long.
             if (BufferLife < AIParam.LifeTime + SpawnInterval * MaxAICarNum)
             {
@@ -139,7 +129,6 @@ public class CloneGhostBuffer : BufferItem
         {
             return;
         }
-        _ChaCount.Value++;
         ssPlayerVehicle player = ssPlayerVehicle.Instance;
         if (player != null && BufferMgr != null)
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BehaviorDesigner.Runtime;
 
 /// <summary>
 /// Runs one drift car's behaviour tree: the tree object from the AI prefab is put under the car
@@ -18,11 +17,6 @@ public class DriftGameBehaviour : IGameBehaviour
     public string Name
     {
         get { return mName; }
-    }
-
-    public BehaviorTree Tree
-    {
-        get { return mTreeObject != null ? mTreeObject.GetComponent<BehaviorTree>() : null; }
     }
 
     public void Init(IGamePub gamepub, string strAIPrefabName, IVehicle vhc)

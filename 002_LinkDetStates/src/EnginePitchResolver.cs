@@ -36,16 +36,6 @@ public class EnginePitchResolver
     private int gear = -1;
     private float rpm;
 
-    public int Gear
-    {
-        get { return gear; }
-    }
-
-    public float Rpm
-    {
-        get { return rpm; }
-    }
-
     public void SetParams(int topSpeed, int gearCount, NssRaceCarEngingPitch player)
     {
         this.topSpeed = Mathf.Max(1, topSpeed);

@@ -41,15 +41,6 @@ public class GameUISkillCD : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Starts a cool-down of the given seconds.
-    /// </summary>
-    public void StartCD(float cdTime)
-    {
-        mSkillCDTime = cdTime;
-        mCurCDTime = cdTime;
-    }
-
     protected virtual bool CanUpdate()
     {
         return gameObject.active;

@@ -16,19 +16,11 @@ public class GemAdvanceGetTips : MonoBehaviour
     {
         ReleaseObject();
         Camera cam = ssGame.UICamera;
-        GameObject go = Instantiate(Resources.Load("UI/Normal/GemAdvanceGetTips")) as GameObject;
+        GameObject go = ssUtil.InstantiateResource("UI/Normal/GemAdvanceGetTips", new Vector3(0f, 0f, -90f), Quaternion.identity, Vector3.one, cam != null ? cam.transform : null);
         if (go == null)
         {
-            ssLogger.Log("GemAdvanceGetTips::Create -- Load resource failed!");
             return;
         }
-        if (cam != null)
-        {
-            go.transform.parent = cam.transform;
-        }
-        go.transform.localPosition = new Vector3(0f, 0f, -90f);
-        go.transform.localRotation = Quaternion.identity;
-        go.transform.localScale = Vector3.one;
         m_Instance = go.GetComponent<GemAdvanceGetTips>();
         if (m_Instance != null)
         {

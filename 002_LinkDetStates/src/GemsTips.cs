@@ -28,18 +28,11 @@ public class GemsTips : MonoBehaviour
     {
         ReleaseObject();
         Camera cam = ssGame.UICamera;
-        GameObject go = Instantiate(Resources.Load("UI/Normal/GemsTips")) as GameObject;
+        GameObject go = ssUtil.InstantiateResource("UI/Normal/GemsTips", new Vector3(0f, 0f, -90f), Quaternion.identity, Vector3.one, cam != null ? cam.transform : null);
         if (go == null)
         {
             return null;
         }
-        if (cam != null)
-        {
-            go.transform.parent = cam.transform;
-        }
-        go.transform.localPosition = new Vector3(0f, 0f, -90f);
-        go.transform.localRotation = Quaternion.identity;
-        go.transform.localScale = Vector3.one;
         NGUITools.SetLayer(go, LayerMask.NameToLayer(layer));
         m_Instance = go.GetComponent<GemsTips>();
         return m_Instance;

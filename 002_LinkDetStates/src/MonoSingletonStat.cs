@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Book of the MonoSingleton types alive: each registers its DestroyInstance when it wakes, so
-/// all of them can be torn down at once (back to login, restart).
+/// Book of the MonoSingleton types alive: each registers its DestroyInstance when it wakes.
 /// </summary>
 public static class MonoSingletonStat
 {
@@ -12,17 +11,4 @@ public static class MonoSingletonStat
     /// wakes.
     /// </summary>
     public static readonly HashSet<Action> DestroyInstanceDelegate = new HashSet<Action>();
-
-    /// <summary>
-    /// Destroys every registered singleton instance and forgets them.
-    /// </summary>
-    public static void DestroyAllInstances()
-    {
-        List<Action> destroyers = new List<Action>(DestroyInstanceDelegate);
-        DestroyInstanceDelegate.Clear();
-        for (int i = 0; i < destroyers.Count; i++)
-        {
-            destroyers[i]();
-        }
-    }
 }

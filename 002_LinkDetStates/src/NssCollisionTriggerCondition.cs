@@ -12,7 +12,7 @@ public class NssCollisionTriggerCondition : NssCondition, ISceneCondition
 
     private NssCollisionConditionParam mParam = null;
     private Dictionary<GameObject, float> mRecentSenders = new Dictionary<GameObject, float>();
-    private List<GameObject> mExpired = new List<GameObject>();
+    private List<GameObject> mSenders = new List<GameObject>();
 
     public bool Init(NssConditionParam coditionParam)
     {
@@ -66,23 +66,19 @@ public class NssCollisionTriggerCondition : NssCondition, ISceneCondition
         {
             return;
         }
-        mExpired.Clear();
-        List<GameObject> senders = new List<GameObject>(mRecentSenders.Keys);
-        for (int i = 0; i < senders.Count; ++i)
+        mSenders.Clear();
+        mSenders.AddRange(mRecentSenders.Keys);
+        for (int i = 0; i < mSenders.Count; ++i)
         {
-            float left = mRecentSenders[senders[i]] - fDeltaTime;
+            float left = mRecentSenders[mSenders[i]] - fDeltaTime;
             if (left <= 0f)
             {
-                mExpired.Add(senders[i]);
+                mRecentSenders.Remove(mSenders[i]);
             }
             else
             {
-                mRecentSenders[senders[i]] = left;
+                mRecentSenders[mSenders[i]] = left;
             }
-        }
-        for (int i = 0; i < mExpired.Count; ++i)
-        {
-            mRecentSenders.Remove(mExpired[i]);
         }
     }
 }

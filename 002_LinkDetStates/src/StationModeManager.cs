@@ -26,7 +26,6 @@ public class StationModeManager
     private SingleStationGameCfg m_Cfg;
     private readonly float[] m_StationData = new float[ParamCount];
     private readonly Dictionary<ENMSTATIONLOGICTYPE, object> m_LogicCfgs = new Dictionary<ENMSTATIONLOGICTYPE, object>();
-    private StationSocreType m_ScoreType = StationSocreType.Normal;
     private bool m_Ended = false;
     private bool m_BossEventStarted = false;
 
@@ -73,7 +72,14 @@ public class StationModeManager
 
     public StationSocreType ScoreType
     {
-        get { return m_ScoreType; }
+        get
+        {
+            if (IsCurStationBoss)
+            {
+                return StationSocreType.BossModeScore;
+            }
+            return IsCurStationShooting ? StationSocreType.NoScore : StationSocreType.Normal;
+        }
     }
 
     public uint CurStationBossId
@@ -106,19 +112,6 @@ public class StationModeManager
         m_LogicCfgs.Clear();
         m_Ended = false;
         m_BossEventStarted = false;
-
-        if (IsCurStationBoss)
-        {
-            m_ScoreType = StationSocreType.BossModeScore;
-        }
-        else if (IsCurStationShooting)
-        {
-            m_ScoreType = StationSocreType.NoScore;
-        }
-        else
-        {
-            m_ScoreType = StationSocreType.Normal;
-        }
     }
 
     /// <summary>

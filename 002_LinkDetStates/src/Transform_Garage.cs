@@ -317,7 +317,7 @@ public class Transform_Garage : MonoBehaviour
         {
             return 0;
         }
-        return (int)(vehicleID - nativeID * 10);
+        return (int)(vehicleID - nativeID * ssVehicleInfo.RateIDFactor);
     }
 
     private static GameObject LoadEquipPrefab(uint nativeID, int rate)
@@ -347,9 +347,8 @@ public class Transform_Garage : MonoBehaviour
         }
         for (int i = 0; i < old.Count; i++)
         {
-            // Detached first: Destroy is deferred and the weapon sockets are searched right after.
-            old[i].parent = null;
-            Destroy(old[i].gameObject);
+            // SafeDestroy detaches first: Destroy is deferred and the weapon sockets are searched right after.
+            ssUtil.SafeDestroy(old[i].gameObject);
         }
     }
 

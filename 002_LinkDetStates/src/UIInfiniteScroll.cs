@@ -80,8 +80,7 @@ public class UIInfiniteScroll : MonoBehaviour
 			}
 			else
 			{
-				go.transform.parent = null;
-				Destroy(go);
+				ssUtil.SafeDestroy(go);
 			}
 		}
 	}

@@ -16,9 +16,6 @@ public class dfEnemyMobFormation
     private List<int[]> lines = new List<int[]>();
     private int curLine;
 
-    public uint FormationGroup { get; private set; }
-    public uint FormationId { get; private set; }
-
     public static void Clear()
     {
         formations.Clear();
@@ -78,8 +75,6 @@ public class dfEnemyMobFormation
             if (pick-- == 0)
             {
                 dfEnemyMobFormation formation = new dfEnemyMobFormation();
-                formation.FormationGroup = group;
-                formation.FormationId = pair.Key;
                 formation.lines = pair.Value;
                 formation.curLine = 0;
                 return formation;

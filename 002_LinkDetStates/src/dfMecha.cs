@@ -166,10 +166,6 @@ public class dfMecha : CollisionBehaviour
         SetWeaponEnableState(false);
     }
 
-    public new virtual void Recycle(float delayTime = -1f)
-    {
-        base.Recycle(delayTime);
-    }
     #endregion
 
     #region Weapons

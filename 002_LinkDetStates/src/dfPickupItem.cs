@@ -134,7 +134,7 @@ public class dfPickupItem : CollisionBehaviour
     /// <summary>
     /// Gives the item back to its pool; an award-battle drop also leaves the battle's list.
     /// </summary>
-    public new virtual void Recycle(float delayTime = -1f)
+    public override void Recycle(float delayTime = -1f)
     {
         if (ssGameWorld.Instance != null && ssGameWorld.Instance.EventManager != null)
         {

@@ -26,19 +26,12 @@ public class dwMenuTaskAward : MonoBehaviour
             return;
         }
         Camera cam = ssGame.UICamera;
-        GameObject go = Instantiate(Resources.Load("UI/DriftWorld/dwMenuTaskAward")) as GameObject;
+        GameObject go = ssUtil.InstantiateResource("UI/DriftWorld/dwMenuTaskAward", new Vector3(0f, 0f, -80f), Quaternion.identity, Vector3.one, cam != null ? cam.transform : null);
         if (go == null)
         {
             NotifyTaskMenu(type);
             return;
         }
-        if (cam != null)
-        {
-            go.transform.parent = cam.transform;
-        }
-        go.transform.localPosition = new Vector3(0f, 0f, -80f);
-        go.transform.localRotation = Quaternion.identity;
-        go.transform.localScale = Vector3.one;
         m_Instance = go.GetComponent<dwMenuTaskAward>();
         m_Instance.m_TaskType = type;
         m_Instance.m_TaskID = taskID;

@@ -23,18 +23,11 @@ public class dwMenuTrunkInfo : MonoBehaviour
     {
         ReleaseObject();
         Camera cam = ssGame.UICamera;
-        GameObject go = Instantiate(Resources.Load("UI/DriftWorld/dwMenuTrunkInfo")) as GameObject;
+        GameObject go = ssUtil.InstantiateResource("UI/DriftWorld/dwMenuTrunkInfo", new Vector3(0f, 0f, -80f), Quaternion.identity, Vector3.one, cam != null ? cam.transform : null);
         if (go == null)
         {
             return;
         }
-        if (cam != null)
-        {
-            go.transform.parent = cam.transform;
-        }
-        go.transform.localPosition = new Vector3(0f, 0f, -80f);
-        go.transform.localRotation = Quaternion.identity;
-        go.transform.localScale = Vector3.one;
         m_Instance = go.GetComponent<dwMenuTrunkInfo>();
         if (m_Instance != null)
         {

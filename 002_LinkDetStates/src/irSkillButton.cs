@@ -49,15 +49,6 @@ public class irSkillButton : MonoBehaviour
         }
     }
 
-    public void ShowRestoreEffect()
-    {
-        HideBrokenEffect();
-        if (m_RestoreEffect != null)
-        {
-            m_RestoreEffect.SetActiveRecursively(true);
-        }
-    }
-
     public void HideRestoreEffect()
     {
         if (m_RestoreEffect != null)

@@ -147,7 +147,6 @@ public class ssBoomerang : MonoBehaviour
                 }
             }
         }
-        transform.parent = null;
-        Destroy(gameObject);
+        ssUtil.SafeDestroy(gameObject);
     }
 }

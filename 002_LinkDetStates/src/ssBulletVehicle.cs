@@ -103,8 +103,7 @@ public class ssBulletVehicle : MonoBehaviour
     {
         if (meshCopy != null)
         {
-            meshCopy.transform.parent = null;
-            Destroy(meshCopy);
+            ssUtil.SafeDestroy(meshCopy);
             meshCopy = null;
         }
         jetSocket = null;

@@ -8,7 +8,7 @@ using Protocol;
 /// </summary>
 public class ssVehicleInfo
 {
-    const uint RateIDFactor = 10;
+    public const uint RateIDFactor = 10;
     const byte RateCount = 5;
 
     static readonly int EnhanceSlotCount = GetEnhanceSlotCount();

@@ -75,7 +75,7 @@ public class TConndServerHandler
             {
                 AddressFamily family = address != null ? address.AddressFamily : AddressFamily.InterNetwork;
                 mSocket = new Socket(family, SocketType.Dgram, ProtocolType.Udp);
-                mSocket.Bind(new IPEndPoint(family == AddressFamily.InterNetworkV6 ? IPAddress.IPv6Any : IPAddress.Any, Math.Max(localPort, 0)));
+                mSocket.Bind(new IPEndPoint(AnyAddress(family), Math.Max(localPort, 0)));
                 mSocket.Blocking = false;
                 mState = State.Connected;
                 mConnectedPending = true;
@@ -91,7 +91,7 @@ public class TConndServerHandler
                 mSocket.NoDelay = true;
                 if (localPort > 0)
                 {
-                    mSocket.Bind(new IPEndPoint(mRemote.AddressFamily == AddressFamily.InterNetworkV6 ? IPAddress.IPv6Any : IPAddress.Any, localPort));
+                    mSocket.Bind(new IPEndPoint(AnyAddress(mRemote.AddressFamily), localPort));
                 }
                 mState = State.Connecting;
                 mConnectClock.Restart();
@@ -139,10 +139,7 @@ public class TConndServerHandler
             }
             return;
         }
-        for (int i = 0; i < len; i++)
-        {
-            mSendPending.Add(buf[i]);
-        }
+        mSendPending.AddRange(new ArraySegment<byte>(buf, 0, len));
         Flush();
     }
 
@@ -274,7 +271,7 @@ public class TConndServerHandler
         while (true)
         {
             int received;
-            EndPoint from = new IPEndPoint(mSocket.AddressFamily == AddressFamily.InterNetworkV6 ? IPAddress.IPv6Any : IPAddress.Any, 0);
+            EndPoint from = new IPEndPoint(AnyAddress(mSocket.AddressFamily), 0);
             try
             {
                 if (mSocket.Available <= 0)
@@ -384,6 +381,11 @@ public class TConndServerHandler
             mSocket = null;
         }
         mConnectTask = null;
+    }
+
+    static IPAddress AnyAddress(AddressFamily family)
+    {
+        return family == AddressFamily.InterNetworkV6 ? IPAddress.IPv6Any : IPAddress.Any;
     }
 
     static IPAddress Resolve(string host)

@@ -10,12 +10,10 @@ namespace Tencent.iMSDK
     public class IMExpansionFilesDownload : IMSingleton<IMExpansionFilesDownload>
     {
         IMDownloadState mState = IMDownloadState.IDLE;
-        DownloadConfirmCallback mConfirm;
-        string mFetchUrl = string.Empty;
 
-        public void PreSetUserConfirmListener(DownloadConfirmCallback confirm) { mConfirm = confirm; }
+        public void PreSetUserConfirmListener(DownloadConfirmCallback confirm) { }
 
-        public void SetCustomFetchURL(string url) { mFetchUrl = url ?? string.Empty; }
+        public void SetCustomFetchURL(string url) { }
 
         // No expansion file is missing, so the download is complete at once.
         public void Initialize(string appName, DownloadStateCallback onState, DownloadProgressCallback onProgress, string tag)

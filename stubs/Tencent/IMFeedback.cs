@@ -3,11 +3,9 @@ namespace Tencent.iMSDK
 {
     public class IMFeedback : IMSingleton<IMFeedback>
     {
-        string mLanguage = string.Empty;
-
         public void Initialize() { }
 
-        public void SetLanguage(string language) { mLanguage = language ?? string.Empty; }
+        public void SetLanguage(string language) { }
 
         public void Send(string message) { }
 

@@ -3,9 +3,7 @@ namespace Tencent.iMSDK
 {
     public class IMLocation : IMSingleton<IMLocation>
     {
-        int mLanguage;
-
-        public void SetLanguage(int languageId) { mLanguage = languageId; }
+        public void SetLanguage(int languageId) { }
 
         public void GetLocation(LocationCallback callback, bool needDetail)
         {

@@ -29,8 +29,6 @@ namespace Tencent.iMSDK
         string mChannel = IMChannel.Guest;
         string mDeviceOpenId;
         IMLoginResult mLoginResult;
-        string mPlayingReportChannel = string.Empty;
-        bool mPlayingReportActive;
 
         public void Initialize() { }
 
@@ -83,20 +81,11 @@ namespace Tencent.iMSDK
             }
         }
 
-        public void SetPlayingReportChannel(string channel)
-        {
-            mPlayingReportChannel = channel ?? string.Empty;
-        }
+        public void SetPlayingReportChannel(string channel) { }
 
-        public void ActivatePlayingReport(LoginCallback callback = null)
-        {
-            mPlayingReportActive = true;
-        }
+        public void ActivatePlayingReport(LoginCallback callback = null) { }
 
-        public void DeactivatePlayingReport()
-        {
-            mPlayingReportActive = false;
-        }
+        public void DeactivatePlayingReport() { }
 
         IMLoginResult GuestLogin(string channel, List<string> permissions)
         {

@@ -14,40 +14,31 @@ namespace Tencent.iMSDK
         // The code every payment is answered with. Default: the user did not pay. Only a test sets it.
         public static int AnswerRetCode { get; set; } = (int)IMRetCode.RetCode_UserCancel;
 
-        string mChannel = string.Empty;
-        string mEnv = string.Empty;
-        string mIDC = string.Empty;
-        bool mDebugLog;
-        PayCallback mRegisterCallback;
-        PayCallback mOrderCallback;
         PayCallback mPayCallback;
-        PayCallback mDistributeCallback;
-        PayCallback mErrorCallback;
-        MidasGooglePayCallback mPurchaseCallback;
 
         public void Initialize(string publicKey) { }
 
         public void Initialize(IMPayInfo info) { }
 
-        public void SetChannel(string channel) { mChannel = channel ?? string.Empty; }
+        public void SetChannel(string channel) { }
 
-        public void SetEnv(string env) { mEnv = env ?? string.Empty; }
+        public void SetEnv(string env) { }
 
-        public void SetIDC(string idc) { mIDC = idc ?? string.Empty; }
+        public void SetIDC(string idc) { }
 
-        public void EnableDebugLog(bool enable) { mDebugLog = enable; }
+        public void EnableDebugLog(bool enable) { }
 
-        public void SetRegisterCallback(PayCallback callback) { mRegisterCallback = callback; }
+        public void SetRegisterCallback(PayCallback callback) { }
 
-        public void SetOrderCallback(PayCallback callback) { mOrderCallback = callback; }
+        public void SetOrderCallback(PayCallback callback) { }
 
         public void SetPayCallback(PayCallback callback) { mPayCallback = callback; }
 
-        public void SetDistributeCallback(PayCallback callback) { mDistributeCallback = callback; }
+        public void SetDistributeCallback(PayCallback callback) { }
 
-        public void SetErrorCallback(PayCallback callback) { mErrorCallback = callback; }
+        public void SetErrorCallback(PayCallback callback) { }
 
-        public void SetPurchaseCallback(MidasGooglePayCallback callback) { mPurchaseCallback = callback; }
+        public void SetPurchaseCallback(MidasGooglePayCallback callback) { }
 
         public string GetPf(string openId, string platformId, string channelId, string appCode)
         {

@@ -8,19 +8,16 @@ namespace Tencent.iMSDK
         PushCallback mUnregisterCallback;
         PushCallback mTagCallback;
         PushCallback mDelTagCallback;
-        PushNotifyCallback mNotifyRecvCallback;
-        PushNotifyCallback mNotifyClickCallback;
-        PushNotifyCallback mNotifyShowCallback;
 
         public void Initialize() { }
 
         public void SetChannel(string channel) { mChannel = channel ?? string.Empty; }
 
-        public void SetNotifyRecvCallback(PushNotifyCallback callback) { mNotifyRecvCallback = callback; }
+        public void SetNotifyRecvCallback(PushNotifyCallback callback) { }
 
-        public void SetNotifyClickCallback(PushNotifyCallback callback) { mNotifyClickCallback = callback; }
+        public void SetNotifyClickCallback(PushNotifyCallback callback) { }
 
-        public void SetNotifyShowCallback(PushNotifyCallback callback) { mNotifyShowCallback = callback; }
+        public void SetNotifyShowCallback(PushNotifyCallback callback) { }
 
         public void SetRegisterCallback(PushCallback callback) { mRegisterCallback = callback; }
 

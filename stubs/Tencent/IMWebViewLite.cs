@@ -7,21 +7,14 @@ namespace Tencent.iMSDK
     {
         readonly List<string> mHistory = new List<string>();
         int mCurrent = -1;
-        bool mCenter;
-        int mWidth;
-        int mHeight;
 
         bool IsOpen { get { return mCurrent >= 0; } }
 
         public void Initialize() { }
 
-        public void SetCenter(bool center) { mCenter = center; }
+        public void SetCenter(bool center) { }
 
-        public void SetSize(int width, int height)
-        {
-            mWidth = width;
-            mHeight = height;
-        }
+        public void SetSize(int width, int height) { }
 
         public void OpenUrl(string url, bool showTitleBar, bool fullScreen)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Tencent anti-cheat SDK (TssSdk): keeps what the game tells it, checks nothing.
+// Stand-in for the Tencent anti-cheat SDK (TssSdk): takes what the game tells it and checks nothing.
 public static class TssSdk
 {
     public enum EENTRYID
@@ -13,24 +13,11 @@ public static class TssSdk
         EGAMES_BACKGROUND = 2,
     }
 
-    static uint sGameId;
-    static EGAMESTATUS sGameStatus = EGAMESTATUS.EGAMES_FRONTEND;
-    static string sOpenId = string.Empty;
+    public static void TssSdkInit(uint gameId) { }
 
-    public static void TssSdkInit(uint gameId)
-    {
-        sGameId = gameId;
-    }
+    public static void TssSdkSetUserInfoEx(EENTRYID entryId, string appId, string openId, uint worldId, string roleId) { }
 
-    public static void TssSdkSetUserInfoEx(EENTRYID entryId, string appId, string openId, uint worldId, string roleId)
-    {
-        sOpenId = openId ?? string.Empty;
-    }
-
-    public static void TssSdkSetGameStatus(EGAMESTATUS status)
-    {
-        sGameStatus = status;
-    }
+    public static void TssSdkSetGameStatus(EGAMESTATUS status) { }
 
     // The real SDK exchanges its anti-cheat data here each frame; the stand-in has none.
     public static void Update() { }

@@ -82,8 +82,7 @@ namespace UnityEngine
         Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian,
         Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
         Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-        ChineseTraditional, Unknown,
-        Hungarian = Hugarian
+        ChineseTraditional, Unknown
     }
 
     public enum ThreadPriority
@@ -107,7 +106,6 @@ namespace UnityEngine
     {
         internal sealed class PendingLevel
         {
-            public string Name;
             public int Index;
             public bool Additive;
             public AsyncOperation Operation;
@@ -117,8 +115,6 @@ namespace UnityEngine
         internal static string s_TemporaryCachePath = Path.Combine(Path.GetTempPath(), "unity-cache");
         internal static bool s_QuitRequested;
         private static PendingLevel s_Pending;
-        private static string s_LoadedLevelName = string.Empty;
-        private static int s_LoadedLevel;
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         internal static LogCallback s_LogCallback;
@@ -169,9 +165,6 @@ namespace UnityEngine
             }
         }
 
-        public static string loadedLevelName { get { return s_LoadedLevelName; } }
-        public static int loadedLevel { get { return s_LoadedLevel; } }
-
         public static void LoadLevel(string name) { Request(name, -1, false); }
         public static void LoadLevel(int index) { Request(null, index, false); }
         public static AsyncOperation LoadLevelAsync(int index) { return Request(null, index, false).Operation; }
@@ -180,7 +173,7 @@ namespace UnityEngine
 
         private static PendingLevel Request(string name, int index, bool additive)
         {
-            s_Pending = new PendingLevel { Name = name ?? string.Empty, Index = index, Additive = additive, Operation = new AsyncOperation() };
+            s_Pending = new PendingLevel { Index = index, Additive = additive, Operation = new AsyncOperation() };
             Debug.Log("Loading level " + (name ?? index.ToString()) + (additive ? " (additive)" : string.Empty));
             return s_Pending;
         }
@@ -194,8 +187,6 @@ namespace UnityEngine
 
         internal static void LevelLoaded(PendingLevel level)
         {
-            s_LoadedLevelName = level.Name;
-            s_LoadedLevel = level.Index;
             level.Operation.m_IsDone = true;
         }
 

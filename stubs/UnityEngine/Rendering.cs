@@ -272,9 +272,6 @@ namespace UnityEngine
     {
         private Vector3[] m_Positions = new Vector3[0];
 
-        private float m_StartWidth = 1f;
-        private float m_EndWidth = 1f;
-
         public void SetVertexCount(int count) { Array.Resize(ref m_Positions, Math.Max(0, count)); }
 
         public void SetPosition(int index, Vector3 position)
@@ -283,7 +280,7 @@ namespace UnityEngine
             m_Positions[index] = position;
         }
 
-        public void SetWidth(float start, float end) { m_StartWidth = start; m_EndWidth = end; }
+        public void SetWidth(float start, float end) { }
 
         internal override void OnCloned()
         {
@@ -371,15 +368,12 @@ namespace UnityEngine
     {
         private Color32[] m_Pixels;
 
-        private TextureFormat m_Format;
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {
             m_Width = width;
             m_Height = height;
-            m_Format = format;
             m_Pixels = new Color32[Math.Max(0, width * height)];
         }
 
@@ -441,8 +435,6 @@ namespace UnityEngine
 
     public sealed class RenderTexture : Texture
     {
-        private bool m_Created;
-
         public int depth { get; set; }
         public bool isPowerOfTwo { get; set; }
         public bool useMipMap { get; set; }
@@ -458,8 +450,8 @@ namespace UnityEngine
             this.depth = depth;
         }
 
-        public bool Create() { m_Created = true; return true; }
-        public void Release() { m_Created = false; }
+        public bool Create() { return true; }
+        public void Release() { }
 
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) { return new RenderTexture(width, height, depthBuffer); }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) { return new RenderTexture(width, height, depthBuffer, format); }

@@ -37,9 +37,7 @@ namespace tsf4g_tdr_csharp
             isNetEndian = false;
         }
 
-        public byte[] getBeginPtr() { return beginPtr; }
         public int getUsedSize() { return position; }
-        public int getTotalSize() { return length; }
         public int getLeftSize() { return length - position; }
 
         private TdrError.ErrorType peek(out ulong value, int size, int pos)
@@ -83,7 +81,6 @@ namespace tsf4g_tdr_csharp
         public TdrError.ErrorType readUInt32(ref uint dest) { ulong v; TdrError.ErrorType r = take(out v, 4); if (r == TdrError.ErrorType.TDR_NO_ERROR) dest = (uint)v; return r; }
         public TdrError.ErrorType readInt32(ref int dest) { ulong v; TdrError.ErrorType r = take(out v, 4); if (r == TdrError.ErrorType.TDR_NO_ERROR) dest = (int)(uint)v; return r; }
         public TdrError.ErrorType readUInt64(ref ulong dest) { ulong v; TdrError.ErrorType r = take(out v, 8); if (r == TdrError.ErrorType.TDR_NO_ERROR) dest = v; return r; }
-        public TdrError.ErrorType readInt64(ref long dest) { ulong v; TdrError.ErrorType r = take(out v, 8); if (r == TdrError.ErrorType.TDR_NO_ERROR) dest = (long)v; return r; }
         public TdrError.ErrorType readFloat(ref float dest) { ulong v; TdrError.ErrorType r = take(out v, 4); if (r == TdrError.ErrorType.TDR_NO_ERROR) dest = BitConverter.Int32BitsToSingle((int)(uint)v); return r; }
         public TdrError.ErrorType readDouble(ref double dest) { ulong v; TdrError.ErrorType r = take(out v, 8); if (r == TdrError.ErrorType.TDR_NO_ERROR) dest = BitConverter.Int64BitsToDouble((long)v); return r; }
 

@@ -24,7 +24,6 @@ namespace tsf4g_tdr_csharp
 
         public byte[] getBeginPtr() { return beginPtr; }
         public int getUsedSize() { return position; }
-        public int getTotalSize() { return length; }
         public int getLeftSize() { return length - position; }
 
         // Skips count bytes (zeroed) to be filled later by a positional write.
@@ -74,21 +73,11 @@ namespace tsf4g_tdr_csharp
         public TdrError.ErrorType writeUInt32(uint src) { return append(src, 4); }
         public TdrError.ErrorType writeInt32(int src) { return append((uint)src, 4); }
         public TdrError.ErrorType writeUInt64(ulong src) { return append(src, 8); }
-        public TdrError.ErrorType writeInt64(long src) { return append((ulong)src, 8); }
         public TdrError.ErrorType writeFloat(float src) { return append((uint)BitConverter.SingleToInt32Bits(src), 4); }
         public TdrError.ErrorType writeDouble(double src) { return append((ulong)BitConverter.DoubleToInt64Bits(src), 8); }
 
-        // Positional writes: fill bytes already written or reserved at pos; the position does not move.
-        public TdrError.ErrorType writeUInt8(byte src, int pos) { return put(src, 1, pos); }
-        public TdrError.ErrorType writeInt8(sbyte src, int pos) { return put((byte)src, 1, pos); }
-        public TdrError.ErrorType writeUInt16(ushort src, int pos) { return put(src, 2, pos); }
-        public TdrError.ErrorType writeInt16(short src, int pos) { return put((ushort)src, 2, pos); }
+        // Positional write: fills bytes already written or reserved at pos; the position does not move.
         public TdrError.ErrorType writeUInt32(uint src, int pos) { return put(src, 4, pos); }
-        public TdrError.ErrorType writeInt32(int src, int pos) { return put((uint)src, 4, pos); }
-        public TdrError.ErrorType writeUInt64(ulong src, int pos) { return put(src, 8, pos); }
-        public TdrError.ErrorType writeInt64(long src, int pos) { return put((ulong)src, 8, pos); }
-        public TdrError.ErrorType writeFloat(float src, int pos) { return put((uint)BitConverter.SingleToInt32Bits(src), 4, pos); }
-        public TdrError.ErrorType writeDouble(double src, int pos) { return put((ulong)BitConverter.DoubleToInt64Bits(src), 8, pos); }
 
         // Writes the first count bytes of src as they are; the caller writes the terminating 0.
         public TdrError.ErrorType writeCString(byte[] src, int count)

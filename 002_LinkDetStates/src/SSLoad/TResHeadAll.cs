@@ -9,7 +9,6 @@ namespace SSLoad
     public class TResHead
     {
         public const int TRES_MAGIC = 0x53455254; // "TRES" read little-endian
-        public const int TRES_HEAD_SIZE = 16;
 
         public int iMagic;
         public int iVersion;
