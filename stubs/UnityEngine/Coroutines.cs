@@ -34,7 +34,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
         internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
@@ -58,7 +57,6 @@ namespace UnityEngine
             }
             Coroutine c = new Coroutine();
             c.m_Owner = owner;
-            c.m_Root = routine;
             c.m_MethodName = methodName;
             c.m_Stack.Push(routine);
             s_Running.Add(c);
