@@ -12,16 +12,9 @@ namespace Jobs
     // fields the game keeps private (the notification map, singletons the tests must renew).
     internal static class GameBoot
     {
-        static bool s_Prefabs;
-
         public static ssGame Boot()
         {
-            TestEnv.Init();
-            if (!s_Prefabs)
-            {
-                s_Prefabs = true;
-                EnginePlayer.CreatePrefab("GFX/ssGFXQuality", typeof(ssGFXQuality));   // as the player provides it
-            }
+            TestEnv.Init();                                   // hands in the boot prefab as the player does
             // A boot that stopped half way (another test's, without the prefab) is made again;
             // the chat notice is the last thing Awake registers.
             if (ssGame.Instance == null || !Get<Dictionary<CSMSGIDS, CSMsgDelegate>>(Network.Instance, "mServerNotificationMap").ContainsKey(CSMSGIDS.CSMSGID_NTYCHATMSG))
