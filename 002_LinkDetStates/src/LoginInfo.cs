@@ -120,6 +120,7 @@ public class LoginInfo
             mIsLogin = true;
             mGUID = para.stPlayerID.dwUID;
             mSessionOpenID = mAuthRet != null ? mAuthRet.open_id : null;
+            ssPlayerProfile.CheckUpdateFile(para);
         }
         else
         {

@@ -162,6 +162,29 @@ namespace Jobs
         }
 
         [Fact]
+        public void ASuccessfulLoginReplyStartsTheListedBigFileDownloadAndAFailedOneNone()
+        {
+            GameBoot.Boot();
+            GameBoot.ResetNetwork();
+            System.Collections.IDictionary tasks = GameBoot.Get<System.Collections.IDictionary>(ssPlayerProfile.Instance, "netTasks");
+            tasks.Clear();
+            CSResLoginPara para = new CSResLoginPara();
+            para.bNeedUpdateCDNFileNum = 1;
+            para.astCDNFileInfo[0].bType = 30;                              // the big file
+            para.astCDNFileInfo[0].dwVersion = 12;
+            StringUtility.StringToUTF8Bytes("http://127.0.0.1/big.bytes", ref para.astCDNFileInfo[0].szURL);
+            para.stResultInfo.wID = 1;                                      // a failed reply
+            LoginInfo.Instance.ProcessLoginResponse(para);
+            Assert.False(ssPlayerProfile.Instance.HasNetTask);
+            para.stResultInfo.wID = 0;
+            LoginInfo.Instance.ProcessLoginResponse(para);
+            Assert.True(tasks.Contains("http://127.0.0.1/big.bytes"));
+            Assert.Equal(1, tasks.Count);
+            tasks.Clear();
+            GameBoot.ResetNetwork();
+        }
+
+        [Fact]
         public void LoginFlagStateReadsOneBitByIndex()
         {
             uint flag = (1u << (int)ENMLoginFlagIdx.ENMLoginFlagIdx_CryptProtocol) | (1u << (int)ENMLoginFlagIdx.ENM_LOGIN_RES_FLAG_PCT_8K);

@@ -20,7 +20,7 @@ public static class TestEnv
             {
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             }
-            return dir ?? "/work/main";
+            return dir;
         }
     }
 
