@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine: AnimationCurve (real evaluation) and the legacy Animation component, whose states advance in time; no pose is applied.
+// Stand-in for UnityEngine: AnimationCurve (real evaluation) and the legacy Animation component, whose states advance in time; no pose is applied, only Sample writes the clips' curves into the float fields they drive.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -117,7 +117,20 @@ namespace UnityEngine
 
         internal List<AnimationEvent> Events { get { return m_Events; } }
 
-        internal override void OnCloned() { m_Events = new List<AnimationEvent>(m_Events); }
+        // What each curve drives: the object at a path below the animated one, a script type, a field.
+        internal sealed class Binding
+        {
+            public string Path;
+            public Type Type;
+            public string Property;
+            public AnimationCurve Curve;
+        }
+
+        private List<Binding> m_Bindings = new List<Binding>();
+
+        internal List<Binding> Bindings { get { return m_Bindings; } }
+
+        internal override void OnCloned() { m_Events = new List<AnimationEvent>(m_Events); m_Bindings = new List<Binding>(m_Bindings); }
 
         public float length { get { return m_Length; } }
         public WrapMode wrapMode { get; set; }
@@ -125,6 +138,8 @@ namespace UnityEngine
         // The length of a clip is the end of its curves.
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
         {
+            m_Bindings.RemoveAll(b => b.Path == relativePath && b.Type == type && b.Property == propertyName);
+            if (curve != null) m_Bindings.Add(new Binding { Path = relativePath, Type = type, Property = propertyName, Curve = curve });
             if (curve != null && curve.length > 0) m_Length = Mathf.Max(m_Length, curve[curve.length - 1].time);
         }
     }
@@ -279,7 +294,23 @@ namespace UnityEngine
             foreach (AnimationState s in m_States) s.time = 0f;
         }
 
-        public void Sample() { }
+        // Writes the value each enabled state's curves have at the state's time into the fields they drive.
+        public void Sample()
+        {
+            foreach (AnimationState s in m_States)
+            {
+                if (!s.enabled || s.weight <= 0f) continue;
+                foreach (AnimationClip.Binding b in s.clip.Bindings)
+                {
+                    Transform t = string.IsNullOrEmpty(b.Path) ? transform : transform.Find(b.Path);
+                    Component c = (object)t == null ? null : t.GetComponent(b.Type);
+                    if ((object)c == null) continue;
+                    float v = b.Curve.Evaluate(s.time);
+                    System.Reflection.FieldInfo f = b.Type.GetField(b.Property);
+                    if (f != null && f.FieldType == typeof(float)) f.SetValue(c, v);
+                }
+            }
+        }
 
         public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
 

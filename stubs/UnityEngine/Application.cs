@@ -115,6 +115,7 @@ namespace UnityEngine
         internal static string s_TemporaryCachePath = Path.Combine(Path.GetTempPath(), "unity-cache");
         internal static bool s_QuitRequested;
         private static PendingLevel s_Pending;
+        internal static readonly Dictionary<int, Action> s_Scenes = new Dictionary<int, Action>();
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         internal static LogCallback s_LogCallback;

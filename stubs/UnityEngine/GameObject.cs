@@ -50,6 +50,17 @@ namespace UnityEngine
             return go;
         }
 
+        // An asset or an object put below one (a prefab's parts): not in the scene.
+        internal bool InAsset
+        {
+            get
+            {
+                for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
+                    if (t.m_GameObject.m_IsAsset) return true;
+                return false;
+            }
+        }
+
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
 
@@ -77,7 +88,7 @@ namespace UnityEngine
         {
             get
             {
-                if (m_IsAsset || m_Destroyed) return false;
+                if (InAsset || m_Destroyed) return false;
                 for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
                     if (!t.m_GameObject.m_ActiveSelf) return false;
                 return true;
@@ -129,7 +140,7 @@ namespace UnityEngine
             Serialization.FillDefaults(c);
             c.m_GameObject = this;
             m_Components.Add(c);
-            if (!m_IsAsset) PlayerLoop.ComponentAdded(c);
+            if (!InAsset) PlayerLoop.ComponentAdded(c);
             return c;
         }
 
@@ -171,7 +182,7 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type)
         {
-            if (activeInHierarchy || m_IsAsset)
+            if (activeInHierarchy || InAsset)
             {
                 Component c = GetComponent(type);
                 if ((object)c != null) return c;
@@ -206,7 +217,7 @@ namespace UnityEngine
 
         private static void CollectInChildren(GameObject go, Type type, bool includeInactive, List<Component> into)
         {
-            if (!includeInactive && !go.m_IsAsset && !go.activeInHierarchy) return;
+            if (!includeInactive && !go.InAsset && !go.activeInHierarchy) return;
             foreach (Component c in go.m_Components)
                 if (!c.m_Destroyed && type.IsInstanceOfType(c)) into.Add(c);
             foreach (Transform child in go.m_Transform.m_Children) CollectInChildren(child.m_GameObject, type, includeInactive, into);

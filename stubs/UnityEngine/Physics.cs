@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine: colliders, rigidbodies and scene queries against the colliders' bounds. There is no simulation.
+// Stand-in for UnityEngine: colliders, rigidbodies and scene queries against the colliders' bounds; trigger enter/exit
+// messages from overlapping bounds. There is no simulation.
 using System;
 using System.Collections.Generic;
 
@@ -166,6 +167,41 @@ namespace UnityEngine
         public const int AllLayers = -1;
 
         internal static IEnumerable<Collider> CollidersFor(int layerMask) { return Colliders(layerMask); }
+
+        // The trigger pairs whose boxes overlapped at the last physics step.
+        private static readonly HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
+
+        // A physics step's trigger messages: a trigger collider and another collider, one of them on a
+        // rigidbody, get OnTriggerEnter when their boxes start to overlap and OnTriggerExit when they part.
+        internal static void StepTriggers()
+        {
+            List<Collider> all = new List<Collider>(Colliders(AllLayers));
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            foreach (Collider trigger in all)
+            {
+                if (!trigger.isTrigger) continue;
+                foreach (Collider other in all)
+                {
+                    if (ReferenceEquals(other, trigger) || (other.isTrigger && other.GetInstanceID() < trigger.GetInstanceID())) continue;
+                    if ((object)trigger.gameObject.GetComponentInParent(typeof(Rigidbody)) == null && (object)other.gameObject.GetComponentInParent(typeof(Rigidbody)) == null) continue;
+                    Bounds a = trigger.bounds, b = other.bounds;
+                    Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
+                    if (amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z) now.Add((trigger, other));
+                }
+            }
+            foreach (var pair in now)
+                if (!s_Touching.Contains(pair)) Contact(pair, "OnTriggerEnter");
+            foreach (var pair in s_Touching)
+                if (!now.Contains(pair) && pair.Item1 && pair.Item2) Contact(pair, "OnTriggerExit");
+            s_Touching.Clear();
+            s_Touching.UnionWith(now);
+        }
+
+        private static void Contact((Collider, Collider) pair, string message)
+        {
+            Messages.Send(pair.Item1.gameObject, message, pair.Item2);
+            Messages.Send(pair.Item2.gameObject, message, pair.Item1);
+        }
 
         private static IEnumerable<Collider> Colliders(int layerMask)
         {

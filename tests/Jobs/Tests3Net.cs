@@ -42,22 +42,25 @@ namespace Jobs
         static void Write(BinaryWriter w, object o)
         {
             foreach (FieldInfo f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                Value(w, f.GetValue(o));
+        }
+
+        static void Value(BinaryWriter w, object o)
+        {
+            switch (o)
             {
-                switch (f.GetValue(o))
-                {
-                    case byte v: w.Write(v); break;
-                    case sbyte v: w.Write(v); break;
-                    case ushort v: w.Write(v); break;
-                    case short v: w.Write(v); break;
-                    case uint v: w.Write(v); break;
-                    case int v: w.Write(v); break;
-                    case ulong v: w.Write(v); break;
-                    case long v: w.Write(v); break;
-                    case float v: w.Write(v); break;
-                    case byte[] v: w.Write(v); break;
-                    case System.Array v: foreach (object e in v) Write(w, e); break;
-                    case object v: Write(w, v); break;
-                }
+                case byte v: w.Write(v); break;
+                case sbyte v: w.Write(v); break;
+                case ushort v: w.Write(v); break;
+                case short v: w.Write(v); break;
+                case uint v: w.Write(v); break;
+                case int v: w.Write(v); break;
+                case ulong v: w.Write(v); break;
+                case long v: w.Write(v); break;
+                case float v: w.Write(v); break;
+                case byte[] v: w.Write(v); break;
+                case System.Array v: foreach (object e in v) Value(w, e); break;
+                case object v: Write(w, v); break;
             }
         }
     }
