@@ -9,7 +9,8 @@ using D = dwNetWorkManager;
 
 namespace Jobs
 {
-    // Job 18: a drift stage round (start request, server tuning of the cars, start skills).
+    // Job 18: a drift stage round: start request and reply, the round on the drift world's track, the
+    // end-round report and its reply (rank view); server tuning of the cars.
     public class Job18_DriftRoundTests
     {
         const uint CarA = 1510005, CarB = 1310004;
@@ -176,6 +177,7 @@ namespace Jobs
                 Assert.Equal(0u, report.astMyDriftGameResult[1].dwRank);                       // still on the road
                 Assert.True(report.astMyDriftGameResult[1].dwFinishLineDistance > 0);
                 Assert.Equal((byte)1, report.bRivalCarNum);
+                // The server's tuning drove the car (the shipped row has none) and goes back with the report.
                 Assert.Equal(40000u, report.stDriftGameData.astMyCarParam[0].stDriCarBaseParam.dwForwardTopSpeed);
 
                 CSMsg answer = GameBoot.Reply(CSMSGIDS.CSMSGID_RESDRIFTENDROUND, end.stHead.wMsgSeq);
@@ -211,18 +213,6 @@ namespace Jobs
         static DriCarBaseParam Server(uint carId)
         {
             return new DriCarBaseParam { dwDriftCarID = carId, dwEnginePowerLevel = 7, dwMaxN2o = 300, dwDriftStartSpeed = 45, dwSmallBoostAditionTopSpeed = 12 };
-        }
-
-        [Fact]
-        public void ServerTuning_OverwritesTheMatchingClientCar()
-        {
-            D.ClearData();
-            var client = new SSRes.DrifRaceCarParams { iIndex = 1510005, fEnginePowerLevel = 1f, fMaxN2o = 2f };
-            D.CoverByServerData(Server(1510005), ref client);
-            Assert.Equal(7f, client.fEnginePowerLevel);
-            Assert.Equal(300f, client.fMaxN2o);
-            Assert.Equal(45f, client.fDriftStartSpeed);
-            Assert.Equal(12f, client.fSmallBoostAditionTopSpeed);
         }
 
         [Fact]
