@@ -119,6 +119,10 @@ namespace UnityEngine
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
             List<Object> r = new List<Object>();
+            // The handed-in assets of that folder, then the files in it.
+            string prefix = path.TrimEnd('/') + "/";
+            foreach (KeyValuePair<string, Object> p in s_Registered)
+                if (p.Key.StartsWith(prefix) && p.Key.IndexOf('/', prefix.Length) < 0 && systemTypeInstance.IsInstanceOfType(p.Value)) r.Add(p.Value);
             string dir = Path.Combine(s_Folder, path);
             if (!Directory.Exists(dir)) return r.ToArray();
             foreach (string file in Directory.GetFiles(dir))

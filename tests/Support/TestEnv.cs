@@ -36,6 +36,11 @@ public static class TestEnv
         Directory.CreateDirectory(Utility.LocalStoragePath);
         // The prefab boot reads a script from, handed in as the player does.
         EnginePlayer.CreatePrefab("GFX/ssGFXQuality", typeof(ssGFXQuality));
+        // The speed-up curves boot reads (Resources/Curves, a SpeedUpCfg each): by percent of top
+        // speed, full acceleration from a stop down to none at 110%; no wind drag.
+        Keyframe[] accel = { new Keyframe { time = 0f, value = 1f }, new Keyframe { time = 110f, value = 0f } };
+        EnginePlayer.CreatePrefab("Curves/AccelCurve_0", typeof(SpeedUpCfg)).GetComponent<SpeedUpCfg>().speedUpCurves = new AnimationCurve { keys = accel };
+        EnginePlayer.CreatePrefab("Curves/WindDragCurve_0", typeof(SpeedUpCfg)).GetComponent<SpeedUpCfg>().speedUpCurves = new AnimationCurve();
     }
 
     public static void Frames(int count, float dt = 1f / 30f)
