@@ -129,7 +129,8 @@ namespace UnityEngine
     }
 
     // Instantiate: copies an object; a GameObject is copied with its components and children, and
-    // the copies' references to objects inside the copied hierarchy are pointed at the copies.
+    // the copies' references to objects inside the copied hierarchy are pointed at the copies. A
+    // script copy is a new script given the source's serialized fields (Serialization.CopyFields).
     internal static class Cloner
     {
         private static readonly Dictionary<Type, FieldInfo[]> s_RefFields = new Dictionary<Type, FieldInfo[]>();
@@ -164,7 +165,9 @@ namespace UnityEngine
 
             foreach (GameObject go in created)
                 foreach (Component c in go.m_Components)
-                    if (!(c is Transform)) Remap(c, map);
+                    if (!(c is Transform) && !(c is MonoBehaviour)) Remap(c, map);
+            foreach (KeyValuePair<Object, Object> p in map)
+                if (p.Key is MonoBehaviour) Serialization.CopyFields(p.Key, p.Value, map);
 
             foreach (GameObject go in created) PlayerLoop.Register(go);
             foreach (GameObject go in created)
@@ -196,10 +199,22 @@ namespace UnityEngine
             foreach (Component c in src.m_Components)
             {
                 if (c is Transform) continue;
-                Component copy = (Component)c.CloneObject();
-                copy.m_GameObject = go;
-                copy.ResetForClone();
-                copy.OnCloned();
+                Component copy;
+                if (c is MonoBehaviour)
+                {
+                    // A script is made anew, as the engine makes it; its serialized fields are
+                    // copied once the whole hierarchy is mapped.
+                    copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                    ((Behaviour)copy).m_Enabled = ((Behaviour)c).m_Enabled;
+                    copy.m_GameObject = go;
+                }
+                else
+                {
+                    copy = (Component)c.CloneObject();
+                    copy.m_GameObject = go;
+                    copy.ResetForClone();
+                    copy.OnCloned();
+                }
                 go.m_Components.Add(copy);
                 map[c] = copy;
             }
