@@ -135,7 +135,8 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, FieldInfo[]> s_RefFields = new Dictionary<Type, FieldInfo[]>();
 
-        public static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+        // A scene object (sceneObject) keeps the original's name, as a loaded scene's objects do.
+        public static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation, bool sceneObject = false)
         {
             GameObject srcGo = original as GameObject;
             Component srcComp = original as Component;
@@ -151,7 +152,7 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             List<GameObject> created = new List<GameObject>();
             GameObject root = CloneHierarchy(srcGo, null, map, created);
-            root.name = srcGo.name + "(Clone)";
+            root.name = sceneObject ? srcGo.name : srcGo.name + "(Clone)";
             if (place)
             {
                 root.transform.m_LocalPosition = position;

@@ -15,7 +15,7 @@ namespace Jobs
 
         // What the built game's scenes and prefabs hold for a race, handed in as the player would:
         // the loading scene (level 8), the station race scene with the game world, and the car.
-        public static void HandInRaceScenes()
+        static void HandInRaceScenes()
         {
             if (s_Scenes) return;
             s_Scenes = true;
@@ -40,6 +40,7 @@ namespace Jobs
             world.GetComponent<ssGameWorld>().MainCameraTemplates = new[] { cam };
 
             GameObject car = EnginePlayer.CreatePrefab("Player/Game/Car_Default", typeof(ssPlayerVehicle), typeof(ssBufferMgr));
+            car.tag = "PlayerVehicle";
             GameObject mesh = EnginePlayer.CreateObject(car, "Mesh");
             EnginePlayer.CreateObject(mesh, "FakeShadow", typeof(ssVehicleFakeShadow));
             EnginePlayer.CreateObject(mesh, "CameraTarget");
@@ -57,6 +58,82 @@ namespace Jobs
             pv.SideCollisionEffectTemplate = EnginePlayer.CreateObject(null, "SideCollisionEffect");
             pv.speedLineTemplate = EnginePlayer.CreateObject(null, "SpeedLine");
             pv.frontbackCollisionTemplate = EnginePlayer.CreateObject(null, "FrontBackCollision", typeof(ParticleSystem));
+        }
+
+        // A station race as the player starts one from the level list: the start request, the
+        // server's start reply (its start data filled by `setup`), then frames until the race scene
+        // has loaded and the countdown runs. The scene load waits on real time (the tire animation,
+        // the loading screen's fades), so these frames keep pace with the clock.
+        public static ssGameWorld StartStationRace(System.Action<StartGameData> setup = null)
+        {
+            Boot();
+            HandInRaceScenes();
+            ClearSent();
+            ssGameData.m_IsStartGame = false;
+            ssGameData.m_StartGameMode = ssGameData.StartGameMode.Normal;
+            ssPlayerInfo.m_RaceMode = GameMode.GAMEMODE_STATION;
+            ssPlayerInfo.m_LevelType = ssPlayerInfo.LevelType.LevelType_COMMON;
+            ssPlayerInfo.m_SelfPlayerBaseInfo = new PlayerBaseInfo();
+            ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.wStationNum = 2;
+            ssPlayerInfo.Energy = 10;
+            ssPlayerInfo.Instance.NoCrack = true;
+            ssGame.bTutorial = false;
+            MenuShop.m_Checked.Clear();
+            ssVehicleData.m_VehicleList[ssPlayerInfo.CurVehicleID] = new ssVehicleInfo(ssPlayerInfo.CurVehicleID, 777);
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.LEVEL_INFO;
+            LevelDataFactory.Instance().Clear();
+            LevelDataFactory.Instance().ChangeLevelDataState();
+            ssBaseLevelData levels = LevelDataFactory.Instance().GetLevelDataObj();
+            for (int i = 0; i < 2; i++)
+            {
+                SingleStationCfg cfg = new SingleStationCfg { bFreePlayNum = 3, bRateNum = 1 };
+                cfg.astRateCfgs[0].wEnergyCost = 1;
+                levels.m_LevelCfg.Add(cfg);
+            }
+            levels.m_SelectedLevelID = 1;
+            levels.m_SelectedRateID = 1;
+            // The car's table row: its prefab is Player/Game/ + szResName.
+            SSRes.VehicleParam row = new SSRes.VehicleParam();
+            System.Text.Encoding.UTF8.GetBytes("Car_Default").CopyTo(row.szResName, 0);
+            ssPlayerProfile.Instance.m_VehicleData[ssPlayerInfo.CurVehicleID] = row;
+
+            ssGameData.RequestStartGame();
+            CSMsg req = Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME)[0];
+            CSMsg res = GameBoot.Reply(CSMSGIDS.CSMSGID_RESSTARTGAME, req.stHead.wMsgSeq);
+            CSResStartGamePara para = res.stMsgPara.stResStartGamePara;
+            para.bGameMode = req.stMsgPara.stReqStartGamePara.bGameMode;
+            StartGameData data = para.stStartGameData;
+            data.dwGameRandSeq = 77;
+            // Speeds and the like come in thousandths: top speed 60, a tank of 10 burning 0.1 a second.
+            data.stVehicleParam.dwVehicleID = ssPlayerInfo.CurVehicleID;
+            data.stVehicleParam.dwMaxSpeed = 60000;
+            data.stVehicleParam.dwAccelCoef = 20000;
+            data.stVehicleParam.dwMass = 1000000;
+            data.stVehicleParam.dwTankCapacity = 10000;
+            data.stVehicleParam.dwGasConsumSpeed = 100;
+            data.bHasStationStartParam = 1;
+            data.stStationStartParam.stSingleStationCfg.dwStationID = 1;
+            if (setup != null) setup(data);
+            ClearSent();
+            GameBoot.Dispatch(res);
+
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            while ((ssGameWorld.Instance == null || ssSceneLoader.IsLoading) && clock.Elapsed.TotalSeconds < 10)
+            {
+                TestEnv.Frames(1);
+                System.Threading.Thread.Sleep(15);
+            }
+            return ssGameWorld.Instance;
+        }
+
+        // Back out of the race as a scene change does: every object of the race scene goes, time
+        // runs again.
+        public static void LeaveRace()
+        {
+            ssGame.Instance.InGameMode = false;
+            Application.LoadLevel((int)ESceneType.ST_Garage);
+            TestEnv.Frames(1);
+            Time.timeScale = 1f;
         }
 
         static Queue<Network.MsgQueueInfo> Queue()
