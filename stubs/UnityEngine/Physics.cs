@@ -129,7 +129,8 @@ namespace UnityEngine
         public RaycastHit[] SweepTestAll(Vector3 direction, float distance)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
-            Collider[] own = GetComponentsInChildren<Collider>();
+            // The body's colliders: its own and its children's, but not those under a child body.
+            Collider[] own = Array.FindAll(GetComponentsInChildren<Collider>(), c => ReferenceEquals(OwningBody(c.transform), this));
             foreach (Collider mine in own)
             {
                 if (!mine.enabled || mine.isTrigger) continue;
@@ -157,6 +158,16 @@ namespace UnityEngine
         }
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+
+        private static Rigidbody OwningBody(Transform t)
+        {
+            for (; (object)t != null; t = t.parent)
+            {
+                Rigidbody body = t.GetComponent<Rigidbody>();
+                if ((object)body != null) return body;
+            }
+            return null;
+        }
     }
 
     public static class Physics

@@ -3,9 +3,41 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 9: drive a classic race — lanes, steering and the speed lock of a vehicle.
+    // Job 9: drive a classic race — the race world the start reply loads, lanes, steering and the
+    // speed lock of a vehicle.
     public class Job09_DriveTests
     {
+        [Fact]
+        public void AStartedRaceLoadsItsWorldAndTheCarDrivesDownTheTrackPastTheTraffic()
+        {
+            ssGameWorld world = RaceSupport.StartStationRace();
+            try
+            {
+                ssPlayerVehicle car = ssPlayerVehicle.Instance;
+                Assert.NotNull(world);
+                Assert.Same(world.PlayerVehicle, car);
+                Assert.Same(car.GetComponent<ssBufferMgr>(), ssBufferMgr.Instance);
+                Assert.Equal(ssPlayerInfo.CurVehicleID, car.VehicleID);
+                Assert.Equal(60f, car.MaxSpeed, 3);                   // the start reply's top speed
+
+                TestEnv.Frames(60);                                   // the countdown: the car only rolls
+                Assert.False(car.bBeginAccel);
+                Assert.InRange(car.Velocity.z, 0f, 10f);
+                TestEnv.Frames(600);                                  // 20 s of the race
+                Assert.True(car.bBeginAccel);
+                Assert.InRange(car.Velocity.z, 50f, 66f);
+                Assert.InRange(car.Position.z, 800f, 1400f);
+                Assert.NotNull(ssTrackManager.Instance.GetTileByZ(car.Position.z));   // laid ahead as it goes
+                Assert.Equal(0, car.CurrentSubTrack);
+                Assert.InRange(GameDataStaticMgr.MaxComboPassCount, 2, 20);  // traffic of the next lanes overtaken
+                Assert.True(ssPlayerInfo.Instance.NoCrack);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
         [Fact]
         public void SteeringMovesTheTargetLaneAndReversesAChangeInProgress()
         {

@@ -8,6 +8,38 @@ namespace Jobs
     public class Job13_SettleTests
     {
         [Fact]
+        public void ARaceOutOfGasReportsItsEndWithTheChecksumAndTheSettleReplyIsTaken()
+        {
+            // A tank of 2 burning 1 a second: empty 2 s after the start, over 3 s later.
+            RaceSupport.StartStationRace(d => { d.stVehicleParam.dwTankCapacity = 2000; d.stVehicleParam.dwGasConsumSpeed = 1000; });
+            try
+            {
+                for (int i = 0; i < 600 && RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
+                {
+                    TestEnv.Frames(1);
+                }
+                Assert.True(ssGameWorld.IsGameOver);
+                CSMsg end = Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
+                CSReqEndGamePara req = end.stMsgPara.stReqEndGamePara;
+                Assert.Equal((byte)CLIENTENDGAMEREASON.CLIENTENDGAMEREASON_PLAYER_LOSE_HP, req.bEndGameReason);
+                Assert.Equal((byte)1, req.bHasEndGameData);
+                Assert.True(req.stEndGameData.dwChecksum > 77u);               // over the race's seed
+                Assert.Equal(ssGameData.GetEndGameCheckSum(req.stEndGameData), req.stEndGameData.dwChecksum);
+
+                CSMsg res = GameBoot.Reply(CSMSGIDS.CSMSGID_RESENDGAME, end.stHead.wMsgSeq);
+                res.stMsgPara.stResEndGamePara.dwCurGold = 4321;
+                res.stMsgPara.stResEndGamePara.ullCurExp = 99;
+                GameBoot.Dispatch(res);
+                Assert.Same(res.stMsgPara.stResEndGamePara, ssGameData.m_SingleEndGameResult);
+                Assert.Equal((4321, 99L), (ssPlayerInfo.Gold, ssPlayerInfo.Exp));
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
+        [Fact]
         public void EndGameChecksumIsTheSeedPlusTheCountedFieldsWrappingAt32Bits()
         {
             RaceSupport.Boot();

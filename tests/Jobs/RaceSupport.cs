@@ -38,18 +38,31 @@ namespace Jobs
             EnginePlayer.CreateObject(lens, "SceenLineBigBoost", typeof(MeshRenderer));
             EnginePlayer.CreateObject(lens, "SceenLineSpeed", typeof(MeshRenderer));
             world.GetComponent<ssGameWorld>().MainCameraTemplates = new[] { cam };
+            // The track: straight tiles, one after another.
+            GameObject tile = EnginePlayer.CreateObject(null, "Tile_Straight", typeof(ssTrackTilePool));
+            world.GetComponent<ssTrackManager>().TilesLayout = new[] { new ssTrackManager.TrackElement { tilePools = new[] { tile.GetComponent<ssTrackTilePool>() } } };
+            world.GetComponent<ssPickupItemManager>().trafficBarrierBigCfg.prefab = EnginePlayer.CreateObject(null, "TrafficBarrierBig", typeof(ssObjectPool));
+            // The traffic: three cars a tile, in the lanes beside the middle one, evenly spaced.
+            GameObject npc = EnginePlayer.CreateObject(null, "Car_NPC", typeof(ssNPCVehicle), typeof(ssNPCVehiclePool));
+            npc.tag = "NPCVehicle";
+            CarBody(npc);
+            npc.GetComponent<ssNPCVehicle>().ColliderArray = new[] { new CollisionBehaviour.ColliderDesc { Enable = true, Extent = new Vector3(1f, 1f, 2.5f), Group = CollisionBehaviour.EColliderGroup.NpcVehicle } };
+            EnginePlayer.CreatePrefab("PlayerCfg/DefaultNPCCfg", typeof(BaseNPCCfg)).GetComponent<BaseNPCCfg>().SpeedCoefByPlayerMaxSpeed
+                = new AnimationCurve { keys = new[] { new Keyframe { value = 0.5f } } };
+            ssNPCVehicleManager.VehiclesCfg traffic = world.GetComponent<ssNPCVehicleManager>().vehiclesCfg;
+            traffic.SupplementNPCVehicle.prefab = npc;
+            traffic.MaxNPCCountWithLevel = new[] { 3 };
+            traffic.DistanceRandomRanges = new[] { 0 };
+            traffic.npcStrategy.enableStrategy = true;
+            traffic.npcStrategy.forms = new[] { new ssNPCVehicleManager.Form { form = new[] { 1, -1, 1, -1, 1, -1, 1, -1 }, repeatTimes = 0 } };
 
             GameObject car = EnginePlayer.CreatePrefab("Player/Game/Car_Default", typeof(ssPlayerVehicle), typeof(ssBufferMgr));
             car.tag = "PlayerVehicle";
-            GameObject mesh = EnginePlayer.CreateObject(car, "Mesh");
-            EnginePlayer.CreateObject(mesh, "FakeShadow", typeof(ssVehicleFakeShadow));
-            EnginePlayer.CreateObject(mesh, "CameraTarget");
-            GameObject body = EnginePlayer.CreateObject(mesh, "MeshWithAnim", typeof(Animation));
-            body.GetComponent<Animation>().AddClip(new AnimationClip { name = "None" }, "None");
-            EnginePlayer.CreateObject(body, "LeftWheelSocket");
-            EnginePlayer.CreateObject(body, "RightWheelSocket");
+            CarBody(car);
             foreach (string tester in new[] { "PickupTester", "CutTester", "SuperNo2Tester" })
-                EnginePlayer.CreateObject(car, tester, typeof(Rigidbody), typeof(BoxCollider));
+                EnginePlayer.CreateObject(car, tester, typeof(Rigidbody), typeof(BoxCollider)).tag = "Tester";
+            // The cut-in box reaches the cars in the next lanes (the start data scales it).
+            car.transform.Find("CutTester").GetComponent<BoxCollider>().size = new Vector3(10f, 2f, 4f);
             EnginePlayer.CreateObject(car, "LeftCollisionSocket");
             EnginePlayer.CreateObject(car, "RightCollisionSocket");
             ssPlayerVehicle pv = car.GetComponent<ssPlayerVehicle>();
@@ -58,6 +71,22 @@ namespace Jobs
             pv.SideCollisionEffectTemplate = EnginePlayer.CreateObject(null, "SideCollisionEffect");
             pv.speedLineTemplate = EnginePlayer.CreateObject(null, "SpeedLine");
             pv.frontbackCollisionTemplate = EnginePlayer.CreateObject(null, "FrontBackCollision", typeof(ParticleSystem));
+        }
+
+        // The parts a car prefab has: its body box, the mesh with its shadow and its animation
+        // clips (the rest pose "None" and those played on landing and on hits), the wheel sockets.
+        static void CarBody(GameObject car)
+        {
+            car.AddComponent<Rigidbody>();
+            car.AddComponent<BoxCollider>().size = new Vector3(2f, 1.5f, 4.5f);
+            GameObject mesh = EnginePlayer.CreateObject(car, "Mesh");
+            EnginePlayer.CreateObject(mesh, "FakeShadow", typeof(ssVehicleFakeShadow));
+            EnginePlayer.CreateObject(mesh, "CameraTarget");
+            GameObject body = EnginePlayer.CreateObject(mesh, "MeshWithAnim", typeof(Animation));
+            foreach (string clip in new[] { "None", "PlayerCar_Landing", "PlayerCar_CollsionShake", "PlayerCar_ScratchShake", "PlayerCar_Hit01", "PlayerCar_Hit03" })
+                body.GetComponent<Animation>().AddClip(new AnimationClip { name = clip }, clip);
+            EnginePlayer.CreateObject(body, "LeftWheelSocket");
+            EnginePlayer.CreateObject(body, "RightWheelSocket");
         }
 
         // A station race as the player starts one from the level list: the start request, the
@@ -111,6 +140,7 @@ namespace Jobs
             data.stVehicleParam.dwMass = 1000000;
             data.stVehicleParam.dwTankCapacity = 10000;
             data.stVehicleParam.dwGasConsumSpeed = 100;
+            data.stVehicleParam.wChaDistRatioX = data.stVehicleParam.wChaDistRatioY = data.stVehicleParam.wChaDistRatioZ = 1000;
             data.bHasStationStartParam = 1;
             data.stStationStartParam.stSingleStationCfg.dwStationID = 1;
             if (setup != null) setup(data);
