@@ -8,6 +8,34 @@ namespace Jobs
     public class Job10_ItemsScoreTests
     {
         [Fact]
+        public void TheCarSteeredOntoTheItemsOfATileTakesTheCoinAndTheSpeedStripsPush()
+        {
+            RaceSupport.StartStationRace();
+            try
+            {
+                ssPlayerVehicle car = ssPlayerVehicle.Instance;
+                TestEnv.Frames(150);                                  // past the countdown
+                car.TurnRight();                                      // into the lane of the tile's items
+                int frames = 0;
+                while (car.Position.z < 205f && frames++ < 300) TestEnv.Frames(1);
+                Assert.Equal(5f, car.Position.x, 3);
+                Assert.Equal(1, GameDataStaticMgr.TotalCoinCount);    // the coin at 120
+                Assert.True(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_ACCEL_BANDING));   // the strip at 200
+                Assert.Equal(30f, car.AdditionAccel, 3);              // its push for the car's mass
+
+                TestEnv.Frames(45);
+                Assert.True(car.Velocity.z > 60f);                    // beyond the top speed while it lasts
+                TestEnv.Frames(60);
+                Assert.False(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_ACCEL_BANDING));
+                Assert.Equal(0f, car.AdditionAccel);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
+        [Fact]
         public void ASlowdownBufferBrakesTheCarByItsMassAboveWalkingSpeed()
         {
             TestEnv.Init();

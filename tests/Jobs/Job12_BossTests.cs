@@ -6,6 +6,43 @@ namespace Jobs
     // Job 12: shooting and boss modes.
     public class Job12_BossTests
     {
+        [Fact]
+        public void AnAttackItemTheCarRunsIntoHurtsTheBossAndShakesTheWorldsCameras()
+        {
+            RaceSupport.Boot();
+            SSRes.FlightModeBoss cfg = new SSRes.FlightModeBoss { dwBossID = 70001, dwResID = 0, dwHP = 1000 };
+            ssPlayerProfile.Instance.m_FlightModeBossCfg[cfg.dwBossID] = cfg;
+            ssPlayerProfile.Instance.m_FlightModeAttackItemCfg[5] = new SSRes.FlightModeAttackItem { dwItemID = 5, dwDamage = 120 };
+            ssGameWorld world = RaceSupport.StartStationRace(d => d.stStationStartParam.stSingleStationCfg.dwBossID = cfg.dwBossID);
+            try
+            {
+                Assert.True(world.IsInStationBossMode);
+                TestEnv.Frames(150);
+                // The boss event waits for the in-game HUD (a UI prefab not handed in), so the boss
+                // comes out of the scene's boss pool as the event brings it.
+                Vector3 ahead = new Vector3(0f, ssTrackManager.Instance.NPCSpawnHeight, ssPlayerVehicle.Instance.Position.z + 300f);
+                dfEnemyBoss boss = world.EnemyMechaBossRes.GenerateGameObjPool((int)cfg.dwResID)
+                    .AllocEx<dfEnemyBoss>(ahead, Quaternion.identity, Vector3.one, world.CompassBossMode);
+                boss.InitByCfg(cfg, null);
+                boss.InitBossState(dfEnemyBoss.BossType.EBT_Normal);
+                Assert.Same(boss, world.EventManager.BossMecha);
+
+                dfAttackBossItem item = world.dfItemManager.SpawnAttackBossItem(0);
+                item.SetTargetBoss(boss);
+                ssPlayerVehicle.Instance.Turn2Channel(ssTrackManager.GetTrackIndex(item.CachedTM.position.x));
+                TestEnv.Frames(150);                                  // the car reaches it, 150 ahead
+
+                Assert.Equal(880f, boss.HP);
+                AnimationState shake = world.CameraA.animation["Boss_Hurt_Shake"];
+                Assert.True(shake.enabled);
+                Assert.Equal(1f, shake.weight);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
         [Theory]
         [InlineData(25000u, 3)]
         [InlineData(30000u, 3)]

@@ -35,11 +35,36 @@ namespace Jobs
                 typeof(ssNPCVehicleManager), typeof(ssPickupItemManager), typeof(ssScoreMgr), typeof(ssBossManager), typeof(ssHelpManager), typeof(GameObjectPool));
             GameObject cam = EnginePlayer.CreateObject(null, "MainCameraA", typeof(ssMainCamera));
             GameObject lens = EnginePlayer.CreateObject(cam, "Camera", typeof(Camera), typeof(Animation));
+            foreach (string shake in new[] { "None", "Boss_Hurt_Shake" })
+            {
+                lens.GetComponent<Animation>().AddClip(new AnimationClip { name = shake }, shake);
+                lens.GetComponent<Animation>()[shake].wrapMode = WrapMode.Loop;
+            }
             EnginePlayer.CreateObject(lens, "SceenLineBigBoost", typeof(MeshRenderer));
             EnginePlayer.CreateObject(lens, "SceenLineSpeed", typeof(MeshRenderer));
             world.GetComponent<ssGameWorld>().MainCameraTemplates = new[] { cam };
+            // The boss of a boss station, from the world's boss resources.
+            GameObject bossRes = EnginePlayer.CreateObject(world, "BossRes", typeof(dfGameObjResources));
+            GameObject boss = EnginePlayer.CreateObject(null, "Boss", typeof(dfEnemyBoss), typeof(ssObjectPool));
+            bossRes.GetComponent<dfGameObjResources>().prefabs = new[] { boss };
+            world.GetComponent<ssGameWorld>().EnemyMechaBossRes = bossRes.GetComponent<dfGameObjResources>();
+            GameObject items = EnginePlayer.CreateObject(world, "ItemMgr", typeof(dfItemManager));
+            GameObject attackItem = EnginePlayer.CreateObject(null, "AttackBossItem", typeof(dfAttackBossItem), typeof(ssObjectPool));
+            attackItem.GetComponent<dfAttackBossItem>().ItemID = 5;
+            attackItem.GetComponent<dfAttackBossItem>().ColliderArray = new[] { new CollisionBehaviour.ColliderDesc { Enable = true, Extent = new Vector3(1f, 1f, 1f), Group = CollisionBehaviour.EColliderGroup.Barrable } };
+            items.GetComponent<dfItemManager>().AttackBossItemPrefabs = new[] { attackItem };
+            world.GetComponent<ssGameWorld>().dfItemManager = items.GetComponent<dfItemManager>();
             // The track: straight tiles, one after another.
             GameObject tile = EnginePlayer.CreateObject(null, "Tile_Straight", typeof(ssTrackTilePool));
+            // On each tile, in the lane right of the middle: a coin, then a speed strip.
+            GameObject strip = EnginePlayer.CreateObject(tile, "Banding", typeof(Banding), typeof(BoxCollider));
+            strip.tag = "PickupItem";
+            strip.transform.localPosition = new Vector3(5f, 0.5f, 200f);
+            strip.GetComponent<Banding>().accel = 30f;
+            strip.GetComponent<Banding>().MaxAccelSpeedCoef = 1.5f;
+            GameObject coins = EnginePlayer.CreateObject(tile, "Coin", typeof(ssGoldCoin), typeof(BoxCollider));
+            coins.tag = "PickupItem";
+            coins.transform.localPosition = new Vector3(5f, 0.5f, 120f);
             world.GetComponent<ssTrackManager>().TilesLayout = new[] { new ssTrackManager.TrackElement { tilePools = new[] { tile.GetComponent<ssTrackTilePool>() } } };
             world.GetComponent<ssPickupItemManager>().trafficBarrierBigCfg.prefab = EnginePlayer.CreateObject(null, "TrafficBarrierBig", typeof(ssObjectPool));
             // The traffic: three cars a tile, in the lanes beside the middle one, evenly spaced.
@@ -66,6 +91,11 @@ namespace Jobs
             EnginePlayer.CreateObject(car, "LeftCollisionSocket");
             EnginePlayer.CreateObject(car, "RightCollisionSocket");
             ssPlayerVehicle pv = car.GetComponent<ssPlayerVehicle>();
+            pv.ColliderArray = new[] { new CollisionBehaviour.ColliderDesc { Enable = true, Extent = new Vector3(1f, 0.75f, 2.25f), Group = CollisionBehaviour.EColliderGroup.Player } };
+            // The car's buffers (the ones the tests use): a speed strip's push lasts 2 s.
+            GameObject banding = EnginePlayer.CreateObject(null, "AccelBanding", typeof(AccelBandingBuffer));
+            banding.GetComponent<AccelBandingBuffer>().BufferDuration = 2f;
+            car.GetComponent<ssBufferMgr>().BufferItems = new[] { banding };
             pv.playerCfgTemplate = EnginePlayer.CreateObject(null, "CarCfg", typeof(BaseVehicleCfg));
             pv.playerCfgTemplate.GetComponent<BaseVehicleCfg>().ItemTimeReachedEffectTemplate = EnginePlayer.CreateObject(null, "ClearEffect");
             pv.SideCollisionEffectTemplate = EnginePlayer.CreateObject(null, "SideCollisionEffect");
@@ -133,11 +163,14 @@ namespace Jobs
             para.bGameMode = req.stMsgPara.stReqStartGamePara.bGameMode;
             StartGameData data = para.stStartGameData;
             data.dwGameRandSeq = 77;
-            // Speeds and the like come in thousandths: top speed 60, a tank of 10 burning 0.1 a second.
+            // Speeds and the like come in thousandths: top speed 60, lane changes at 5 to 18, a tank
+            // of 10 burning 0.1 a second.
             data.stVehicleParam.dwVehicleID = ssPlayerInfo.CurVehicleID;
             data.stVehicleParam.dwMaxSpeed = 60000;
             data.stVehicleParam.dwAccelCoef = 20000;
             data.stVehicleParam.dwMass = 1000000;
+            data.stVehicleParam.dwChangeSubTrackMaxSpeed = 18000;
+            data.stVehicleParam.dwChangeSubTrackMinSpeed = 5000;
             data.stVehicleParam.dwTankCapacity = 10000;
             data.stVehicleParam.dwGasConsumSpeed = 100;
             data.stVehicleParam.wChaDistRatioX = data.stVehicleParam.wChaDistRatioY = data.stVehicleParam.wChaDistRatioZ = 1000;
