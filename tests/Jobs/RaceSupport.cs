@@ -86,8 +86,6 @@ namespace Jobs
             CarBody(car);
             foreach (string tester in new[] { "PickupTester", "CutTester", "SuperNo2Tester" })
                 EnginePlayer.CreateObject(car, tester, typeof(Rigidbody), typeof(BoxCollider)).tag = "Tester";
-            // The cut-in box reaches the cars in the next lanes (the start data scales it).
-            car.transform.Find("CutTester").GetComponent<BoxCollider>().size = new Vector3(10f, 2f, 4f);
             EnginePlayer.CreateObject(car, "LeftCollisionSocket");
             EnginePlayer.CreateObject(car, "RightCollisionSocket");
             ssPlayerVehicle pv = car.GetComponent<ssPlayerVehicle>();
@@ -173,7 +171,6 @@ namespace Jobs
             data.stVehicleParam.dwChangeSubTrackMinSpeed = 5000;
             data.stVehicleParam.dwTankCapacity = 10000;
             data.stVehicleParam.dwGasConsumSpeed = 100;
-            data.stVehicleParam.wChaDistRatioX = data.stVehicleParam.wChaDistRatioY = data.stVehicleParam.wChaDistRatioZ = 1000;
             data.bHasStationStartParam = 1;
             data.stStationStartParam.stSingleStationCfg.dwStationID = 1;
             if (setup != null) setup(data);
