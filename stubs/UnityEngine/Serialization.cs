@@ -39,7 +39,7 @@ namespace UnityEngine
         // of the copied hierarchy pointed at their copies; the rest keeps the new script's own.
         internal static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth = 0)
         {
-            for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            for (Type t = dst.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
