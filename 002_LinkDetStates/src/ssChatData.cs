@@ -89,7 +89,7 @@ public class ssChatData
 		m_RecordDict = new Dictionary<CHAT_CHANNEL_TYPE, List<ChatRecord>>();
 		m_LastSendTimeDict = new Dictionary<CHAT_CHANNEL_TYPE, int>();
 		m_NewMsgCntDict = new Dictionary<CHAT_CHANNEL_TYPE, int>();
-		Array valueArray = Enum.GetValues(typeof(CHAT_CHANNEL_TYPE));
+		Array valueArray = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct(Enum.GetValues<CHAT_CHANNEL_TYPE>()));
 
 		for (int i = 0; i < valueArray.Length; ++i)
 		{
@@ -257,7 +257,7 @@ public class ssChatData
 	{
 		uint sum = 0;
 
-		Array valueArray = Enum.GetValues(typeof(CHAT_CHANNEL_TYPE));
+		Array valueArray = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Distinct(Enum.GetValues<CHAT_CHANNEL_TYPE>()));
 		for (int i = 0; i < valueArray.Length; ++i)
 		{
 			sum += (uint)(m_NewMsgCntDict[(CHAT_CHANNEL_TYPE)valueArray.GetValue(i)]);

@@ -1,5 +1,6 @@
 // Jobs 30-35: tasks, mail, friends, chat, motorcade, leaderboards.
 using System.Collections.Generic;
+using System.Reflection;
 using System.Text;
 using Protocol;
 using Xunit;
@@ -206,23 +207,58 @@ namespace Jobs
             return msg;
         }
 
+        // The chat panel as its prefab holds it: each widget field a blank object of its type, four tabs;
+        // the sub-panels (fields named ...Panel), which the panel checks for null, are left out.
+        static ChatPanel Panel()
+        {
+            UnityEngine.GameObject go = new UnityEngine.GameObject("ChatPanel");
+            go.SetActive(false);
+            ChatPanel p = go.AddComponent<ChatPanel>();
+            foreach (FieldInfo f in typeof(ChatPanel).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                System.Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (f.Name.EndsWith("Panel") || !typeof(UnityEngine.Object).IsAssignableFrom(t)) continue;
+                System.Array a = System.Array.CreateInstance(t, f.FieldType.IsArray ? 4 : 1);
+                for (int i = 0; i < a.Length; i++)
+                    a.SetValue(t == typeof(UnityEngine.GameObject) ? new UnityEngine.GameObject(f.Name) : (object)new UnityEngine.GameObject(f.Name).AddComponent(t), i);
+                f.SetValue(p, f.FieldType.IsArray ? a : a.GetValue(0));
+            }
+            p.chatInput.label = new UnityEngine.GameObject("label").AddComponent<UILabel>();
+            go.SetActive(true);
+            TestEnv.Frames(1);
+            return p;
+        }
+
         [Fact]
-        public void IncomingWorldMessageIsCachedAndCountedUnreadUnlessItIsOwn()
+        public void WorldNoticesCountUnreadUnlessOwnAndTheWorldTabListsThemAndSendsOnTheirChannel()
         {
             Tests4Support.Game();
             ssChatData.Instance.Reset();
             ssPlayerInfo.ID = 500;
             GameBoot.Dispatch(WorldMessage(42, "Ann", "hello"));
             GameBoot.Dispatch(WorldMessage(500, "me", "hi"));
-
-            List<ChatRecord> world = ssChatData.Instance.GetChatRecordList(CHAT_CHANNEL_TYPE.CHANNEL_WORLD);
-            Assert.Equal(2, world.Count);
-            ChatRecord r = world[0];
+            ChatRecord r = ssChatData.Instance.GetChatRecordList(CHAT_CHANNEL_TYPE.CHANNEL_WORLD)[0];
             Assert.Equal(new object[] { 42u, "Ann", 7u, "hello", 1234u, false },
                 new object[] { r.senderId, r.senderName, r.motorcadeId, r.textContent, r.createTime, r.isLocalMade });
             Assert.Equal(1u, ssChatData.GetChannelNewMsgCnt(CHAT_CHANNEL_TYPE.CHANNEL_WORLD));
             Assert.Equal(1u, ssChatData.GetAllChannelNewMsgCnt());
+
+            ssChatData.m_SpeakerCnt = 1;
+            ssUtil.ServerTime = 1000000;                           // the send cooldown has run out
+            Tests4Support.ClearQueued();
+            ChatPanel panel = Panel();
+            panel.OnTabClick(panel.tabBtnGroups[1].gameObject);    // World
+            Assert.Equal(2, panel.recordInfoGrid.transform.childCount);
+            Assert.Equal(0u, ssChatData.GetAllChannelNewMsgCnt());   // read on the open tab
+            panel.chatInput.text = "hi again";
+            panel.SendMessage("OnSend");
+            CSReqSendChatInfo sent = Assert.Single(Tests4Support.Queued(CSMSGIDS.CSMSGID_SENDCHATINFO)).stMsgPara.stCSReqSendChatInfo;
+            Assert.Equal((byte)CHAT_CHANNEL_TYPE.CHANNEL_WORLD, sent.bChannel);
+            UnityEngine.Object.DestroyImmediate(panel.gameObject);
+            ChatPanel.isShowing = false;
+            Tests4Support.ClearQueued();
             ssChatData.Instance.Reset();
+            ssUtil.ServerTime = 0;
         }
 
         [Fact]
