@@ -15,8 +15,9 @@ namespace Jobs
             RaceSupport.ClearSent();
             ssGameData.m_IsStartGame = false;
             ssGameData.m_StartGameMode = ssGameData.StartGameMode.Normal;
-            ssPlayerInfo.m_RaceMode = GameMode.GAMEMODE_STATION;
+            ssPlayerInfo.m_RaceMode = GameMode.GAMEMODE_NORMAL;   // as the mode select screen leaves it
             ssPlayerInfo.m_LevelType = ssPlayerInfo.LevelType.LevelType_COMMON;
+            ssPlayerInfo.Tire = 5;                                  // a race outside the stations would start
             ssPlayerInfo.m_SelfPlayerBaseInfo = new PlayerBaseInfo();
             ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.wStationNum = 3;
             ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.astStaionInfo[selected].bFreePlayNum = (byte)used;
@@ -41,11 +42,19 @@ namespace Jobs
             return levels;
         }
 
+        // The level info screen's Challenge button.
+        static void Challenge()
+        {
+            MenuLevelInfo menu = new GameObject("MenuLevelInfo").AddComponent<MenuLevelInfo>();
+            menu.SendMessage("OnChallenge");
+            Object.Destroy(menu.gameObject);
+        }
+
         [Fact]
-        public void RequestStartGameQueuesAStartRequestForTheSelectedLevelAndRating()
+        public void ChallengeQueuesAStationStartForTheSelectedStationRateAndConfigVersion()
         {
             CommonLevels(2, 1, 5);
-            ssGameData.RequestStartGame();
+            Challenge();
 
             CSMsg start = Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
             CSReqStartGamePara req = start.stMsgPara.stReqStartGamePara;
@@ -83,19 +92,19 @@ namespace Jobs
         }
 
         [Fact]
-        public void StartIsRefusedWithoutFreePlaysOrEnergyAndWhileOneIsPending()
+        public void ChallengeIsRefusedWithoutFreePlaysOrEnergyAndWhileOneIsPending()
         {
             CommonLevels(1, 3, 5);                       // 3 free plays, 3 used
-            ssGameData.RequestStartGame();
+            Challenge();
             Assert.Empty(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
 
             CommonLevels(1, 0, 11);                      // costs 11 energy, player has 10
-            ssGameData.RequestStartGame();
+            Challenge();
             Assert.Empty(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
 
             CommonLevels(1, 0, 10);                      // exactly enough energy: starts, once
-            ssGameData.RequestStartGame();
-            ssGameData.RequestStartGame();
+            Challenge();
+            Challenge();
             Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
         }
 

@@ -240,23 +240,40 @@ namespace Jobs
             ssGiftPackageCfg.m_GiftPackageCfgList.Remove(9001);
         }
 
+        // The shop's Buy button on a listed row: gold first, then trophies.
         [Fact]
-        public void CommodityAffordabilityAppliesTheVipTag()
+        public void BuyPaysInGoldOnlyWhenTheVipPricedGoldIsThere()
         {
             Tests4Support.Game();
             SSRes.Commodity c = Tagged(SSRes.SaleTagType.SaleTag_Vip);
             c.iGoldPrice = 250;
             ssPlayerProfile.Instance.m_CommodityData[77000001] = c;
-            ssPlayerInfo.Gold = 200;
             ssVipData.m_VipDiscount = 800;
+            GameObject go = new GameObject("MenuShop");
+            go.AddComponent<ItemShopRandomProc>();
+            MenuShop shop = go.AddComponent<MenuShop>();
+            GameBoot.Get<List<uint>>(shop, "m_ItemIDIndexList").Add(77000001);
+            GameObject buy = new GameObject("Buy");
+            buy.transform.parent = new GameObject("0").transform;
+            Tests4Support.ClearQueued();
 
-            ssVipData.m_VipLevel = 0;
-            Assert.False(ssItemData.CanAffordCommodity(77000001, ENMPAYTYPE.ENMPAYTYPE_GOLD));
-            ssVipData.m_VipLevel = 1;
-            Assert.True(ssItemData.CanAffordCommodity(77000001, ENMPAYTYPE.ENMPAYTYPE_GOLD));
+            ssPlayerInfo.Gold = 200;
+            ssVipData.m_VipLevel = 0;                            // 250 gold
+            shop.SendMessage("OnBuy", buy);
+            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY));
             ssPlayerInfo.Gold = 199;
-            Assert.False(ssItemData.CanAffordCommodity(77000001, ENMPAYTYPE.ENMPAYTYPE_GOLD));
+            ssVipData.m_VipLevel = 1;                            // 200 gold
+            shop.SendMessage("OnBuy", buy);
+            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY));
+            ssPlayerInfo.Gold = 200;
+            shop.SendMessage("OnBuy", buy);
+            CSReqBuyCommodityPara req = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY)).stMsgPara.stReqBuyCommodityPara;
+            Assert.Equal((77000001u, (byte)ENMPAYTYPE.ENMPAYTYPE_GOLD), (req.dwCommodityID, req.bPayType));
             Assert.True(ssItemData.CanAffordCost(ENMPAYTYPE.ENMPAYTYPE_RMB, int.MaxValue));
+            Tests4Support.ClearQueued();
+            MenuLoading.ReleaseObject();
+            Object.Destroy(buy.transform.parent.gameObject);
+            Object.Destroy(go);
             ssVipData.m_VipLevel = 0;
             ssPlayerProfile.Instance.m_CommodityData.Remove(77000001);
         }
