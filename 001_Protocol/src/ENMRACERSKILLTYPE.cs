@@ -1,12 +1,14 @@
 namespace Protocol
 {
-/// <summary>Protocol enum ENMRACERSKILLTYPE.</summary>
+/// <summary>Protocol enum ENMRACERSKILLTYPE (RacerSkillInfo.bID, and the index of a racer's astRacerSkillInfo). The
+/// monster truck skill that ssRacer sets up and MonsterTruckBuffer runs is spelled two ways: the second is written as
+/// the first and shares its number. RacerSkillType numbers the level-up bonuses as these skills.</summary>
 public enum ENMRACERSKILLTYPE
 {
 	ENMRACERSKILLTYPE_CLAMBER = 0,
 	ENMRACERSKILLTYPE_HASTEFLY = 1,
-	ENMRACERSKILLTYPE_MONSTERTRACK = 2,
 	ENMRACERSKILLTYPE_MONSTERTRUNK = 3,
+	ENMRACERSKILLTYPE_MONSTERTRACK = ENMRACERSKILLTYPE_MONSTERTRUNK,
 	ENMRACERSKILLTYPE_NPCTOOIL = 4,
 	ENMRACERSKILLTYPE_OILCOMUSMEREDUCE = 5,
 	ENMRACERSKILLTYPE_PLAYERBOMB = 6,
