@@ -1,13 +1,16 @@
 namespace Protocol
 {
-/// <summary>Protocol enum MAIL_TYPE.</summary>
+/// <summary>Protocol enum MAIL_TYPE: MailContent.bType as MenuFriend, MenuMail and dwMenuMail spell it. The same field is
+/// read as an ENMMAILTYPE elsewhere, so each spelling of a type ENMMAILTYPE names is that type's number: the drift
+/// world mails dwMenuMail lists and dwItemMail shows (ENMMAIL9), system, guild and gift mails. Greeting and shop
+/// mails, which no ENMMAILTYPE names, take numbers past ENMMAILTYPE's.</summary>
 public enum MAIL_TYPE
 {
-	EMT_GIFT = 0,
-	EMT_GREETING = 1,
-	EMT_GUILD_MSG = 2,
-	EMT_SHOP_BUY = 3,
-	EMT_SYSTEM = 4,
-	ENMMAIL9 = 5,
+	EMT_GIFT = ENMMAILTYPE.ENMMAILTYPE_GIFT,
+	EMT_GREETING = 18,
+	EMT_GUILD_MSG = ENMMAILTYPE.ENMMAILTYPE_GUILD,
+	EMT_SHOP_BUY = 19,
+	EMT_SYSTEM = ENMMAILTYPE.ENMMAILTYPE_SYS,
+	ENMMAIL9 = ENMMAILTYPE.ENMMAILTYPE_DRIFTWORLD,
 }
 }
