@@ -71,23 +71,6 @@ namespace Jobs
             EnginePlayer.CreatePrefab("UI/DriftWorld/dwDialogDriftEndRoundScucess", typeof(dwDialogDriftEndRoundScucess));
         }
 
-        // The transition scene (level 8): its loading screen loads the next scene and completes the load.
-        static void TransitionScene()
-        {
-            GameObject go = new GameObject("LoadingScene");
-            go.SetActive(false);
-            LoadingScene screen = go.AddComponent<LoadingScene>();
-            screen.m_BackBlockTex = Part(go, "Back", typeof(UISlicedSprite));
-            screen.m_ForGroudTex = Part(go, "Fore", typeof(UITexture));
-            screen.m_ButtonTex = Part(go, "Bottom", typeof(UITexture));
-            screen.m_TopTex = Part(go, "Top", typeof(UITexture));
-            screen.m_LittleSkill = Part(go, "Skill");
-            screen.m_TipsRootObj = Part(go, "Tips");
-            screen.m_LBRootObj = Part(go, "LB");
-            screen.TipGo = Part(go, "Tip", typeof(UILocalize));
-            go.SetActive(true);
-        }
-
         // The drift world scene: the main camera, a closed track (a circle of radius 60 m through 9
         // spline nodes, 377 m round) and the start and finish trigger volumes.
         static void DriftWorldScene()
@@ -137,7 +120,7 @@ namespace Jobs
             D.ClearData();
             RaceSupport.ClearSent();
             HandInPrefabs();
-            EnginePlayer.SetScene(8, TransitionScene);
+            RaceSupport.HandInLoadingScene();
             EnginePlayer.SetScene(DriftWorldLevel, DriftWorldScene);
             string shippedCarParams = Path.Combine(TestEnv.Root, "002_LinkDetStates", "Resources", "LocalConfig", "DrifRaceCarParams.bytes");
             // The tuning table the build ships with a row for each car; the server's tuning lies over it.
@@ -199,7 +182,6 @@ namespace Jobs
                 held.Clear();
                 D.Return2DriftWorld();                   // leaving the round, as its end dialog does
                 TestEnv.Frames(10);
-                EnginePlayer.SetScene(8, null);
                 EnginePlayer.SetScene(DriftWorldLevel, null);
                 EnginePlayer.CreateTextAsset("LocalConfig/DrifRaceCarParams", File.ReadAllBytes(shippedCarParams));
                 Tests4Support.Downloaded("DriftCarBase", null);

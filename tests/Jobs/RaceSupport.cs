@@ -11,14 +11,13 @@ namespace Jobs
     {
         public static void Boot() { GameBoot.Boot(); }
 
-        static bool s_Scenes;
+        static bool s_Scenes, s_Loading;
 
-        // What the built game's scenes and prefabs hold for a race, handed in as the player would:
-        // the loading scene (level 8), the station race scene with the game world, and the car.
-        static void HandInRaceScenes()
+        // The loading scene (level 8) every race passes through: its screen loads the race's scene.
+        public static void HandInLoadingScene()
         {
-            if (s_Scenes) return;
-            s_Scenes = true;
+            if (s_Loading) return;
+            s_Loading = true;
             GameObject loading = EnginePlayer.CreateSceneRoot((int)ESceneType.ST_Loading, "LoadingScene", typeof(LoadingScene));
             LoadingScene ls = loading.GetComponent<LoadingScene>();
             ls.m_BackBlockTex = EnginePlayer.CreateObject(loading, "BackBlock", typeof(UISlicedSprite));
@@ -30,6 +29,15 @@ namespace Jobs
             EnginePlayer.CreateObject(ls.m_TipsRootObj, "Record");
             ls.m_LBRootObj = EnginePlayer.CreateObject(loading, "LB");
             ls.TipGo = EnginePlayer.CreateObject(loading, "Tip", typeof(UILocalize));
+        }
+
+        // What the built game's scenes and prefabs hold for a race, handed in as the player would:
+        // the loading scene, the station race scene with the game world, and the car.
+        static void HandInRaceScenes()
+        {
+            if (s_Scenes) return;
+            s_Scenes = true;
+            HandInLoadingScene();
 
             GameObject world = EnginePlayer.CreateSceneRoot((int)ESceneType.ST_Station, "ssGameWorld", typeof(ssGameWorld), typeof(ssTrackManager),
                 typeof(ssNPCVehicleManager), typeof(ssPickupItemManager), typeof(ssScoreMgr), typeof(ssBossManager), typeof(ssHelpManager), typeof(GameObjectPool));
