@@ -162,6 +162,26 @@ int SweepTest(Vector3* from, Vector3* to, Vector3* extent, short groupMask, FHit
     return Finish(outHits, count);
 }
 
+/* Squared distance from p to the nearest point of box; where reach is given, *miss is set when the
+ * box lies farther than reach[a] from p along an axis. */
+static double NearestSquared(const Box* box, const double p[3], const double* reach, int* miss)
+{
+    double squared = 0;
+    for (int a = 0; a < 3; a++)
+    {
+        double gap = fabs(p[a] - box->Pos[a]) - box->Ext[a];
+        if (reach != NULL && gap > reach[a])
+        {
+            *miss = 1;
+        }
+        if (gap > 0)
+        {
+            squared += gap * gap;
+        }
+    }
+    return squared;
+}
+
 /* Boxes overlapping the box at position; distance from position to the nearest point of each. */
 int OverlapTest(Vector3* position, Vector3* extent, short groupMask, FHitObject* outHits)
 {
@@ -175,17 +195,8 @@ int OverlapTest(Vector3* position, Vector3* extent, short groupMask, FHitObject*
         {
             continue;
         }
-        double squared = 0;
         int miss = 0;
-        for (int a = 0; a < 3; a++)
-        {
-            double gap = fabs(p[a] - box->Pos[a]) - box->Ext[a];
-            miss |= gap > ext[a];
-            if (gap > 0)
-            {
-                squared += gap * gap;
-            }
-        }
+        double squared = NearestSquared(box, p, ext, &miss);
         if (!miss)
         {
             Write(outHits, count++, box, (float)sqrt(squared), 0);
@@ -206,15 +217,7 @@ int OverlapTestSphere(Vector3* position, float radius, short groupMask, FHitObje
         {
             continue;
         }
-        double squared = 0;
-        for (int a = 0; a < 3; a++)
-        {
-            double gap = fabs(p[a] - box->Pos[a]) - box->Ext[a];
-            if (gap > 0)
-            {
-                squared += gap * gap;
-            }
-        }
+        double squared = NearestSquared(box, p, NULL, NULL);
         if (squared <= (double)radius * radius)
         {
             Write(outHits, count++, box, (float)sqrt(squared), 0);
