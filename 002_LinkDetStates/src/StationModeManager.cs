@@ -258,7 +258,8 @@ public class StationModeManager
         AddStationData(ENMCONDPARAMTYPE.CONDPARAMTYPE_DRIVETIME, ms);
         AddStationData(ENMCONDPARAMTYPE.ENMCONDPARAMTYPE_RACETIME, ms);
         AddStationData(ENMCONDPARAMTYPE.TIME, ms);
-        SetStationData(ENMCONDPARAMTYPE.CONDPARAMTYPE_MILAGE, Mathf.Max(0f, ssGameWorld.Instance.fCurDistance));
+        // The mileage the end report gives for a station (the world distance grows only in boss mode).
+        SetStationData(ENMCONDPARAMTYPE.CONDPARAMTYPE_MILAGE, GameDataStaticMgr.TotalMileage);
         // km/h, as the speed goals are shown.
         SetStationData(ENMCONDPARAMTYPE.CONDPARAMTYPE_SPEED, player.Velocity.z * 3.6f);
 

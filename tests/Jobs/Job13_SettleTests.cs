@@ -40,6 +40,36 @@ namespace Jobs
         }
 
         [Fact]
+        public void AStationEndingAtAMileageEndsTheRaceOnceTheCarHasDrivenItAndReportsIt()
+        {
+            // The station's end condition: more than 300 m driven (no gas is burnt then).
+            RaceSupport.StartStationRace(d =>
+            {
+                RateConds end = d.stStationStartParam.stSingleStationCfg.stRateCfg.stEndConds;
+                end.bCondNum = 1;
+                end.astConds[0].bParamType = (byte)ENMCONDPARAMTYPE.CONDPARAMTYPE_MILAGE;
+                end.astConds[0].bParamOp = (byte)ENMPARAMRELATYPE.GT;
+                end.astConds[0].dwParamValue = 300;
+            });
+            try
+            {
+                for (int i = 0; i < 900 && RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
+                {
+                    TestEnv.Frames(1);
+                }
+                Assert.True(ssGameWorld.Instance.EndByStationCondition);
+                Assert.True(ssPlayerVehicle.Instance.HasGas);
+                StationStat stat = Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME)).stMsgPara.stReqEndGamePara.stEndGameData.stStationStat;
+                Assert.InRange(stat.StationParam[(int)ENMCONDPARAMTYPE.CONDPARAMTYPE_MILAGE], 300u, 310u);
+                Assert.Equal(1u, stat.StationParam[(int)ENMCONDPARAMTYPE.CONDPARAMTYPE_STATIONCOMPLETE]);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
+        [Fact]
         public void EndGameChecksumIsTheSeedPlusTheCountedFieldsWrappingAt32Bits()
         {
             RaceSupport.Boot();
