@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Close-pass ("cut in") test on an object the player overtakes: the player vehicle starts a test
-/// when it cuts into the object's lane just ahead of it; staying ahead for the surpass time counts
-/// as a cut-in (combo pass, mini boost at the grade set by SetChaLevel).
+/// when its cut box reaches the object ahead (the object's OnCut is told); coming up past the
+/// object's back within the surpass time counts as a cut-in (combo pass, mini boost at the grade
+/// set by SetChaLevel).
 /// </summary>
 public class CutTester : MonoBehaviour
 {
@@ -65,6 +66,11 @@ public class CutTester : MonoBehaviour
         }
         TestCutInStartTime = Time.time;
         mCutInStartPos = playerPos;
+        ssNPCVehicle npc = GetComponent<ssNPCVehicle>();
+        if (npc != null)
+        {
+            npc.OnCut();
+        }
     }
 
     public void StopTestCutIn()
@@ -78,7 +84,7 @@ public class CutTester : MonoBehaviour
     /// </summary>
     public void SetChaLevel(ChaLevelType level, Vector3 pos)
     {
-        if (level > mChaLevel)
+        if (TestCutInStartTime > 0f && level > mChaLevel)
         {
             mChaLevel = level;
             mChaPos = pos;
@@ -97,9 +103,9 @@ public class CutTester : MonoBehaviour
     }
 
     /// <summary>
-    /// The test succeeds when the player is still ahead of the object's back once the surpass time
-    /// has run, and fails when the player fell behind. Without a test, an overtaking player is
-    /// counted once as a surpass.
+    /// The test (started while the object is ahead) succeeds when the player comes up past the
+    /// object's back, and fails when the surpass time runs out first. Without a test, an
+    /// overtaking player is counted once as a surpass.
     /// </summary>
     public void CheckCutTestByTimeAndDistance()
     {
@@ -111,13 +117,13 @@ public class CutTester : MonoBehaviour
         float backZ = mGetBackPosition != null ? mGetBackPosition().z : Position.z;
         if (TestCutInStartTime > 0f)
         {
-            if (player.Position.z < backZ)
+            if (player.Position.z >= backZ)
             {
-                StopTestCutIn();
+                OnCutInSucceed();
             }
             else if (Time.time - TestCutInStartTime >= mSurpassTime)
             {
-                OnCutInSucceed();
+                StopTestCutIn();
             }
         }
         else if (EnableSurpass && !mSurpassed && player.Position.z > Position.z)
@@ -132,11 +138,11 @@ public class CutTester : MonoBehaviour
     }
 
     /// <summary>
-    /// A boom target counts the cut-in when the player is inside the boom range.
+    /// A boom target counts the cut-in when the player is outside the boom range.
     /// </summary>
     public void CheckCutTestForBoomTarget(bool playerInBoomRange)
     {
-        if (TestCutInStartTime > 0f && playerInBoomRange)
+        if (TestCutInStartTime > 0f && !playerInBoomRange)
         {
             OnCutInSucceed();
         }
@@ -166,5 +172,9 @@ public class CutTester : MonoBehaviour
         player.IncComboPass(pos, Channel);
         player.OnCutIn(pos, level);
         RecordRealComboTimesAndDistance();
+        if (player.WingFlyStatus)
+        {
+            GameDataStaticMgr._TCarSkillWingFlyCutTesterCount.Value++;
+        }
     }
 }

@@ -1,15 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Small nitro boost a near miss (combo) gives. The combo level (0-3) picks the push and the flame
-/// effect; near misses close enough in time form a chain that lengthens the boost. The simple-effect
-/// setting shows only the first flame whatever the level.
+/// Small nitro boost a near miss (combo) gives. The combo level (the ChaLevelType, Normal to
+/// Perfect) picks the push and the flame effect; near misses close enough in time form a chain that
+/// lengthens the boost and is scored as the player's CHA combo. The simple-effect setting shows only
+/// the first flame whatever the level.
 /// </summary>
 public class MiniBoostBuffer : BufferItem
 {
     const string SimpleEffectPrefsKey = "MiniBoostSimpleEffect";
 
-    /// <summary>Acceleration per combo level (index = level, the last entry serves higher levels).</summary>
+    /// <summary>Acceleration per combo level (index = level - 1, the last entry serves higher levels).</summary>
     public float[] LevelAcceleration = new float[] { 6f, 8f, 10f, 12f };
     /// <summary>Extra seconds of boost per near miss already in the chain.</summary>
     public float ChainExtraLife = 0.2f;
@@ -47,14 +48,23 @@ public class MiniBoostBuffer : BufferItem
 
     int LevelIndex(int count)
     {
-        return Mathf.Clamp(ComboLevel, 0, count - 1);
+        return Mathf.Clamp(ComboLevel - 1, 0, count - 1);
     }
 
     public override void PlayEffects(ssVehicle TheVehicle, Vector3 eventPos, FloatCrypto bufferLife = null, EBufferTriggerType eTriggerType = EBufferTriggerType.Normal)
     {
-        float now = Time.time;
-        mComboChaCount = (now - mLastChaTime <= ComboChaMinInternal) ? mComboChaCount + 1 : 1;
-        mLastChaTime = now;
+        // The buffer manager's silent pre-play at init is no near miss.
+        if (!BufferMgrInitIng)
+        {
+            float now = Time.time;
+            mComboChaCount = (now - mLastChaTime <= ComboChaMinInternal) ? mComboChaCount + 1 : 1;
+            mLastChaTime = now;
+            if (TheVehicle != null && TheVehicle == ssPlayerVehicle.Instance && ssScoreMgr.Instance != null)
+            {
+                ssScoreMgr.Instance.Combo = mComboChaCount;
+                ssScoreMgr.Instance.AddScore(Protocol.ScoreType.CHA, TheVehicle.Velocity.z, eventPos, 0, mComboChaCount, false, true, (ChaLevelType)ComboLevel);
+            }
+        }
 
         bool wasActive = BActive;
         base.PlayEffects(TheVehicle, eventPos, bufferLife, eTriggerType);

@@ -35,6 +35,47 @@ namespace Jobs
             }
         }
 
+        // The start data's cut box (10 wide: the lanes beside) and Great box (9 wide), combo levels
+        // on; the car's buffers get a mini boost. Overtaking the traffic beside is a Great cut-in.
+        [Fact]
+        public void OvertakingATrafficCarCloseByIsACutInThatScoresTheComboAndBoostsAtItsGrade()
+        {
+            ssBufferMgr buffers = null;
+            GameObject[] items = null;
+            RaceSupport.StartStationRace(d =>
+            {
+                buffers = ((GameObject)Resources.Load("Player/Game/Car_Default")).GetComponent<ssBufferMgr>();
+                items = buffers.BufferItems;
+                GameObject mini = EnginePlayer.CreateObject(null, "MiniBoost", typeof(MiniBoostBuffer));
+                mini.GetComponent<MiniBoostBuffer>().BufferDuration = 1f;
+                buffers.BufferItems = new[] { items[0], mini };
+                d.dwFuncFlag = 1;
+                d.stVehicleParam.wChaDistRatioX = 10000; d.stVehicleParam.wChaDistRatioY = 2000; d.stVehicleParam.wChaDistRatioZ = 8000;
+                d.stVehicleParam.dwGreatChaDistRatioX = 9000; d.stVehicleParam.dwGreatChaDistRatioY = 2000; d.stVehicleParam.dwGreatChaDistRatioZ = 8000;
+            });
+            try
+            {
+                ssPlayerVehicle car = ssPlayerVehicle.Instance;
+                TestEnv.Frames(150);                                  // past the countdown
+                for (int frames = 0; ssScoreMgr.Instance.Combo == 0 && frames < 600; frames++) TestEnv.Frames(1);
+                Assert.Equal(1, ssScoreMgr.Instance.Combo);           // the first CHA of a chain
+                Assert.Equal(1, GameDataStaticMgr.MaxComboChaCount);
+                Assert.Equal(1, GameDataStaticMgr.RealComboCount);
+                Assert.Equal(1, GameDataStaticMgr.MaxComboPassCount);
+                Assert.True(ssBufferMgr.Instance.IsBufferActive(EBufferType.EBT_MINIBOOST));
+                Assert.Equal(10f, car.AdditionAccel, 3);              // the Great grade's push
+                float gap = 1000f;                                    // counted as it draws level
+                foreach (ssNPCVehicle npc in Object.FindObjectsOfType(typeof(ssNPCVehicle)))
+                    gap = Mathf.Min(gap, Mathf.Abs(npc.Position.z - car.Position.z));
+                Assert.InRange(gap, 0f, 4.5f);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+                buffers.BufferItems = items;
+            }
+        }
+
         [Fact]
         public void ASlowdownBufferBrakesTheCarByItsMassAboveWalkingSpeed()
         {
