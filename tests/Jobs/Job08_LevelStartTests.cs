@@ -23,19 +23,7 @@ namespace Jobs
             ssPlayerInfo.m_SelfPlayerBaseInfo.stStationInfo.astStaionInfo[selected].bFreePlayNum = (byte)used;
             ssPlayerInfo.Energy = 10;
             ssVipData.m_NobleVipLevel = 0;
-            MenuShop.m_Checked.Clear();
-            ssVehicleData.m_VehicleList[ssPlayerInfo.CurVehicleID] = new ssVehicleInfo(ssPlayerInfo.CurVehicleID, 777);
-            ViewGarage.m_CurrentUIState = ViewGarage.UIState.LEVEL_INFO;
-            LevelDataFactory.Instance().Clear();
-            LevelDataFactory.Instance().ChangeLevelDataState();
-            ssBaseLevelData levels = LevelDataFactory.Instance().GetLevelDataObj();
-            for (int i = 0; i < 3; i++)
-            {
-                SingleStationCfg cfg = new SingleStationCfg { bFreePlayNum = 3, bRateNum = 1 };
-                cfg.astRateCfgs[0].bRateStar = 2;
-                cfg.astRateCfgs[0].wEnergyCost = (ushort)energyCost;
-                levels.m_LevelCfg.Add(cfg);
-            }
+            ssBaseLevelData levels = RaceSupport.StationLevels(3, energyCost);
             levels.m_SelectedLevelID = selected;
             levels.m_SelectedRateID = 2;
             levels.m_dwVersion = 9;

@@ -125,6 +125,26 @@ namespace Jobs
             EnginePlayer.CreateObject(body, "RightWheelSocket");
         }
 
+        // The level info screen's stations with the player's car picked: `count` stations of one
+        // rate each (3 free plays, 2 stars), each costing `energyCost`.
+        public static ssBaseLevelData StationLevels(int count, int energyCost)
+        {
+            MenuShop.m_Checked.Clear();
+            ssVehicleData.m_VehicleList[ssPlayerInfo.CurVehicleID] = new ssVehicleInfo(ssPlayerInfo.CurVehicleID, 777);
+            ViewGarage.m_CurrentUIState = ViewGarage.UIState.LEVEL_INFO;
+            LevelDataFactory.Instance().Clear();
+            LevelDataFactory.Instance().ChangeLevelDataState();
+            ssBaseLevelData levels = LevelDataFactory.Instance().GetLevelDataObj();
+            for (int i = 0; i < count; i++)
+            {
+                SingleStationCfg cfg = new SingleStationCfg { bFreePlayNum = 3, bRateNum = 1 };
+                cfg.astRateCfgs[0].bRateStar = 2;
+                cfg.astRateCfgs[0].wEnergyCost = (ushort)energyCost;
+                levels.m_LevelCfg.Add(cfg);
+            }
+            return levels;
+        }
+
         // A station race as the player starts one from the level list: the start request, the
         // server's start reply (its start data filled by `setup`), then frames until the race scene
         // has loaded and the countdown runs. The scene load waits on real time (the tire animation,
@@ -143,18 +163,7 @@ namespace Jobs
             ssPlayerInfo.Energy = 10;
             ssPlayerInfo.Instance.NoCrack = true;
             ssGame.bTutorial = false;
-            MenuShop.m_Checked.Clear();
-            ssVehicleData.m_VehicleList[ssPlayerInfo.CurVehicleID] = new ssVehicleInfo(ssPlayerInfo.CurVehicleID, 777);
-            ViewGarage.m_CurrentUIState = ViewGarage.UIState.LEVEL_INFO;
-            LevelDataFactory.Instance().Clear();
-            LevelDataFactory.Instance().ChangeLevelDataState();
-            ssBaseLevelData levels = LevelDataFactory.Instance().GetLevelDataObj();
-            for (int i = 0; i < 2; i++)
-            {
-                SingleStationCfg cfg = new SingleStationCfg { bFreePlayNum = 3, bRateNum = 1 };
-                cfg.astRateCfgs[0].wEnergyCost = 1;
-                levels.m_LevelCfg.Add(cfg);
-            }
+            ssBaseLevelData levels = StationLevels(2, 1);
             levels.m_SelectedLevelID = 1;
             levels.m_SelectedRateID = 1;
             // The car's table row: its prefab is Player/Game/ + szResName.
