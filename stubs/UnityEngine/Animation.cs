@@ -124,6 +124,7 @@ namespace UnityEngine
             public Type Type;
             public string Property;
             public AnimationCurve Curve;
+            public System.Reflection.FieldInfo Field;   // the float field of Type named Property, or null
         }
 
         private List<Binding> m_Bindings = new List<Binding>();
@@ -139,7 +140,12 @@ namespace UnityEngine
         public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
         {
             m_Bindings.RemoveAll(b => b.Path == relativePath && b.Type == type && b.Property == propertyName);
-            if (curve != null) m_Bindings.Add(new Binding { Path = relativePath, Type = type, Property = propertyName, Curve = curve });
+            if (curve != null)
+            {
+                System.Reflection.FieldInfo field = type.GetField(propertyName);
+                m_Bindings.Add(new Binding { Path = relativePath, Type = type, Property = propertyName, Curve = curve,
+                    Field = field != null && field.FieldType == typeof(float) ? field : null });
+            }
             if (curve != null && curve.length > 0) m_Length = Mathf.Max(m_Length, curve[curve.length - 1].time);
         }
     }
@@ -302,12 +308,10 @@ namespace UnityEngine
                 if (!s.enabled || s.weight <= 0f) continue;
                 foreach (AnimationClip.Binding b in s.clip.Bindings)
                 {
+                    if (b.Field == null) continue;
                     Transform t = string.IsNullOrEmpty(b.Path) ? transform : transform.Find(b.Path);
                     Component c = (object)t == null ? null : t.GetComponent(b.Type);
-                    if ((object)c == null) continue;
-                    float v = b.Curve.Evaluate(s.time);
-                    System.Reflection.FieldInfo f = b.Type.GetField(b.Property);
-                    if (f != null && f.FieldType == typeof(float)) f.SetValue(c, v);
+                    if ((object)c != null) b.Field.SetValue(c, b.Curve.Evaluate(s.time));
                 }
             }
         }

@@ -88,9 +88,10 @@ namespace UnityEngine
         {
             get
             {
-                if (InAsset || m_Destroyed) return false;
+                if (m_Destroyed) return false;
+                // One walk up: inactive, or part of an asset (InAsset), is not active in the scene.
                 for (Transform t = m_Transform; (object)t != null; t = t.m_Parent)
-                    if (!t.m_GameObject.m_ActiveSelf) return false;
+                    if (!t.m_GameObject.m_ActiveSelf || t.m_GameObject.m_IsAsset) return false;
                 return true;
             }
         }

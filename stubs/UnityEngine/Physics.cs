@@ -187,16 +187,27 @@ namespace UnityEngine
         internal static void StepTriggers()
         {
             List<Collider> all = new List<Collider>(Colliders(AllLayers));
-            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            foreach (Collider trigger in all)
+            // Each collider's box and whether it is on a rigidbody, worked out once a step.
+            Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
+            bool[] onBody = new bool[all.Count];
+            for (int i = 0; i < all.Count; i++)
             {
+                Bounds box = all[i].bounds;
+                min[i] = box.min;
+                max[i] = box.max;
+                onBody[i] = (object)all[i].gameObject.GetComponentInParent(typeof(Rigidbody)) != null;
+            }
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Count; i++)
+            {
+                Collider trigger = all[i];
                 if (!trigger.isTrigger) continue;
-                foreach (Collider other in all)
+                for (int j = 0; j < all.Count; j++)
                 {
-                    if (ReferenceEquals(other, trigger) || (other.isTrigger && other.GetInstanceID() < trigger.GetInstanceID())) continue;
-                    if ((object)trigger.gameObject.GetComponentInParent(typeof(Rigidbody)) == null && (object)other.gameObject.GetComponentInParent(typeof(Rigidbody)) == null) continue;
-                    Bounds a = trigger.bounds, b = other.bounds;
-                    Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
+                    Collider other = all[j];
+                    if (i == j || (other.isTrigger && other.GetInstanceID() < trigger.GetInstanceID())) continue;
+                    if (!onBody[i] && !onBody[j]) continue;
+                    Vector3 amin = min[i], amax = max[i], bmin = min[j], bmax = max[j];
                     if (amin.x <= bmax.x && bmin.x <= amax.x && amin.y <= bmax.y && bmin.y <= amax.y && amin.z <= bmax.z && bmin.z <= amax.z) now.Add((trigger, other));
                 }
             }
