@@ -14,12 +14,12 @@ namespace Jobs
             RaceSupport.StartStationRace(d => { d.stVehicleParam.dwTankCapacity = 2000; d.stVehicleParam.dwGasConsumSpeed = 1000; });
             try
             {
-                for (int i = 0; i < 600 && RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
+                for (int i = 0; i < 600 && Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
                 {
                     TestEnv.Frames(1);
                 }
                 Assert.True(ssGameWorld.IsGameOver);
-                CSMsg end = Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
+                CSMsg end = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
                 CSReqEndGamePara req = end.stMsgPara.stReqEndGamePara;
                 Assert.Equal((byte)CLIENTENDGAMEREASON.CLIENTENDGAMEREASON_PLAYER_LOSE_HP, req.bEndGameReason);
                 Assert.Equal((byte)1, req.bHasEndGameData);
@@ -53,13 +53,13 @@ namespace Jobs
             });
             try
             {
-                for (int i = 0; i < 900 && RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
+                for (int i = 0; i < 900 && Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
                 {
                     TestEnv.Frames(1);
                 }
                 Assert.True(ssGameWorld.Instance.EndByStationCondition);
                 Assert.True(ssPlayerVehicle.Instance.HasGas);
-                StationStat stat = Assert.Single(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME)).stMsgPara.stReqEndGamePara.stEndGameData.stStationStat;
+                StationStat stat = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME)).stMsgPara.stReqEndGamePara.stEndGameData.stStationStat;
                 Assert.InRange(stat.StationParam[(int)ENMCONDPARAMTYPE.CONDPARAMTYPE_MILAGE], 300u, 310u);
                 Assert.Equal(1u, stat.StationParam[(int)ENMCONDPARAMTYPE.CONDPARAMTYPE_STATIONCOMPLETE]);
             }
@@ -104,7 +104,7 @@ namespace Jobs
         public void ATamperedGuardedValueStopsTheEndGameReport()
         {
             RaceSupport.Boot();
-            RaceSupport.ClearSent();
+            Tests4Support.ClearQueued();
             ssPlayerInfo.Instance.NoCrack = true;
             IntCrypto guarded = new IntCrypto(50);
             FieldInfo masked = typeof(IntCrypto).GetField("mMasked", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -114,7 +114,7 @@ namespace Jobs
             Assert.False(ssPlayerInfo.Instance.NoCrack);
             ssGame.bTutorial = true;
             ssGameData.RequestEndGame();
-            Assert.Empty(RaceSupport.Sent(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
+            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
             Assert.False(ssGame.bTutorial);
             ssPlayerInfo.Instance.NoCrack = true;
         }

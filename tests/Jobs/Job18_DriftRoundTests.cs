@@ -118,7 +118,7 @@ namespace Jobs
         {
             GameBoot.Boot();
             D.ClearData();
-            RaceSupport.ClearSent();
+            Tests4Support.ClearQueued();
             HandInPrefabs();
             RaceSupport.HandInLoadingScene();
             EnginePlayer.SetScene(DriftWorldLevel, DriftWorldScene);
@@ -134,14 +134,14 @@ namespace Jobs
             try
             {
                 D.RequestStartGameDrift(ENMDRIFTROUNDTYPE.ENM_DRIFTROUNDTYPE_STORY, 1, 1, new[] { new DriftCarInfo { ullInstanceID = 1 }, new DriftCarInfo { ullInstanceID = 2 } });
-                CSMsg start = Assert.Single(RaceSupport.Sent(CSMSGIDS.CS_MSGID_DRIFT_STARTROUND_REQ));
+                CSMsg start = Assert.Single(Tests4Support.Queued(CSMSGIDS.CS_MSGID_DRIFT_STARTROUND_REQ));
                 CSMsg reply = GameBoot.Reply(CSMSGIDS.CSMSGID_RESDRIFTSTARTROUND, start.stHead.wMsgSeq);
                 DriftGameData round = reply.stMsgPara.stCSResDriftStartRound.stDriftGameData;
                 round.bMyCarNum = 2; round.astMyCarParam = new[] { Car(CarA), Car(CarB) };
                 round.bRivalCarNum = 1; round.astRivalCarParam = new[] { Car(CarB) };
                 round.bRoundNum = 1;
                 GameBoot.Dispatch(reply);
-                RaceSupport.ClearSent();
+                Tests4Support.ClearQueued();
 
                 held.Add(KeyCode.W);                       // the player drives (forward key held)
                 for (int i = 0; i < 3000 && Step() != InGameStep.EndedShow; i++) TestEnv.Frames(1);
@@ -151,7 +151,7 @@ namespace Jobs
                 Assert.Equal(2, actors.GetActorTeam(ActorTeamType.TeamTypeMine).GetActorCount());
                 Assert.Equal(1, actors.GetActorTeam(ActorTeamType.TeamTypeEnemy).GetActorCount());
                 Assert.Equal(2, actors.GetMyActor().GetVehicle().ECU.GetCurRoundCount());      // past the finish of the one lap
-                CSMsg end = Assert.Single(RaceSupport.Sent(CSMSGIDS.CS_MSGID_DRIFT_ENDROUND_REQ));
+                CSMsg end = Assert.Single(Tests4Support.Queued(CSMSGIDS.CS_MSGID_DRIFT_ENDROUND_REQ));
                 DriftEndGameData report = end.stMsgPara.stCSReqDriftEndRound.stDriftEndGameData;
                 Assert.Equal((byte)2, report.bMyCarNum);
                 Assert.Equal(new[] { CarA, CarB }, new[] { report.astMyDriftGameResult[0].dwDriftCarID, report.astMyDriftGameResult[1].dwDriftCarID });
@@ -188,7 +188,7 @@ namespace Jobs
                 Tests4Support.Downloaded("DriftModeLevelSpecialsCfg", null);
                 dwDriftCarCfg.Clear();
                 D.ClearData();
-                RaceSupport.ClearSent();
+                Tests4Support.ClearQueued();
             }
         }
 

@@ -1,12 +1,10 @@
-using System.Collections.Generic;
-using System.Reflection;
 using Protocol;
 using UnityEngine;
 
 namespace Jobs
 {
-    // The race jobs' common start: the game booted as the player does it (Job01's GameBoot), and the
-    // requests the game has queued on its connection.
+    // The race jobs' common start: the game booted as the player does it (Job01's GameBoot), the
+    // scenes a race loads, and a station race started from its start reply.
     static class RaceSupport
     {
         public static void Boot() { GameBoot.Boot(); }
@@ -153,7 +151,7 @@ namespace Jobs
         {
             Boot();
             HandInRaceScenes();
-            ClearSent();
+            Tests4Support.ClearQueued();
             ssGameData.m_IsStartGame = false;
             ssGameData.m_StartGameMode = ssGameData.StartGameMode.Normal;
             ssPlayerInfo.m_RaceMode = GameMode.GAMEMODE_STATION;
@@ -172,7 +170,7 @@ namespace Jobs
             ssPlayerProfile.Instance.m_VehicleData[ssPlayerInfo.CurVehicleID] = row;
 
             ssGameData.RequestStartGame();
-            CSMsg req = Sent(CSMSGIDS.MSGID_CS_REQ_STARTGAME)[0];
+            CSMsg req = Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME)[0];
             CSMsg res = GameBoot.Reply(CSMSGIDS.CSMSGID_RESSTARTGAME, req.stHead.wMsgSeq);
             CSResStartGamePara para = res.stMsgPara.stResStartGamePara;
             para.bGameMode = req.stMsgPara.stReqStartGamePara.bGameMode;
@@ -191,7 +189,7 @@ namespace Jobs
             data.bHasStationStartParam = 1;
             data.stStationStartParam.stSingleStationCfg.dwStationID = 1;
             if (setup != null) setup(data);
-            ClearSent();
+            Tests4Support.ClearQueued();
             GameBoot.Dispatch(res);
 
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
@@ -211,22 +209,6 @@ namespace Jobs
             Application.LoadLevel((int)ESceneType.ST_Garage);
             TestEnv.Frames(1);
             Time.timeScale = 1f;
-        }
-
-        static Queue<Network.MsgQueueInfo> Queue()
-        {
-            FieldInfo f = typeof(Network).GetField("mCSMsgQueue", BindingFlags.NonPublic | BindingFlags.Instance);
-            return (Queue<Network.MsgQueueInfo>)f.GetValue(Network.Instance);
-        }
-
-        public static void ClearSent() { Queue().Clear(); }
-
-        public static List<CSMsg> Sent(CSMSGIDS id)
-        {
-            List<CSMsg> found = new List<CSMsg>();
-            foreach (Network.MsgQueueInfo q in Queue())
-                if (q.msg.stHead.wMsgID == (ushort)id) found.Add(q.msg);
-            return found;
         }
     }
 }
