@@ -16,6 +16,23 @@ public abstract class UITweener : MonoBehaviour
     public bool steeperCurves = false;
     public OnFinished onFinished;
 
+    UIWidget mWidget;
+    bool mLooked;
+
+    /// <summary>The widget on the same object (looked up once), or null.</summary>
+    private protected UIWidget widget
+    {
+        get
+        {
+            if (!mLooked)
+            {
+                mLooked = true;
+                mWidget = GetComponent<UIWidget>();
+            }
+            return mWidget;
+        }
+    }
+
     bool mStarted;
     float mFactor;
     float mAmountPerDelta = 1f;
@@ -260,22 +277,7 @@ public class TweenColor : UITweener
     public Color from = Color.white;
     public Color to = Color.white;
 
-    UIWidget mWidget;
-    bool mLooked;
     Color mColor = Color.white;
-
-    UIWidget widget
-    {
-        get
-        {
-            if (!mLooked)
-            {
-                mLooked = true;
-                mWidget = GetComponent<UIWidget>();
-            }
-            return mWidget;
-        }
-    }
 
     public Color color
     {
@@ -305,22 +307,7 @@ public class TweenAlpha : UITweener
     public float from = 1f;
     public float to = 1f;
 
-    UIWidget mWidget;
-    bool mLooked;
     float mAlpha = 1f;
-
-    UIWidget widget
-    {
-        get
-        {
-            if (!mLooked)
-            {
-                mLooked = true;
-                mWidget = GetComponent<UIWidget>();
-            }
-            return mWidget;
-        }
-    }
 
     public float alpha
     {
