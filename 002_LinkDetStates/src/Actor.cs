@@ -277,18 +277,21 @@ public class Actor : IActor
                 }
             }
 
-            mDriCarBaseParam.dwGoodLength = (uint)(race_params.GoodLength * NumberZoomFactor);
-            mDriCarBaseParam.dwGreatLength = (uint)(race_params.GreatLength * NumberZoomFactor);
-            mDriCarBaseParam.dwPerfectLength = (uint)(race_params.PerfectLength * NumberZoomFactor);
-            mDriCarBaseParam.dwSideGoodAccValue = (uint)(race_params.SideGoodAccValue * NumberZoomFactor);
-            mDriCarBaseParam.dwSideGoodAccTime = (uint)(race_params.SideGoodAccTime * NumberZoomFactor);
-            mDriCarBaseParam.dwSideGoodN2oValue = (uint)(race_params.SideGoodN2oValue * NumberZoomFactor);
-            mDriCarBaseParam.dwSideGreatAccValue = (uint)(race_params.SideGreatAccValue * NumberZoomFactor);
-            mDriCarBaseParam.dwSideGreatAccTime = (uint)(race_params.SideGreatAccTime * NumberZoomFactor);
-            mDriCarBaseParam.dwSideGreatN2oValue = (uint)(race_params.SideGreatN2oValue * NumberZoomFactor);
-            mDriCarBaseParam.dwSidePerfectAccValue = (uint)(race_params.SidePerfectAccValue * NumberZoomFactor);
-            mDriCarBaseParam.dwSidePerfectAccTime = (uint)(race_params.SidePerfectAccTime * NumberZoomFactor);
-            mDriCarBaseParam.dwSidePerfectN2oValue = (uint)(race_params.SidePerfectN2oValue * NumberZoomFactor);
+            if (race_params != null)
+            {
+                mDriCarBaseParam.dwGoodLength = (uint)(race_params.GoodLength * NumberZoomFactor);
+                mDriCarBaseParam.dwGreatLength = (uint)(race_params.GreatLength * NumberZoomFactor);
+                mDriCarBaseParam.dwPerfectLength = (uint)(race_params.PerfectLength * NumberZoomFactor);
+                mDriCarBaseParam.dwSideGoodAccValue = (uint)(race_params.SideGoodAccValue * NumberZoomFactor);
+                mDriCarBaseParam.dwSideGoodAccTime = (uint)(race_params.SideGoodAccTime * NumberZoomFactor);
+                mDriCarBaseParam.dwSideGoodN2oValue = (uint)(race_params.SideGoodN2oValue * NumberZoomFactor);
+                mDriCarBaseParam.dwSideGreatAccValue = (uint)(race_params.SideGreatAccValue * NumberZoomFactor);
+                mDriCarBaseParam.dwSideGreatAccTime = (uint)(race_params.SideGreatAccTime * NumberZoomFactor);
+                mDriCarBaseParam.dwSideGreatN2oValue = (uint)(race_params.SideGreatN2oValue * NumberZoomFactor);
+                mDriCarBaseParam.dwSidePerfectAccValue = (uint)(race_params.SidePerfectAccValue * NumberZoomFactor);
+                mDriCarBaseParam.dwSidePerfectAccTime = (uint)(race_params.SidePerfectAccTime * NumberZoomFactor);
+                mDriCarBaseParam.dwSidePerfectN2oValue = (uint)(race_params.SidePerfectN2oValue * NumberZoomFactor);
+            }
 
             vehicle_no2_param = vehicle_go.GetComponent<VehicleNo2Param>();
             mDriCarBaseParam.dwMaxN2o = (uint)(vehicle_no2_param.MaxNo2 * NumberZoomFactor);
