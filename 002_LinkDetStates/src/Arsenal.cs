@@ -148,9 +148,13 @@ public class Arsenal : MonoBehaviour
     
     public void NextWeapon(int dir, bool refreshMenuArsenal = true)
     {
+        if (WeaponCount == 0)
+        {
+            return;
+        }
         m_CurrentIndex += dir;
         // C# % keeps the dividend's sign, so adding WeaponCount wraps negatives: index 0, dir -1,
-        // count 5 gives (-1 % 5 + 5) % 5 = 4. With an empty list this divides by zero and throws.
+        // count 5 gives (-1 % 5 + 5) % 5 = 4. An empty list returns before this point.
         m_CurrentIndex = (m_CurrentIndex % WeaponCount + WeaponCount) % WeaponCount;
         m_SelectedWeaponID = m_weaponIDList[m_CurrentIndex];
         if (ssWeaponInfo.m_WeaponList.ContainsKey(m_SelectedWeaponID))
