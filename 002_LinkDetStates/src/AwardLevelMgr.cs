@@ -218,7 +218,10 @@ public class AwardLevelMgr
             && (null != ssPlayerVehicle.Instance) && (ssPlayerVehicle.Instance.HasGas))
         {
             CurAwardItemNum.Value++;
-            CurStageInfo.wTotalPickTrackCoinNum++;
+            if (listStageInfo.Count > 0)
+            {
+                CurStageInfo.wTotalPickTrackCoinNum++;
+            }
 
             // 加速
             if ((null != ssBufferMgr.Instance) && (null != ssPlayerVehicle.Instance))
