@@ -16,10 +16,13 @@ public class BTCarMiniBoost : BTBaseAction {
 
 	public override void OnStart() {
 		base.OnStart();
+		if (mGBParams == null)
+			return;
 		mVehEffMgr = mGBParams.mGamePub.GetModule<IVehicleEffectMgr>();
 		// One small boost fires per start, with acceleration and duration read from the shared
 		// variables at that moment; OnUpdate never triggers another.
-		mVehEffMgr.AddVehicleEffect(NssVehicleEffectType.BoostSmall, mGBParams.mVehicle, BoostAcceleration.Value, BoostDuration.Value);
+		if (mVehEffMgr != null)
+			mVehEffMgr.AddVehicleEffect(NssVehicleEffectType.BoostSmall, mGBParams.mVehicle, BoostAcceleration.Value, BoostDuration.Value);
 	}
 
 	public override TaskStatus OnUpdate() {
