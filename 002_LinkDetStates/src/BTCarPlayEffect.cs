@@ -45,7 +45,7 @@ public class BTCarPlayEffect : BTBaseAction
                 GameObject efObj = resMgr.CreateInstance(ResPath.Value);
                 if(efObj != null)
                 {
-                    GameObject efInst = Object.Instantiate(efObj) as GameObject;
+                    GameObject efInst = efObj;
                     if (efInst != null && mGBParams.mVehicle != null && mGBParams.mVehicle.GetRootGO() != null)
                     {
                         // The effect is parented to the vehicle root so it follows the car, then
