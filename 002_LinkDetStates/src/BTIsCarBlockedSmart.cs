@@ -30,6 +30,7 @@ public class BTIsCarBlockedSmart : BTBaseCondition
     /// </summary>
     public override void OnStart()
     {
+        base.OnStart();
         LaneParams = mGBParams.mGamePub.GetModule<IRoadMap>().GetTrackLane();
         vehicleMgr = mGBParams.mGamePub.GetModule<IVehicleMgr>();
         //用来记录子道占据/空闲状态的数组
@@ -99,9 +100,8 @@ public class BTIsCarBlockedSmart : BTBaseCondition
     private bool CalcAdviceLaneID(int curLaneID, ref int AdviceLaneID)
     {
         int IterNum = 0;
-        // Every iteration runs to the end and later matches overwrite earlier ones. The advice is
-        // therefore the farthest free lane found, and right wins over left at the same step. Step
-        // 0 tests the current lane itself.
+        // The loop stops at the first free lane found. The advice is therefore the nearest free
+        // lane, and left wins over right at the same step. Step 0 tests the current lane itself.
         for (IterNum = 0; IterNum < LaneParams._TotalLanesNum; ++IterNum)
         {
             int LeftLaneID = curLaneID - IterNum;
@@ -109,10 +109,12 @@ public class BTIsCarBlockedSmart : BTBaseCondition
             if (GetLaneFreeStatus(LeftLaneID))
             {
                 AdviceLaneID = LeftLaneID; //左边空闲，使用这个
+                break;
             }
             if (GetLaneFreeStatus(RightLaneID))
             {
                 AdviceLaneID = RightLaneID; //右边空闲，使用这个
+                break;
             }
         }
         return AdviceLaneID != curLaneID;
@@ -129,8 +131,8 @@ public class BTIsCarBlockedSmart : BTBaseCondition
         }
     }
     /// <summary>
-    /// Lane IDs that map outside the array read as free, so lanes past the road edge can be
-    /// returned as advice.
+    /// Lane IDs that map outside the array read as occupied, so lanes past the road edge are
+    /// never returned as advice.
     /// </summary>
     bool GetLaneFreeStatus(int laneID)
     {
@@ -139,7 +141,7 @@ public class BTIsCarBlockedSmart : BTBaseCondition
         {
             return LanesFreeStatus[ArrayIndex];
         }
-        return true; //默认状态是空闲的，说明不接受修改
+        return false; //道路以外的子道视为不可用
     }
 
     public override void OnDestroy()
