@@ -66,8 +66,12 @@ public class Barrier : ssPickupItem
         // curves.
         float Weight = animWeight.Evaluate(player.Velocity.z);
         float speed=animSpeed.Evaluate(player.Velocity.z);
-        // Index 0 is excluded because it is the base clip; with only one clip the range is empty
-        // and index 1 is out of bounds.
+        // Index 0 is excluded because it is the base clip; with only one clip there is no hit
+        // animation to play.
+        if (anims.Count <= 1)
+        {
+            return;
+        }
         int k = UnityEngine.Random.Range(1, anims.Count);
         CurrentAnimState = anims[k];
         CurrentAnimState.enabled = true;
