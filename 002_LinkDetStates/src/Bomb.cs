@@ -91,12 +91,12 @@ public class Bomb : ssPickupItem
                 bStartOscilate = false;
             }
         }
-        // Nothing stops the timer after Explorer runs, so Explorer keeps being called each frame
-        // until Destroy takes effect.
+        // After Explorer runs the timer is pushed out of reach, so Explorer is called only once.
         LifeTime -= dt;
         if (LifeTime < 0)           //炸
         {
             Explorer();
+            LifeTime = float.MaxValue;
         }
     }
 
