@@ -223,6 +223,11 @@ public class BoomTarget : MotionObject
 		{
 			mCutTester.Reset();
 		}
+
+		if (mRangeList != null)
+		{
+			mRangeList.Clear();
+		}
     }
 
     public void HitByMissile()
