@@ -6,7 +6,7 @@ public class BridgeMisc : TrackMisc
     protected float GroundHeight;
     public BridgePickUp bridgePickup;
     public float sqrVisibleDistance = 62500.0f;
-    protected bool bVisible = true;
+    protected bool bVisible = false;
 
     private Transform _playerTrans;
     protected Transform playerTrans
