@@ -342,7 +342,8 @@ public class BufferItem : CommonMethodInterface
     }
 
     /// <summary>
-    /// A first call starts the buffer; a call while active only refreshes sound and life.
+    /// A first call starts the buffer; a call while active refreshes sound and life and restores
+    /// main visuals that were switched off or swapped for the pre-end set.
     /// VehicleSkill triggers add their length to the remaining life, others raise it to at least
     /// the new length, e.g. 2 s left plus 3 s gives 5 s for VehicleSkill and 3 s otherwise.
     /// </summary>
@@ -370,6 +371,12 @@ public class BufferItem : CommonMethodInterface
 				{
 					ssBufferMgr.BufferCurCoolTime[(int)Type].Value = ssBufferMgr.BufferTotalCoolTime[(int)Type].Value;
 				}
+            }
+            else if (!BEffectActive || PreEndEffectActive)
+            {
+                BEffectActive = true;
+                PreEndEffectActive = false;
+                PrepareAndPlayRealEffect();
             }
 
             PlaySound(eventPos);
