@@ -42,6 +42,8 @@ public class BufferSpriteAnim : MonoBehaviour
 	public GameObject ChaComboCritEffectRoot;
 
 	private bool tutoDismiss = false;
+
+	private float originalLifeTime;
 	
 	private Transform customTransform = null;
 
@@ -63,6 +65,7 @@ public class BufferSpriteAnim : MonoBehaviour
 
 		bufferTrans = transform;
 		originalScale = bufferTrans.localScale;
+		originalLifeTime = lifeTime;
 		lastTime = Time.time;
 		gameWorld = ssGameWorld.Instance;
 	}
@@ -222,6 +225,7 @@ public class BufferSpriteAnim : MonoBehaviour
 	public virtual void Reset()
 	{
 		lastTime = Time.time;
+		lifeTime = originalLifeTime;
 		transform.localScale = originalScale;
 
 		if (mSprite != null)
