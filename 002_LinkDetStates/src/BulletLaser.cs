@@ -160,6 +160,7 @@ public class BulletLaser : MonoBehaviour {
                             if (GroundBlockEffectInstance)
                             {
                                 GroundBlockEffectInstance.GetComponent<ssObjectPool>().Recycle();
+                                GroundBlockEffectInstance = null;
                             }
                         }
 
