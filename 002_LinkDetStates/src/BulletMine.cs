@@ -26,8 +26,9 @@ public class BulletMine : MonoBehaviour {
 	private void Update () {
         // Drag grows linearly with time alive, starting from one on enable.
         DeclinedSpeed += SpeedDecline * Time.deltaTime;
-        // Gravity builds per frame rather than per second, so the fall depends on frame rate.
-        GravitySpeed -= AccelGravity;
+        // AccelGravity is tuned per frame at the game's 30 fps; scaled by the frame time, the
+        // fall does not depend on frame rate.
+        GravitySpeed -= AccelGravity * Time.deltaTime * 30f;
 	}
 
     void SetVisible(bool bVisible)
