@@ -317,6 +317,9 @@ public class BulletTrack : MonoBehaviour
 			UpdateSeek();
 			UpdateTrack();
 		}
+		SynchronizeRecords();
+		UpdateRecords();
+		UpdateLine();
 		CurLifeTime += Time.deltaTime;
 	}
 
