@@ -265,10 +265,9 @@ public class CameraMgr : MonoBaseModule, ICameraMgr
 							// e.g. time 2s, elapsed 0.5s moves a quarter of the way to the
 							// destination.
 							srcTrans.position = transionPosition + (transitionDeltaTime / (mCameraTransitionParam.mTransitionTime)) * (dstTrans.position - transionPosition);
-							// RotateTowards takes the elapsed seconds as a step in degrees, not a
-							// fraction, so after 0.5s the camera has turned at most 0.5 degrees
-							// from the start rotation, however long the transition is.
-							srcTrans.rotation = Quaternion.RotateTowards(transionRotation, dstTrans.rotation, transitionDeltaTime);
+							// Rotation blends from the snapshot with the same 0..1 fraction as the
+							// position.
+							srcTrans.rotation = Quaternion.Slerp(transionRotation, dstTrans.rotation, transitionDeltaTime / (mCameraTransitionParam.mTransitionTime));
 						}
 					}
 					break;	
@@ -500,6 +499,8 @@ public class CameraMgr : MonoBaseModule, ICameraMgr
 		// Hard switch back to the main camera without a blend, then the spawned shot is destroyed
 		// and the game moves to the start-skill step.
 		SetActiveCamera(mMainCamera);
+		mCameraMangerState = CameraManagerState.Normal;
+		mDestCamera = null;
 		Destroy(StartGameCamera.gameObject);
 		
 		if(mInGameMgr != null)
@@ -572,7 +573,10 @@ public class CameraMgr : MonoBaseModule, ICameraMgr
 		{	
 			Logger.DebugLog("EndDestroyedShowCamera()");
 			
-			mDestroyedGameCamera.SetActiveRecursively(false);
+			if(mActiveCamera != mDestroyedGameCamera)
+			{
+				mDestroyedGameCamera.SetActiveRecursively(false);
+			}
 			ChangeActiveCamera(mainCam);
 		}
 	}
