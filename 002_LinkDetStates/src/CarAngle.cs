@@ -107,9 +107,8 @@ public class CarAngle : MonoBehaviour {
 
 
 			#region 摄像机缩放
-			// The scroll wheel also enters this branch, where GetTouch(0) and GetTouch(1) are
-			// read.
-			if (Input.touchCount == 2 || Input.GetAxis("Mouse ScrollWheel") != 0f) {
+			// Two touches pinch-zoom here; the scroll wheel zooms in the branch below.
+			if (Input.touchCount == 2) {
 				Touch touchZero = Input.GetTouch(0);
 				Touch touchOne = Input.GetTouch(1);
 				float distance=(touchZero.position-touchOne.position).magnitude;
@@ -121,6 +120,9 @@ public class CarAngle : MonoBehaviour {
 				// Zoom stays between -1.5 and 0 along m_Dir.
 				m_Dist=Mathf.Clamp(m_Dist, m_MinDistance, 0.0f);
 				m_PrevDist=distance;
+				transform.position = m_Dir * m_Dist;
+            } else if (Input.GetAxis("Mouse ScrollWheel") != 0f) {
+				m_Dist = Mathf.Clamp(m_Dist - Input.GetAxis("Mouse ScrollWheel"), m_MinDistance, 0.0f);
 				transform.position = m_Dir * m_Dist;
             }
             #endregion
