@@ -31,7 +31,7 @@ public class ChaScoreAnim : LabelScoreAnim
 	protected override void Update()
 	{
 		// Combo count is 1-based; the colour index is capped at playerChaMax - 1, so chaColors
-		// needs at least that many entries. A combo of 0 or less gives a negative index.
+		// needs at least that many entries. A combo of 0 or less keeps the current colour.
 		int curIdx = scoreMgr.Combo - 1;
 
 
@@ -40,7 +40,7 @@ public class ChaScoreAnim : LabelScoreAnim
 			if(curIdx + 1 >= playerChaMax){
 				label.color = chaColorCfg.chaColors[playerChaMax-1].downColor;
 			}
-			else{
+			else if(curIdx >= 0){
 				label.color = chaColorCfg.chaColors[curIdx].downColor;
 			}
 		}
