@@ -220,10 +220,10 @@ public abstract class CollisionBehaviour : BaseBehaviour
             for (int i = 0; i < Count; i++)
             {
                 ColliderDesc cd = ColliderArray[i];
-                if (cd.Enable)
+                if (cd.ColliderIndex >= 0)
                 {
-                    // Only enabled colliders are freed here; a disabled one was already freed by
-                    // SyncCollider.
+                    // Every collider still holding a slot is freed here, including one whose
+                    // Enable flag was cleared without a sync.
                     CollisionEngine.DestroyObject(cd.ColliderIndex);
                     cd.ColliderIndex = -1;
                 }
