@@ -52,9 +52,9 @@ public class UrlPort
         // dwIP is passed straight to IPAddress, which reads its long argument in network byte
         // order.
         url = new IPAddress(ipAddrInfo.dwIP).ToString();
-        // The port arrives in network byte order and is cast to short before swapping. A port
-        // above 32767 therefore yields a negative int.
-        port = IPAddress.NetworkToHostOrder((short)ipAddrInfo.wPort);
+        // The port arrives in network byte order and is cast to short before swapping. The
+        // swapped value is read as unsigned, so ports above 32767 stay positive.
+        port = (ushort)IPAddress.NetworkToHostOrder((short)ipAddrInfo.wPort);
         pingDelay = -1;
     }
     public void StartPing ()
