@@ -85,13 +85,16 @@ class CoroutineManager
     }
 
     /// <summary>
-    /// Time comes from the caller's clock; a paused call skips the delta but beforeFrameTime is not
-    /// moved, so the paused span is counted on the first call after resuming.
+    /// Time comes from the caller's clock; a paused call skips the delta and moves beforeFrameTime,
+    /// so the paused span is not counted after resuming.
     /// </summary>
     public static void Update(float realtime)
     {
         if (m_Pause)
+        {
+            beforeFrameTime = realtime;
             return ;
+        }
 
         float deltaTime = realtime - beforeFrameTime;
         beforeFrameTime = realtime;
@@ -154,7 +157,13 @@ class CoroutineManager
                         method.Invoke(obj, (object[])data[3]);
                     }
                     // A delayed call runs once and is then dropped.
-                    m_Invokes.RemoveAt(index);
+                    int at = m_Invokes.IndexOf(data);
+                    if (at >= 0)
+                    {
+                        m_Invokes.RemoveAt(at);
+                        if (at < index)
+                            index = at;
+                    }
                 }
                 else
                 {

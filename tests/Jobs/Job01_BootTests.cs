@@ -145,9 +145,11 @@ namespace Jobs
             CoroutineManager.Update(101.2f);         // paused: nothing moves
             Assert.Equal(new[] { "a" }, log);
             CoroutineManager.SetPause(false);
-            CoroutineManager.Update(101.2f);
+            CoroutineManager.Update(101.2f);         // the paused span is not counted
+            Assert.Equal(new[] { "a" }, log);
+            CoroutineManager.Update(101.5f);
             Assert.Equal(new[] { "a", "b" }, log);
-            CoroutineManager.Update(102.1f);
+            CoroutineManager.Update(102.4f);
             Assert.Equal(new[] { "a", "b", "c", "gone" }, log);
             CoroutineManager.Update(110f);
             Assert.Equal(4, log.Count);              // the routine ended and the invoke ran once
