@@ -132,6 +132,7 @@ public class DamageBase : CollisionBehaviour
 		base.OnEnable();
 		RestoreMultiChild();
 		Victim = null;
+		_FirstActive = FirstActive;
 	}
 
 	private bool IsAnyColliderActive()
@@ -370,6 +371,7 @@ public class DamageBase : CollisionBehaviour
 			}
 			if (_FirstActive)
 			{
+				_FirstActive = false;
 				if ((bool)bulletBase.damageExplosive)
 				{
 					bulletBase.damageExplosive.Active(other.gameObject, Owner);
