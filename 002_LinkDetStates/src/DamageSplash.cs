@@ -41,7 +41,7 @@ public class DamageSplash : MonoBehaviour
 		if ((bool)bulletBase.bulletLaser)
 		{
 			RefreshSplashTarget(target, owner);
-			ApplyDamageToTarget(target, bulletBase.damageBase.CachedGO);
+			ApplyDamageToTarget(target, owner);
 		}
 	}
 
