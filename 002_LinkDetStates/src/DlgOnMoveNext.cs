@@ -39,7 +39,8 @@ public class DlgOnMoveNext : MonoBehaviour {
             if (UserTutorialView.currentUITutor != UserTutorialView.UITutor.NONE)
             {
                 GameObject discountBtn = GameObject.Find("discountBtn");
-                discountBtn.SetActive(false);
+                if (discountBtn != null)
+                    discountBtn.SetActive(false);
             }
 		}
 		else
