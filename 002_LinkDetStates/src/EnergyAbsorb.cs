@@ -137,10 +137,10 @@ public class EnergyAbsorb : MonoBehaviour
         }
         else
         {
-            if (BreadBigAnim.gameObject.active)
+            if (BreadBigAnim && BreadBigAnim.gameObject.active)
                 BreadBigAnim.Play("AngryBig");
 
-            if (oilFreeAnim.gameObject.active)
+            if (oilFreeAnim && oilFreeAnim.gameObject.active)
                 oilFreeAnim.Play("AngryBig");
 
             if (TransformAnim && TransformAnim.gameObject.active)
