@@ -95,7 +95,7 @@ public class EnergyBarUVPanTCar : MonoBehaviour
 
         // Showing while full replays the full effects; the boom hides itself after 2 s when
         // active.
-        if (energyFull)
+        if (energyFull && bShow)
         {
             FullEffect.SetActiveRecursively(true);
             FullBoomEffect.SetActiveRecursively(true);
