@@ -113,6 +113,8 @@ public class FadeInOutComponent : MonoBehaviour
 		var preState = enabled;
 		if( flag && !preState )
 		{
+			gameObject.SetActiveRecursively(true);
+			enabled = true;
 			FadeIn();
 		}
 		else if( !flag && preState )
