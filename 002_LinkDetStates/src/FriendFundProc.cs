@@ -242,9 +242,14 @@ public class FriendFundProc : MonoBehaviour
     //排序算法
     public static int _FuncFundUinSort(STUinFundData a, STUinFundData b)
     {
-        if (a.m_iSortPara <= b.m_iSortPara)
+        if (a.m_iSortPara < b.m_iSortPara)
         {
             return 1;
+        }
+
+        if (a.m_iSortPara == b.m_iSortPara)
+        {
+            return 0;
         }
 
         return -1;
