@@ -2649,7 +2649,7 @@ public class GameDataStaticMgr : CommonMethodInterface
 		{
 			MaxTransformTime.Value = fRobotTime;
 		}
-		if(MinTransformTime.Value < fRobotTime || MinTransformTime.Value == 0)
+		if(MinTransformTime.Value > fRobotTime || MinTransformTime.Value == 0)
 		{
 			MinTransformTime.Value = fRobotTime;
 		}
