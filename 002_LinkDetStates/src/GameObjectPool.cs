@@ -50,6 +50,7 @@ public class GameObjectPool : MonoBehaviour
 		}
 		
 		ObjectQueue.Clear();
+		GameObjectCount = 0;
 		bInitialized = false;
 	}
 	
