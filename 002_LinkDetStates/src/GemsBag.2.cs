@@ -191,8 +191,8 @@ public class GemsBag : MenuComponent<GemsBag>
                 m_uiUpgradeExpTips.gameObject.SetActiveRecursively(false);
                 break;
             // Upgrade is the only mode with two tabs and the only one that keeps m_curTabState as
-            // it was. Returning to this screen therefore reopens whichever tab the player used
-            // last.
+            // it was, unless that is the hidden advance tab. Returning to this screen therefore
+            // reopens whichever of its two tabs the player used last.
             case ApplyCondition.GemUpgrade:
                 for (int i = 0; i < (int)TabState.Max; ++ i)
                 {
@@ -206,6 +206,11 @@ public class GemsBag : MenuComponent<GemsBag>
                     }                       
                 }
                 
+                if (m_curTabState == TabState.AdvanceResourceList)
+                {
+                    m_curTabState = TabState.GemsList;
+                }
+
                 m_uiRULBtnUniversalLable.text = Localization.instance.Get("GemOKBtn");
                 m_uiGLBtnUniversalLabel.text = Localization.instance.Get("GemOKBtn");
                 m_uiExpansion.SetActiveRecursively(false);
