@@ -540,6 +540,10 @@ public class ResourceList
         {
             m_curPage = m_totalPage;
         }
+        if (m_curPage < 1)
+        {
+            m_curPage = 1;
+        }
     }
     //按升序排序
     public void SortByAscending()
