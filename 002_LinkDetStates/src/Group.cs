@@ -22,7 +22,7 @@ public abstract class Group<T> : MonoBehaviour, IEnumerator {
     {
         get
         {
-            return current;
+            return Targets[position];
         }
     }
 
