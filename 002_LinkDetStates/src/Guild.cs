@@ -204,11 +204,17 @@ public class Guild : MonoBehaviour
 					m_MousePrevFrameX = Input.mousePosition.x;
 				}
 	
-				// Input.GetTouch(0) throws when there are no touches, so a mouse drag with no
-				// touch fails here.
+				// A touch drag uses the touch delta; a mouse drag uses the change since the
+				// last frame.
 				if ( Input.GetMouseButton( 0 ) || Input.touchCount == 1 )
 				{
-					deltaX = Input.GetTouch( 0 ).deltaPosition.x;
+					if ( Input.touchCount > 0 )
+						deltaX = Input.GetTouch( 0 ).deltaPosition.x;
+					else
+					{
+						deltaX = Input.mousePosition.x - m_MousePrevFrameX;
+						m_MousePrevFrameX = Input.mousePosition.x;
+					}
 					// Drag is scaled by 0.07, e.g. a 100 pixel swipe moves 7 units, and then
 					// clamped to -25..20.
 					m_OffsetX += deltaX*0.07f;
