@@ -158,7 +158,7 @@ public class ItemFriend : MonoBehaviour
 	}
 	public void ShowPVPTips()
 	{
-		this.lastShowSendTime = Time.realtimeSinceStartup;
+		this.lastShowSendTime = Time.time;
 		this.m_PVPTips.SetActiveRecursively(true);
 	}
 	public void UpdatePVPTips()
