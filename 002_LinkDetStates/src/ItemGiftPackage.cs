@@ -95,9 +95,10 @@ public class ItemGiftPackage : MonoBehaviour
         m_goLimitTotalNum.SetActiveRecursively(false);
         m_goSecondKill.SetActiveRecursively(false);
 
-        // Time-limited packages show no flag at all, so every flag stays hidden for them.
+        // Time-limited packages show only the time-limit flag.
         if (m_giftCfg.stControlInfo.bType == (int)ssGiftPackageCfg.GiftLimitType.GIFT_LIMIT_TIME)
         {
+            m_goLimitTime.SetActiveRecursively(true);
             return;
         }
         else if (m_giftCfg.stControlInfo.bType == (int)ssGiftPackageCfg.GiftLimitType.GIFT_LIMIT_SECONDS)
