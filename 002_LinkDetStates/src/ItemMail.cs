@@ -152,11 +152,14 @@ public class ItemMail : MonoBehaviour
             {
                 mailSender.text = ssPlayerInfo.NickName;
             }
+            else if (ssFriendData.m_FriendList.ContainsKey(mail.stHead.dwSrcUID))
+            {
+                // The name comes from the friend list; an unknown uid shows the uid instead.
+                mailSender.text = StringUtility.UTF8BytesToString(ref ssFriendData.m_FriendList[mail.stHead.dwSrcUID].szName);
+            }
             else
             {
-                // The indexer assumes the sender is in the friend list; an unknown uid throws
-                // here.
-                mailSender.text = StringUtility.UTF8BytesToString(ref ssFriendData.m_FriendList[mail.stHead.dwSrcUID].szName);
+                mailSender.text = "uid:" + mail.stHead.dwSrcUID.ToString();
             }
             string url = ssFriendData.GetFriendPortraitUrl(mail.stHead.dwSrcUID);
 
