@@ -29,7 +29,7 @@ public class ItemNearMsg : MonoBehaviour
         string timeStr = ssUtil.GetTimeDesc(mail.stHead.stVersion.dwMajor, out secondsBefore);
 
         // Named after the message's age so the grid can sort entries by name.
-        gameObject.name = secondsBefore.ToString();
+        gameObject.name = secondsBefore.ToString("D10");
 
         PlayerVisibleBaseInfoForLbsList content = mail.stContent.stData.stSTStrangerMsgInfo.stPlayerVisibleBaseInfoForLbsList;
         string urlStr = StringUtility.UTF8BytesToString(ref content.szPlayerPotraitURL);
