@@ -98,25 +98,29 @@ public class ItemNearPlayer : MonoBehaviour
             carIcon.MakePixelPerfect();
         }
 
-        // The indexer assumes the car ID is in the vehicle data; unlike the icon lookup above, it
-        // is not checked.
-        sbyte rate = ssGame.Instance.m_PlayerProfile.m_VehicleData[
-            item.stPlayerVisibleBaseInfoForLbsList.dwMaxSingleGameScoreVehicleThisWeek].chRate;
+        // Like the icon lookup above, the class is only set when the car ID is in the vehicle
+        // data.
+        if (ssGame.Instance.m_PlayerProfile.m_VehicleData.ContainsKey(
+            item.stPlayerVisibleBaseInfoForLbsList.dwMaxSingleGameScoreVehicleThisWeek))
+        {
+            sbyte rate = ssGame.Instance.m_PlayerProfile.m_VehicleData[
+                item.stPlayerVisibleBaseInfoForLbsList.dwMaxSingleGameScoreVehicleThisWeek].chRate;
 
-        VEHICLE_TYPE type = (VEHICLE_TYPE)ssGame.Instance.m_PlayerProfile.m_VehicleData[
-            item.stPlayerVisibleBaseInfoForLbsList.dwMaxSingleGameScoreVehicleThisWeek].bVehicleType;
-        // Example: rate 3 gives "FriendClass3", or "FriendClassR3" / "FriendClassT3" for realistic
-        // and top-speed cars.
-        string spriteName = "FriendClass" + rate;
-        if (type == VEHICLE_TYPE.ENMVEHICLE_TYPE_REALISTIC)
-        {
-            spriteName = "FriendClassR" + rate;
+            VEHICLE_TYPE type = (VEHICLE_TYPE)ssGame.Instance.m_PlayerProfile.m_VehicleData[
+                item.stPlayerVisibleBaseInfoForLbsList.dwMaxSingleGameScoreVehicleThisWeek].bVehicleType;
+            // Example: rate 3 gives "FriendClass3", or "FriendClassR3" / "FriendClassT3" for realistic
+            // and top-speed cars.
+            string spriteName = "FriendClass" + rate;
+            if (type == VEHICLE_TYPE.ENMVEHICLE_TYPE_REALISTIC)
+            {
+                spriteName = "FriendClassR" + rate;
+            }
+            else if (type == VEHICLE_TYPE.ENMVEHICLE_TYPE_TOPSPEED)
+            {
+                spriteName = "FriendClassT" + rate;
+            }
+            transform.FindChild("Class").GetComponent<UISprite>().spriteName = spriteName;
         }
-        else if (type == VEHICLE_TYPE.ENMVEHICLE_TYPE_TOPSPEED)
-        {
-            spriteName = "FriendClassT" + rate;
-        }
-        transform.FindChild("Class").GetComponent<UISprite>().spriteName = spriteName;
 
         rank.text = rank.ToString();
 
