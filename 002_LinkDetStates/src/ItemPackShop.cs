@@ -144,10 +144,10 @@ public class ItemPackShop : MonoBehaviour, IGridItem<STOneGiftPackageCfg>
     {
         ENMGIFTQUALITYFLAG giftPackageQuality = ssGiftPackageCfg.GetGiftPackageQuality(this.item.dwGiftID);
         GiftColor giftColor = GiftColor.Blue;
-        // Red quality is mapped to the blue colour, the same as blue and any unknown quality.
+        // Red quality is mapped to the red colour; any unknown quality falls back to blue.
         if (giftPackageQuality == ENMGIFTQUALITYFLAG.ENMGIFTQUALITYFLAG_RED)
         {
-            giftColor = GiftColor.Blue;
+            giftColor = GiftColor.Red;
         }
         else if (giftPackageQuality == ENMGIFTQUALITYFLAG.ENMGIFTQUALITYFLAG_PURPLE)
         {
