@@ -375,6 +375,7 @@ public class JR_Spline : MonoBehaviour
 			float fLP = fCurrentMinLengthPoint;
 			Vector3 point = GetPositionAtLengthPoint(fLP);
 			float dmin = (point - _vPosition).sqrMagnitude;
+			fKeepLengthPoint = fLP;
 			fLP = fCurrentMinLengthPoint;
 			while (fLP < fCurrentMaxLengthPoint)
 			{
