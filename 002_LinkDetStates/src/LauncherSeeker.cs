@@ -102,6 +102,11 @@ public class LauncherSeeker : MonoBehaviour
       }
       else if ((double) this.timetolockcount + (double) this.TimeToLock < (double) Time.time)
       {
+        if ((bool) ((UnityEngine.Object) this.Target))
+        {
+          this.Target = (GameObject) null;
+          this.TargetSSVehicle = (ssVehicle) null;
+        }
         this.SeekTarget();
         this.InMinPricise = true;
       }
