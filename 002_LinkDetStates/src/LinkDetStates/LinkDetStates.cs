@@ -1088,13 +1088,21 @@ public class WeaponCarAngle : UnityEngine.MonoBehaviour
 			{
 				// Each pixel of vertical touch motion changes the tilt by half a degree, and the
 				// clamp keeps it between 0 and 40 degrees.
-				m_Angle -= Input.GetTouch (0).deltaPosition.y * 0.5f;
+				float deltaY;
+				if (Input.touchCount > 0)
+					deltaY = Input.GetTouch (0).deltaPosition.y;
+				else
+				{
+					deltaY = Input.mousePosition.y - m_MousePrevFrameY;
+					m_MousePrevFrameY = Input.mousePosition.y;
+				}
+				m_Angle -= deltaY * 0.5f;
 				m_Angle = Mathf.Clamp (m_Angle, 0.0f, 40.0f);
 				Quaternion dirAngle = Quaternion.AngleAxis(m_Angle,m_RoomRotDir);
 				this.transform.rotation = dirAngle;
 			}
 
-			if (Input.touchCount == 2 || Input.GetAxis ("Mouse ScrollWheel") != 0)
+			if (Input.touchCount == 2)
 			{
 				Touch touch0 = Input.GetTouch(0);
 				Touch touch1 = Input.GetTouch(1);
@@ -1106,6 +1114,12 @@ public class WeaponCarAngle : UnityEngine.MonoBehaviour
 				
 				m_Dist = Mathf.Clamp(m_Dist,m_MinDistance,0.0f);
 				m_PrevDist = delta ;
+				this.transform.position = m_Dir * m_Dist;
+			}
+			else if (Input.GetAxis ("Mouse ScrollWheel") != 0)
+			{
+				m_Dist -= Input.GetAxis ("Mouse ScrollWheel");
+				m_Dist = Mathf.Clamp(m_Dist,m_MinDistance,0.0f);
 				this.transform.position = m_Dir * m_Dist;
 			}
 		}
