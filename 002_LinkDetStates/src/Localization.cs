@@ -275,7 +275,7 @@ public class Localization : MonoBehaviour
 		if(instance != null)
 		{
 			string filename = language + ".txt";
-    		byte[] data = Utility.ReadFile("Config/" + instance.currentLanguage, filename);
+    		byte[] data = Utility.ReadFile("Config/" + language, filename);
 			if(data != null && data.Length > 0)
 			{
 				instance.Load(data, language);
@@ -310,13 +310,13 @@ public class Localization : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Reads Config/&lt;currentLanguage&gt;/&lt;language&gt;.txt.
+	/// Reads Config/&lt;language&gt;/&lt;language&gt;.txt.
 	/// </summary>
 	private bool ReadNetLanguage(string language)
 	{
 		string filePath = language + ".txt";
 		
-		byte[] data = Utility.ReadFile("Config/" + instance.currentLanguage, filePath);
+		byte[] data = Utility.ReadFile("Config/" + language, filePath);
 		
 		if (data != null)
 		{
