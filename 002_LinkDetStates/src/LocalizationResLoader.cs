@@ -63,9 +63,9 @@ public class LocalizationResLoader : MonoBehaviour {
 
         public static void AddAssetBundle(string url, AssetBundle bundle)
         {
-            // For a key already present, the new bundle argument is ignored and the stored one is
-            // kept.
+            // For a key already present, the stored bundle is replaced by the new bundle argument.
             if (bundles.ContainsKey(url)) {
+                bundles[url].bundle = bundle;
                 bundles[url].Increase();
             } else {
                 bundles.Add(url, new AssetReference(bundle));
@@ -378,6 +378,7 @@ public class LocalizationResLoader : MonoBehaviour {
         if (!checkLanguageFileExist(language))
         {
             onDownloadFail("language file not found on local !");
+            yield break;
         }
         int version = 1;
         int.TryParse(mAvailableLanguage[language], out version);
