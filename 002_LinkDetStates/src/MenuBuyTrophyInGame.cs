@@ -94,7 +94,8 @@ public class MenuBuyTrophyInGame : FadeInOutComponent
 
     void OnDestroy()
     {
-        ReleaseObject();
+        if (m_Current == this)
+            ReleaseObject();
     }
 
     public static void ReleaseObject(float delay = 0f)
