@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 using SSRes;
 
 
@@ -21,6 +22,7 @@ public class MenuEliteUnlockLevelInfo : MenuComponent<MenuEliteUnlockLevelInfo> 
 	public GameObject m_target;
 
 	private ssBaseLevelData m_LevelData = null;
+	private Dictionary<UISprite, UIAtlas> m_DefaultAtlas = new Dictionary<UISprite, UIAtlas>();
 	/// <summary>
 	/// Only 0 (normal) and 1 (hard) are selectable through the buttons.
 	/// </summary>
@@ -201,6 +203,7 @@ public class MenuEliteUnlockLevelInfo : MenuComponent<MenuEliteUnlockLevelInfo> 
 		int iThingId;
 		string spriteName = ssUtil.GetEliteAwardType(awardInfo, out iThingId, out enmAwardType, out thingType);
 		UISprite sprite = trans.Find("AwardBG").GetComponent<UISprite>();
+		RestoreDefaultAtlas(m_DefaultAtlas, sprite);
 		if(null != spriteName) {
 			if(enmAwardType == Protocol.ENMAWARDCONTENTTYPE.ENMAWARDCONTENTTYPE_ITEM) {
 				if(thingType == THINGTYPE.THINGTYPE_MYSTICS || thingType == THINGTYPE.THINGTYPE_CARDGEM) {	// 魔晶和碎片
@@ -246,6 +249,7 @@ public class MenuEliteUnlockLevelInfo : MenuComponent<MenuEliteUnlockLevelInfo> 
 		trans.gameObject.SetActiveRecursively(true);
 		
 		UISprite AwardBGSprite = trans.Find("AwardBG").GetComponent<UISprite>();
+		RestoreDefaultAtlas(m_DefaultAtlas, AwardBGSprite);
 		AwardBGSprite.spriteName = "Big" + showID.ToString();
 		AwardBGSprite.MakePixelPerfect();
 		AwardBGSprite.transform.localScale = Vector3.Scale(new Vector3(0.45f, 0.45f, 1.0f), AwardBGSprite.transform.localScale);
@@ -321,6 +325,16 @@ public class MenuEliteUnlockLevelInfo : MenuComponent<MenuEliteUnlockLevelInfo> 
 		obj.transform.Find("Select").gameObject.SetActiveRecursively(false);
 		obj.transform.Find("Lock").gameObject.SetActiveRecursively(false);
 		obj.transform.Find("UnPass").gameObject.SetActiveRecursively(false);		
+	}
+	
+	// Puts back the atlas a slot had when first filled; MenuEliteLockLevelInfo uses it too.
+	internal static void RestoreDefaultAtlas(Dictionary<UISprite, UIAtlas> defaults, UISprite sprite) {
+		UIAtlas atlas;
+		if(defaults.TryGetValue(sprite, out atlas)) {
+			sprite.atlas = atlas;
+		} else {
+			defaults[sprite] = sprite.atlas;
+		}
 	}
 	
 	private void OnAwardInfo(GameObject sender) {
