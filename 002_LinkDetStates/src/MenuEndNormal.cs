@@ -700,7 +700,8 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 					uint vehicleID = gameResult.astRMEachVehicleResInfo[i - 1].dwVehicleID;
                     // In relay mode the gem bonus applies if any non-assist car in the team is
                     // owned.
-                    if (!ssVehicleRelayData.IsAssistCar(vehicleID) && ssVehicleData.m_VehicleList[vehicleID] != null)
+                    if (!ssVehicleRelayData.IsAssistCar(vehicleID) && ssVehicleData.m_VehicleList.ContainsKey(vehicleID)
+                        && ssVehicleData.m_VehicleList[vehicleID] != null)
 					{
 						bHasVehicle = true;
 						break;
@@ -1745,9 +1746,9 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 		Protocol.CSMsg msg = ssProtocolUtility.BuildCSMsg(Protocol.CSMSGIDS.REPORT_SCOREEXCEEDED_FRIEND_LIST);
 		Protocol.CSReqReportScoreExceededFriendList para = msg.stMsgPara.stReqReportScoreExceededFriendList;
 		para.astScoreExceededFriendInfo = scoreExceededFriendList.ToArray();
-		// The UID comes from parsing TransScr.OpenId with int.Parse, which throws FormatException
-		// when the string is not numeric.
-		para.dwUID = (UInt32)(int.Parse(TransScr.OpenId));
+		// The UID is TransScr.OpenId parsed as the unsigned account id, so ids above the int range
+		// fit.
+		para.dwUID = UInt32.Parse(TransScr.OpenId);
 		// The friend count sent is the list length, and it must match the array in the same
 		// message.
 		para.wFriendNum = (UInt16)scoreExceededFriendList.Count;
@@ -2961,6 +2962,11 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 		if (ssTaskData.m_EndGameTaskList.Count > 0)
 		{
 			int index = ssTaskData.m_NormalTaskIDList.IndexOf(ssTaskData.m_EndGameTaskList[0].dwID);
+			if (index == -1)
+			{
+				ssTaskData.m_EndGameTaskList.RemoveAt(0);
+				return;
+			}
 			Protocol.TaskInfoForClient info = ssTaskData.m_NormalTaskList[index];
 
 			GameObject item = GameObject.Instantiate(Resources.Load("UI/Normal/ItemQuest")) as GameObject;
@@ -3018,7 +3024,10 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 		Transform transAward = m_Step6EliteLevelAward.transform.Find(awardName);
 
 		//多人模式一把全下
-		RefreshJewelLevelAward(0, 5, transAward, gameResult);
+		if (transAward)
+		{
+			RefreshJewelLevelAward(0, 5, transAward, gameResult);
+		}
 
 		//按列表播放
 		if (eliteAwardParent > 0)
