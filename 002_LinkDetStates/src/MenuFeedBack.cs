@@ -97,9 +97,9 @@ public class MenuFeedBack : MenuComponent<MenuFeedBack>
         for (int i = 0; i < text.Length; ++i)
         {
             char character = text[i];
-            // Every character counts as the font's horizontal spacing; the character itself does
-            // not change the width.
-            int charWidth = labelFont.horizontalSpacing;
+            // Every character counts as its glyph advance plus the font's horizontal spacing.
+            BMGlyph glyph = labelFont.bmFont.GetGlyph(character);
+            int charWidth = labelFont.horizontalSpacing + (glyph != null ? glyph.advance : 0);
         
             width += charWidth;
         }

@@ -298,6 +298,24 @@ public class UIAtlas : MonoBehaviour
     }
 }
 
+public class BMGlyph
+{
+    public int advance;
+}
+
+public class BMFont
+{
+    readonly UIFont mFont;
+
+    internal BMFont(UIFont font) { mFont = font; }
+
+    /// <summary>The glyph of a character: its advance in pixels, without the font's spacing.</summary>
+    public BMGlyph GetGlyph(int index)
+    {
+        return new BMGlyph { advance = (int)UIFont.Advance((char)index, mFont.size, 0) };
+    }
+}
+
 public class UIFont : MonoBehaviour
 {
     public enum SymbolStyle { None, Uncolored, Colored }
@@ -315,6 +333,9 @@ public class UIFont : MonoBehaviour
 
     /// <summary>Extra pixels after each character.</summary>
     public int horizontalSpacing { get { return mSpacingX; } set { mSpacingX = value; } }
+
+    /// <summary>The font's glyphs, which advance as this stand-in measures text.</summary>
+    public BMFont bmFont { get { return new BMFont(this); } }
 
     /// <summary>Adds the font to the fonts known to the UI (once).</summary>
     public static void RegisterFont(UIFont font)
@@ -334,7 +355,7 @@ public class UIFont : MonoBehaviour
     // Text metrics: a wide (CJK and similar) character advances one font size, any other half
     // of it, plus the spacing. A font without a size measures in units of 1.
 
-    static float Advance(char c, int size, int spacing)
+    internal static float Advance(char c, int size, int spacing)
     {
         float s = size > 0 ? size : 1f;
         return (c >= '\u1100' ? s : s * 0.5f) + (size > 0 ? spacing : 0);
