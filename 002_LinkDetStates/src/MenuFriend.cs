@@ -296,8 +296,8 @@ public class MenuFriend : MenuComponent<MenuFriend>
 	
 	public void GotoSelfPage ()
 	{
-		int pageIdx = ssFriendData.GetSelfRank () / maxCountPerFriendPage;
-		NextPage (pageIdx);
+		int pageIdx = Mathf.Max ((ssFriendData.GetSelfRank () - 1) / maxCountPerFriendPage, 0);
+		NextPage (pageIdx - curFriendPage);
 	}
 	
 	/// <summary>
