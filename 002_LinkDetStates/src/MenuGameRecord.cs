@@ -24,7 +24,7 @@ public class MenuGameRecord : MonoBehaviour
     {
         public int Compare(OpponentInfo x, OpponentInfo y)
         {
-            int dRank = (int)x.score - (int)y.score;
+            int dRank = x.score.CompareTo(y.score);
             if (dRank > 0)
                 return 1;
             else if (dRank == 0)
