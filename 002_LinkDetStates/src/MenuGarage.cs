@@ -276,12 +276,12 @@ public class MenuGarage : MenuComponent<MenuGarage>
 
 	                Protocol.VehicleSkill vehicleSkill = activityVehicleSkillInfo.astSkill[i];
 	                // In the normal view only IDs below 100 are drawn. In the PvP view only IDs
-	                // above 100 and below 400 are drawn.
+	                // from 100 and below 400 are drawn.
 	                if (m_ShowFeature == FEATURE_TYPE.NORMAL_FEATURE && vehicleSkill.wID >= 100)
 	                {
 	                    continue;// 1xx is for pvp | skillID from 100 is pvp skill
 	                }
-                    else if (m_ShowFeature == FEATURE_TYPE.PVP_FEATURE && (vehicleSkill.wID <= 100 || vehicleSkill.wID >= 400))
+                    else if (m_ShowFeature == FEATURE_TYPE.PVP_FEATURE && (vehicleSkill.wID < 100 || vehicleSkill.wID >= 400))
                     {
                         continue; // 1xx is for pvp | skillID from 100 is pvp skill; 4xx is for slot lock skill
                     }
