@@ -1049,6 +1049,7 @@ public class MenuGarageMod : MenuComponent<MenuGarageMod>
         }
         
         // Unknown slot types leave the label text unchanged.
+        if (loctxt != null)
         switch (slotType)
         {
             case (uint)Protocol.IR_PVP_SKILL_SLOT.PVP_SLOT_ATTACK:
