@@ -999,12 +999,7 @@ public class MenuInGame : MenuComponent<MenuInGame>, ssIWarmupIngameGoCollector
                     if (Input.GetKeyUp(KeyCode.Escape) || emergentGas.inviteCountdownSprite.fillAmount <= 0)
                     {
 
-                        m_IsInviteFriendsFinished = true;
-                        emergentGasCountDownTimer = 0;
-                        ssEmergentGasData.InInviteFriendsForGasProgress = false;
-                        ssGameWorld.Instance.m_GameTimeLineState = ssGameWorld.GameTimelineState.ASK_GAS;
-                        ssEmergentGasData.InInviteFriendsDialogProgress = false;
-                        RefreshGasStatus();
+                        EndInviteFriendsForGas();
                     }
                 } 
                 //表示是正在接收的状态
@@ -2687,6 +2682,17 @@ public class MenuInGame : MenuComponent<MenuInGame>, ssIWarmupIngameGoCollector
 
     }
 
+    // Ends the invite step as escape or timeout does, whatever ended it.
+    void EndInviteFriendsForGas()
+    {
+        m_IsInviteFriendsFinished = true;
+        emergentGasCountDownTimer = 0;
+        ssEmergentGasData.InInviteFriendsForGasProgress = false;
+        ssGameWorld.Instance.m_GameTimeLineState = ssGameWorld.GameTimelineState.ASK_GAS;
+        ssEmergentGasData.InInviteFriendsDialogProgress = false;
+        RefreshGasStatus();
+    }
+
     public void ResponseInviteFriendsGasAward(CSMsgResult result, Protocol.CSMsg msg)
     {
         
@@ -2720,13 +2726,13 @@ public class MenuInGame : MenuComponent<MenuInGame>, ssIWarmupIngameGoCollector
                 //达到邀请可奖励加油的次数上限
                 UnityEngine.Debug.LogWarning("Invite Friends error: ERR_CLIENT_INVITE_FRIENDS_GET_AWARD_LIMIT");
                 ssGame.Instance.SetPause(false);
-                emergentGas.SetAddGasType(AddGasType.none);
+                EndInviteFriendsForGas();
             }
             else
             {
                 ssGame.Instance.SetPause(false);
                 UnityEngine.Debug.LogWarning("Invite Friends Failed!");
-                emergentGas.SetAddGasType(AddGasType.none);
+                EndInviteFriendsForGas();
             }
         }
         else
