@@ -226,7 +226,7 @@ public class MenuInGameIR : MenuComponent<MenuInGameIR> {
     /// </summary>
     void UpdateRearViewCamera()
     {
-        if (irItemRaceManager.Instance.MissleViewCameraInst && irItemRaceManager.Instance.MissleViewCameraInst.camera &&
+        if (irItemRaceManager.Instance && irItemRaceManager.Instance.MissleViewCameraInst && irItemRaceManager.Instance.MissleViewCameraInst.camera &&
             irItemRaceManager.Instance.RearViewCameraInst && RearviewMirrorLBPoint && RearviewMirrorRTPoint)
         {
             Vector3 LB = ssGame.UICamera.WorldToScreenPoint(RearviewMirrorLBPoint.transform.position);
