@@ -282,9 +282,9 @@ public class MenuInviteFriend : MenuComponent<MenuInviteFriend>
             }
         }
 
-        // Paging resumes whenever the cache already holds the current page: with FRIENDSIZE 10 and
-        // page 3, 30 cached friends are enough, even after the server returned a short page.
-        if (m_CachedInviteFriends.Count >= (currentPageSeq * FRIENDSIZE))
+        // Paging resumes whenever the cache holds more than the current page: with FRIENDSIZE 10 and
+        // page 3, more than 30 cached friends are enough, even after the server returned a short page.
+        if (m_CachedInviteFriends.Count > (currentPageSeq * FRIENDSIZE))
         {
             isContinueGetFriendsFlag = true;
         }
@@ -407,7 +407,7 @@ public class MenuInviteFriend : MenuComponent<MenuInviteFriend>
                     ResetFriends();
                     // Page 1 coming back empty means the player has no friend to invite; for later
                     // pages the page counter is just stepped back.
-                    if (currentPageSeq == 1)
+                    if (currentPageSeq == 0)
                     {
                         MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("MenuInviteFriends_NoFriends_ForInvite"));
                     }
@@ -900,9 +900,12 @@ public class MenuInviteFriend : MenuComponent<MenuInviteFriend>
             }
             ssLogger.LogWarning("Try to Invite Friend ChannelId is: " + selectedIdList[i]);
             // Without the Lanmeza app the whole loop stops with no callback, so the loading
-            // indicator created by OnSendInviteMsg is not released here.
+            // indicator created by OnSendInviteMsg is released here and the selection cleared.
             if (!WGPlatform.Instance.WGIsPlatformInstalled(WGPlatform.ePlat.LANMEZA))
             {
+                MenuLoading.ReleaseObject();
+                selectedIdAndNameDic.Clear();
+                selectedIdList.Clear();
                 return;
             }
             string name = selectedIdAndNameDic[selectedIdList[i]];
