@@ -48,7 +48,7 @@ public class MenuJewelExpert : MonoBehaviour
         {
             if (title)
             {
-                title.text = string.Format(Localization.instance.Get(_locIdPrefix + "NextTitle"));
+                title.text = string.Format(Localization.instance.Get(_locIdPrefix + "NextTitle"), string.Empty);
             }
 
             if (combatValue)
