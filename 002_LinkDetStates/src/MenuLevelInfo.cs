@@ -128,7 +128,8 @@ public class MenuLevelInfo : MenuComponent<MenuLevelInfo>
         {
             if (m_RateIndex >= 0 && m_RateIndex < recordRateId)
             {
-                m_ButtonSweep.SetActiveRecursively(false);
+                m_ButtonSweep.SetActiveRecursively(true);
+                m_ButtonNoSweep.SetActiveRecursively(false);
                 // Shows the player's current sweep ticket count.
                 m_LabelSweepNum.text = string.Format("{0}", ssPlayerInfo.SweepTicket);
             }
