@@ -90,9 +90,9 @@ public class MenuLoading : MonoBehaviour
         currentLoading.id = id;
         Reference++;
 
-        string content = string.Format(text, list);
+        string content = text;
 
-        currentLoading.SetLabel(content);
+        currentLoading.SetLabel(content, list);
 	}
 
 	/// <summary>
