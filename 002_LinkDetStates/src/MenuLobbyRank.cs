@@ -69,7 +69,7 @@ public class MenuLobbyRank : MenuComponent<MenuLobbyRank>
 
     public static void Close()
     {
-        if (MenuLobbyRank.IsOut)
+        if (MenuLobbyRank.IsEnabled)
         {
             MenuLobbyRank.Instance.CloseView();
         }
