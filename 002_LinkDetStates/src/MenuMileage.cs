@@ -13,14 +13,20 @@ public class MenuMileage : MenuComponent<MenuMileage>
     }
 
     /// <summary>
-    /// Clears the list but not the grid children. Items made by an earlier fill stay under the
-    /// grid.
+    /// Clears the list and removes the items made by an earlier fill from the grid.
     /// </summary>
     public override void RebuildWidget()
     {
         itemlist.Clear();
         if (m_Grid)
         {
+            Transform gridTrans = m_Grid.transform;
+            for (int i = gridTrans.childCount - 1; i >= 0; --i)
+            {
+                Transform child = gridTrans.GetChild(i);
+                child.parent = null;
+                GameObject.Destroy(child.gameObject);
+            }
             m_Grid.Reposition();
         }
     }
