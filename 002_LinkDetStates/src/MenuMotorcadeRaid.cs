@@ -76,7 +76,7 @@ public class MenuMotorcadeRaid: MenuComponent<MenuMotorcadeRaid>
             {
                 m_NumRemainRaid.text = (guildcfg.bRaidNumPerDay - ssPlayerInfo.m_SelfPlayerBaseInfo.stGuildRaidInfo.bAttendNum).ToString();
             }
-            if (ssPlayerInfo.m_SelfPlayerBaseInfo.stGuildRaidInfo.bAttendNum >= guildcfg.bRaidNumPerDay)
+            if (ssPlayerInfo.m_SelfPlayerBaseInfo != null && ssPlayerInfo.m_SelfPlayerBaseInfo.stGuildRaidInfo.bAttendNum >= guildcfg.bRaidNumPerDay)
             {
 				if(m_Challege)
 				{
