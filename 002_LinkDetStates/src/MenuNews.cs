@@ -155,9 +155,7 @@ public class MenuNews : MonoBehaviour
 	}
 	public int FuncSort(STSortData a, STSortData b)
 	{
-		if (a.m_iSortPara[m_iParaIndex] <= b.m_iSortPara[m_iParaIndex])
-			return 1;
-		return -1;
+		return b.m_iSortPara[m_iParaIndex].CompareTo(a.m_iSortPara[m_iParaIndex]);
 	}
 	private void FillStar(PlayerVisibleBaseInfoForFriendList playerVisInfo)
 	{
