@@ -393,12 +393,15 @@ public class MenuPlayerRank : MenuComponent<MenuPlayerRank>
     }
 
     /// <summary>
-    /// Ignores data arriving while the menu is absent or hidden; the next tab change requests it
-    /// again.
+    /// Ignores data arriving while the menu is absent, hidden or showing another tab; the next tab
+    /// change requests it again.
     /// </summary>
     public static void OnGetWorldRankData()
     {        
         if ( !MenuPlayerRank.HasInstance || !MenuPlayerRank.Instance.gameObject.activeInHierarchy )
+            return;
+
+        if ( MenuPlayerRank.Instance.CurrentScope != RankScope.World )
             return;
         
         MenuPlayerRank.Instance.ShowWorldRank();
@@ -473,9 +476,9 @@ public class MenuPlayerRank : MenuComponent<MenuPlayerRank>
             ClearList();
             ssWorldRankData.FirstRequestAreaRankInfo();   
         }
-        else if ( ssWorldRankData.needUpdateWorldRank )
+        else if ( ssWorldRankData.needUpdateAreaRank )
         {
-            ssLogger.Log( "Need update world rank" );
+            ssLogger.Log( "Need update area rank" );
 			seedingPoint = 0;
             ClearList();
             ssWorldRankData.RequestAreaRankList( 0, PageSize, true );
