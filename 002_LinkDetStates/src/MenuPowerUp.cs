@@ -149,7 +149,7 @@ public class MenuPowerUp : MenuComponent<MenuPowerUp> {
         
 		// 车手端口
 		// 等级
-		m_objPortal.transform.FindChild("LvVal").GetComponent<UILabel>().text = ( thisRacerInfo.bLevel - 1 ).ToString();
+		m_objPortal.transform.FindChild("LvVal").GetComponent<UILabel>().text = thisRacerInfo.bLevel.ToString();
 		// 车手名
 		string strRacerName = ssUtil.GetRacerName((int)thisRacerInfo.dwID);
 		m_objPortal.transform.FindChild("NameStr").GetComponent<UILabel>().text = strRacerName;
