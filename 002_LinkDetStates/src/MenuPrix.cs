@@ -58,11 +58,13 @@ public class MenuPrix : MenuComponent<MenuPrix>
         {
             ulong a = ((ulong)A.stHead.stVersion.dwMajor << 32) | A.stHead.stVersion.dwMinor;
             ulong b = ((ulong)B.stHead.stVersion.dwMajor << 32) | B.stHead.stVersion.dwMinor;
-            // Never returns 0, so two mails with the same key still get an order; the relative
+            // Two mails with the same key compare as equal; the relative
             // order of such ties is not fixed.
             if (a > b)
                 return -1;
-            return 1;
+            if (a < b)
+                return 1;
+            return 0;
         }
     }
     // Use this for initialization
