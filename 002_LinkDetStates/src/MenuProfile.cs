@@ -88,6 +88,10 @@ public class MenuProfile : MenuComponent<MenuProfile>
 
 	private string email;
 
+	private string previousNick;
+
+	private string previousPortrait;
+
 	private ViewState currentState;
 
 	public static ViewState TargetViewState
@@ -213,7 +217,9 @@ public class MenuProfile : MenuComponent<MenuProfile>
 		else if (currentInfo != null)
 		{
 			// currentInfo is updated before the service confirms the change. A failed update
-			// leaves these new values in place, and later redraws of the labels use them.
+			// puts the previous values back.
+			previousNick = currentInfo.Nick;
+			previousPortrait = currentInfo.Portrait;
 			currentInfo.Nick = info.Nick;
 			currentInfo.Portrait = info.Portrait;
 			ssLogger.Log("send update user info request");
@@ -247,6 +253,8 @@ public class MenuProfile : MenuComponent<MenuProfile>
 		{
 			if (currentInfo != null)
 			{
+				currentInfo.Nick = previousNick;
+				currentInfo.Portrait = previousPortrait;
 				nameLabel.text = currentInfo.Nick;
 			}
 			if (currentInfo != null)
