@@ -73,6 +73,8 @@ public class MenuRefitting : MenuComponent<MenuRefitting>
 	public UILabel m_labLevelLabel;
 
 	private int m_iUnLockWidgetIndex;
+	private Queue<int> m_ShowUnLockQueue = new Queue<int>();
+	private Queue<int> m_EndUnLockQueue = new Queue<int>();
 
 	//右边下一级格字技能信息
 	private void _FillNextStrAndVal(int iWidgetIndex, string strSkillName, string strSkillVal)
@@ -151,9 +153,11 @@ public class MenuRefitting : MenuComponent<MenuRefitting>
 	{
 		if (iWidgetIndex > 0)
 		{
-			// The delayed callbacks below take no arguments, so the widget index is kept in a
-			// field. A second call before they fire redirects both callbacks to the new widget.
+			// The delayed callbacks below take no arguments, so the widget index is queued for
+			// each of them. Every call adds its own entry, handled in call order.
 			m_iUnLockWidgetIndex = iWidgetIndex;
+			m_ShowUnLockQueue.Enqueue(iWidgetIndex);
+			m_EndUnLockQueue.Enqueue(iWidgetIndex);
 			Transform WidgetLock = m_objLock.transform.FindChild("LockIndex" + iWidgetIndex.ToString());
 			if (WidgetLock)
 			{
@@ -171,9 +175,10 @@ public class MenuRefitting : MenuComponent<MenuRefitting>
 	//播放完解锁效果显示技能信息
 	private void _ShowUnLockWidgetInfo()
 	{
-		if (m_iUnLockWidgetIndex > 0)
+		int iIndex = m_ShowUnLockQueue.Count > 0 ? m_ShowUnLockQueue.Dequeue() : m_iUnLockWidgetIndex;
+		if (iIndex > 0)
 		{
-			Transform WidgetIndex = m_objSkill.transform.FindChild("SkillIndex" + m_iUnLockWidgetIndex.ToString());
+			Transform WidgetIndex = m_objSkill.transform.FindChild("SkillIndex" + iIndex.ToString());
 			if (WidgetIndex)
 			{
 				// Reveals the stat widget that _FillData hid behind the lock, part way through the
@@ -191,10 +196,11 @@ public class MenuRefitting : MenuComponent<MenuRefitting>
 
 	private void _EndUnLockEffect()
 	{
-		if (m_iUnLockWidgetIndex > 0)
+		int iIndex = m_EndUnLockQueue.Count > 0 ? m_EndUnLockQueue.Dequeue() : m_iUnLockWidgetIndex;
+		if (iIndex > 0)
 		{
 			// Removes the lock overlay once its animation has had time to finish.
-			_HideCruSkillLock(m_iUnLockWidgetIndex);
+			_HideCruSkillLock(iIndex);
 		}
 	}
 
@@ -392,11 +398,6 @@ public class MenuRefitting : MenuComponent<MenuRefitting>
                     MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("RCarSkillPowerUpNumOver"));
                     break;
                 }
-                if (iNextUsedWidget > MAX_NEXT_SKILL_NUM)
-                {
-                    MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("RCarNextSkillPowerUpNumOver"));
-                    break;
-                }
 
                 //计算技能可强化次数
 				uint dwPowerUpNum = ssGame.Instance.m_PlayerProfile.CalcRCarSkillPowerUpNum(m_dwCarID, enmRCARInfoType, m_dwMaxLevel);
@@ -553,6 +554,11 @@ public class MenuRefitting : MenuComponent<MenuRefitting>
 					//fill第几格下一级临时数据
 					if (NextSkillVal != string.Empty)
 					{
+						if (iNextUsedWidget > MAX_NEXT_SKILL_NUM)
+						{
+							MenuPopUp.Create(MenuPopUp.eStyle.Done, Localization.instance.Get("RCarNextSkillPowerUpNumOver"));
+							break;
+						}
 						_FillNextStrAndVal(iNextUsedWidget++, SkillName, NextSkillVal);
 					}
                 }
