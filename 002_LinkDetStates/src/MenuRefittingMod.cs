@@ -51,6 +51,8 @@ public class MenuRefittingMod : MenuComponent<MenuRefittingMod>
 	private UILabel tempLabel;
 	
 	private int m_iUnLockWidgetIndex=0;
+	private Queue<int> m_ShowUnLockQueue = new Queue<int>();
+	private Queue<int> m_EndUnLockQueue = new Queue<int>();
 	
     public bool m_bIsMaxLevel          //特性车是否满级
     {   
@@ -154,6 +156,8 @@ public class MenuRefittingMod : MenuComponent<MenuRefittingMod>
 			// Stored because Invoke callbacks take no arguments. The delayed steps read the index
 			// from this field.
 			m_iUnLockWidgetIndex=iWidgetIndex;
+			m_ShowUnLockQueue.Enqueue(iWidgetIndex);
+			m_EndUnLockQueue.Enqueue(iWidgetIndex);
             Transform TLockIndex = m_objLock.transform.FindChild("LockIndex"+iWidgetIndex.ToString());
             if (TLockIndex)
             {
@@ -161,9 +165,8 @@ public class MenuRefittingMod : MenuComponent<MenuRefittingMod>
             }
             
 			// The two timers must keep this order. Stat info shows at 0.7s, partway through the
-			// lock animation, and the lock widget is removed at 1.7s. Both read
-			// m_iUnLockWidgetIndex when they fire, so a second unlock started within 1.7s
-			// retargets both callbacks to the newer index.
+			// lock animation, and the lock widget is removed at 1.7s. Each takes the next
+			// queued index when it fires, so overlapping unlocks each keep their own row.
 			Invoke("_ShowUnLockWidgetInfo",0.7f);
 			Invoke("_EndUnLockEffect",1.7f);
         }
@@ -171,6 +174,7 @@ public class MenuRefittingMod : MenuComponent<MenuRefittingMod>
 	
 	private void _ShowUnLockWidgetInfo()
 	{
+		if(m_ShowUnLockQueue.Count>0) m_iUnLockWidgetIndex=m_ShowUnLockQueue.Dequeue();
 		if(m_iUnLockWidgetIndex>0)
 		{
 			uint curMaxData = ssGame.Instance.m_PlayerProfile.CalcRCarSkillPowerUpNumMod( m_dwCarID, (SPERCARSKILLREADTYPE)(m_iUnLockWidgetIndex-1), m_dwMaxLevel );
@@ -210,6 +214,7 @@ public class MenuRefittingMod : MenuComponent<MenuRefittingMod>
 	
 	private void _EndUnLockEffect()
 	{
+		if(m_EndUnLockQueue.Count>0) m_iUnLockWidgetIndex=m_EndUnLockQueue.Dequeue();
 		if(m_iUnLockWidgetIndex>0)
 		{
 			_HideCruSkillLock(m_iUnLockWidgetIndex);
@@ -617,10 +622,10 @@ public class MenuRefittingMod : MenuComponent<MenuRefittingMod>
                 ++iCurUsedWidget;
                 if (strSkillNextVal != string.Empty)
                 {
-                    // The target row is i+1, the stat's enum value plus one, not iCurUsedWidget.
-                    // The two differ whenever an earlier stat was skipped because its max-level
+                    // The target row is the one just filled, iCurUsedWidget-1, which differs
+                    // from i+1 whenever an earlier stat was skipped because its max-level
                     // value is 0.
-                    _FillNextStrAndVal(i+1, strSkillName, strSkillNextVal);
+                    _FillNextStrAndVal(iCurUsedWidget-1, strSkillName, strSkillNextVal);
                 }
             }
         }
