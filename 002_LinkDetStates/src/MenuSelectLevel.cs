@@ -601,6 +601,7 @@ public class MenuSelectLevel : MenuComponent<MenuSelectLevel>
         else if (m_LevelData.GetRateRecord(m_LevelData.m_SelectedLevelID) < 1 && cfgOnePass.wDialogID != 0)
         {
             MenuTalks.Instance.onFinished = EnterLevel;
+            MenuTalks.Instance.ShowTalks(cfgOnePass.wDialogID);
         }
         else
         {
