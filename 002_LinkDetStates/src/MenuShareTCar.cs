@@ -316,9 +316,10 @@ public class MenuShareTCar : MenuComponent<MenuShareTCar>
             m_VipFlag.SetActiveRecursively(false);
         }
 
-        // The check uses the level table, but the skills come from m_TCarSkillData; a car in the
-        // first and not the second throws here.
-        if (ssPlayerProfile.Instance.m_TCarLevelData.ContainsKey(Garage.Instance.m_CurrentSelectedCarID))
+        // The check uses the level table and the skill table, since the skills come from
+        // m_TCarSkillData.
+        if (ssPlayerProfile.Instance.m_TCarLevelData.ContainsKey(Garage.Instance.m_CurrentSelectedCarID)
+            && ssPlayerProfile.Instance.m_TCarSkillData.ContainsKey(Garage.Instance.m_CurrentSelectedCarID))
         {
             // Skills go in reverse order into slots TCarSkill1, 2, 3.
             var rSkillLevelData = Enumerable.Reverse(ssPlayerProfile.Instance.m_TCarSkillData[Garage.Instance.m_CurrentSelectedCarID]);
