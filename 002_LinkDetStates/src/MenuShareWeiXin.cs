@@ -48,7 +48,8 @@ public class MenuShareWeiXin : FadeInOutComponent
 	/// </summary>
 	void OnDestroy()
 	{
-		ReleaseObject();
+		if (m_Current == this)
+			m_Current = null;
 	}
 	
 	/// <summary>
