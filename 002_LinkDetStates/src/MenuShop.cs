@@ -84,6 +84,7 @@ public class MenuShop : MenuComponent<MenuShop>
         }
         m_List.Clear();
         m_ItemIDIndexList.Clear();
+        m_ItemNumLabelList.Clear();
         fristItem = null;
         int i = 0;
 
@@ -246,7 +247,8 @@ public class MenuShop : MenuComponent<MenuShop>
         }
         foreach (ssItemInfo info in ssItemData.m_ItemList.Values)
         {
-            // This indexer throws if the player owns an item that has no row in the current list.
+            // Owned items that have no row in the current list are skipped.
+            if (!m_ItemNumLabelList.ContainsKey(info.ID)) continue;
             m_ItemNumLabelList[info.ID].text = info.Count.ToString();
             if (info.Count == 0)
             {
