@@ -215,7 +215,7 @@ public class MenuShopGold : MonoBehaviour {
 				ProductInfo pInfo = data[i];
 				GameObject buyDiamond = UnityEngine.Object.Instantiate((GameObject)Resources.Load("UI/Normal/ItemBuyDiamond")) as GameObject;
 				buyDiamond.name = (i + 1).ToString();
-				buyDiamond.transform.parent = m_Current.m_ItemsIOS.transform;
+				buyDiamond.transform.parent = m_Current.m_ItemsAndroid.transform;
 				buyDiamond.transform.localScale = Vector3.one;
 				buyDiamond.transform.localPosition = new Vector3(X + 127 * i, Y, 0);
 				buyDiamond.transform.Find("Label").GetComponent<UILabel>().text = "x" + pInfo.Money;
@@ -238,6 +238,8 @@ public class MenuShopGold : MonoBehaviour {
     /// </summary>
     void OnDestroy()
     {
+        if (m_Current != null && m_Current != this)
+            return;
         ReleaseObject();
 
         if (ViewGarage.Instance != null)
@@ -405,8 +407,8 @@ public class MenuShopGold : MonoBehaviour {
                 m_Switch3.active = true;
                 m_Items1.SetActiveRecursively(false);
                 m_Items3.SetActiveRecursively(false);
-				// Product data is requested only once. The reply fills m_ItemsIOS, while this tab
-				// activates m_ItemsAndroid.
+				// Product data is requested only once. The reply fills m_ItemsAndroid, which this
+				// tab activates.
 				if(mProductInfoArray == null)
 				{
 					RechargeManager.Instance.RequestProductData(OnResponseProductData);
