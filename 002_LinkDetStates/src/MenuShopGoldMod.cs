@@ -114,6 +114,9 @@ public class MenuShopGoldMod : MonoBehaviour
         if (onExitEvent != null) {
             onExitEvent();
         }
+        if (m_Current != null && m_Current != this) {
+            return;
+        }
 		ReleaseObject();
 
         if (ViewGarage.Instance != null) {
