@@ -391,12 +391,13 @@ public class MenuVehicleTeam : MenuComponent<MenuVehicleTeam>
 		for (int i = 0; i<list.Count; ++i)
 		{
 			uint carID = list[i];
-			// The indexer throws for an id missing from the profile. Assist cars added by
-			// SortCarList are not checked against the profile before this lookup.
-			VehicleParam car = ssPlayerProfile.Instance.m_VehicleData[carID];
+			// Assist cars added by SortCarList may be missing from the profile, so the lookup
+			// does not assume the id is present.
+			VehicleParam car;
+			bool owned = ssPlayerProfile.Instance.m_VehicleData.TryGetValue(carID, out car);
 
 			// Assist cars skip the rate and combat minimums.
-			if (ssVehicleRelayData.IsAssistCar(carID) || (((byte)car.chRate >= ssVehicleRelayData.m_RelayModeCfg.stRelayBaseCondCfg.bCarLowRate) &&  ssVehicleRelayData.GetCarCombat(carID) >= ssVehicleRelayData.m_RelayModeCfg.stRelayBaseCondCfg.dwCarLowCombatValue))
+			if (ssVehicleRelayData.IsAssistCar(carID) || (owned && ((byte)car.chRate >= ssVehicleRelayData.m_RelayModeCfg.stRelayBaseCondCfg.bCarLowRate) &&  ssVehicleRelayData.GetCarCombat(carID) >= ssVehicleRelayData.m_RelayModeCfg.stRelayBaseCondCfg.dwCarLowCombatValue))
 			{
 				if (ssVehicleRelayData.AddCarSlotStateAuto(list[i]))
 				{
