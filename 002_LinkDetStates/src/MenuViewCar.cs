@@ -64,9 +64,11 @@ public class MenuViewCar : MenuComponent<MenuViewCar>
 
         if (bActive && CanTcarTransform())
         {
-            // Counts every frame the model is hit, not separate taps, so holding a finger down
-            // reaches m_TouchNumBase within a few frames.
-            ++touchNum;
+            // Counts separate taps on the model: only the frame a touch begins is counted.
+            if (Input.touches[0].phase == TouchPhase.Began)
+            {
+                ++touchNum;
+            }
             string objName = info.transform.name;
             if ("Head" == objName)
             {
