@@ -274,7 +274,7 @@ public class MenuWeekResult : MenuComponent<MenuWeekResult>
 				FillFriend(id, i, m_tmpList[i].Score);
 			}
 
-			FillSelf(lastSelfRank, st.Score);
+			FillSelf(lastSelfRank - 1, st.Score);
 		}
 		else if(lastSelfRank == 0)
 		{
