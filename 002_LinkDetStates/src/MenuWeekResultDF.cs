@@ -273,8 +273,8 @@ public class MenuWeekResultDF : MenuComponent<MenuWeekResultDF>
                 FillFriend(id, i, sortList[i].Score);
             }
 
-            // lastSelfRank is passed as the display index, so SetRank shows lastSelfRank + 1.
-            FillSelf(lastSelfRank, selfSort.Score);
+            // lastSelfRank is one-based, so it is passed as lastSelfRank - 1 and SetRank shows lastSelfRank.
+            FillSelf(lastSelfRank - 1, selfSort.Score);
         }
         else if (lastSelfRank == 0)
         {
