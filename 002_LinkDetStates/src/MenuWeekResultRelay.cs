@@ -264,7 +264,7 @@ public class MenuWeekResultRelay : MenuComponent<MenuWeekResultRelay>
                 FillFriend(id, i, sortList[i].Score);
             }
 
-            FillSelf(lastSelfRank, selfSort.Score);
+            FillSelf(lastSelfRank - 1, selfSort.Score);
         }
         else if (lastSelfRank == 0)
         {
