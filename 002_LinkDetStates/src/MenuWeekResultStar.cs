@@ -89,11 +89,13 @@ public class MenuWeekResultStar : MenuComponent<MenuWeekResultStar>
             data.stStarModeRecord.dwMaxScoreVehicleLastWeek.ToString();
         goFriend.transform.FindChild("CarIcon").GetComponent<UISprite>().MakePixelPerfect();
 
-        // This only logs; the indexing below still runs on the same entry, so a missing vehicle
-        // record stops the row here.
-        if (ssGame.Instance.m_PlayerProfile.m_VehicleData[data.stStarModeRecord.dwMaxScoreVehicleLastWeek] == null)
+        // A missing vehicle record is logged and the row is finished without the class sprite and
+        // the extra details below.
+        if (ssGame.Instance.m_PlayerProfile.GetVehicleParam(data.stStarModeRecord.dwMaxScoreVehicleLastWeek) == null)
         {
             ssLogger.LogErrorFinalDistribution("Can not find Car By ID " + data.stStarModeRecord.dwMaxScoreVehicleLastWeek);
+            SetRank(goFriend, rank);
+            return;
         }
 
         sbyte s = ssGame.Instance.m_PlayerProfile.m_VehicleData[data.stStarModeRecord.dwMaxScoreVehicleLastWeek].chRate;
@@ -269,7 +271,7 @@ public class MenuWeekResultStar : MenuComponent<MenuWeekResultStar>
                 uint friendUID = (uint)tmpList[i].ID;
                 FillFriend(friendUID, i, tmpList[i].Score);
             }
-            FillSelf(lastSelfRank, sortItemSelf.Score);
+            FillSelf(lastSelfRank - 1, sortItemSelf.Score);
         }
         else if (lastSelfRank == 0)
         {
