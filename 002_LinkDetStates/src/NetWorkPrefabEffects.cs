@@ -117,7 +117,8 @@ public class BigBoostBuffer : BufferItem
 
         m_bVehicleSkil = (eTriggerType == EBufferTriggerType.VehicleSkill);
 
-        CancelInvoke();
+        if (!BActive)
+            CancelInvoke();
 
         uiScoAdded.IsNO2 = true;
         // Setup runs only on the first activation. A repeat call while active only refreshes
@@ -601,7 +602,7 @@ public class BoomerangBuffer : TCarSkillBuffer
                 }
             }
             //动作快结束时，手接住回旋镖
-            else if (AccumTime > skillCatchAniTime && skillAniStatus != SkillAniStatus.Ani_3 && animName.Length > 1)
+            else if (AccumTime > skillCatchAniTime && skillAniStatus != SkillAniStatus.Ani_3 && animName.Length > 2)
             {
                 ssTransformVehicle transVehicle = (ssTransformVehicle)Target;
                 if (transVehicle)
