@@ -764,6 +764,22 @@ public class Network : MonoBehaviour
                 {
                     port = worldSvrMgr.FastGuestSvr;
                 }
+                else if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.FACEBOOK)
+                {
+                    port = worldSvrMgr.FastFBSvr;
+                }
+                else if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.GOOGLE)
+                {
+                    port = worldSvrMgr.FastGoogleSvr;
+                }
+                else if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.WX)
+                {
+                    port = worldSvrMgr.FastWXSvr;
+                }
+                else if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.ZALO)
+                {
+                    port = worldSvrMgr.FastZaloSvr;
+                }
                 if (port != null && mGameServerHandler != null)
                 {
                     mGameServerHandler.Connect(GetNetworkID(), port.url, port.port, successDelegate,
