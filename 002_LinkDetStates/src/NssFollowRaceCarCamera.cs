@@ -443,6 +443,8 @@ public class NssFollowRaceCarCamera : NssFollowVehicleCamera
         camParams.GetTransform().position = dstLocation;
         camParams.GetTransform().rotation = dstCamRotation;
 
+        camParams.GetCamera().fieldOfView = fov;
+
         mUpdateCounter++;
         bLastDriftStatus = false;
         return;
