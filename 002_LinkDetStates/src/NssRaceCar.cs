@@ -312,7 +312,7 @@ public class NssRaceCar : IVehicle
 
     /// <summary>
     /// The subsystems must be built after the chassis, model, wheels and Rigidbody are found.
-    /// mSuspension is still null where it is used as a fallback width when no BoxCollider exists.
+    /// When no BoxCollider exists, the fallback width is read from mSuspension after it is built.
     /// </summary>
     public void Initialize(IRoadMap m, NssTrackLaneParams tlp, SSRes.DrifRaceCarParams dp, 
             NssRaceCarAnimParams anims, NssRaceCarEffectParams effects)
@@ -401,7 +401,6 @@ public class NssRaceCar : IVehicle
         else
         {
             Logger.DebugLog("==============================mBoxCollider  is null ================");
-            mCarWidth = mSuspension.HWheelAxis;
         }
 
         NssRaceCarCollisionParams collParam = null;
@@ -426,6 +425,10 @@ public class NssRaceCar : IVehicle
         mEngine = new NssRaceCarEngine(this, mParams);
         mPicker = new NssRaceCarPicker(this, mParams);
         mSuspension = new NssRaceCarSuspension(this, mParams);
+        if (null == mBoxCollider)
+        {
+            mCarWidth = mSuspension.HWheelAxis;
+        }
         mMotionCtrl = new NssRaceCarTrackMotionCtrl(mParams, this);
         mACC = new NssRaceCarACC(this, mParams, mMotionCtrl);
         mTransmission = new NssRaceCarTransmission(this, mParams);
