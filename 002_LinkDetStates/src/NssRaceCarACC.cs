@@ -194,7 +194,7 @@ public class NssRaceCarACC : NssVehicleBaseACC
                 ITrackCurve curve = GetCurrentAutoNaviCurve();
                 // Race length is the completed laps times the curve length, plus the distance into
                 // the current lap.
-                mRaceCar.mDataMgr.DriftGameData._PveRaceLength.Value = (int)(mAutoNaviTurnsNum * curve.CurveLength)
+                mRaceCar.mDataMgr.DriftGameData._PveRaceLength.Value = ((null == curve) ? 0 : (int)(mAutoNaviTurnsNum * curve.CurveLength))
                                                         + (int)mMotionCtrel.CurrentCurveLength;
                 mRaceCar.mDataMgr.DriftGameData._PveRoadLength.Value = (null == curve) ? 0 : (int)curve.CurveLength;
             }
@@ -372,7 +372,7 @@ public class NssRaceCarACC : NssVehicleBaseACC
         float dot = Vector3.Dot(p1, normDir);
         // dot divided by its absolute value gives only the sign, +1 or -1, meaning which side p1
         // lies on.
-        dot = dot / Mathf.Abs(dot);
+        dot = (0.0f == dot) ? 0.0f : dot / Mathf.Abs(dot);
         return rotAngle * dot;
     }
 }
