@@ -134,6 +134,7 @@ public class NssRaceCarBrake : NssVehicleBraker
             {
                 speed = Mathf.Clamp(speed - deltaSpeed, 0, float.MaxValue);
             }
+            isBrake = true;
             mBrakingType = NssRaceCarBrake.BrakingType.User;
         }
         else if (mInput.mAccLimitSpeed > 0.001f)
@@ -152,8 +153,7 @@ public class NssRaceCarBrake : NssVehicleBraker
             {
                 speed = Mathf.Clamp(speed - deltaSpeed, mInput.mAccLimitSpeed, float.MaxValue);
             }
-            // User braking leaves isBrake false, so the coefficient resets unless drift braking
-            // also runs.
+            // Marks braking so the coefficient keeps its ramp into the next frame.
             isBrake = true;
             mBrakingType = NssRaceCarBrake.BrakingType.ACCLimit;
         }
@@ -169,7 +169,7 @@ public class NssRaceCarBrake : NssVehicleBraker
             mBrakingType = NssRaceCarBrake.BrakingType.Drifting;
         }
 
-        // With no automatic braking, the ramp restarts from zero next time.
+        // With no braking, the ramp restarts from zero next time.
         if (!isBrake)
         {
             mBrakeCoef = 0;
