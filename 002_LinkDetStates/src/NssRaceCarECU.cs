@@ -139,6 +139,20 @@ public class NssRaceCarECU : NssVehicleBaseECU
         
         mEngineSnd = null;
 
+        if (mCurTireSnd != null)
+        {
+            mCurTireSnd.Stop();
+            mCurTireSnd = null;
+        }
+        mCurFadeInTime = 0.0f;
+
+        if (mBorderCollSnd != null)
+        {
+            mBorderCollSnd.Stop();
+            mBorderCollSnd = null;
+        }
+        mBorderCollSndTimer = 0.0f;
+
         mTireSnd = null;
         mGearSnd = null;
         
