@@ -67,10 +67,12 @@ public class NssRaceCarPicker : NssVehicleRoadPicker {
 				}
 
 				// On a miss the previous up direction is kept.
-				mPickPointUpDir[i] = mPickInfo[i].mHitInfo.normal;
+				if (mPickInfo[i].mIsPicked) {
+					mPickPointUpDir[i] = mPickInfo[i].mHitInfo.normal;
+				}
 
 				// The ground object is taken only from the front-left wheel.
-				if (i == 0) { // 只需要Pick一次
+				if (i == 0 && mPickInfo[i].mIsPicked) { // 只需要Pick一次
 					mGroundObj = mPickInfo[i].mHitInfo.transform;
 				}
 			}
