@@ -252,6 +252,7 @@ public class NssRaceCarVisualCtrl : NssVehicleBaseVisualCtrl
 			else if(mCurEffectInfo.EffectStatu == N2oEffectStatu.Stop)//氮气状态设为Stop
 			{
 				_SetBoostEffs(mCurEffectInfo);
+				mIsBoostEffectOn = false;
 			}
 			
 			// When the set duration runs out the effect is marked Stop and the duration goes back
@@ -428,7 +429,7 @@ public class NssRaceCarVisualCtrl : NssVehicleBaseVisualCtrl
 		{
 			// Turning on a boost of the same type that is not stopped does nothing, so calling
 			// this every frame does not restart the Start burst.
-			if(mCurEffectInfo != null && mCurEffectInfo.EffectType == effectType && mCurEffectInfo.EffectStatu != N2oEffectStatu.Stop)//氮气已经开过了
+			if(mCurEffectInfo != null && mCurEffectInfo.EffectType == effectInfo.EffectType && mCurEffectInfo.EffectStatu != N2oEffectStatu.Stop)//氮气已经开过了
 			{
 				return; 
 			}
