@@ -173,7 +173,7 @@ public class NssTools
             // one-sided weighted formulas because the centred 7-sample window would run past the
             // array ends.
             _out[0] = (13.0 * _in[0] + 10.0 * _in[1] + 7.0 * _in[2] + 4.0 * _in[3] + 1.0 * _in[4] - 2.0 * _in[5] - 5.0 * _in[6]) / 28.0;
-            _out[1] = (5.0 * _in[0] + 4.0 * _in[1] + 3.0 * _in[2] + 2.0 * _in[3] + 1.0 * _in[4] - 1.0 * _in[5]) / 14.0;
+            _out[1] = (5.0 * _in[0] + 4.0 * _in[1] + 3.0 * _in[2] + 2.0 * _in[3] + 1.0 * _in[4] - 1.0 * _in[6]) / 14.0;
             _out[2] = (7.0 * _in[0] + 6.0 * _in[1] + 5.0 * _in[2] + 4.0 * _in[3] + 3.0 * _in[4] + 2.0 * _in[5] + 1.0 * _in[6]) / 28.0;
             // Centred moving average of 7 samples; with N == 7 this loop runs only for i == 3.
             for (int i = 3; i <= N - 4; i++)
@@ -182,7 +182,7 @@ public class NssTools
             }
 
             _out[N - 3] = (7.0 * _in[N - 1] + 6.0 * _in[N - 2] + 5.0 * _in[N - 3] + 4.0 * _in[N - 4] + 3.0 * _in[N - 5] + 2.0 * _in[N - 6] + 1.0 * _in[N - 7]) / 28.0;
-            _out[N - 2] = (5.0 * _in[N - 1] + 4.0 * _in[N - 2] + 3.0 * _in[N - 3] + 2.0 * _in[N - 4] + 1.0 * _in[N - 5] - 1.0 * _in[N - 6]) / 14.0;
+            _out[N - 2] = (5.0 * _in[N - 1] + 4.0 * _in[N - 2] + 3.0 * _in[N - 3] + 2.0 * _in[N - 4] + 1.0 * _in[N - 5] - 1.0 * _in[N - 7]) / 14.0;
             _out[N - 1] = (13.0 * _in[N - 1] + 10.0 * _in[N - 2] + 7.0 * _in[N - 3] + 4.0 * _in[N - 4] + 1.0 * _in[N - 5] - 2.0 * _in[N - 6] - 5.0 * _in[N - 7]) / 28.0;
         }
     }
@@ -194,9 +194,9 @@ public class NssTools
         float retFloat = 0;
         float absRangv = Mathf.Abs(rangv);
         float clamp_v = Mathf.Clamp(v, 0, absRangv);
-        // The argument spans 0 to 2/PI radians as v goes from 0 to |rangv|, so the result stays in
+        // The argument spans 0 to PI/2 radians as v goes from 0 to |rangv|, so the result stays in
         // the first quarter period; rangv of zero divides by zero.
-        float calcuV = DUAL_COEF * clamp_v / (absRangv * Mathf.PI);
+        float calcuV = clamp_v * Mathf.PI / (DUAL_COEF * absRangv);
         retFloat = Mathf.Cos(calcuV);
         return retFloat;
     }
@@ -206,7 +206,7 @@ public class NssTools
         float retFloat = 0;
         float absRangv = Mathf.Abs(rangv);
         float clamp_v = Mathf.Clamp(v, 0, absRangv);
-        float calcuV = DUAL_COEF * clamp_v / (absRangv * Mathf.PI);
+        float calcuV = clamp_v * Mathf.PI / (DUAL_COEF * absRangv);
         retFloat = Mathf.Sin(calcuV);
         return retFloat;
     }
