@@ -9,6 +9,7 @@ public class NssUIEventDispatcher : MonoBehaviour
 	
 	public void Start()
 	{
+		mGetReceiverFunc = ClosureGetUIEventReceiver();
 	}
 	
 	public void OnButtonClick(UIButton uiButton)
