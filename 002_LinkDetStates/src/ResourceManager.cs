@@ -326,7 +326,10 @@ public class ResourceManager
 			// The error callback runs synchronously, before RequestWWW returns null. The caller
 			// gets no handle in this case.
 			_handle.error = "url exists";
-			errorCallback(_handle);
+			if(errorCallback != null)
+			{
+				errorCallback(_handle);
+			}
 		    return null;
 		}
 	}
