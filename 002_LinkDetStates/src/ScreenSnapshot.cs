@@ -34,7 +34,12 @@ public class ScreenSnapshot : MonoSingleton<ScreenSnapshot>
 
     public void ReleaseSnapshotTexture()
     {
-        // Clears the reference only; the next non-temporary snapshot builds a new texture.
+        // Releases the texture; the next non-temporary snapshot builds a new texture.
+        if (_snapshotTexture != null)
+        {
+            _snapshotTexture.Release();
+            Destroy(_snapshotTexture);
+        }
         _snapshotTexture = null;
         _initCompleted = false;
     }
@@ -69,35 +74,42 @@ public class ScreenSnapshot : MonoSingleton<ScreenSnapshot>
                 _cameraList[i].cullingMask &= ~_shareLayer;
             }
         }
-        StartCoroutine(ProcessScreenCapture(saveToFile, callback, snapRect, rt, tempRt));
+        StartCoroutine(ProcessScreenCapture(saveToFile, callback, snapRect, rt, tempRt, _cameraList));
     }
 
     public void CleanSnapshotCamera()
     {
-        if(_cameraList != null)
+        CleanSnapshotCamera(_cameraList);
+    }
+
+    // Each capture removes its own copy cameras, so a capture started meanwhile keeps its own.
+    void CleanSnapshotCamera(Camera[] cameraList)
+    {
+        if(cameraList != null)
         {
-            int count = _cameraList.Length;
+            int count = cameraList.Length;
             for (int i = 0; i < count; ++i)
             {
-                if (_cameraList[i] != null)
+                if (cameraList[i] != null)
                 {
-                    _cameraList[i].targetTexture = null;
-					_cameraList[i].enabled = false;
-					Destroy(_cameraList[i].gameObject);
-                    _cameraList[i] = null;
+                    cameraList[i].targetTexture = null;
+					cameraList[i].enabled = false;
+					Destroy(cameraList[i].gameObject);
+                    cameraList[i] = null;
                 }
             }
-            _cameraList = null;
+            if (cameraList == _cameraList)
+                _cameraList = null;
         }
     }
 
-    IEnumerator ProcessScreenCapture(bool saveFile, ScreenSnapshotCallBack callback, Rect snapRect, RenderTexture rt, bool releaseRt)
+    IEnumerator ProcessScreenCapture(bool saveFile, ScreenSnapshotCallBack callback, Rect snapRect, RenderTexture rt, bool releaseRt, Camera[] cameraList)
     {
         // Two end-of-frame waits let the copy cameras render into rt before they are removed.
         yield return new WaitForEndOfFrame();
         yield return new WaitForEndOfFrame();
 
-        CleanSnapshotCamera();
+        CleanSnapshotCamera(cameraList);
 
         if (saveFile)
         {
