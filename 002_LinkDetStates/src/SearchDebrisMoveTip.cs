@@ -126,6 +126,7 @@ public class SearchDebrisMoveTip : MonoBehaviour {
                                 sceneInst.ForcmSyncRobotPos();
 
                                 // 显示机器人
+                                ssUtil.SetObjActive(sceneInst.Robot, true);
                                 PlayRobotShowAnim(sceneInst);
 
                                 // 显示残骸
