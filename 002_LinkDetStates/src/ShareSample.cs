@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 using System.IO;
 using Tencent.iMSDK;
 
@@ -66,17 +67,17 @@ public class ShareSample : MonoBehaviour {
 		return rect;
 	}
 
-	private string getScreenShot()
+	private IEnumerator ShareScreenShot(IMShareContent param)
 	{
-		string filename = "imsdk.png";
-		// The capture is written at the end of the frame, so the path can be returned before the
-		// file exists or finishes writing.
-		Application.CaptureScreenshot (filename);
-		// The path is built from persistentDataPath to match where the capture is written on
-		// device.
-		string path = Path.Combine (Application.persistentDataPath, filename);
-		IMLog.Log ("file path : " + path);
-		return path;
+		yield return new WaitForEndOfFrame ();
+		Texture2D tex = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
+		tex.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
+		tex.Apply ();
+		string path = Path.Combine (Application.persistentDataPath, "imsdk.png");
+		File.WriteAllBytes (path, tex.EncodeToPNG ());
+		Destroy (tex);
+		param.ImagePath = path;
+		IMSDKApi.Share.Share (param, OnShare);
 	}
 
 	void OnGUI()
@@ -268,11 +269,9 @@ public class ShareSample : MonoBehaviour {
 			param.Title = "iMSDK";
 			param.Content = "share via iMSDK";
 			param.Link = link;
-			// The screenshot is taken inside the same click that shares it, so the file at this
-			// path may be from an earlier capture or missing.
-			param.ImagePath = getScreenShot();
+			// The screenshot is written at the end of this frame, and the share is sent after it.
 			param.ExtraJson = "{\"userList\":[\"1000000000000001\", \"1000000000000002\"]}";
-			IMSDKApi.Share.Share (param, OnShare);
+			StartCoroutine (ShareScreenShot (param));
 
 		}
 
@@ -284,8 +283,7 @@ public class ShareSample : MonoBehaviour {
 			param.Title = "iMSDK";
 			param.Content = "share via iMSDK";
 			param.Link = link;
-			param.ImagePath = getScreenShot();
-			IMSDKApi.Share.Share (param, OnShare);
+			StartCoroutine (ShareScreenShot (param));
 
 		}
 
@@ -297,8 +295,7 @@ public class ShareSample : MonoBehaviour {
 			param.Title = "iMSDK";
 			param.Content = "share via iMSDK";
 			param.Link = link;
-			param.ImagePath = getScreenShot();
-			IMSDKApi.Share.Share (param, OnShare);
+			StartCoroutine (ShareScreenShot (param));
 
 		}
 		// The result label goes one step below the last grid row, wherever the grid ends.

@@ -410,7 +410,7 @@ namespace UnityEngine
                     SetPixel(destX + x, destY + y, Color.clear);
         }
 
-        internal byte[] EncodeToPNG() { return ImageCodec.EncodePng(m_Width, m_Height, m_Pixels); }
+        public byte[] EncodeToPNG() { return ImageCodec.EncodePng(m_Width, m_Height, m_Pixels); }
         public byte[] EncodeToJPG(int quality) { return EncodeToPNG(); }
 
         public bool LoadImage(byte[] data)
