@@ -180,6 +180,10 @@ public class StationItemGenerateMgr
         // - 2 maps the slots to lanes -2 to 2.
         int[] arry = new int[5];
 
+        if (ItemGenCfg.dfFormation == null)
+        {
+            return;
+        }
         ItemGenCfg.dfFormation.GetCurFormationInfo(ref arry);
 
         for (int channel = 0; channel < 5; channel++)
