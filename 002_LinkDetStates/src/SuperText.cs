@@ -427,7 +427,10 @@ public class SuperText : MonoBehaviour
         textLeft                    = textLeft.Remove(0, outStr.Length);
         if (textLeft.Length > 0)
         {
-            if (m_GeneratedLineCnt < m_Config.lineCount)
+            // Counted even when the line limit stops the recursion, so the count goes above
+            // lineCount and that triggers the ellipsis.
+            m_GeneratedLineCnt++;
+            if (m_GeneratedLineCnt <= m_Config.lineCount)
             {
                 m_CurrentPrintPos.x     = m_OriginalPrintPos.x;
                 m_CurrentPrintPos.y    -= m_Config.lineMargin + label.GetSizeY();
@@ -435,9 +438,6 @@ public class SuperText : MonoBehaviour
                 textLeft                = textLeft.Replace("\n", string.Empty);
                 CreateTextLabel(textLeft);
             }
-            // Counted even when the line limit stops the recursion, so the count goes above
-            // lineCount and that triggers the ellipsis.
-            m_GeneratedLineCnt++;
         }
     }
 
