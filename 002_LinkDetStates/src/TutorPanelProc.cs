@@ -121,6 +121,7 @@ public class TutorPanelProc : SimpMonoSingleton<TutorPanelProc>
     private void OnPanelHide()
     {
         BK.SetActiveRecursively(false);
+        StopCoroutine("PanelCoroutinePostProc");
         // Must run after a matching OnPanelShow, because it puts back what _SaveBtnStates stored.
         _RecoverBtnStates();
 
@@ -408,7 +409,7 @@ public class TutorPanelProc : SimpMonoSingleton<TutorPanelProc>
         // Panel 5 (the summary) has no coin tips, so no tap sequence is started for it.
         if (m_iProcPanelIndex != 5)
         {
-            StartCoroutine(PanelCoroutinePostProc());
+            StartCoroutine("PanelCoroutinePostProc");
         }
     }
 
