@@ -165,6 +165,7 @@ public class UIChatRecordTextItem : MonoBehaviour
         // Channel name
         if (m_ChannelLabel != null)
         {
+            m_ChannelLabel.supportEncoding = true;
             m_ChannelLabel.text = ssChatData.WrapChannelColor(sChannelText, record.channel);
         }
 
