@@ -156,8 +156,9 @@ public class UIGrid : UITweener
 		
 		if (moveList.Count > 0)
 		{
+			int k = moveList.IndexOf(tLast);
 			moveList.Add(t);
-			targetPos.Add(new Vector3(0f, (targetPos[targetPos.Count - 1].y-cellHeight), 0f));
+			targetPos.Add(new Vector3(0f, (k >= 0 ? targetPos[k].y : tLast.localPosition.y) + cellHeight, 0f));
 		}
 	}
 	
