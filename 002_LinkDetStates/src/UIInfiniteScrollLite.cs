@@ -259,7 +259,7 @@ using System.Collections.Generic;
           // displaySize is the visible span minus one, so +1 turns it into a count of visible
           // items.
           if(displaySize+1 > displayLength) { // means visibleUpper is visible
-            if(visibleUpper+bufferLength > items.size) { // load up to 1 new item at the end
+            if(visibleUpper+bufferLength >= items.size) { // load up to 1 new item at the end
               if(items.size > 0) {
                 AddLast(LoadEnd(items[ lastIndex ], lastIndex));
               }
@@ -267,7 +267,7 @@ using System.Collections.Generic;
                 AddLast(LoadEnd(null, lastIndex+1));
               }
             }
-            else if(visibleUpper+bufferLength < items.size && items.size > 0) { // too many items loaded
+            else if(visibleUpper+bufferLength < items.size-1 && items.size > 0) { // too many items loaded
               RemoveLast();
             }
           }
