@@ -69,7 +69,7 @@ public class UISimpleRudeCheckboxGroup : MonoBehaviour {
             {
                 continue;
             }
-            if (m_GroupCheckBox[i].m_Trigger.gameObject == go)
+            if (m_GroupCheckBox[i].m_Trigger != null && m_GroupCheckBox[i].m_Trigger.gameObject == go)
             {
                 m_GroupCheckBox[i].m_IsSelected = true;
                 SetOtherAllUnselect(i);
