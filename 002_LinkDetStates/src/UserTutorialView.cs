@@ -86,6 +86,11 @@ public class UserTutorialView : MonoBehaviour {
       instance._callback = callback;
       
       GameObject parent= GameObject.Find(rootObj);
+      if(parent == null) {
+        currentUITutor = UITutor.NONE;
+        Debug.LogWarning("can't find taget or parent obj");
+        return null;
+      }
       instance.gameObject.transform.parent = parent.transform;
       instance.gameObject.transform.localPosition = new Vector3(0,0,0);
     }
