@@ -672,6 +672,7 @@ public class ViewSplash : MonoBehaviour
         // LastSelectedPlat is overwritten from the auth result only after the stats and saved
         // platform above have used the earlier value.
         WGPlatform.LastSelectedPlat = (WGPlatform.ePlat)ret.platform;
+        isConnectSvrTimeout = false;
         LoginInfo.Instance.RequestLogin(new CSMsgDelegate(LoginGameServerRes));
 
         if (!isQuickLogin)
