@@ -136,10 +136,10 @@ using UnityEngine;
         }
         public void GotoSelfPage()
         {
-            // This value is added to the current page as an offset; it is not an absolute page
-            // number.
-            int iSelfPage = ssFriendData.GetSelfRank() / maxCountPerFriendPage;
-            NextPage(iSelfPage);
+            // This value is an absolute page number; NextPage receives its offset from the
+            // current page.
+            int iSelfPage = Mathf.Max((ssFriendData.GetSelfRank() - 1) / maxCountPerFriendPage, 0);
+            NextPage(iSelfPage - curFriendPage);
         }
         bool NextPage(int pageIndex = 1)
         {
