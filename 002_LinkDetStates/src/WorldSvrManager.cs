@@ -296,6 +296,9 @@ public class WorldSvrManager
                 // ReadForcePointedSvr.
                 if (stIPListInfo == null)
                     return IPList[CurWordSetIndex];
+                // When the forced name was left out of IPList, world index N is read at N.
+                if (IPList.Count == stIPListInfo.bWorldNum)
+                    return IPList[CurWordSetIndex];
                 // A single entry here can only be the forced name, so it is returned whatever the
                 // index.
                 if (IPList.Count == 1)
