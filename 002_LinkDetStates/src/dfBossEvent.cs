@@ -328,8 +328,7 @@ public class dfBossEvent : dfBaseEvent
 
         dfEnemyBoss boss = null;
 
-        // If the pool cannot supply the boss, an error is logged and boss stays null before the
-        // calls below.
+        // If the pool cannot supply the boss, an error is logged and the calls below are skipped.
         if (ssGameWorld.Instance.EnemyMechaBossRes != null)
         {
             ssObjectPool objectPool = ssGameWorld.Instance.EnemyMechaBossRes.GenerateGameObjPool(nResID);
@@ -343,6 +342,7 @@ public class dfBossEvent : dfBaseEvent
         if (boss == null)
         {
             ssLogger.LogErrorFinalDistribution("Please Check the Boss Pool. Can not Generate Boss Model By BossResID:" + nResID);
+            return;
         }
 
         Protocol.STBossInfo StBossinfo = null;
