@@ -381,7 +381,7 @@ public class dfEnemyBoss : dfEnemyMecha, IBossBehivour
 		int iAssessValue = 0;
 
 		//没有逃走并击杀Boss
-		if (mCurState != EBossState.EBOSS_RUNAWAY)
+		if (mCurState != EBossState.EBOSS_RUNAWAY && !mLeftWithoutRunAwayState)
 		{
 			iAssessValue = CalcBossAssessStar();
 			// The star value is 1-based, so Score needs AssessTime.Length + 1 entries. Fewer
@@ -424,6 +424,7 @@ public class dfEnemyBoss : dfEnemyMecha, IBossBehivour
     public override void PoolReset()
     {
 		DestroyBossDeal();
+        mLeftWithoutRunAwayState = false;
         mCurState = EBossState.EBOSS_START;
 
         mFixedShootAnm.Clear();
@@ -1176,7 +1177,12 @@ public class dfEnemyBoss : dfEnemyMecha, IBossBehivour
 
     public void InvokeAllHitEffect(float delayTime)
     {
-        Invoke("EnableAllHitEffect", delayTime);
+        Invoke("EnableAllHitEffectDefault", delayTime);
+    }
+
+    private void EnableAllHitEffectDefault()
+    {
+        EnableAllHitEffect(0);
     }
 
 
@@ -1575,6 +1581,7 @@ public class dfEnemyBoss : dfEnemyMecha, IBossBehivour
 	};
 
 	private EBossState mCurState;
+	private bool mLeftWithoutRunAwayState = false;
 	public BossStateInfo[] mBossStateInfo;
 
 	private BossState[] mBossState = new BossState[7];
@@ -1725,6 +1732,7 @@ public class dfEnemyBoss : dfEnemyMecha, IBossBehivour
             }
             else
             {
+                mLeftWithoutRunAwayState = true;
                 Recycle(_recycleTime);
             }
             //关射击
