@@ -33,9 +33,10 @@ public class dwCountDown : MonoBehaviour {
 	/// </summary>
     void Awake() 
 	{
-		// Update runs before StartCountDown; with Activated false and BeginTime zero, the
-		// end-of-countdown branch cannot fire early.
+		// Update runs before StartCountDown; with Activated false and BeginTime set far ahead,
+		// neither the end-of-countdown branch nor the boost window can fire early.
 		Activated = false;
+		BeginTime = float.MaxValue;
 	}
 	
 	/// <summary>
