@@ -84,9 +84,9 @@ public class dwDialogDiffcultSelect : MenuComponent<dwDialogDiffcultSelect>
         }
 
         //部分东西只会被初始化一次，并且位置不会变化，所以放在最外层做判断处理
-        if (TitleLabel != null)
+        if (TitleLabel != null && cfg != null)
         {
-            // This runs even when cfg is null, and unlike the grid block it has no cfg check.
+            // Like the grid block, this is skipped when cfg is null.
             TitleLabel.text = StringUtility.UTF8BytesToString(ref cfg.szTitle);
         }
 
@@ -98,7 +98,7 @@ public class dwDialogDiffcultSelect : MenuComponent<dwDialogDiffcultSelect>
         {
             ChallengeLabel.text = string.Format(Localization.instance.Get("dwDiffcultChallenge"));
         }
-        if (FuelNumLabel != null)
+        if (FuelNumLabel != null && cfg != null)
         {
             FuelNumLabel.text = cfg.wNeedFuel.ToString();
         }
