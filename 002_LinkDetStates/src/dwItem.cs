@@ -376,9 +376,9 @@ public class dwItem : MonoBehaviour
             }
         }
 
-        if (!_isNeedFrame && m_allFrame)
+        if (m_allFrame)
         {
-            m_allFrame.SetActiveRecursively(false);
+            m_allFrame.SetActiveRecursively(_isNeedFrame);
         }
     }
 
