@@ -31,20 +31,21 @@ public class dwItemNobleVIP : MonoBehaviour
             return;
         }
         // Slot numbers are 1-based and match the child names Content1 to Content12.
-        uint index = 1;
+        uint index = 0;
         // From tier 2 up, slot 1 says the tier includes the previous one. For example, tier 5
         // names tier 4 and the next privilege starts at slot 2.
         if (info.bNobleLevel > 1)
         {
-            m_Detail.transform.Find("Content" + index + "/Label").GetComponent<UILabel>().text = string.Format(Localization.instance.Get("dwVIP_ContainLastVIP"), info.bNobleLevel - 1);
             index++;
+            m_Detail.transform.Find("Content" + index + "/Label").GetComponent<UILabel>().text = string.Format(Localization.instance.Get("dwVIP_ContainLastVIP"), info.bNobleLevel - 1);
         }
         else
         {
-            index = 1;
+            index = 0;
         }
         if (((info.dwVisibleBit & 0x40) > 0) && ((info.bDailyGrantDriftSweepNum > 0) && (index < 12)))
         {
+            index++;
             m_Detail.transform.Find("Content" + index + "/Label").GetComponent<UILabel>().text = string.Format(Localization.instance.Get("dwVIP_DailyGrantDriftSweepNum"), info.bDailyGrantDriftSweepNum);
         }
         // The entries from here on increment index before writing. The index < 12 guard therefore
