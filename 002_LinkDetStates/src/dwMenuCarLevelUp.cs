@@ -68,6 +68,7 @@ public class dwMenuCarLevelUp : MenuComponent<dwMenuCarLevelUp>
 		if (dwPlayerDriftCarMgr.IsCarMaxLevel(_instanceID))
 		{
 			m_labelExpCur.gameObject.SetActiveRecursively(false);
+			m_labelExpFull.gameObject.SetActiveRecursively(true);
 			m_spriteExpProcess.fillAmount = 1;
 			m_labelExpFull.text = Localization.instance.Get("dwCarExpFull");
 			m_labelExpNeed.text = "0";
@@ -75,6 +76,7 @@ public class dwMenuCarLevelUp : MenuComponent<dwMenuCarLevelUp>
 		else
 		{
 			m_labelExpFull.gameObject.SetActiveRecursively(false);
+			m_labelExpCur.gameObject.SetActiveRecursively(true);
 			// Despite the name this holds the current level; the next level's config is looked up
 			// at nextLevel + 1.
 			uint nextLevel = dwPlayerDriftCarMgr.GetCarLevel(_instanceID);
