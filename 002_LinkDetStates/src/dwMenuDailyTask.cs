@@ -207,12 +207,10 @@ public class dwMenuDailyTask : MenuComponent<dwMenuDailyTask>
                             else if (taskInfo.stDescInfo.bType == (byte)ENM_TaskType.ENM_TaskType_DailyActivityTask)
                             {
                                 uint currentServerTime = (uint)ssUtil.GetCurrentServerTime();
-                                // For activity tasks, the only timing condition that holds is that
-                                // the task must have started. The end-time checks together exclude
-                                // only the exact end second.
+                                // For activity tasks, the task must have started and must not yet
+                                // have reached its end time.
                                 if (currentServerTime > taskInfo.stDescInfo.dwActiveTaskBeginTime
-                                    && (currentServerTime < taskInfo.stDescInfo.dwActiveTaskEndTime
-                                        || currentServerTime > taskInfo.stDescInfo.dwActiveTaskEndTime))
+                                    && currentServerTime < taskInfo.stDescInfo.dwActiveTaskEndTime)
                                 {
                                     m_IsTaking = true;
                                     dwMenuTaskAward.Creat(ssTaskData.TaskType.dwDailyTask, taskID);
