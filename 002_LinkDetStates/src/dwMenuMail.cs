@@ -70,7 +70,7 @@ public class dwMenuMail : MenuComponent<dwMenuMail>
             }
         }
 
-        // With no mail, the tip is shown and Get All is hidden. Get All is never reactivated here
+        // With no mail, the tip is shown and Get All is hidden. Get All is shown again here
         // when mail is present.
         if (m_ItemList.Count <= 0)
         {
@@ -87,6 +87,7 @@ public class dwMenuMail : MenuComponent<dwMenuMail>
             {
                 mailTip.SetActiveRecursively(false);
             }
+            m_ButtonGetAll.SetActiveRecursively(true);
         }
         // Repositioning is delayed slightly so the new children are in place first.
         Invoke("RepositionGrid", 0.01f);
