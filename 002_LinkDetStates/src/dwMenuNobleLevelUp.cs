@@ -57,24 +57,24 @@ public class dwMenuNobleLevelUp : MonoBehaviour
         if (m_Detail == null)
             return;
 
-        uint index = 1;
+        uint index = 0;
         // Above level 1, row 1 says the previous level's privileges are included, and the next
         // privilege goes in row 2.
         if (info.bNobleLevel > 1)
         {
-            m_Detail.transform.Find("Content" + index + "/Label").GetComponent<UILabel>().text = string.Format(Localization.instance.Get("dwVIP_ContainLastVIP"), info.bNobleLevel - 1);
             index++;
+            m_Detail.transform.Find("Content" + index + "/Label").GetComponent<UILabel>().text = string.Format(Localization.instance.Get("dwVIP_ContainLastVIP"), info.bNobleLevel - 1);
         }
         else
         {
-            index = 1;
+            index = 0;
         }
 
-        // This privilege writes into the current row without advancing index. Each later privilege
-        // advances first and then writes, so rows stay contiguous. The index < 12 guard caps the
-        // last write at row 12.
+        // Each privilege advances index first and then writes, so rows stay contiguous. The
+        // index < 12 guard caps the last write at row 12.
         if ((info.dwVisibleBit & (uint)Protocol.DRIFT_NOBLE_PRIVILEGE_BIT.ENMDRIFT_NOBLE_PRIVILEGE_BIT_GRANT_DRIFT_SWEEP_NUM) > 0 &&  info.bDailyGrantDriftSweepNum > 0 && index < MAX_CONTENT_NUM)
         {
+            index++;
             m_Detail.transform.Find("Content" + index + "/Label").GetComponent<UILabel>().text = string.Format(Localization.instance.Get("dwVIP_DailyGrantDriftSweepNum"), info.bDailyGrantDriftSweepNum);
         }
         if ((info.dwVisibleBit & (uint)Protocol.DRIFT_NOBLE_PRIVILEGE_BIT.ENMDRIFT_NOBLE_PRIVILEGE_BIT_BUY_DRIFT_ENERGY_NUM) > 0 &&  info.bDailyBuyDriftEnergyNum > 0 &&  index < MAX_CONTENT_NUM)
@@ -133,7 +133,7 @@ public class dwMenuNobleLevelUp : MonoBehaviour
             m_Detail.transform.Find("Content" + index + "/Label").GetComponent<UILabel>().text = string.Format(Localization.instance.Get("dwVIP_OpenDrift1KeyPassSpecStation"));
         }
 
-        // Rows 1 through index are shown. Row 1 is shown even when nothing was written into it.
+        // Rows 1 through index are shown.
         for (uint i = 1; i <= index; i++)
         {
             ShowVIPContent(i, true);
