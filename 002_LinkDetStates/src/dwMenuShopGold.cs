@@ -169,7 +169,11 @@ public class dwMenuShopGold : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		// Destroying the shop always restores the state saved on open.
+		// Destroying the shop restores the state saved on open, unless a newer shop has replaced it.
+		if (m_Current != null && m_Current != this)
+		{
+			return;
+		}
 		ReleaseObject();
 		if (ViewGarage.Instance != null)
 		{
