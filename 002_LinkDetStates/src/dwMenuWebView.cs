@@ -131,7 +131,7 @@ public class dwMenuWebView : MenuComponent<dwMenuWebView>
                     ssPlayerInfo.Instance.FinishCurrentADTask();
                 }
             }
-            ForceClose();
+            _CloseView();
             return;
         }
         if (!string.IsNullOrEmpty(url))
@@ -164,6 +164,13 @@ public class dwMenuWebView : MenuComponent<dwMenuWebView>
 
     public void ForceClose()
     {
+        _CloseView();
+        // Closing the current page lets the next queued one open.
+        _CheckQueue();
+    }
+
+    private void _CloseView()
+    {
         // Guild movement stays disabled while the announcement roll is still showing.
         if ((Guild.Instance != null) && (MenuAnnouncementRoll.IsShow == false))
         {
@@ -173,8 +180,6 @@ public class dwMenuWebView : MenuComponent<dwMenuWebView>
         Utility.CloseWebView();
         msThisShow = false;
         Visable(false);
-        // Closing the current page lets the next queued one open.
-        _CheckQueue();
     }
 
     void OnClose()
@@ -202,7 +207,15 @@ public class dwMenuWebView : MenuComponent<dwMenuWebView>
     /// </summary>
     void OnDisable()
     {
-        Close();
+        if (msThisShow)
+        {
+            _CloseView();
+        }
+    }
+
+    void OnEnable()
+    {
+        _CheckQueue();
     }
 
     void RefleshBackButton(string flag)
