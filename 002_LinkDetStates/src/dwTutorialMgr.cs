@@ -195,9 +195,9 @@ public class dwTutorialMgr
         }
     }
     /// <summary>
-    /// Only deactivates objects of hidden entries. Visible entries are left as they are, so an
-    /// object deactivated earlier is not reactivated here. Entries without a path, and paths not
-    /// found under the menu, are skipped.
+    /// Only deactivates objects whose path no visible entry shares. Visible entries are left as they
+    /// are, so an object deactivated earlier is not reactivated here. Entries without a path, and
+    /// paths not found under the menu, are skipped.
     /// </summary>
     void DoUnlockEntry(MenuComponentBase menu)
     {
@@ -212,10 +212,21 @@ public class dwTutorialMgr
             Transform trans = menu.transform.Find(tutorial.m_EntryPath);
             if(trans!=null)
             {
-                if(tutorial.EntryVisible == false )
+                if(IsEntryPathVisible(tutorial.m_EntryPath) == false )
                     ssUtil.SetObjActive( trans, false);
             }
         }
+    }
+
+    bool IsEntryPathVisible(string path)
+    {
+        for (int i = 0; i < m_Tutorials.Count; ++i )
+        {
+            TutorialInfo tutorial = m_Tutorials[i];
+            if (tutorial != null && tutorial.m_EntryPath == path && tutorial.EntryVisible)
+                return true;
+        }
+        return false;
     }
     /// <summary>
     /// Levels run from 1 up to and including dwCarTeamLv. At level 0 nothing is unlocked.
@@ -498,8 +509,8 @@ public class dwTutorialMgr
     }
 
     /// <summary>
-    /// Unlike the evolution, parts and remake flows, level-up goes straight to step 3 without
-    /// waiting for the car atlas OnShowCar.
+    /// Like the evolution, parts and remake flows, level-up waits for the car atlas OnShowCar
+    /// before step 3.
     /// </summary>
     void CarLevelUpCallBack2()
     {
@@ -510,6 +521,18 @@ public class dwTutorialMgr
         if (Guild.Instance)
         {
             Guild.Instance.enableMove = true;
+        }
+        if (MenuComponent<dwMenuCarAtlas>.HasInstance)
+        {
+            MenuComponent<dwMenuCarAtlas>.Instance.OnShowCar = OnCarLevelUpShowCar;
+        }
+    }
+
+    void OnCarLevelUpShowCar()
+    {
+        if (MenuComponent<dwMenuCarAtlas>.HasInstance)
+        {
+            MenuComponent<dwMenuCarAtlas>.Instance.OnShowCar = null;
         }
         TutorialCarLevelUpStep3();
     }
