@@ -871,7 +871,9 @@ public class irItemRaceManager : MonoBehaviour
     public float CalcSpread(float left, float right, int index, int total)
     {
         // Spreads positions evenly from left to right inclusive. Example: left -10, right 10,
-        // total 3 gives -10, 0, 10. With total 5 the step is 5.
+        // total 3 gives -10, 0, 10. With total 5 the step is 5. A single one sits in the middle.
+        if (total <= 1)
+            return (left + right) / 2;
         float Radio = (right - left) / (total - 1);
         return left + Radio * index;
     }
@@ -972,7 +974,7 @@ public class irItemRaceManager : MonoBehaviour
             {
                 //已经结束比赛的换后面
                 if ((!Vehicles[i].irFinishedStatus && Vehicles[j].irFinishedStatus) ||
-                    (Vehicles[i].irFinishedStatus && Vehicles[j].irFinishedStatus && Vehicles[i].irPlayerRank < Vehicles[j].irPlayerRank) ||
+                    (Vehicles[i].irFinishedStatus && Vehicles[j].irFinishedStatus && Vehicles[i].irPlayerRank > Vehicles[j].irPlayerRank) ||
                     ((!Vehicles[i].irFinishedStatus && !Vehicles[j].irFinishedStatus) && Vehicles[i].Position.z < Vehicles[j].Position.z))
                 {
                     ssVehicle tmp = Vehicles[i];
