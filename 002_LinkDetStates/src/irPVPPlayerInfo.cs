@@ -12,6 +12,8 @@ public class irPVPPlayerInfo
 
     public static MultiPVPRecord m_SelfMultiPVPRecord = null;
 
+    private static bool m_MultiPVPInfoRetried = false;
+
     public static PVPSkillInfo GetPlayerSkillInfo(UInt32 skillID)
     {
         if (m_SelfMultiPVPInfo != null)
@@ -165,16 +167,16 @@ public class irPVPPlayerInfo
     private static void ResGetMultiPVPInfo(CSMsgResult result, CSMsg msg)
     {
         MenuLoading.ReleaseObject();
-        // Failures are retried immediately with no limit or delay, and each retry shows the
-        // loading overlay again.
+        // A failure is retried once, immediately, and the retry shows the loading overlay again.
         if (result != CSMsgResult.MsgSuccess)
         {
-            ReqGetMultiPVPInfo();
+            RetryGetMultiPVPInfoOnce();
             return;
         }
         CSResGetMultiPVPInfo pkgCSBody = msg.stMsgPara.stCSResGetMultiPVPInfo;
         if (ssUtil.IsSuccessfulResponse(pkgCSBody.stResultInfo))
         {
+            m_MultiPVPInfoRetried = false;
             m_SelfMultiPVPInfo = pkgCSBody.stMultiPVPInfo;
             irPVPShopData.m_PVPShopInfoList.Clear();
             for (int i = 0; i < pkgCSBody.stMultiPVPInfo.bPVPShopNum; ++i)
@@ -203,7 +205,18 @@ public class irPVPPlayerInfo
         }
         else
         {
-            ReqGetMultiPVPInfo();
+            RetryGetMultiPVPInfoOnce();
         }
+    }
+
+    private static void RetryGetMultiPVPInfoOnce()
+    {
+        if (m_MultiPVPInfoRetried)
+        {
+            m_MultiPVPInfoRetried = false;
+            return;
+        }
+        m_MultiPVPInfoRetried = true;
+        ReqGetMultiPVPInfo();
     }
 }
