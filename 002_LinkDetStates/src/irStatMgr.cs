@@ -73,10 +73,10 @@ public class irStatMgr
     public void irUpdateSpeedData()
     {
         // update speed
-        float vz = player.GetVelocity().z;
+        float vz = Mathf.Max(0.0f, player.GetVelocity().z);
 
-        // Forward speed along z in thousandths. A negative vz multiplied by 1000 is cast straight
-        // to uint, so the minimum and maximum only hold for forward motion.
+        // Forward speed along z in thousandths. A negative vz is clamped to 0 before the cast to
+        // uint, so backward motion counts as zero speed.
         m_CurRacerInfo.dwMaxSpeed = (uint)Mathf.Max(m_CurRacerInfo.dwMaxSpeed, F2UI(vz));
         m_CurRacerInfo.dwMinSpeed = (uint)Mathf.Min(m_CurRacerInfo.dwMinSpeed, F2UI(vz));
 
@@ -783,7 +783,7 @@ public class irStatMgr
     {
         uint _realTime = F2UI(GetRealTimeDelta());//当前帧的数据， 用到可能超过范围，所以需使用UINT类型
 
-        float vz = player.GetVelocity().z;
+        float vz = Mathf.Max(0.0f, player.GetVelocity().z);
         m_STAntiMultiData.dwMaxSpeed = (uint)Mathf.Max(m_STAntiMultiData.dwMaxSpeed, F2UI(vz));
         m_STAntiMultiData.dwMinSpeed = (uint)Mathf.Min(m_STAntiMultiData.dwMinSpeed, F2UI(vz));
         // The PVP max-speed field always mirrors the race-wide max speed recorded just above.
