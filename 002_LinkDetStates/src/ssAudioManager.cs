@@ -300,6 +300,7 @@ public class ssAudioManager
 
         for (BGMTrack track = BGMTrack.EBT_Track1; track < BGMTrack.EBT_TrackCount; track++)
         {
+            StopBGM(track);
             DestoryBGM(track);
         }
 
