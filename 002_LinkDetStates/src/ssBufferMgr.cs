@@ -788,7 +788,7 @@ public class ssBufferMgr : CommonMethodInterface
 
         // The state becomes true even when no gift gas is added, which blocks further gifts until
         // deactivation.
-        return true;
+        return bActive;
     }
 
     private bool BufferHandler_Shield(bool bActive, float Param2 = 0f)
