@@ -1208,7 +1208,6 @@ public class ssFriendData
 				ViewGarage.Instance.SetUIState(ViewGarage.UIState.DRIFTWORLD_RANK);
 			}
 		}
-		MenuLoading.Create(string.Empty, new object[0]);
 	}
 
 	public static void GetFriendRecommendation()
