@@ -725,7 +725,7 @@ public class ssGame : MonoBehaviour
     /// </summary>
     public void SetPause(bool bPause)
     {
-        if (Instance.InGameMode == true && ssGameWorld.Instance.BuyTrophy == true)
+        if (Instance.InGameMode == true && ssGameWorld.Instance != null && ssGameWorld.Instance.BuyTrophy == true)
         {
             return;
         }
