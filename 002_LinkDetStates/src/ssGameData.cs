@@ -631,10 +631,12 @@ public class ssGameData
                 {
                     uint curVehicleID = ssPlayerInfo.CurVehicleID;
                     // Only slot 0 of this array is ever used. It takes the first key of the
-                    // vehicle list, and that key may be the very vehicle being removed.
+                    // vehicle list other than the vehicle being removed.
                     uint[] VehicleIDArray = new uint[ssVehicleData.m_VehicleList.Count];
                     foreach (var item in ssVehicleData.m_VehicleList.Keys)
                     {
+                        if (item == curVehicleID)
+                            continue;
                         VehicleIDArray[0] = item;
                         break;
                     }
