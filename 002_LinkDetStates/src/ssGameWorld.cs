@@ -918,10 +918,10 @@ public class ssGameWorld : MonoBehaviour, ssIWarmupIngameGoCollector
 			float fRealStartTime = 0f;
 			float fStartAnimTime = 0f;
 			GenerateStartAnimRelay(ref fStartAnimTime, ref fRealStartTime);
-			// In relay mode the countdown starts at once, and the intro camera is released once
-			// the start animation's own time is up.
+			// In relay mode the countdown starts at the animation's real start time, and the intro
+			// camera is released once the start animation's own time is up.
 			Invoke("FinshStartAnim", fStartAnimTime);
-			Invoke("RealStartTimelineCountDown", 0f);
+			Invoke("RealStartTimelineCountDown", fRealStartTime);
 		}
 		else if (IsInIRMode)
 		{
