@@ -223,7 +223,7 @@ public class ssGhostControl :MonoBehaviour
         Vector3 playerVector = ssPlayerVehicle.Instance.transform.localPosition;
         // Collected when the player is ahead in Z and within AroundDis on X while not flying; if
         // the player gets more than Dis ahead, the beast is destroyed without any payout.
-        if (playerVector.z > transform.localPosition.z)
+        if (playerVector.z > transform.localPosition.z && Mathf.Abs(transform.localPosition.x - playerVector.x) < AroundDis)
         {
             if (Mathf.Abs(transform.localPosition.x - playerVector.x) < AroundDis)
             {
