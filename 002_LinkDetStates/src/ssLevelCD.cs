@@ -10,7 +10,7 @@ public class ssLevelCD {
 	/// <summary>
 	/// Starts from the server's last-play time and is counted down by elapsed real time.
 	/// </summary>
-	public static float m_levelCD = 0;//下次可以游戏开始的时间戳  （实际 订为 服务器时间戳 + 剩余cd+ 游戏过程时间）
+	public static double m_levelCD = 0;//下次可以游戏开始的时间戳  （实际 订为 服务器时间戳 + 剩余cd+ 游戏过程时间）
 	public static float lastRealTime = 0;//上次体力记录时间点(上次关卡过程中的时间) 
 
 	//使用玩家基本信息 服务器下次游戏开始时间 与广告页面开始的时间的差值 作为第一次 cd　，以后游戏　为关卡过程的add up
@@ -31,6 +31,6 @@ public class ssLevelCD {
 	}
 
 	public static float GetLevelCD(){
-		return m_levelCD;
+		return (float)m_levelCD;
 	}
 }
