@@ -235,12 +235,12 @@ public class ssLotteryData
             }
 			else if(para.stResultInfo.wID == (int)SC_ERROR_CODE.ERR_LOTTERY_STALE)
 			{
-                if (MenuComponent<MenuLottery>.HasInstance || MenuComponent<MenuGemLottery>.HasInstance)
+                if (MenuComponent<MenuLottery>.HasInstance)
                 {
                     MenuPopUp.Create(MenuPopUp.eStyle.YesNo, MenuComponent<MenuLottery>.Instance.gameObject, "OkUpdate", string.Empty, "您的抽奖信息已过期，点击确定重新拉取");
                 }
 
-                if (MenuComponent<MenuBuyVIPMod>.HasInstance || MenuComponent<MenuGemLottery>.HasInstance)
+                if (MenuComponent<MenuBuyVIPMod>.HasInstance)
 				{
 					MenuPopUp.Create(MenuPopUp.eStyle.YesNo, MenuComponent<MenuBuyVIPMod>.Instance.gameObject, "OkUpdate", string.Empty, "您的抽奖信息已过期，点击确定重新拉取");
 				}
@@ -423,7 +423,7 @@ public class ssLotteryData
             {
                 if (MenuComponent<MenuGemLottery>.HasInstance)
                 {
-                    MenuPopUp.Create(MenuPopUp.eStyle.YesNo, MenuComponent<MenuLottery>.Instance.gameObject, "OkUpdate", string.Empty, "您的抽奖信息已过期，点击确定重新拉取");
+                    MenuPopUp.Create(MenuPopUp.eStyle.YesNo, RefreshStaleLotteryInfo, null, "您的抽奖信息已过期，点击确定重新拉取");
                 }
             }
             else if (para.stResultInfo.wID == (int)SC_ERROR_CODE.ERR_WG_PAY_LOGIN_EXPIRY)
@@ -609,6 +609,11 @@ public class ssLotteryData
         dwLP = null;
     }
 
+    static void RefreshStaleLotteryInfo()
+    {
+        RequestGetLotteryInfo(m_LotteryVer);
+    }
+
     public static void ResponseDwLottery(CSMsgResult result, CSMsg msg)
     {
         MenuLoading.ReleaseObject();
@@ -675,9 +680,9 @@ public class ssLotteryData
             }
             else if (para.stResultInfo.wID == (int)SC_ERROR_CODE.ERR_LOTTERY_STALE)
             {
-                if (MenuComponent<MenuGemLottery>.HasInstance)
+                if (MenuComponent<dwMenuLottery>.HasInstance)
                 {
-                    MenuPopUp.Create(MenuPopUp.eStyle.YesNo, MenuComponent<MenuLottery>.Instance.gameObject, "OkUpdate", string.Empty, "您的抽奖信息已过期，点击确定重新拉取");
+                    MenuPopUp.Create(MenuPopUp.eStyle.YesNo, RefreshStaleLotteryInfo, null, "您的抽奖信息已过期，点击确定重新拉取");
                 }
                 dwMenuLottery.isLockLottery = false;
             }
