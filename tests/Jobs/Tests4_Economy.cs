@@ -41,6 +41,16 @@ namespace Jobs
                 GemsDataManager.ClearAllGemsData();
             }
         }
+
+        [Fact]
+        public void UpgradeResourcePageListsAgainAfterTheLastResourceIsUsedUp()
+        {
+            ResourceList resources = new ResourceList();
+            resources.Add(7);
+            resources.Remove(7);
+            resources.Add(8);
+            Assert.Equal(new List<uint> { 8 }, resources.GetPageList());
+        }
     }
 
     public class Job26_FireSeedTests
