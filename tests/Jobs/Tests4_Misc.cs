@@ -108,6 +108,27 @@ namespace Jobs
             ssGameWorld.IsGameOver = false;
             Object.Destroy(menu.gameObject);
         }
+
+        [Fact]
+        public void ShowCarButtonStaysWhenTheCarLevelUpIsUnlockedButNotTheEvolution()
+        {
+            TestEnv.Init();
+            dwCarTeamGradeData.Clear();
+            dwCarTeamGradeData.m_DriftExp.Add(new SSRes.DriftExp { iLevel = 1, bUnlockID = (byte)ssPlayerInfo.OptionFlagType.DriftWorldCarLevelUpGuide });
+            dwCarTeamGradeData.m_DriftExp.Add(new SSRes.DriftExp { iLevel = 2, bUnlockID = (byte)ssPlayerInfo.OptionFlagType.DriftWorldCarEvolutionGuide });
+            ssPlayerInfo.dwCarTeamLv = 1;
+            dwMenuSideBoard menu = new GameObject("dwMenuSideBoard").AddComponent<dwMenuSideBoard>();
+            GameObject button = new GameObject("ButtonShowCar");
+            button.transform.parent = new GameObject("MoreOption").transform;
+            button.transform.parent.parent = new GameObject("TopRight").transform;
+            button.transform.parent.parent.parent = menu.transform;
+
+            new dwTutorialMgr().RefreshEntries(menu);
+            Assert.True(button.activeSelf);
+            ssPlayerInfo.dwCarTeamLv = 0;
+            dwCarTeamGradeData.Clear();
+            Object.Destroy(menu.gameObject);
+        }
     }
 
     public class Job38_SettingsTests
