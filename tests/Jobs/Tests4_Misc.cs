@@ -165,5 +165,25 @@ namespace Jobs
             Assert.Equal(0, tiny[0]);
             Assert.Equal(0, ssPlayerInfo.GetPrivacyFlag(ref tiny, PLAYERPRIVACYFLAGIDX.RECVGIFT));
         }
+
+        [Fact]
+        public void BroadcastTextWidthCountsEachGlyphAndTheSpacing()
+        {
+            TestEnv.Init();
+            UIFont font = new GameObject("font").AddComponent<UIFont>();
+            font.size = 20;
+            UILabel label = new GameObject("label").AddComponent<UILabel>();
+            label.font = font;
+            label.text = "a";
+            int narrow = MenuFeedBack.CalcVCFontWidth(label);
+            label.text = "\u4e2d";
+            int wide = MenuFeedBack.CalcVCFontWidth(label);
+            Assert.True(narrow > 0 && wide > narrow);
+            label.text = "aa";
+            font.horizontalSpacing = 3;
+            Assert.Equal(2 * narrow + 6, MenuFeedBack.CalcVCFontWidth(label));
+            Object.Destroy(font.gameObject);
+            Object.Destroy(label.gameObject);
+        }
     }
 }
