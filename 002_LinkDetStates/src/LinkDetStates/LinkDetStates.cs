@@ -149,9 +149,11 @@ namespace LinkDetStates
 			com.m_Left.SetActiveRecursively(false);
             //黑背景与折扣消失
             GameObject bg = GameObject.Find("BlackBG");
-            bg.SetActiveRecursively(false);
+            if (bg != null)
+                bg.SetActiveRecursively(false);
             GameObject disbtn = GameObject.Find("discountBtn");
-            disbtn.SetActiveRecursively(false);
+            if (disbtn != null)
+                disbtn.SetActiveRecursively(false);
 		}
 	}
 	public class HideTip1<T> : EventAtom<T>
