@@ -147,7 +147,7 @@ public class dwMenuShopGold : MonoBehaviour
 			ProductInfo productInfo = data[i];
 			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/DriftWorld/dwItemBuyDiamond")) as GameObject;
 			gameObject.name = (i + 1).ToString();
-			gameObject.transform.parent = m_Current.m_ItemsIOS.transform;
+			gameObject.transform.parent = m_Current.m_ItemsAndroid.transform;
 			gameObject.transform.localScale = Vector3.one;
 			gameObject.transform.localPosition = new Vector3(X + 152f * (float)i, Y, 0f);
 			gameObject.transform.Find("Label").GetComponent<UILabel>().text = "x" + productInfo.Money;
