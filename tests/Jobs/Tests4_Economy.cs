@@ -287,6 +287,27 @@ namespace Jobs
             ssVipData.m_VipLevel = 0;
             ssPlayerProfile.Instance.m_CommodityData.Remove(77000001);
         }
+
+        // Opening the shop while one is open replaces it; the replaced shop's destroy leaves the new one open.
+        [Fact]
+        public void ReopenedShopStaysOpenWhenTheOneItReplacedIsDestroyed()
+        {
+            Tests4Support.Game();
+            ssGame.UICamera = new GameObject("UICamera").AddComponent<Camera>();
+            MenuShopGoldMod prefab = EnginePlayer.CreatePrefab("UI/Ieod/MenuShopGold", typeof(MenuShopGoldMod)).GetComponent<MenuShopGoldMod>();
+            prefab.heartBar = EnginePlayer.CreateObject(prefab.gameObject, "Hearts", typeof(MeshFilter), typeof(HeartBar)).GetComponent<HeartBar>();
+            prefab.diamondTotal = prefab.coinTotal = EnginePlayer.CreateObject(prefab.gameObject, "Total", typeof(UILabel)).GetComponent<UILabel>();
+
+            MenuShopGoldMod.Create();
+            MenuShopGoldMod second = MenuShopGoldMod.Create();
+            TestEnv.Frames(2);
+
+            Assert.Same(second, MenuShopGoldMod.Instance);
+            Assert.True(second);
+            MenuShopGoldMod.ReleaseObject();
+            Object.Destroy(ssGame.UICamera.gameObject);
+            TestEnv.Frames(1);
+        }
     }
 
     public class Job29_VipTests
