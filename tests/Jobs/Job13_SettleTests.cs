@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Protocol;
 using Xunit;
@@ -137,6 +138,23 @@ namespace Jobs
             Assert.Equal(4, ssFriendData.GetScoreRank(100, out passed));
             Assert.Null(passed);
             ssFriendData.m_SortedFriendList.Clear();
+        }
+
+        // The friends passed are reported with the account id, also one above the int range.
+        [Fact]
+        public void FriendsPassedAreReportedWithAnAccountIdAboveTheIntRange()
+        {
+            Tests4Support.Game();
+            Tests4Support.ClearQueued();
+            uint guid = LoginInfo.Instance.GUID;
+            GameBoot.Set(LoginInfo.Instance, "mGUID", 3000000000u);
+            MenuEndNormal.RequesReportScoreExceededFriendList(new List<ScoreExceededFriendInfo> { new ScoreExceededFriendInfo() });
+
+            CSReqReportScoreExceededFriendList para = Assert.Single(Tests4Support.Queued(CSMSGIDS.REPORT_SCOREEXCEEDED_FRIEND_LIST)).stMsgPara.stReqReportScoreExceededFriendList;
+            Assert.Equal((3000000000u, (ushort)1), (para.dwUID, para.wFriendNum));
+            GameBoot.Set(LoginInfo.Instance, "mGUID", guid);
+            Tests4Support.ClearQueued();
+            MenuLoading.ReleaseObject();
         }
     }
 }
