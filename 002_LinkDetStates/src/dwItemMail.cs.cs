@@ -66,8 +66,11 @@ public class dwItemMail : MonoBehaviour
 	    	else
 	    	{
 	    		Portrait.mainTexture = defaultPortrait;
-	    	    // Assumes the sender is in the friend list; the lookup uses the UID directly.
-	    	    mailSender.text = ssUtil.ShortName(ref ssFriendData.m_FriendList[mail.stHead.dwSrcUID].szName, 6);
+	    	    // The name comes from the friend list; an unknown uid shows the uid instead.
+	    	    if (ssFriendData.m_FriendList.ContainsKey(mail.stHead.dwSrcUID))
+	    	        mailSender.text = ssUtil.ShortName(ref ssFriendData.m_FriendList[mail.stHead.dwSrcUID].szName, 6);
+	    	    else
+	    	        mailSender.text = "uid:" + mail.stHead.dwSrcUID.ToString();
 	    	    ssNetTextureMgr.Instance.GetPortraitByID(mail.stHead.dwSrcUID, ref Portrait);
 	    		speedupPortrait.SetActiveRecursively(false);
 	    	}
