@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 using SSRes;
 
 /// <summary>
@@ -14,6 +15,7 @@ public class MenuEliteLockLevelInfo : MenuComponent<MenuEliteLockLevelInfo> {
 	public UIAtlas	m_AtlasGemItem;
 
 	private ssBaseLevelData m_LevelData = null;
+	private Dictionary<UISprite, UIAtlas> m_DefaultAtlas = new Dictionary<UISprite, UIAtlas>();
 	
 	void Awake() {
 		m_LevelData = LevelDataFactory.Instance().GetLevelDataObj();
@@ -82,9 +84,10 @@ public class MenuEliteLockLevelInfo : MenuComponent<MenuEliteLockLevelInfo> {
 		int iThingId;
 		string spriteName = ssUtil.GetEliteAwardType(awardInfo, out iThingId, out enmAwardType, out thingType);
 		UISprite sprite = trans.Find("AwardBG").GetComponent<UISprite>();
+		MenuEliteUnlockLevelInfo.RestoreDefaultAtlas(m_DefaultAtlas, sprite);
 		if(null != spriteName) {
-			// Gem-type items take their sprite from the gem atlas. Otherwise the sprite's current
-			// atlas stays, and the atlas is never reset on this slot.
+			// Gem-type items take their sprite from the gem atlas. Otherwise the slot keeps its
+			// own atlas.
 			if(enmAwardType == Protocol.ENMAWARDCONTENTTYPE.ENMAWARDCONTENTTYPE_ITEM) {
 				if(thingType == THINGTYPE.THINGTYPE_MYSTICS || thingType == THINGTYPE.THINGTYPE_CARDGEM) {	// 魔晶和碎片
 					sprite.atlas = m_AtlasGemItem;
@@ -132,6 +135,7 @@ public class MenuEliteLockLevelInfo : MenuComponent<MenuEliteLockLevelInfo> {
 		trans.gameObject.SetActiveRecursively(true);
 		
 		UISprite AwardBGSprite = trans.Find("AwardBG").GetComponent<UISprite>();
+		MenuEliteUnlockLevelInfo.RestoreDefaultAtlas(m_DefaultAtlas, AwardBGSprite);
 		AwardBGSprite.spriteName = "Big" + showID.ToString();
 		AwardBGSprite.MakePixelPerfect();
 		// Treasure icons use the large "Big<id>" sprite, shown at 45% of its native size.
