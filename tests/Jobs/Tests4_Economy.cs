@@ -343,6 +343,32 @@ namespace Jobs
         }
 
         [Fact]
+        public void DriftNobleCardLeavesNoBlankRowWhenTheSweepPrivilegeIsMissing()
+        {
+            Tests4Support.Game();
+            dwItemNobleVIP card = new GameObject("card").AddComponent<dwItemNobleVIP>();
+            card.m_Detail = new GameObject("Detail");
+            for (int i = 1; i <= 12; i++)
+            {
+                GameObject row = new GameObject("Content" + i);
+                row.transform.parent = card.m_Detail.transform;
+                new GameObject("Label").AddComponent<UILabel>().transform.parent = row.transform;
+            }
+            DriftNobleInfo info = new DriftNobleInfo();
+            info.bNobleLevel = 2;
+            info.dwVisibleBit = 2;                 // energy purchases only, no daily sweep
+            info.bDailyBuyDriftEnergyNum = 3;
+
+            card.Init(info);
+
+            Transform detail = card.m_Detail.transform;
+            Assert.Equal(string.Format(Localization.instance.Get("dwVIP_DailyBuyDriftEnergyNum"), 3),
+                detail.Find("Content2/Label").GetComponent<UILabel>().text);
+            Assert.True(detail.Find("Content2").gameObject.activeSelf);
+            Assert.False(detail.Find("Content3").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void NobleLotteryDiscountIgnoresZeroAndFullRates()
         {
             ssVipData.UpdateNobleCfg(Cfg());
