@@ -80,6 +80,29 @@ namespace Jobs
         }
 
         [Fact]
+        public void MailFromASenderNoLongerAFriendShowsTheSenderUid()
+        {
+            Tests4Support.Game();
+            ssPlayerInfo.ID = 500;
+            ssFriendData.m_FriendList.Clear();
+            UnityEngine.GameObject go = new UnityEngine.GameObject("ItemMail");
+            ItemMail item = go.AddComponent<ItemMail>();
+            item.mailSender = go.AddComponent<UILabel>();
+            item.time = new UnityEngine.GameObject("time").AddComponent<UILabel>();
+            item.Portrait = go.AddComponent<UITexture>();
+            item.speedupPortrait = new UnityEngine.GameObject("speedup");
+            item.m_AwardRoot = new UnityEngine.GameObject("award");
+            item.m_TimeRoot = new UnityEngine.GameObject("timeRoot");
+            MailInfo mail = Mail(1, 1);
+            mail.stHead.dwSrcUID = 77;
+            mail.stContent.bType = (byte)ENMMAILTYPE.ENMMAILTYPE_GIFT;
+
+            item.Init(mail);
+
+            Assert.Equal("uid:77", item.mailSender.text);
+        }
+
+        [Fact]
         public void MailVersionPacksMajorHighAndRoundTrips()
         {
             DataVersion v = new DataVersion { dwMajor = 0xFFFFFFFF, dwMinor = 0x80000001 };
