@@ -108,6 +108,30 @@ namespace Jobs
         }
 
         [Fact]
+        public void LevelUpScreen_ShowsTheFullLabelOnceTheCarReachesMax()
+        {
+            LoadTables();
+            Add(1, Car, 100, 1);                                     // level 2
+            var go = new UnityEngine.GameObject("dwMenuCarLevelUp");
+            var menu = go.AddComponent<dwMenuCarLevelUp>();
+            menu.m_goCar = new UnityEngine.GameObject("car");
+            menu.m_labelExpNeed = new UnityEngine.GameObject("need").AddComponent<UILabel>();
+            menu.m_labelExpRemain = new UnityEngine.GameObject("remain").AddComponent<UILabel>();
+            menu.m_labelExpCur = new UnityEngine.GameObject("cur").AddComponent<UILabel>();
+            menu.m_labelExpFull = new UnityEngine.GameObject("full").AddComponent<UILabel>();
+            menu.m_spriteExpProcess = new UnityEngine.GameObject("bar").AddComponent<UIFilledSprite>();
+            menu.m_goLevelUpEffect = new UnityEngine.GameObject("effect");
+
+            menu.RefreshCarLevelInfo(1);
+            Assert.False(menu.m_labelExpFull.gameObject.activeSelf);
+            Add(1, Car, 650, 1);                                     // levelled up to max (4)
+            menu.RefreshCarLevelInfo(1, true);
+
+            Assert.True(menu.m_labelExpFull.gameObject.activeSelf);
+            Assert.False(menu.m_labelExpCur.gameObject.activeSelf);
+        }
+
+        [Fact]
         public void QualityUp_NeedsCarLevelAndPartsAtTheNewQuality()
         {
             LoadTables();
