@@ -502,7 +502,8 @@ public class irMenuSkillInfo : MenuComponent<irMenuSkillInfo>
 
 	public void OnDestroy()
 	{
-		ReleaseObject();
+		if (HasInstance && MenuComponent<irMenuSkillInfo>.Instance == this)
+			ReleaseObject();
 	}
 
 	public static void ReleaseObject()
