@@ -484,7 +484,7 @@ public class ssGame : MonoBehaviour
                     {
                         MenuComponent<MenuShareWeapon>.Instance.OnBackHome();
                     }
-                    else if (MenuLobbyRank.IsOut)
+                    else if (MenuLobbyRank.IsEnabled && MenuLobbyRank.Instance.AnimationControl != null && MenuLobbyRank.Instance.AnimationControl.currentState == SideRankAniControl.SlideState.In)
                     {
                         MenuLobbyRank.Close();
                     }
