@@ -49,6 +49,25 @@ namespace Jobs
             Assert.NotSame(stage, AwardLevelMgr.CurStageInfo);
         }
 
+        // A race whose start reply brings no bonus stage keeps no stage record; an entry item taken
+        // there still counts towards the entry.
+        [Fact]
+        public void AnEntryItemTakenInARaceWithoutABonusStageStillCounts()
+        {
+            RaceSupport.StartStationRace();
+            try
+            {
+                TestEnv.Frames(150);                                  // past the countdown
+                Assert.Empty(AwardLevelMgr.listStageInfo);
+                AwardLevelMgr.PickupAwardItem();
+                Assert.Equal(1, AwardLevelMgr.CurAwardItemNum.Value);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
         [Fact]
         public void EntryThresholdsAdvancePerStageRepeatTheLastAndAreOffWithoutAStage()
         {
