@@ -38,6 +38,26 @@ namespace Jobs
             }
         }
 
+        // A box switched off without a sync (as a mecha's collision at its death) and then put away
+        // gives its engine slot back, so the fixed pool of slots does not run dry.
+        [Fact]
+        public void AnObjectPutAwayFreesTheSlotOfACollisionBoxSwitchedOffWithoutASync()
+        {
+            TestEnv.Init();
+            GameObject go = new GameObject("box");
+            go.transform.position = new Vector3(0f, 0f, 9000f);
+            DamageableBehavior box = go.AddComponent<DamageableBehavior>();
+            box.ColliderArray = new[] { new CollisionBehaviour.ColliderDesc { Enable = true, Extent = Vector3.one, Group = CollisionBehaviour.EColliderGroup.Barrable } };
+            box.SyncAllColliders();
+            Vector3 at = go.transform.position;
+            Assert.Equal(1, CollisionEngine.OverlapTestSphere(ref at, 2f, CollisionBehaviour.EColliderGroup.Barrable));
+
+            box.SetColliderEnableState(0, false, false);
+            go.SetActive(false);
+            Assert.Equal(0, CollisionEngine.OverlapTestSphere(ref at, 2f, CollisionBehaviour.EColliderGroup.Barrable));
+            Object.Destroy(go);
+        }
+
         [Fact]
         public void SteeringMovesTheTargetLaneAndReversesAChangeInProgress()
         {
