@@ -38,6 +38,31 @@ namespace Jobs
             }
         }
 
+        // A bridge a tile holds hides its deck until the car comes within its visible distance
+        // (250 by default), then shows it.
+        [Fact]
+        public void ABridgeShowsItsDeckOnceTheCarComesNear()
+        {
+            RaceSupport.StartStationRace();
+            try
+            {
+                TestEnv.Frames(150);                                  // past the countdown
+                GameObject bridge = new GameObject("Bridge", typeof(BoxCollider));
+                GameObject deck = new GameObject("Deck");
+                deck.transform.parent = bridge.transform;
+                bridge.transform.position = ssPlayerVehicle.Instance.Position + new Vector3(0f, 0f, 100f);
+                bridge.AddComponent<BridgeMisc>().bridgePickup.RubyCount = 0;
+                Assert.False(deck.active);
+                TestEnv.Frames(2);
+                Assert.True(deck.active);
+                Object.Destroy(bridge);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
         // A box switched off without a sync (as a mecha's collision at its death) and then put away
         // gives its engine slot back, so the fixed pool of slots does not run dry.
         [Fact]
