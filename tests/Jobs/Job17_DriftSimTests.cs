@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 17: drift race simulation and AI (DWRankMgr ranking, NssTrackBend areas, a BT condition).
+    // Job 17: drift race simulation and AI (DWRankMgr ranking, NssTrackBend areas, the brake, a BT condition).
     public class Job17_DriftSimTests
     {
         // Interface double for the race objects (actor, vehicle, ECU, ACC, team): named members
@@ -141,6 +141,23 @@ namespace Jobs
             Assert.Equal((20f, 0.7f), (acc, time));
             Assert.False(bend.GetDriftBoostInfo(DriftQTELevelType.None, ref acc, ref time));
             Assert.Equal(0.7f, time);
+        }
+
+        // The brake held down eases in to its full power over about 0.3 s and stays there.
+        [Fact]
+        public void Brake_HeldDownRampsUpToFullPower()
+        {
+            var brake = new NssRaceCarBrake(null);
+            brake.mInput.mIsUserBraking = true;
+            brake.mInput.mBrakePowerVal = 10f;
+            brake.mInput.mCarTopSpeed = 100f;
+            brake.mInput.mEngineSpeed = 50f;
+            for (int i = 0; i < 30; i++)                               // one second, fed back frame by frame
+            {
+                brake.UpdateBrake(1f / 30f);
+                brake.mInput.mEngineSpeed = brake.mOutData.mEngineSpeed;
+            }
+            Assert.InRange(brake.mOutData.mEngineSpeed, 41f, 43f);
         }
 
         [Fact]
