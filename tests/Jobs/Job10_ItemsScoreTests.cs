@@ -117,6 +117,25 @@ namespace Jobs
         }
 
         [Fact]
+        public void AGasGiftIsGivenAgainAfterTheFirstOneEnded()
+        {
+            RaceSupport.StartStationRace();
+            try
+            {
+                ssPlayerVehicle car = ssPlayerVehicle.Instance;
+                int before = car.GiftGas;
+                ssBufferMgr.Instance.ActiveBuffer(EBufferType.EBT_EMERGENT_GAS_GIFT, car, Vector3.zero);
+                ssBufferMgr.Instance.DeActiveBuffer(EBufferType.EBT_EMERGENT_GAS_GIFT);
+                ssBufferMgr.Instance.ActiveBuffer(EBufferType.EBT_EMERGENT_GAS_GIFT, car, Vector3.zero);
+                Assert.Equal(before + 2, car.GiftGas);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
+        [Fact]
         public void RockDodgeScoresFallWithCollisionsAndNothingScoresWhileScoringIsOff()
         {
             Assert.Equal(50000, ssScoreMgr.GetPerfectRockDodgeScore(0));
