@@ -77,6 +77,27 @@ namespace Jobs
         }
 
         [Fact]
+        public void ACombosScoreLabelPlaysOutAndHidesWhileNoComboRuns()
+        {
+            RaceSupport.StartStationRace();
+            try
+            {
+                GameObject go = new GameObject("ChaScore", typeof(UILabel));
+                ChaScoreAnim anim = go.AddComponent<ChaScoreAnim>();
+                anim.lifeTime = 0.1f;
+                anim.chaColorCfg = go.AddComponent<ChaColorCfg>();
+                anim.chaColorCfg.chaColors = new[] { new GradientColor(), new GradientColor(), new GradientColor() };
+                TestEnv.Frames(10);
+                Assert.Equal(0, ssScoreMgr.Instance.Combo);
+                Assert.False(go.active);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
+        [Fact]
         public void ASlowdownBufferBrakesTheCarByItsMassAboveWalkingSpeed()
         {
             TestEnv.Init();
