@@ -25,11 +25,7 @@ public class MenuPrixRank : MenuComponent<MenuPrixRank>
     {
         public int Compare(Protocol.PlayerVisibleBaseInfoForMatch A, Protocol.PlayerVisibleBaseInfoForMatch B)
         {
-            if (A.ullEnlareScore > B.ullEnlareScore)
-            {
-                return -1;
-            }
-            return 1;
+            return B.ullEnlareScore.CompareTo(A.ullEnlareScore);
         }
     }
     private List<Protocol.PlayerVisibleBaseInfoForMatch> m_FriendListSort = new List<Protocol.PlayerVisibleBaseInfoForMatch>();
