@@ -1533,7 +1533,7 @@ public class ssPlayerProfile
 
 	int _SortFlightModeTrackCtrl(ResData.FlightModeTrackCtrl first,ResData.FlightModeTrackCtrl second)
 	{
-		return first.dwDistance>second.dwDistance?1:-1;
+		return first.dwDistance.CompareTo(second.dwDistance);
 	}
 	
 	protected void LoadFlightModeEvent()
@@ -1562,7 +1562,7 @@ public class ssPlayerProfile
 
 	int _SortFlightModeEvent(ResData.FlightModeEvent first,ResData.FlightModeEvent second)
 	{
-		return first.dwEventID>second.dwEventID?1:-1;
+		return first.dwEventID.CompareTo(second.dwEventID);
 	}
 	
 	protected void LoadFlightModeMechaCfg()
