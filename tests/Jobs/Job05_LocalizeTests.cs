@@ -35,6 +35,31 @@ namespace Jobs
         }
 
         [Fact]
+        public void ADownloadedLanguageIsFoundAfterSwitchingAwayAndBack()
+        {
+            GameBoot.Boot();
+            TestEnv.Frames(1);
+            Localization loc = Localization.instance;
+            try
+            {
+                loc.currentLanguage = "English";
+                Localization.SaveAndLoadLanguage(System.Text.Encoding.UTF8.GetBytes("Hello = Hallo\n"), "German", 3);
+                loc.currentLanguage = "English";
+                loc.currentLanguage = "German";                                   // read back from Config/German
+                Assert.Equal("German", loc.currentLanguage);
+                Assert.Equal("Hallo", loc.Get("Hello"));
+                Assert.Equal(3, Localization.GetLanguageVersion("German"));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(Utility.LocalStoragePath + "/Config/German", true);
+                PlayerPrefs.DeleteKey("German");
+                loc.currentLanguage = "English";
+                loc.startingLanguage = "English";
+            }
+        }
+
+        [Fact]
         public void LanguageIdsFollowTheLanguageTableAndFallBackToEnglish()
         {
             for (int i = 0; i < ssUtil.languages.Length; i++)
