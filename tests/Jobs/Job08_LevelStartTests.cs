@@ -56,6 +56,34 @@ namespace Jobs
         }
 
         [Fact]
+        public void AStartRefusedForTheCurrentCarMovesToAnotherOwnedCar()
+        {
+            CommonLevels(2, 1, 5);
+            uint refused = ssPlayerInfo.CurVehicleID;
+            Dictionary<uint, ssVehicleInfo> owned = new Dictionary<uint, ssVehicleInfo>(ssVehicleData.m_VehicleList);
+            ssVehicleData.m_VehicleList.Clear();
+            ssVehicleData.m_VehicleList[refused] = owned[refused];         // the refused car is the first key
+            ssVehicleData.m_VehicleList[refused + 1] = new ssVehicleInfo(refused + 1, 778);
+            try
+            {
+                Challenge();
+                CSMsg start = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+                CSMsg reply = GameBoot.Reply(CSMSGIDS.CSMSGID_RESSTARTGAME, start.stHead.wMsgSeq);
+                reply.stMsgPara.stResStartGamePara.stResultInfo.wID = 5098;
+                GameBoot.Dispatch(reply);
+                Assert.Equal(refused + 1, ssPlayerInfo.CurVehicleID);
+                Assert.False(ssVehicleData.m_VehicleList.ContainsKey(refused));
+            }
+            finally
+            {
+                ssVehicleData.m_VehicleList.Clear();
+                foreach (KeyValuePair<uint, ssVehicleInfo> kv in owned) ssVehicleData.m_VehicleList.Add(kv.Key, kv.Value);
+                ssPlayerInfo.CurVehicleID = refused;
+                MenuPopUp.ReleaseObject();
+            }
+        }
+
+        [Fact]
         public void SweepAfterTheFirstTipQueuesASweepOfTheSelectedLevelWhileTicketsLast()
         {
             CommonLevels(1, 0, 5);
