@@ -161,6 +161,28 @@ namespace Jobs
         }
 
         [Fact]
+        public void CoroutineManagerRunsTheNextDueInvokeWhenOneCancelsAnEarlierEntry()
+        {
+            CoroutineManager.Clear();
+            CoroutineManager.SetPause(false);
+            CoroutineManager.Init(0f);
+            List<string> log = new List<string>();
+            CoroutineManager.Invoke(typeof(Job01_BootTests), nameof(Mark), 5f, log, "later");
+            CoroutineManager.Invoke(typeof(Job01_BootTests), nameof(CancelMark), 0f, log);
+            CoroutineManager.Invoke(typeof(Job01_BootTests), nameof(Mark), 0f, log, "next");
+            CoroutineManager.Update(0f);
+            Assert.Equal(new[] { "cancel", "next" }, log);
+            CoroutineManager.Update(10f);
+            Assert.Equal(2, log.Count);                // "later" was cancelled
+        }
+
+        static void CancelMark(List<string> log)
+        {
+            log.Add("cancel");
+            CoroutineManager.RemoveInvoke(typeof(Job01_BootTests), nameof(Mark));
+        }
+
+        [Fact]
         public void SingletonKeepsOneInstanceUntilDestroyed()
         {
             ExceptionHandler.DestroyInstance();
