@@ -1376,6 +1376,8 @@ public class dwPlayerDriftCarMgr
         Network.Instance.SendCSMsg(ref msg, ResGetDriftCarInfo);
     }
 
+    private static bool m_DriftCarInfoRetried = false;
+
     /// <summary>
     /// 获取车辆信息
     /// </summary>
@@ -1383,6 +1385,7 @@ public class dwPlayerDriftCarMgr
     {
         if (result == CSMsgResult.CSMSG_RESULT_SUCCED)
         {
+            m_DriftCarInfoRetried = false;
             var csResMsg = msg.stMsgPara.stCSResGetDriftCarInfoPara;
             if (ssUtil.IsSuccessfulResponse(csResMsg.stResultInfo))
             {
@@ -1399,9 +1402,12 @@ public class dwPlayerDriftCarMgr
         }
         else
         {
-            // When the transport fails, the request is sent again straight away, with no limit on
-            // the number of retries.
-            ReqGetDriftCarInfo();
+            // When the transport fails, the request is sent again once, straight away.
+            m_DriftCarInfoRetried = !m_DriftCarInfoRetried;
+            if (m_DriftCarInfoRetried)
+            {
+                ReqGetDriftCarInfo();
+            }
         }
     }
 
