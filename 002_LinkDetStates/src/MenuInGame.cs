@@ -2654,13 +2654,8 @@ public class MenuInGame : MenuComponent<MenuInGame>, ssIWarmupIngameGoCollector
         else
         {
             UnityEngine.Debug.LogWarning("Invite Friends User cancel");
-            m_IsInviteFriendsFinished = true;
-            emergentGasCountDownTimer = 0;
-            ssEmergentGasData.InInviteFriendsForGasProgress = false;
-            ssGameWorld.Instance.m_GameTimeLineState = ssGameWorld.GameTimelineState.ASK_GAS;
             //需要重新判断
-            ssEmergentGasData.InInviteFriendsDialogProgress = false;
-            RefreshGasStatus();
+            EndInviteFriendsForGas();
         }
 
         ssLogger.LogWarning("InviteSucc end");
@@ -2682,7 +2677,7 @@ public class MenuInGame : MenuComponent<MenuInGame>, ssIWarmupIngameGoCollector
 
     }
 
-    // Ends the invite step as escape or timeout does, whatever ended it.
+    // Ends the invite step and goes back to ASK_GAS: on escape, timeout, cancel or a refused award.
     void EndInviteFriendsForGas()
     {
         m_IsInviteFriendsFinished = true;
