@@ -966,7 +966,12 @@ public class ssNPCVehicle : ssVehicle
 
         if (ssPlayerVehicle.InRockFallMode && !IsCloneGhost)
         {
-            Recycle(0.5f);
+            if (!bPrepareDestroied && !bNormalDestroied)
+            {
+                bPrepareDestroied = true;
+                Recycle(0.5f);
+            }
+            return;
         }
 
         if (HP <= 0 || bNormalDestroied)
