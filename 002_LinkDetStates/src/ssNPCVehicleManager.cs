@@ -554,6 +554,8 @@ public class ssNPCVehicleManager : MonoBehaviour
                     if (template != null)
                     {
                         gobj = ssGameWorld.Clone(template, Tile.transform);
+                        if (!gobj)
+                            continue;
 
                         ssNPCVehicle npcobj = gobj.GetComponent<ssNPCVehicle>();
                         npcobj.InitBeforeStart(Tile, Root ? true : false, pos, i - 2);
@@ -907,7 +909,10 @@ public class ssNPCVehicleManager : MonoBehaviour
             {
                 GameObject obj = ssGameWorld.Clone(template, tile.transform);
 
-                obj.GetComponent<ssNPCVehicle>().InitBeforeStart(tile, false, pos, ch);
+                if (obj)
+                {
+                    obj.GetComponent<ssNPCVehicle>().InitBeforeStart(tile, false, pos, ch);
+                }
             }
         }
     }
