@@ -345,7 +345,11 @@ public class ssNetTextureMgr
 		url = convertURL(url);
 
         if (requesting.Contains(url))
+        {
+            mPlayerURLs[id] = url;
+            m_RefTextures[id] = tex;
             return;
+        }
 
         string LocalFile = getTempFileName(url);
         if (mNetTextures.ContainsKey(url))
@@ -462,7 +466,7 @@ public class ssNetTextureMgr
                 mTextureCallbacks.Remove(localFileName);
             }
         }
-
+        handler.Release();
 	}
 
     /// <summary>
