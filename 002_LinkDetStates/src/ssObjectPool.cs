@@ -204,6 +204,10 @@ public class ssObjectPool : MonoBehaviour
     public GameObject Alloc( Vector3 pos, Quaternion rotate, float LifeTime = -1.0f )
     {
         GameObject obj = Alloc();
+        if( obj == null )
+        {
+            return null;
+        }
         // Reset runs on every allocation, so a reused object starts clean before it is placed.
         Reset(obj);
         obj.transform.position = pos;
