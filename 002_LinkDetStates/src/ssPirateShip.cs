@@ -140,6 +140,7 @@ public class ssPirateShip : ssNPCVehicle
         // whose length drives the whole visit.
         if(animTimer.Value <= 0)
         {
+            CancelInvoke("HideMeshObj");
             MeshObject.SetActiveRecursively(true);
             animTimer.Value = PlayAnimation("PirateShip_Into");
 
