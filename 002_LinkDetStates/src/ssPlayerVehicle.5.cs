@@ -746,7 +746,7 @@ public partial class ssPlayerVehicle : ssVehicle
 
                         // bosskill
                         dfEnemyMecha _mecha = _source.Owner.GetComponent<dfEnemyMecha>();
-                        if (_mecha.eMechaType == dfEnemyMecha.EnemyMechaType.Boss &&
+                        if (_mecha && _mecha.eMechaType == dfEnemyMecha.EnemyMechaType.Boss &&
                             _source.GetBulletBase && _source.GetBulletBase.launcher)
                         {
                             // Continuous sources record the frame time in scaled units; single
@@ -758,7 +758,7 @@ public partial class ssPlayerVehicle : ssVehicle
                                 GameDataStaticMgr.HitedByBossBullet++;
                             }
                         }
-                        else if (_mecha.eMechaType == dfEnemyMecha.EnemyMechaType.NORMAL)
+                        else if (_mecha && _mecha.eMechaType == dfEnemyMecha.EnemyMechaType.NORMAL)
                         {
                             EnemyMechaDamageStatistics(_mecha, _damage);
                             if (_bType == DamageType.BULLET_MINIGUN)
@@ -1063,6 +1063,11 @@ public partial class ssPlayerVehicle : ssVehicle
                         }
                     }
                 }
+            }
+
+            if (null == friendVehicle)
+            {
+                return false;
             }
 
             // The state is set before the delayed coroutine, so a second call is refused right
