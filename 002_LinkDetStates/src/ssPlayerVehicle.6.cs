@@ -22,7 +22,7 @@ public partial class ssPlayerVehicle: ssVehicle {
 			GameDataStaticMgr.friendRelayEndTime.Value = GameDataStaticMgr.SinceLevelStartMilliSeconds;
 			Velocity.OnVelocityZChange = null;
 			ownerVehicle.ResumeGasConsume();
-			if (ssGameWorld.NotifyStopConsumeGas != null)
+			if (ssGameWorld.NotifyStartConsumeGas != null)
 			{
 				ssGameWorld.NotifyStartConsumeGas ();
 			}
