@@ -196,8 +196,8 @@ public partial class ssPlayerVehicle : ssVehicle
                 break;
         }
 
-        // Only the positive side is capped; negative values pass through unchanged.
-        fDeltaX = Mathf.Min(fDeltaX, ChangeSubTrackMaxSpeed);
+        // Lateral speed is capped on both sides.
+        fDeltaX = Mathf.Clamp(fDeltaX, -ChangeSubTrackMaxSpeed, ChangeSubTrackMaxSpeed);
 
         return fDeltaX;
     }
