@@ -551,6 +551,7 @@ public class ssRacer
         private bool _bPreparing = false;
         private float _fPrepareTimer = 0f;
         private float _fPrepareTime = 0.9f;
+        private bool _bWaitingTransform = false;
         private float _fLastPos = 0f;
         float _fNpcGenerateDist = 100f;
         float _fNpcGenerateTime = 0.06f;
@@ -753,7 +754,7 @@ public class ssRacer
             bool isInSkipGasStationAnim = ssGameWorld.Instance ? ssGameWorld.Instance.bIsInSkipGasStationAnim : true;
             bool isInAwardLevel = ssPlayerVehicle.Instance.bTargetJumping ||
                 AwardLevelMgr.bInAwardLevelState;
-            if (!isBoosting && !isInSkipGasStationAnim && !isInAwardLevel
+            if (!isBoosting && !isInSkipGasStationAnim && !isInAwardLevel && !_bPreparing && !_bWaitingTransform
                 && _skillUseTimes.Value > 0 && _cdTimer.Value <= 0 && _skillTimer.Value <= 0 &&
                 _skillTime.Value > 0 && ssPlayerVehicle.Instance != null)
             {
@@ -775,6 +776,7 @@ public class ssRacer
                 if (ssPlayerVehicle.Instance.PossessData.bPossessNPC)
                 {
                     ssPlayerVehicle.Instance.StopPossess(true);
+                    _bWaitingTransform = true;
                     CoroutineManager.Invoke(this, "PlayBeforeTransformEffects", 0.2f);
                 }
                 else
@@ -943,6 +945,7 @@ public class ssRacer
         /// </summary>
         private void PlayBeforeTransformEffects()
         {
+            _bWaitingTransform = false;
             ssPlayerVehicle player = ssPlayerVehicle.Instance;
             if (player != null)
             {
@@ -1057,14 +1060,22 @@ public class ssRacer
         }
 
         /// <summary>
-        /// In the preparing phase only the colour and jump are restored, and the fighter clone made
-        /// by PlayTransformEffects is left as is. Stop runs only once the skill timer is active.
+        /// In the preparing phase the colour and jump are restored, and the fighter clone and effect
+        /// made by PlayTransformEffects are destroyed. Stop runs only once the skill timer is active.
         /// </summary>
         public void ManualStop()
         {
             if (_bPreparing)
             {// 战神怒火预变身阶段的处理
                 StopColorchange();
+                if (_goTransformEffect != null)
+                {
+                    UnityEngine.Object.Destroy(_goTransformEffect);
+                }
+                if (_goFighterInst != null)
+                {
+                    UnityEngine.Object.Destroy(_goFighterInst);
+                }
                 if (ssPlayerVehicle.Instance != null)
                 {
                     ssPlayerVehicle.Instance.EnableJump = true;
