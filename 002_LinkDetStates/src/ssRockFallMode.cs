@@ -413,16 +413,16 @@ public class ssRockFallMode : CommonMethodInterface
 					&& Time.time - lastRandTime > 0.1f) // 避免实时产生难度太大
 				{
 					// Range gives 0..99. Values above 30 (69%) spawn one rock, above 70 (29%)
-					// spawn a second, and 99 (1%) spawns a third. The extra rocks are pushed 20
-					// and 50 further ahead.
+					// spawn a second, and 99 (1%) spawns a third, while below the visible cap.
+					// The extra rocks are pushed 20 and 50 further ahead.
 					int curRand = UnityEngine.Random.Range(0, 100);
 					if(curRand > 30)
 					{
                         RandomGenerateRock(playerTrans, vehicle);
-						if(curRand > 70)
+						if(curRand > 70 && CurRockNum < MaxVisibleRock.Value)
 						{
                             RandomGenerateRock(playerTrans, vehicle, 20);
-							if(curRand > 98)
+							if(curRand > 98 && CurRockNum < MaxVisibleRock.Value)
 							{
                                 RandomGenerateRock(playerTrans, vehicle, 50);
 							}
