@@ -1639,7 +1639,7 @@ public class ssScoreMgr : MonoBehaviour
         int score = 0;
         int baseScore = 150;
         score = Mathf.RoundToInt(baseScore * aCoinRateMaxBoost);
-        score = Mathf.RoundToInt(baseScore * 1.0f * (0.5f + mLevel * Mathf.Min(0.05f * mLevel, 2.5f)));
+        score = Mathf.RoundToInt(score * 1.0f * (1 + mLevel * Mathf.Min(0.05f * mLevel, 2.5f)));
         return score;
     }
 
