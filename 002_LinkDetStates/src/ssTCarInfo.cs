@@ -242,7 +242,7 @@ public class ssTCarInfo
                 ssVehicleInfo VehicleInfo = ssVehicleData.QueryVehicleInfo(carID, false);
                 // The menu is passed the refit level stored before this reply; the vehicle's level
                 // is only overwritten after that.
-                if (MenuComponent<MenuTCarRefit>.HasInstance)
+                if (MenuComponent<MenuTCarRefit>.HasInstance && (VehicleInfo != null))
                 {
                     MenuComponent<MenuTCarRefit>.Instance.OnResTCarRefit(carID, VehicleInfo.bRefitLevel, para.bRefitLv);
                 }
