@@ -394,8 +394,7 @@ public class ssThemeTrackManager
                         {
                             ssLogger.LogErrorFinalDistribution("[Theme Track]can not find sequence data for type " + (ThemeTrackType)value.Key);
                         }
-
-                        if (!levelDict.TryGetValue(value.Value, out LevelList))
+                        else if (!levelDict.TryGetValue(value.Value, out LevelList))
                         {
                             ssLogger.LogErrorFinalDistribution("[Theme Track]can not find sequence data for type " + (ThemeTrackType)value.Key + ", level " + (value.Value + 1).ToString());
                         }
@@ -782,6 +781,11 @@ public class ssThemeTrackManager
                                 accessory.scale = new Vector3(xScale, yScale, zScale);
 
                                 tileBlock.accessoryData.Add(accessory);
+                            }
+                            else
+                            {
+                                // Skip its ten floats: position, rotation and scale.
+                                offset += intOffset * 10;
                             }
                         }
                     }
