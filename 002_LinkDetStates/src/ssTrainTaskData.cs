@@ -56,16 +56,16 @@ public class ssTrainTaskData
 			msgPara.astClientTrainTaskInfo = new ClientTrainTaskInfo[msgPara.bClientTrainTaskInfoNum];
 		}
 		int index = 0;
-		// The inner loop over sub-tasks recreates the slot's ClientTrainTaskInfo on each pass, so
-		// only the last sub-task's ID and version survive in the slot; the counter index is not
-		// read afterwards.
+		// A known chapter's slot is created on the first sub-task pass only, so every sub-task's
+		// ID and version is kept in the slot; the counter index is not read afterwards.
 		for (int i = 0;i<TrainTaskNum;i++)
 		{
 			for (int k = 0; k < ChapterSubTaskNum; k++)
 			{
 				if(i < m_TrainTaskList.Count && m_TrainTaskList[i]!=null)
 				{
-					msgPara.astClientTrainTaskInfo[i] = new ClientTrainTaskInfo();
+					if (k == 0)
+						msgPara.astClientTrainTaskInfo[i] = new ClientTrainTaskInfo();
 					msgPara.astClientTrainTaskInfo[i].dwTrainTaskChapterID = m_TrainTaskList[i].dwTrainTaskChapterID;
 					msgPara.astClientTrainTaskInfo[i].bChapterSubTaskNum = m_TrainTaskList[i].bChapterSubTaskNum;
 					msgPara.astClientTrainTaskInfo[i].astClientTaskInfo[k].dwID = m_TrainTaskList[i].astTrainTaskDescInfo[k].dwID;
@@ -199,10 +199,12 @@ public class ssTrainTaskData
 			CSResGetTrainTaskAwardPara msgPara = msg.stMsgPara.stResGetTrainTaskAwardPara;
 
             m_TrainTaskList.Clear();
+            m_TrainTaskIDList.Clear();
             for (int i = 0; i < msgPara.bTrainTaskChapterNum; i++)
             {
 			    TrainTaskChapterInfoForClient infoReturn = msgPara.astTrainTaskChapterInfoForClient[i];
                 m_TrainTaskList.Add(infoReturn);
+                m_TrainTaskIDList.Add(infoReturn.dwTrainTaskChapterID);
             }
 			if(ssUtil.IsSuccessfulResponse(msgPara.stResultInfo) )
 			{
@@ -224,8 +226,7 @@ public class ssTrainTaskData
 			else
 			{
 				// A bad-status reply removes the chapter at the ID's position in both lists;
-				// m_TrainTaskIDList is not rebuilt after the Clear above, so the index may refer
-				// to stale ordering.
+				// m_TrainTaskIDList is rebuilt alongside the chapter list above, so the index matches.
 				if (msgPara.stResultInfo.wID == (ushort)Protocol.ENMCLIENTERRORCODE.ENMERR_TRAIN_TASK_BAD_STATUS)
                 {
 
