@@ -433,10 +433,13 @@ public class ssTransformVehicle : ssPlayerVehicle
 						}
 					}
 				}
-				// Range(0f, Count) with float bounds can return Count itself, so randomID can
-				// equal Count; this expression assumes at least one JumpShake clip exists.
-				int randomID = (int)Mathf.Floor(UnityEngine.Random.Range(0f, (float)animJumpName.Count));
-				PlayAnimation(animJumpName[randomID].ToString());
+				// Range(0, Count) with int bounds excludes Count; nothing is played when no
+				// JumpShake clip exists.
+				if (animJumpName.Count > 0)
+				{
+					int randomID = UnityEngine.Random.Range(0, animJumpName.Count);
+					PlayAnimation(animJumpName[randomID].ToString());
+				}
 			}
 
 			SetTransformState(TransformAnimType.TR_JUMP, true);
@@ -896,10 +899,15 @@ public class ssTransformVehicle : ssPlayerVehicle
 
 	public void SwitchCollider(bool beRobot)
 	{
-		// Both colliders are switched before the null check, so both must be assigned when this
-		// runs.
-		transAntiCollider.SetActiveRecursively(beRobot);
-		AntiCollider.SetActiveRecursively(!beRobot);
+		// Each collider is switched only when it is assigned.
+		if (transAntiCollider)
+		{
+			transAntiCollider.SetActiveRecursively(beRobot);
+		}
+		if (AntiCollider)
+		{
+			AntiCollider.SetActiveRecursively(!beRobot);
+		}
 
 		if (beRobot && transAntiCollider)
 		{
