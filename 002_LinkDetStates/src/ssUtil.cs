@@ -1503,11 +1503,11 @@ public static class ssUtil
 
     public static string floatColor2HexStr(float c)
     {
-        if ((int)(c * 256) < 16)
+        if ((int)(c * 255) < 16)
         {
-            return "0" + Convert.ToString((int)(c * 256), 16);
+            return "0" + Convert.ToString((int)(c * 255), 16);
         }
-        return Convert.ToString((int)(c * 256), 16);
+        return Convert.ToString((int)(c * 255), 16);
     }
 
 
