@@ -2854,8 +2854,11 @@ public class ssVehicle : PhysicalObject, IMotionable
                         animJumpName.Add(state.clip.name);
                 }
             }
-            int animIndex = (int)Mathf.Floor(UnityEngine.Random.Range(0f, (float)animJumpName.Count));
-            PlayAnimation(animJumpName[animIndex].ToString(), 1f, 1f);
+            if (animJumpName.Count > 0)
+            {
+                int animIndex = UnityEngine.Random.Range(0, animJumpName.Count);
+                PlayAnimation(animJumpName[animIndex].ToString(), 1f, 1f);
+            }
             PlayVehicleSound(VehicleSoundType.jumpSound, false, 1f, true);
         }
     }
@@ -3963,6 +3966,7 @@ public class ssVehicle : PhysicalObject, IMotionable
     {
         ControlMode = EPlayerVehicleControlMode.PVCM_FLY;
         ExitTargetJumping(false);
+        ControlMode = EPlayerVehicleControlMode.PVCM_FLY;
         IsJumping = false;
         bInitiativeJumping = false;
         Velocity.y = 0f;
