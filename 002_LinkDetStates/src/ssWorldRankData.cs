@@ -477,8 +477,8 @@ public class ssWorldRankData
     /// </summary>
     public static uint areaRankEndTime
     {
-        // The phase3 length is read from worldRankBaseInfo here, not from areaRankBaseInfo.
-        get { return areaRankResetBeginTime + worldRankBaseInfo.dwPhase3Len; }
+        // The phase3 length is read from areaRankBaseInfo here.
+        get { return areaRankResetBeginTime + areaRankBaseInfo.dwPhase3Len; }
     }
 
     /// <summary>
@@ -826,11 +826,11 @@ public class ssWorldRankData
             CSResMatchWorldRankingPara para = msg.stMsgPara.stResMatchWorldRankingPara;
             if (ssUtil.IsSuccessfulResponse(para.stResultInfo))
             {
-                // A closed leaderboard returns before the loading overlay is released at the end
-                // of this method.
+                // A closed leaderboard releases the loading overlay before it returns.
                 if (para.bIsOpen == 0)
                 {
                     MenuLobbyRank.Pause();
+                    MenuLoading.ReleaseObject();
                     return;
                 }
                 if (para.stWRData.bFlag0 != 0)
@@ -865,6 +865,7 @@ public class ssWorldRankData
                 if (para.bIsOpen == 0)
                 {
                     MenuLobbyRank.Pause();
+                    MenuLoading.ReleaseObject();
                     return;
                 }
                 if (para.stWRData.bFlag0 != 0)
@@ -988,6 +989,8 @@ public class ssWorldRankData
             {
                 if (para.bIsOpen == 0)
                 {
+                    loadAreaRankCallback = null;
+                    MenuLoading.ReleaseObject();
                     return;
                 }
                 if (para.stWRData.bFlag0 != 0)
@@ -1000,7 +1003,7 @@ public class ssWorldRankData
                 if (loadAreaRankCallback != null)
                 {
                     // The callback receives the returned board range, and the pending slot is
-                    // freed only here.
+                    // freed after it runs.
                     loadAreaRankCallback(para.stWRData.stBoard.dwBeginIdx, para.stWRData.stBoard.dwBoardLen);
                     loadAreaRankCallback = null;
                 }
@@ -1015,6 +1018,7 @@ public class ssWorldRankData
         {
             Network.Instance.DefaultErrorHandler();
         }
+        loadAreaRankCallback = null;
         MenuLoading.ReleaseObject();
     }
 
@@ -1025,8 +1029,8 @@ public class ssWorldRankData
         float deltaTime;
         if (float.IsNaN(lastRequestTime)) deltaTime = 5.0f;
         else deltaTime = Time.realtimeSinceStartup - lastRequestTime;
-        // Same gate as the area load. The pending callback is cleared only by a successful open
-        // response, so a failed or closed response blocks later loads until one succeeds.
+        // Same gate as the area load. The pending callback is cleared by every response to the
+        // load.
         if (!HasWorldRankListMax(offset, length) && loadWorldRankCallback == null && deltaTime >= 1.5f)
         {
             loadWorldRankCallback = callback;
@@ -1059,6 +1063,8 @@ public class ssWorldRankData
             {
                 if (para.bIsOpen == 0)
                 {
+                    loadWorldRankCallback = null;
+                    MenuLoading.ReleaseObject();
                     return;
                 }
                 if (para.stWRData.bFlag0 != 0)
@@ -1086,6 +1092,7 @@ public class ssWorldRankData
         {
             Network.Instance.DefaultErrorHandler();
         }
+        loadWorldRankCallback = null;
         MenuLoading.ReleaseObject();
     }
 
