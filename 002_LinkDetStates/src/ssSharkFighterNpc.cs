@@ -89,6 +89,7 @@ public class ssSharkFighterNpc : ssNPCVehicle
         // reset.
         if (this.animTimer.Value <= 0f)
         {
+            base.CancelInvoke("HideMeshObj");
             this.MeshObject.SetActiveRecursively(true);
             if (this.airPressureEff != null)
             {
