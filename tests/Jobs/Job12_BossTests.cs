@@ -63,6 +63,29 @@ namespace Jobs
             Object.Destroy(go);
         }
 
+        // Two boss weapons warn at once from one marker prefab whose pool holds a single marker:
+        // the second warning goes without a marker, and its weapon may fire once it has run.
+        [Fact]
+        public void AWarningWhoseMarkerPoolIsSpentStillLetsTheWeaponFire()
+        {
+            TestEnv.Init();
+            ssObjectPool markers = new GameObject("AimMarker", typeof(ssObjectPool)).GetComponent<ssObjectPool>();
+            markers.PreAllocSize = 1;
+            dfWeaponWarningAnm first = new dfWeaponWarningAnm { mAnimationTime = 1f, mAnimationPool = markers };
+            dfWeaponWarningAnm second = new dfWeaponWarningAnm { mAnimationTime = 1f, mAnimationPool = markers };
+            first.Init(null, new Vector3(-5f, 0f, 0f));
+            second.Init(null, new Vector3(5f, 0f, 0f));
+            Assert.Equal(1, markers.RuntimePool.AllocatedCount);
+            for (int i = 0; i < 31; i++)
+            {
+                TestEnv.Frames(1);
+                second.Update();
+            }
+            Assert.True(second.EnableWeapon());
+            markers.RuntimePool.ForceClear();
+            Object.Destroy(markers.gameObject);
+        }
+
         [Fact]
         public void AWeaponGroupFiresWhenAllItsWeaponsAreReadyThenRests()
         {
