@@ -74,5 +74,34 @@ namespace Jobs
             Assert.Equal((uint)EBufferType.EBT_GHOST, end.astRacerSkillStatInfo[1].dwSkillID);
             ssRacer.DestroyRacer();
         }
+
+        // The transform skill pressed again while the car is still changing (0.9 s) is ignored:
+        // only one of its two uses is spent.
+        [Fact]
+        public void Transform_APressWhileTheCarIsChangingIsIgnored()
+        {
+            RaceSupport.Boot();
+            EnginePlayer.CreatePrefab("Player/Game/WarGodFighter", typeof(MachineGun));
+            EnginePlayer.CreatePrefab("Car_deformation");
+            RaceSupport.StartStationRace(d =>
+            {
+                d.stRacerInfo.bSkillInfoNum = 1;
+                d.stRacerInfo.astRacerSkillInfo[0] = new RacerSkillInfo { bID = (byte)ENMRACERSKILLTYPE.ENMRACERSKILLTYPE_CLAMBER, iPara1 = 5000, iPara2 = 8000, iPara3 = 2 };
+            });
+            try
+            {
+                TestEnv.Frames(150);                                  // past the countdown
+                ssPlayerVehicle.Instance.GetComponentInChildren<Animation>().AddClip(new AnimationClip { name = "PlayerCar_ArmoredCar_Change" }, "PlayerCar_ArmoredCar_Change");
+                ssRacer.Instance.TriggerWarGodAngry();
+                TestEnv.Frames(3);
+                ssRacer.Instance.TriggerWarGodAngry();
+                Assert.True(ssRacer.Instance.SkillWarGodAngry.isPreparing());
+                Assert.Equal(1, ssRacer.Instance.SkillWarGodAngry.SkillUseTimes);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
     }
 }
