@@ -156,6 +156,28 @@ namespace Jobs
             }
         }
 
+        // A traffic car blown up by the big boost at the first stage scores the full 150 with the
+        // car's grade boost: the default car 10402 is grade 2, so 150 x 1.11, rounded to 166.
+        [Fact]
+        public void ATrafficCarBlownUpByTheBigBoostScoresTheFullBaseWithTheGradeBoost()
+        {
+            ssPlayerInfo.CurVehicleID = 10402;
+            RaceSupport.StartStationRace();
+            try
+            {
+                TestEnv.Frames(150);                                  // past the countdown
+                foreach (BaseNPCCfg cfg in Object.FindObjectsOfType(typeof(BaseNPCCfg)))
+                    cfg.destroyEffects = new PrefabCfg[2];            // the traffic's (empty) wreck effects
+                long before = GameDataStaticMgr.Score;
+                ((ssNPCVehicle)Object.FindObjectsOfType(typeof(ssNPCVehicle))[0]).Explode(ssPlayerVehicle.Instance);
+                Assert.Equal(166, GameDataStaticMgr.Score - before);
+            }
+            finally
+            {
+                RaceSupport.LeaveRace();
+            }
+        }
+
         [Fact]
         public void RockDodgeScoresFallWithCollisionsAndNothingScoresWhileScoringIsOff()
         {
