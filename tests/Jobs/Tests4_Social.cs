@@ -31,6 +31,32 @@ namespace Jobs
             list.Sort(ssTaskData.SortByTask);
             Assert.Equal(new uint[] { 6, 5, 4, 3, 2, 1, 7 }, list.ConvertAll(t => t.stTaskInfo.dwID).ToArray());
         }
+
+        [Fact]
+        public void TrainTaskListRequestCarriesBothSubTasksOfAKnownChapter()
+        {
+            GameBoot.ResetNetwork();
+            ssTrainTaskData.m_TrainTaskList.Clear();
+            ssTrainTaskData.m_TrainTaskIDList.Clear();
+            ssTrainTaskData.RequestGetTrainTaskList();
+            CSMsg reply = GameBoot.Reply(CSMSGIDS.CSMSGID_RESGETTRAINTASKLIST, Assert.Single(GameBoot.Queued()).stHead.wMsgSeq);
+            TrainTaskChapterInfoForClient chapter = reply.stMsgPara.stResGetTrainTaskListPara.astTrainTaskChapterInfoForClient[0];
+            reply.stMsgPara.stResGetTrainTaskListPara.bTrainTaskChapterNum = 1;
+            (chapter.dwTrainTaskChapterID, chapter.bChapterSubTaskNum) = (1, 2);
+            chapter.astTrainTaskDescInfo[0].bType = (byte)TrainTaskType.TRAIN_TASK_TYPE_CHAPTER;
+            (chapter.astTrainTaskDescInfo[0].dwID, chapter.astTrainTaskDescInfo[0].dwDisplayVersion) = (11, 3);
+            (chapter.astTrainTaskDescInfo[1].dwID, chapter.astTrainTaskDescInfo[1].dwDisplayVersion) = (12, 4);
+            GameBoot.Dispatch(reply);
+
+            Tests4Support.ClearQueued();
+            ssTrainTaskData.RequestGetTrainTaskList();
+            ClientTrainTaskInfo sent = Assert.Single(GameBoot.Queued()).stMsgPara.stReqGetTrainTaskListPara.astClientTrainTaskInfo[0];
+            Assert.Equal((1u, (byte)2), (sent.dwTrainTaskChapterID, sent.bChapterSubTaskNum));
+            Assert.Equal((11u, 3u, 12u, 4u), (sent.astClientTaskInfo[0].dwID, sent.astClientTaskInfo[0].dwDisplayVersion, sent.astClientTaskInfo[1].dwID, sent.astClientTaskInfo[1].dwDisplayVersion));
+            ssTrainTaskData.m_TrainTaskList.Clear();
+            ssTrainTaskData.m_TrainTaskIDList.Clear();
+            GameBoot.ResetNetwork();
+        }
     }
 
     public class Job30_RedeemCodeTests
@@ -351,5 +377,6 @@ namespace Jobs
             Assert.Equal(30u, para.dwLength);
             Assert.Equal(1, answered);
         }
+
     }
 }
