@@ -378,5 +378,24 @@ namespace Jobs
             Assert.Equal(1, answered);
         }
 
+        [Fact]
+        public void AClosedBoardReplyDoesNotBlockTheNextPageLoad()
+        {
+            Tests4Support.Game();
+            Tests4Support.ClearQueued();
+            GameBoot.Set(typeof(ssWorldRankData), "loadWorldRankCallback", null);   // left by a load never answered
+            GameBoot.Set(typeof(ssWorldRankData), "lastRequestTime", float.NaN);
+            ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => { });
+            CSMsg reply = GameBoot.Reply(CSMSGIDS.CSMSGID_RESMATCHWORLDRANKING, Assert.Single(GameBoot.Queued()).stHead.wMsgSeq);
+            reply.stMsgPara.stResMatchWorldRankingPara.bIsOpen = 0;
+            GameBoot.Dispatch(reply);
+
+            GameBoot.Set(typeof(ssWorldRankData), "lastRequestTime", float.NaN);   // past the 1.5 s spacing
+            ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => { });
+            Assert.Equal(2, Tests4Support.Queued(CSMSGIDS.CS_PERFORM_WORLD_RANK).Count);
+            GameBoot.ResetNetwork();
+            GameBoot.Set(typeof(ssWorldRankData), "loadWorldRankCallback", null);
+            GameBoot.Set(typeof(ssWorldRankData), "lastRequestTime", float.NaN);
+        }
     }
 }
