@@ -225,21 +225,18 @@ public class ssGhostControl :MonoBehaviour
         // the player gets more than Dis ahead, the beast is destroyed without any payout.
         if (playerVector.z > transform.localPosition.z && Mathf.Abs(transform.localPosition.x - playerVector.x) < AroundDis)
         {
-            if (Mathf.Abs(transform.localPosition.x - playerVector.x) < AroundDis)
+            if (ssPlayerVehicle.Instance && !ssPlayerVehicle.Instance.FlyStatus)
             {
-                if (ssPlayerVehicle.Instance && !ssPlayerVehicle.Instance.FlyStatus)
+                BufferItem buffer = ssBufferMgr.Instance.GetBufferItem(EBufferType.EBT_TCarCloneBeast);
+                if (buffer != null)
                 {
-                    BufferItem buffer = ssBufferMgr.Instance.GetBufferItem(EBufferType.EBT_TCarCloneBeast);
-                    if (buffer != null)
+                    CloneBeastBuffer CloneBuffer = buffer as CloneBeastBuffer;
+                    if (CloneBuffer != null)
                     {
-                        CloneBeastBuffer CloneBuffer = buffer as CloneBeastBuffer;
-                        if (CloneBuffer != null)
-                        {
-                            StartCoroutine(ShowComboAndScore(GhostComboNum));
-                            CloneBuffer.PlayPickEffect(transform);
-                            CloneBuffer.DestroyCloneBeast();
-                            CollidedNPC.Clear();
-                        }
+                        StartCoroutine(ShowComboAndScore(GhostComboNum));
+                        CloneBuffer.PlayPickEffect(transform);
+                        CloneBuffer.DestroyCloneBeast();
+                        CollidedNPC.Clear();
                     }
                 }
             }
