@@ -3964,7 +3964,6 @@ public class ssVehicle : PhysicalObject, IMotionable
 
     public virtual void EnterFlyMode(float bufferlife, float flySpeed, bool generateCoin)
     {
-        ControlMode = EPlayerVehicleControlMode.PVCM_FLY;
         ExitTargetJumping(false);
         ControlMode = EPlayerVehicleControlMode.PVCM_FLY;
         IsJumping = false;
