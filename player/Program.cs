@@ -17,7 +17,7 @@ static class Program
         string data = Path.Combine(Path.GetTempPath(), "linkdetstates-player");
         Directory.CreateDirectory(data);
         EnginePlayer.Trace = true;
-        EnginePlayer.SetPaths(Path.Combine(root, "002_LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
+        EnginePlayer.SetPaths(Path.Combine(root, "LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
         // The installed app version the device reports (the game falls back to this number off the device).
         EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), "1.1.0.1700");
         // The server setting the game reads: CustomConfig.txt "host:port" under Utility.LocalStoragePath.

@@ -122,7 +122,7 @@ namespace Jobs
             HandInPrefabs();
             RaceSupport.HandInLoadingScene();
             EnginePlayer.SetScene(DriftWorldLevel, DriftWorldScene);
-            string shippedCarParams = Path.Combine(TestEnv.Root, "002_LinkDetStates", "Resources", "LocalConfig", "DrifRaceCarParams.bytes");
+            string shippedCarParams = Path.Combine(TestEnv.Root, "LinkDetStates", "Resources", "LocalConfig", "DrifRaceCarParams.bytes");
             // The tuning table the build ships with a row for each car; the server's tuning lies over it.
             EnginePlayer.CreateTextAsset("LocalConfig/DrifRaceCarParams", Tests3Net.Table(
                 new SSRes.DrifRaceCarParams { iIndex = (int)CarA, fWheelRadius = 300f }, new SSRes.DrifRaceCarParams { iIndex = (int)CarB, fWheelRadius = 300f }));

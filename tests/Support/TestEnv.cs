@@ -16,7 +16,7 @@ public static class TestEnv
         get
         {
             string dir = AppContext.BaseDirectory;
-            while (dir != null && !File.Exists(Path.Combine(dir, "Game.sln")) && !Directory.Exists(Path.Combine(dir, "002_LinkDetStates", "Resources")))
+            while (dir != null && !File.Exists(Path.Combine(dir, "Game.sln")) && !Directory.Exists(Path.Combine(dir, "LinkDetStates", "Resources")))
             {
                 dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
             }
@@ -30,7 +30,7 @@ public static class TestEnv
         s_Ready = true;
         string data = Path.Combine(Path.GetTempPath(), "linkdetstates-tests-" + Environment.ProcessId);
         Directory.CreateDirectory(data);
-        EnginePlayer.SetPaths(Path.Combine(Root, "002_LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
+        EnginePlayer.SetPaths(Path.Combine(Root, "LinkDetStates", "Resources"), data, Path.Combine(data, "cache"));
         // The installed app version the device reports (the game falls back to this number off the device).
         EnginePlayer.SetDevice(Path.Combine(data, "storage"), Path.Combine(data, "tomb"), "1.1.0.1700");
         Directory.CreateDirectory(Utility.LocalStoragePath);
