@@ -263,9 +263,9 @@ namespace UnityEngine
         }
         public static Vector3 Project(Vector3 vector, Vector3 onNormal)
         {
-            float num = Dot(onNormal, onNormal);
-            if (num < float.Epsilon) return zero;
-            return onNormal * Dot(vector, onNormal) / num;
+            float sqrMag = Dot(onNormal, onNormal);
+            if (sqrMag < float.Epsilon) return zero;
+            return onNormal * Dot(vector, onNormal) / sqrMag;
         }
         public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) { return -2f * Dot(inNormal, inDirection) * inNormal + inDirection; }
         public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
