@@ -95,13 +95,13 @@ public class JPGEncoder
         o.Write(new byte[] { 3, 1, 0x00, 2, 0x11, 3, 0x11, 0, 63, 0 });
 
         // Pass 2: the entropy-coded data.
-        BitWriter bw2 = new BitWriter(o);
+        BitWriter writer = new BitWriter(o);
         Walk(blocks, (table, symbol, value, bits) =>
         {
-            bw2.Write(tables[table].Code[symbol], tables[table].Length[symbol]);
-            if (bits > 0) bw2.Write(value, bits);
+            writer.Write(tables[table].Code[symbol], tables[table].Length[symbol]);
+            if (bits > 0) writer.Write(value, bits);
         });
-        bw2.Flush();
+        writer.Flush();
         o.WriteByte(0xFF);
         o.WriteByte(0xD9);
         return o.ToArray();
@@ -157,20 +157,20 @@ public class JPGEncoder
 
     static double[] Fdct(double[] f)
     {
-        double[] tmp = new double[64];
+        double[] rowPass = new double[64];
         double[] r = new double[64];
         for (int y = 0; y < 8; y++)
             for (int u = 0; u < 8; u++)
             {
                 double s = 0;
                 for (int x = 0; x < 8; x++) s += f[y * 8 + x] * sCos[x, u];
-                tmp[y * 8 + u] = s * (u == 0 ? Math.Sqrt(0.5) : 1) / 2;
+                rowPass[y * 8 + u] = s * (u == 0 ? Math.Sqrt(0.5) : 1) / 2;
             }
         for (int u = 0; u < 8; u++)
             for (int v = 0; v < 8; v++)
             {
                 double s = 0;
-                for (int y = 0; y < 8; y++) s += tmp[y * 8 + u] * sCos[y, v];
+                for (int y = 0; y < 8; y++) s += rowPass[y * 8 + u] * sCos[y, v];
                 r[v * 8 + u] = s * (v == 0 ? Math.Sqrt(0.5) : 1) / 2;
             }
         return r;
