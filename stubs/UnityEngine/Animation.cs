@@ -182,8 +182,7 @@ namespace UnityEngine
 
         internal AnimationState Copy()
         {
-            AnimationState s = (AnimationState)MemberwiseClone();
-            return s;
+            return (AnimationState)MemberwiseClone();
         }
     }
 

@@ -127,12 +127,10 @@ namespace UnityEngine
 
         public static void Run(bool endOfFrame)
         {
-            Coroutine[] snapshot = s_Running.ToArray();
-            foreach (Coroutine c in snapshot)
+            foreach (Coroutine c in s_Running.ToArray())
             {
                 if (c.m_Done) continue;
-                MonoBehaviour owner = c.m_Owner;
-                if (owner.m_Destroyed) { Finish(c); continue; }
+                if (c.m_Owner.m_Destroyed) { Finish(c); continue; }
                 if (Ready(c, endOfFrame)) Advance(c);
             }
             s_Running.RemoveAll(c => c.m_Done);

@@ -627,8 +627,7 @@ namespace UnityEngine
         public void Encapsulate(Bounds bounds) { Encapsulate(bounds.min); Encapsulate(bounds.max); }
         public float SqrDistance(Vector3 point)
         {
-            Vector3 c = ClosestPoint(point);
-            return (c - point).sqrMagnitude;
+            return (ClosestPoint(point) - point).sqrMagnitude;
         }
         public Vector3 ClosestPoint(Vector3 point) { return Vector3.Max(min, Vector3.Min(max, point)); }
         public bool IntersectRay(Ray ray, out float distance)
