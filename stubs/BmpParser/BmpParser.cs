@@ -30,7 +30,7 @@ public static class BmpParser
             return null;
         }
         int stride = ((width * bits + 31) / 32) * 4;
-        if (pixelOffset < 0 || (long)pixelOffset + (long)stride * height > data.Length)
+        if (pixelOffset < 0 || pixelOffset + (long)stride * height > data.Length)
         {
             return null;
         }
