@@ -17,16 +17,16 @@ public abstract class UITweener : MonoBehaviour
     public OnFinished onFinished;
 
     UIWidget mWidget;
-    bool mLooked;
+    bool mWidgetLookedUp;
 
     /// <summary>The widget on the same object (looked up once), or null.</summary>
     private protected UIWidget widget
     {
         get
         {
-            if (!mLooked)
+            if (!mWidgetLookedUp)
             {
-                mLooked = true;
+                mWidgetLookedUp = true;
                 mWidget = GetComponent<UIWidget>();
             }
             return mWidget;
