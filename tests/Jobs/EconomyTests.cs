@@ -22,8 +22,8 @@ namespace Jobs
         [Fact]
         public void GemLevelFollowsTheDownloadedLevelTable()
         {
-            Tests4Support.Game();
-            Tests4Support.Downloaded("JewelLvel", Tests4Support.Table(89,
+            BootedGame.Game();
+            BootedGame.Downloaded("JewelLvel", BootedGame.Table(89,
                 LevelRow(3001, 1, 0), LevelRow(3001, 2, 100), LevelRow(3001, 3, 250)));
             GemsDataManager.ClearAllGemsData();
             GemsDataManager gems = GemsDataManager.Instance;
@@ -37,7 +37,7 @@ namespace Jobs
             }
             finally
             {
-                Tests4Support.Downloaded("JewelLvel", null);
+                BootedGame.Downloaded("JewelLvel", null);
                 GemsDataManager.ClearAllGemsData();
             }
         }
@@ -58,7 +58,7 @@ namespace Jobs
         [Fact]
         public void UpgradeCheckWeighsLevelAndFragments()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             uint seed = ssFireSeedData.GetFireSeedIDByIndex(1);
             SSRes.FireSeedLevel level1 = new SSRes.FireSeedLevel { dwFireSeedID = seed, wLevel = 1, dwUpdateNeedDebrisID = 115001, dwUpdateNeedDebrisNum = 20 };
             ssPlayerProfile.Instance.m_FireSeedLevel.Add(level1);
@@ -95,8 +95,8 @@ namespace Jobs
         [Fact]
         public void DrawRequestCarriesTheVipPriceAndItsAnswerSetsTheWallet()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             ssVipData.m_VipLevel = 1;
             ssVipData.m_VipDiscount = 800;
             ssLotteryData.m_IsVipDisCount = true;
@@ -107,7 +107,7 @@ namespace Jobs
             ssLotteryData.RequestDrawLottery(3, draw);
             ssLotteryData.RequestDrawLottery(3, draw);
 
-            List<CSMsg> sent = Tests4Support.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY);
+            List<CSMsg> sent = BootedGame.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY);
             Assert.Single(sent);
             CSReqDrawLotteryPara para = sent[0].stMsgPara.stReqDrawLotteryPara;
             Assert.Equal(3, para.bType);
@@ -121,7 +121,7 @@ namespace Jobs
             GameBoot.Dispatch(reply);
             Assert.Equal(new[] { 1234, 96, 7 }, new[] { ssPlayerInfo.Gold, ssPlayerInfo.Trophy, ssPlayerInfo.Point });
             ssLotteryData.RequestDrawLottery(3, draw);
-            Assert.Equal(2, Tests4Support.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY).Count);
+            Assert.Equal(2, BootedGame.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY).Count);
             ssLotteryData.ResponseDrawLottery(CSMsgResult.NoError, reply);
             ssVipData.m_VipLevel = 0;
         }
@@ -129,8 +129,8 @@ namespace Jobs
         [Fact]
         public void DriftSilverDrawPaysTheDiscountedPriceOrNothing()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             CSResGetLotteryInfoPara info = new CSResGetLotteryInfoPara();
             info.bDriftLotteryInfoNum = 1;
             LotteryInfo wheel = info.astDriftLotteryInfo[0];
@@ -142,11 +142,11 @@ namespace Jobs
             ssPlayerInfo.dwSilverCoin = 224;
             Assert.False(ssLotteryData.RequestDwLottery(ENMLottery_Type.ELD_DW_ADV_WHEEL, ENM_LOTTERY_CONSUMEVALUE.TLT_SILVER));
             Assert.False(ssLotteryData.RequestDwLottery(ENMLottery_Type.ELD_DW_ADV_EXP, ENM_LOTTERY_CONSUMEVALUE.TLT_SILVER));
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY));
 
             ssPlayerInfo.dwSilverCoin = 225;
             Assert.True(ssLotteryData.RequestDwLottery(ENMLottery_Type.ELD_DW_ADV_WHEEL, ENM_LOTTERY_CONSUMEVALUE.TLT_SILVER));
-            CSReqDrawLotteryPara para = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY)).stMsgPara.stReqDrawLotteryPara;
+            CSReqDrawLotteryPara para = Assert.Single(BootedGame.Queued(CSMSGIDS.MSG_REQ_DRAW_LOTTERY)).stMsgPara.stReqDrawLotteryPara;
             Assert.Equal((byte)ENMLottery_Type.ELD_DW_ADV_WHEEL, para.bType);
             Assert.Equal(225u, para.stDrawInfo.dwConsumeSilver);
             Assert.Equal((byte)ENM_LOTTERY_CONSUMEVALUE.TLT_SILVER, para.bIsFreeJewelLottery);
@@ -157,7 +157,7 @@ namespace Jobs
         [Fact]
         public void GemDrawAffordabilityUsesTheNobleDiscount()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             NobleCfg cfg = new NobleCfg();
             cfg.bLevelNum = 1;
             cfg.astNobleInfo[0].bNobleLevel = 1;
@@ -182,7 +182,7 @@ namespace Jobs
         [Fact]
         public void PayAttemptEndsUnpaid()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             IMResult answer = null;
             LoginInfo.Instance.SetAuthResult(new WGPlatform.AuthRet { open_id = "guest", imsdk_open_id = "guest", tokens = new WGPlatform.AuthToken[(int)WGPlatform.TokenType.eToken_Count] });
             PayManager.InitPurchase();
@@ -254,7 +254,7 @@ namespace Jobs
         [Fact]
         public void BuyPaysInGoldOnlyWhenTheVipPricedGoldIsThere()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             SSRes.Commodity c = Tagged(SSRes.SaleTagType.SaleTag_Vip);
             c.iGoldPrice = 250;
             ssPlayerProfile.Instance.m_CommodityData[77000001] = c;
@@ -265,22 +265,22 @@ namespace Jobs
             GameBoot.Get<List<uint>>(shop, "m_ItemIDIndexList").Add(77000001);
             GameObject buy = new GameObject("Buy");
             buy.transform.parent = new GameObject("0").transform;
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
 
             ssPlayerInfo.Gold = 200;
             ssVipData.m_VipLevel = 0;                            // 250 gold
             shop.SendMessage("OnBuy", buy);
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY));
             ssPlayerInfo.Gold = 199;
             ssVipData.m_VipLevel = 1;                            // 200 gold
             shop.SendMessage("OnBuy", buy);
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY));
             ssPlayerInfo.Gold = 200;
             shop.SendMessage("OnBuy", buy);
-            CSReqBuyCommodityPara req = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY)).stMsgPara.stReqBuyCommodityPara;
+            CSReqBuyCommodityPara req = Assert.Single(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_BUYCOMMODITY)).stMsgPara.stReqBuyCommodityPara;
             Assert.Equal((77000001u, (byte)ENMPAYTYPE.ENMPAYTYPE_GOLD), (req.dwCommodityID, req.bPayType));
             Assert.True(ssItemData.CanAffordCost(ENMPAYTYPE.ENMPAYTYPE_RMB, int.MaxValue));
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             MenuLoading.ReleaseObject();
             Object.Destroy(buy.transform.parent.gameObject);
             Object.Destroy(go);
@@ -292,7 +292,7 @@ namespace Jobs
         [Fact]
         public void ReopenedShopStaysOpenWhenTheOneItReplacedIsDestroyed()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             ssGame.UICamera = new GameObject("UICamera").AddComponent<Camera>();
             MenuShopGoldMod prefab = EnginePlayer.CreatePrefab("UI/Ieod/MenuShopGold", typeof(MenuShopGoldMod)).GetComponent<MenuShopGoldMod>();
             prefab.heartBar = EnginePlayer.CreateObject(prefab.gameObject, "Hearts", typeof(MeshFilter), typeof(HeartBar)).GetComponent<HeartBar>();
@@ -345,7 +345,7 @@ namespace Jobs
         [Fact]
         public void DriftNobleCardLeavesNoBlankRowWhenTheSweepPrivilegeIsMissing()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             dwItemNobleVIP card = new GameObject("card").AddComponent<dwItemNobleVIP>();
             card.m_Detail = new GameObject("Detail");
             for (int i = 1; i <= 12; i++)

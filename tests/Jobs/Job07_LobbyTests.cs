@@ -10,7 +10,7 @@ namespace Jobs
         static dwMenuSelectWorld Menu(uint player)
         {
             RaceSupport.Boot();
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             ssPlayerInfo.ID = player;
             PlayerPrefs.DeleteKey("TTPlayWorld" + player);
             ssGame.bTutorial = false;
@@ -27,10 +27,10 @@ namespace Jobs
 
             Assert.Equal(PlayWorld.ClassicalWorld, ssPlayerInfo.playWorld);
             Assert.Equal((int)PlayWorld.ClassicalWorld, PlayerPrefs.GetInt("TTPlayWorld4242", -1));
-            Assert.Single(Tests4Support.Queued(CSMSGIDS.CS_MSGID_REQ_PLAYER_INFO));
+            Assert.Single(BootedGame.Queued(CSMSGIDS.CS_MSGID_REQ_PLAYER_INFO));
             menu.SendMessage("OnGotoDriftWorld");                 // a second entry is ignored
             Assert.Equal(PlayWorld.ClassicalWorld, ssPlayerInfo.playWorld);
-            Assert.Single(Tests4Support.Queued(CSMSGIDS.CS_MSGID_REQ_PLAYER_INFO));
+            Assert.Single(BootedGame.Queued(CSMSGIDS.CS_MSGID_REQ_PLAYER_INFO));
             Object.Destroy(menu.gameObject);
         }
 
@@ -43,9 +43,9 @@ namespace Jobs
             menu.SendMessage("OnSelectClassicalWorld");
             menu.SendMessage("OnGotoClassicalWorld");
 
-            CSMsg start = Assert.Single(Tests4Support.Queued(CSMSGIDS.CS_MSGID_REQ_START_GAME));
+            CSMsg start = Assert.Single(BootedGame.Queued(CSMSGIDS.CS_MSGID_REQ_START_GAME));
             Assert.Equal((byte)GameMode.Tutorial, start.stMsgPara.stReqStartGamePara.bGameMode);
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.CS_MSGID_REQ_PLAYER_INFO));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.CS_MSGID_REQ_PLAYER_INFO));
             Assert.False(PlayerPrefs.HasKey("TTPlayWorld4243"));
             Assert.False(ssGame.ForceEnterTutorial);
             Assert.Equal(1, ssGame.ms_iTutorialFrom);

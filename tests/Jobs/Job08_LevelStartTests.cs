@@ -12,7 +12,7 @@ namespace Jobs
         static ssBaseLevelData CommonLevels(uint selected, int used, int energyCost)
         {
             RaceSupport.Boot();
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             ssGameData.m_IsStartGame = false;
             ssGameData.m_StartGameMode = ssGameData.StartGameMode.Normal;
             ssPlayerInfo.m_RaceMode = GameMode.GAMEMODE_NORMAL;   // as the mode select screen leaves it
@@ -44,7 +44,7 @@ namespace Jobs
             CommonLevels(2, 1, 5);
             Challenge();
 
-            CSMsg start = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+            CSMsg start = Assert.Single(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
             CSReqStartGamePara req = start.stMsgPara.stReqStartGamePara;
             Assert.Equal((ushort)2, req.wStartStationID);
             Assert.Equal((byte)2, req.bStartRateID);
@@ -67,7 +67,7 @@ namespace Jobs
             try
             {
                 Challenge();
-                CSMsg start = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+                CSMsg start = Assert.Single(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
                 CSMsg reply = GameBoot.Reply(CSMSGIDS.CSMSGID_RESSTARTGAME, start.stHead.wMsgSeq);
                 reply.stMsgPara.stResStartGamePara.stResultInfo.wID = 5098;
                 GameBoot.Dispatch(reply);
@@ -96,14 +96,14 @@ namespace Jobs
             MenuLevelInfo menu = new GameObject("MenuLevelInfo").AddComponent<MenuLevelInfo>();
 
             menu.SendMessage("OnSweep");                 // the first press only shows the tip
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION));
             menu.SendMessage("OnSweep");
-            CSReqSweepStationPara req = Assert.Single(Tests4Support.Queued(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION)).stMsgPara.stReqSweepStationPara;
+            CSReqSweepStationPara req = Assert.Single(BootedGame.Queued(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION)).stMsgPara.stReqSweepStationPara;
             Assert.Equal(((ushort)1, (byte)2, 9u, 2u), (req.wStartStationID, req.bStartRateID, req.dwStationCfgVersion, req.dwConsumeSweepTicket));
 
             ssPlayerInfo.SweepTicket = 0;
             menu.SendMessage("OnSweep");
-            Assert.Single(Tests4Support.Queued(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION));
+            Assert.Single(BootedGame.Queued(CSMSGIDS.CSMSGID_REQ_SWEEP_STATION));
             Object.Destroy(menu.gameObject);
         }
 
@@ -112,16 +112,16 @@ namespace Jobs
         {
             CommonLevels(1, 3, 5);                       // 3 free plays, 3 used
             Challenge();
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
 
             CommonLevels(1, 0, 11);                      // costs 11 energy, player has 10
             Challenge();
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
 
             CommonLevels(1, 0, 10);                      // exactly enough energy: starts, once
             Challenge();
             Challenge();
-            Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
+            Assert.Single(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME));
         }
 
         [Fact]

@@ -15,12 +15,12 @@ namespace Jobs
             RaceSupport.StartStationRace(d => { d.stVehicleParam.dwTankCapacity = 2000; d.stVehicleParam.dwGasConsumSpeed = 1000; });
             try
             {
-                for (int i = 0; i < 600 && Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
+                for (int i = 0; i < 600 && BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
                 {
                     TestEnv.Frames(1);
                 }
                 Assert.True(ssGameWorld.IsGameOver);
-                CSMsg end = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
+                CSMsg end = Assert.Single(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
                 CSReqEndGamePara req = end.stMsgPara.stReqEndGamePara;
                 Assert.Equal((byte)CLIENTENDGAMEREASON.CLIENTENDGAMEREASON_PLAYER_LOSE_HP, req.bEndGameReason);
                 Assert.Equal((byte)1, req.bHasEndGameData);
@@ -54,13 +54,13 @@ namespace Jobs
             });
             try
             {
-                for (int i = 0; i < 900 && Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
+                for (int i = 0; i < 900 && BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME).Count == 0; i++)
                 {
                     TestEnv.Frames(1);
                 }
                 Assert.True(ssGameWorld.Instance.EndByStationCondition);
                 Assert.True(ssPlayerVehicle.Instance.HasGas);
-                StationStat stat = Assert.Single(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME)).stMsgPara.stReqEndGamePara.stEndGameData.stStationStat;
+                StationStat stat = Assert.Single(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME)).stMsgPara.stReqEndGamePara.stEndGameData.stStationStat;
                 Assert.InRange(stat.StationParam[(int)ENMCONDPARAMTYPE.CONDPARAMTYPE_MILAGE], 300u, 310u);
                 Assert.Equal(1u, stat.StationParam[(int)ENMCONDPARAMTYPE.CONDPARAMTYPE_STATIONCOMPLETE]);
             }
@@ -105,7 +105,7 @@ namespace Jobs
         public void ATamperedGuardedValueStopsTheEndGameReport()
         {
             RaceSupport.Boot();
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             ssPlayerInfo.Instance.NoCrack = true;
             IntCrypto guarded = new IntCrypto(50);
             FieldInfo masked = typeof(IntCrypto).GetField("mMasked", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -115,7 +115,7 @@ namespace Jobs
             Assert.False(ssPlayerInfo.Instance.NoCrack);
             ssGame.bTutorial = true;
             ssGameData.RequestEndGame();
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_ENDGAME));
             Assert.False(ssGame.bTutorial);
             ssPlayerInfo.Instance.NoCrack = true;
         }
@@ -144,16 +144,16 @@ namespace Jobs
         [Fact]
         public void FriendsPassedAreReportedWithAnAccountIdAboveTheIntRange()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             uint guid = LoginInfo.Instance.GUID;
             GameBoot.Set(LoginInfo.Instance, "mGUID", 3000000000u);
             MenuEndNormal.RequesReportScoreExceededFriendList(new List<ScoreExceededFriendInfo> { new ScoreExceededFriendInfo() });
 
-            CSReqReportScoreExceededFriendList para = Assert.Single(Tests4Support.Queued(CSMSGIDS.REPORT_SCOREEXCEEDED_FRIEND_LIST)).stMsgPara.stReqReportScoreExceededFriendList;
+            CSReqReportScoreExceededFriendList para = Assert.Single(BootedGame.Queued(CSMSGIDS.REPORT_SCOREEXCEEDED_FRIEND_LIST)).stMsgPara.stReqReportScoreExceededFriendList;
             Assert.Equal((3000000000u, (ushort)1), (para.dwUID, para.wFriendNum));
             GameBoot.Set(LoginInfo.Instance, "mGUID", guid);
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             MenuLoading.ReleaseObject();
         }
     }

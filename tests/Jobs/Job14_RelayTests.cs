@@ -8,8 +8,8 @@ namespace Jobs
     {
         static void Setup(int gold)
         {
-            Tests3Net.Boot();
-            Tests3Net.Drain();
+            NetSupport.Boot();
+            NetSupport.Drain();
             ssFriendRelayInfo.wRelayGoldConsume = 30;
             ssFriendRelayInfo.dwRelayBaseTime = 600;
             ssPlayerInfo.m_RaceMode = GameMode.Challenge;
@@ -21,7 +21,7 @@ namespace Jobs
         {
             Setup(30);
             ssFriendRelayInfo.RequestBindFriend(4242);
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
             Assert.Single(sent);
             Assert.Equal((ushort)CSMSGIDS.CSMSGID_REQUESTFRIENDRELAYBIND, sent[0].stHead.wMsgID);
             CSReqFriendRelayBindPara para = sent[0].stMsgPara.stReqFriendRelayBindPara;
@@ -35,7 +35,7 @@ namespace Jobs
         {
             Setup(29);
             ssFriendRelayInfo.RequestBindFriend(4242);
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
         }
     }
 }

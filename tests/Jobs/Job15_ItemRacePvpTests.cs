@@ -17,11 +17,11 @@ namespace Jobs
         [Fact]
         public void Matching_AsksForTheRivalsAndThenFetchesThemForThatRequest()
         {
-            Tests3Net.Boot();
-            Tests3Net.Drain();
+            NetSupport.Boot();
+            NetSupport.Drain();
             irPVPMatchData.m_PlayerNum = 4;
             irPVPMatchData.ReqMulMatching();
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
             Assert.Single(sent);
             Assert.Equal((ushort)CSMSGIDS.CS_REQ_MUL_MATCHING, sent[0].stHead.wMsgID);
             Assert.Equal(3u, sent[0].stMsgPara.stCSReqMulMatchingPara.dwRivalNum);
@@ -29,7 +29,7 @@ namespace Jobs
             irPVPMatchData.m_RequestVersion = new DataVersion { dwMajor = 7, dwMinor = 2 };
             ViewGarage.m_CurrentUIState = ViewGarage.UIState.MENU_PVP_MATCH_IR;
             irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NoError, ReadyNotice(7, 2));
-            sent = Tests3Net.Drain();
+            sent = NetSupport.Drain();
             Assert.Single(sent);
             Assert.Equal((ushort)CSMSGIDS.CS_REQ_MUL_MATCHING_RESULT, sent[0].stHead.wMsgID);
             Assert.Equal(7u, sent[0].stMsgPara.stCSReqGetMulMatchingResultPara.stReqVersion.dwMajor);
@@ -39,8 +39,8 @@ namespace Jobs
         [Fact]
         public void ReadyNotice_IgnoredWhenStaleFailedOrOffTheMatchScreen()
         {
-            Tests3Net.Boot();
-            Tests3Net.Drain();
+            NetSupport.Boot();
+            NetSupport.Drain();
             irPVPMatchData.m_RequestVersion = new DataVersion { dwMajor = 7, dwMinor = 2 };
             ViewGarage.m_CurrentUIState = ViewGarage.UIState.MENU_PVP_MATCH_IR;
             irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NoError, ReadyNotice(7, 1));
@@ -48,21 +48,21 @@ namespace Jobs
             irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NetworkError, ReadyNotice(7, 2));
             ViewGarage.m_CurrentUIState = ViewGarage.UIState.CHOOSE_CAR;
             irPVPMatchData.HandleNtyMulMatchingReady(CSMsgResult.NoError, ReadyNotice(7, 2));
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
         }
 
         [Fact]
         public void MatchedRace_LogsIntoTheRoomOverTheRaceTcpConnection()
         {
-            Tests3Net.Boot();
+            NetSupport.Boot();
             var match = new CSResGetMulMatchingResultPara { dwRoomID = 55, dwAccessCode = 99, wTcpPort = 7100, wUdpPort = 7101 };
             match.szPvpGamesvrIP = System.Text.Encoding.UTF8.GetBytes("127.0.0.1\0");
             match.szPvpGamesvrUDPIP = System.Text.Encoding.UTF8.GetBytes("127.0.0.1\0");
             irPVPMatchData.MatchingResult = match;
-            Tests3Net.Drain(Network.GetInstanceTCP());
+            NetSupport.Drain(Network.GetInstanceTCP());
 
             irPVPMatchData.InvokeMulLogin();                          // what the match screen runs 2 s after the VS effect
-            var sent = Tests3Net.Drain(Network.GetInstanceTCP());
+            var sent = NetSupport.Drain(Network.GetInstanceTCP());
             irPVPMatchData.MatchingResult = null;
             irNetworkManager.Instance.Reset();                        // leave the race connection closed
 

@@ -10,8 +10,8 @@ namespace Jobs
         [Fact]
         public void MatchScreen_RetryRejoinsAndCancelLeavesTheChosenMatch()
         {
-            Tests3Net.Boot();
-            Tests3Net.Drain();
+            NetSupport.Boot();
+            NetSupport.Drain();
             var go = new GameObject("WorldPVPMatch");
             WorldPVPMatch menu = go.AddComponent<WorldPVPMatch>();
             menu.m_Bottom = new GameObject("Bottom");                 // as the scene wires it
@@ -19,7 +19,7 @@ namespace Jobs
 
             go.SendMessage("OnRetry");                                // the retry button
             go.SendMessage("OnCancel");                               // the cancel button
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
 
             Assert.Equal(2, sent.Count);
             Assert.Equal((ushort)CSMSGIDS.CSMSGID_REQJOINPVPMATCH, sent[0].stHead.wMsgID);

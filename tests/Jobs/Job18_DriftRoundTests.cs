@@ -118,30 +118,30 @@ namespace Jobs
         {
             GameBoot.Boot();
             D.ClearData();
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             HandInPrefabs();
             RaceSupport.HandInLoadingScene();
             EnginePlayer.SetScene(DriftWorldLevel, DriftWorldScene);
             string shippedCarParams = Path.Combine(TestEnv.Root, "LinkDetStates", "Resources", "LocalConfig", "DrifRaceCarParams.bytes");
             // The tuning table the build ships with a row for each car; the server's tuning lies over it.
-            EnginePlayer.CreateTextAsset("LocalConfig/DrifRaceCarParams", Tests3Net.Table(
+            EnginePlayer.CreateTextAsset("LocalConfig/DrifRaceCarParams", NetSupport.Table(
                 new SSRes.DrifRaceCarParams { iIndex = (int)CarA, fWheelRadius = 300f }, new SSRes.DrifRaceCarParams { iIndex = (int)CarB, fWheelRadius = 300f }));
             byte[] Sz(string s) { byte[] b = new byte[64]; System.Text.Encoding.UTF8.GetBytes(s).CopyTo(b, 0); return b; }
-            Tests4Support.Downloaded("DriftCarBase", Tests3Net.Table(new SSRes.DriftCarBase { dwCarID = CarA, szPath = Sz("CarA") }, new SSRes.DriftCarBase { dwCarID = CarB, szPath = Sz("CarB") }));
-            Tests4Support.Downloaded("DriftModeLevelSpecialsCfg", Tests3Net.Table(new SSRes.DriftModeLevelSpecialsCfg { dwMapID = DriftWorldLevel }));
+            BootedGame.Downloaded("DriftCarBase", NetSupport.Table(new SSRes.DriftCarBase { dwCarID = CarA, szPath = Sz("CarA") }, new SSRes.DriftCarBase { dwCarID = CarB, szPath = Sz("CarB") }));
+            BootedGame.Downloaded("DriftModeLevelSpecialsCfg", NetSupport.Table(new SSRes.DriftModeLevelSpecialsCfg { dwMapID = DriftWorldLevel }));
             dwDriftCarCfg.Clear();
             var held = (HashSet<KeyCode>)typeof(Input).GetField("s_Held", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             try
             {
                 D.RequestStartGameDrift(ENMDRIFTROUNDTYPE.ENM_DRIFTROUNDTYPE_STORY, 1, 1, new[] { new DriftCarInfo { ullInstanceID = 1 }, new DriftCarInfo { ullInstanceID = 2 } });
-                CSMsg start = Assert.Single(Tests4Support.Queued(CSMSGIDS.CS_MSGID_DRIFT_STARTROUND_REQ));
+                CSMsg start = Assert.Single(BootedGame.Queued(CSMSGIDS.CS_MSGID_DRIFT_STARTROUND_REQ));
                 CSMsg reply = GameBoot.Reply(CSMSGIDS.CSMSGID_RESDRIFTSTARTROUND, start.stHead.wMsgSeq);
                 DriftGameData round = reply.stMsgPara.stCSResDriftStartRound.stDriftGameData;
                 round.bMyCarNum = 2; round.astMyCarParam = new[] { Car(CarA), Car(CarB) };
                 round.bRivalCarNum = 1; round.astRivalCarParam = new[] { Car(CarB) };
                 round.bRoundNum = 1;
                 GameBoot.Dispatch(reply);
-                Tests4Support.ClearQueued();
+                BootedGame.ClearQueued();
 
                 held.Add(KeyCode.W);                       // the player drives (forward key held)
                 for (int i = 0; i < 3000 && Step() != InGameStep.EndedShow; i++) TestEnv.Frames(1);
@@ -151,7 +151,7 @@ namespace Jobs
                 Assert.Equal(2, actors.GetActorTeam(ActorTeamType.TeamTypeMine).GetActorCount());
                 Assert.Equal(1, actors.GetActorTeam(ActorTeamType.TeamTypeEnemy).GetActorCount());
                 Assert.Equal(2, actors.GetMyActor().GetVehicle().ECU.GetCurRoundCount());      // past the finish of the one lap
-                CSMsg end = Assert.Single(Tests4Support.Queued(CSMSGIDS.CS_MSGID_DRIFT_ENDROUND_REQ));
+                CSMsg end = Assert.Single(BootedGame.Queued(CSMSGIDS.CS_MSGID_DRIFT_ENDROUND_REQ));
                 DriftEndGameData report = end.stMsgPara.stCSReqDriftEndRound.stDriftEndGameData;
                 Assert.Equal((byte)2, report.bMyCarNum);
                 Assert.Equal(new[] { CarA, CarB }, new[] { report.astMyDriftGameResult[0].dwDriftCarID, report.astMyDriftGameResult[1].dwDriftCarID });
@@ -184,11 +184,11 @@ namespace Jobs
                 TestEnv.Frames(10);
                 EnginePlayer.SetScene(DriftWorldLevel, null);
                 EnginePlayer.CreateTextAsset("LocalConfig/DrifRaceCarParams", File.ReadAllBytes(shippedCarParams));
-                Tests4Support.Downloaded("DriftCarBase", null);
-                Tests4Support.Downloaded("DriftModeLevelSpecialsCfg", null);
+                BootedGame.Downloaded("DriftCarBase", null);
+                BootedGame.Downloaded("DriftModeLevelSpecialsCfg", null);
                 dwDriftCarCfg.Clear();
                 D.ClearData();
-                Tests4Support.ClearQueued();
+                BootedGame.ClearQueued();
             }
         }
 
@@ -221,13 +221,13 @@ namespace Jobs
         {
             TestEnv.Init();
             D.ClearData();
-            Tests3Net.Drain();
+            NetSupport.Drain();
             var a = new DriftCarInfo { ullInstanceID = 11 };
             var b = new DriftCarInfo { ullInstanceID = 22 };
 
             D.RequestStartGameDrift(ENMDRIFTROUNDTYPE.ENM_DRIFTROUNDTYPE_STORY, 9, 3, new[] { a, null, b });
             D.RequestStartGameDrift(ENMDRIFTROUNDTYPE.ENM_DRIFTROUNDTYPE_STORY, 9, 3, new[] { a, null, b });
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
 
             Assert.Single(sent);
             CSReqDriftStartRound req = sent[0].stMsgPara.stCSReqDriftStartRound;
@@ -240,7 +240,7 @@ namespace Jobs
 
             D.ResetStartGameFlag();
             D.RequestStartGameDrift(ENMDRIFTROUNDTYPE.ENM_DRIFTROUNDTYPE_COPY, 5, 4, new[] { a });
-            Assert.Single(Tests3Net.Drain());
+            Assert.Single(NetSupport.Drain());
             D.ClearData();
         }
     }

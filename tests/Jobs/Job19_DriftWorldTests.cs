@@ -32,8 +32,8 @@ namespace Jobs
         // Normal station 1 chosen: 3 attempts left, sweeps of up to 10, 6 fuel a run.
         static MenuLvDetail SweepScreen(int tickets, int fuel)
         {
-            Tests3Net.Boot();
-            Tests3Net.Drain();
+            NetSupport.Boot();
+            NetSupport.Drain();
             World(1, 99);
             S.m_DWCfg.dwVersion = 12;
             S.m_DWCfg.stNormalStationCfg.bSweepCount = 10;
@@ -53,7 +53,7 @@ namespace Jobs
         {
             MenuLvDetail menu = SweepScreen(tickets: 3, fuel: 18);
             menu.gameObject.SendMessage("OnRaidMulti");                // the sweep-many button
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
             Assert.Single(sent);
             CSReqDriftSweep req = sent[0].stMsgPara.stCSReqDriftSweep;
             Assert.Equal((byte)3, req.bSweepCount);
@@ -67,11 +67,11 @@ namespace Jobs
         public void Sweep_NotSentShortOfTicketsOrAttempts()
         {
             SweepScreen(tickets: 2, fuel: 18).gameObject.SendMessage("OnRaidMulti");
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
             MenuLvDetail menu = SweepScreen(tickets: 5, fuel: 100);
             ssPlayerInfo.m_SelfPlayerBaseInfo.stDriftWorldInfo.stNormalStationInfo.astStaionInfo[1].bChallNum = 0;
             menu.gameObject.SendMessage("OnRaid1");
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
         }
 
         [Fact]

@@ -15,25 +15,25 @@ namespace Jobs
         // Car 200 (1 star) has no level rows. Part 7: levels 1-4 at 0/1000/1600/2500 silver.
         static void LoadTables()
         {
-            Tests3Net.Boot();
+            NetSupport.Boot();
             dwDriftCarQualityCfg.GetMaxCarQuality(0);     // first use creates the table, as in the game
             var car = new SSRes.DriftCarBase { dwCarID = Car, bStar = 2 };
             car.astCarHoleArray[0].dwPartsID = Part;
-            dwDriftCarCfg.FillDriftCarData(Tests3Net.Table(car, new SSRes.DriftCarBase { dwCarID = Car2, bStar = 1 }));
+            dwDriftCarCfg.FillDriftCarData(NetSupport.Table(car, new SSRes.DriftCarBase { dwCarID = Car2, bStar = 1 }));
             uint[] exp = { 0, 100, 300, 600 };
-            dwDriftCarLevelCfg.FillDriftCarLevelData(Tests3Net.Table(exp.Select((e, i) => new SSRes.DriftCarLevel
+            dwDriftCarLevelCfg.FillDriftCarLevelData(NetSupport.Table(exp.Select((e, i) => new SSRes.DriftCarLevel
             {
                 dwCarID = Car, wCarLevel = (ushort)(i + 1), dwCurExp = e,
                 stPerformAttr = new SSRes.DriftCarPerformAttr { dwTopSpeedShow = (uint)(10 * (i + 1)), dwAccelerationShow = 5 },
             }).ToArray()));
             ushort[] needLevel = { 1, 3, 4 };
-            dwDriftCarQualityCfg.FillDriftCarQualityData(Tests3Net.Table(needLevel.Select((n, i) => new SSRes.DriftCarQuality
+            dwDriftCarQualityCfg.FillDriftCarQualityData(NetSupport.Table(needLevel.Select((n, i) => new SSRes.DriftCarQuality
             {
                 dwCarID = Car, bCarQuality = (byte)(i + 1), wNeedLevel = n,
                 stPerformAttr = new SSRes.DriftCarPerformAttr { dwTopSpeedShow = 2, dwRecoveryShow = 1 },
             }).ToArray()));
             uint[] silver = { 0, 1000, 1600, 2500 };
-            dwDriftCarPartsLevelCfg.FillDriftCarPartsLevelData(Tests3Net.Table(silver.Select((c, i) => new SSRes.DriftCarPartsLevel
+            dwDriftCarPartsLevelCfg.FillDriftCarPartsLevelData(NetSupport.Table(silver.Select((c, i) => new SSRes.DriftCarPartsLevel
             {
                 dwPartsID = Part, wPartsLevel = (ushort)(i + 1), dwCurSilver = c,
             }).ToArray()));

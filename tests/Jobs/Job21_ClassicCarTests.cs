@@ -19,13 +19,13 @@ namespace Jobs
 
         static void Owned(byte speedLevel)
         {
-            Tests3Net.Boot();
+            NetSupport.Boot();
             var param = new SSRes.VehicleParam();
             param.EnhanceGold[0] = 100; param.EnhanceGold[1] = 250;
             ssPlayerProfile.Instance.m_VehicleData[CarId] = param;
             ssVehicleData.m_VehicleList.Clear();
             ssVehicleData.AddVehicle(CarId, CarId).EnhanceLvl[(int)REFIT_TYPE.REFIT_TYPE_SPEED].Value = speedLevel;
-            Tests3Net.Drain();
+            NetSupport.Drain();
         }
 
         [Fact]
@@ -34,7 +34,7 @@ namespace Jobs
             Owned(1);
             ssPlayerInfo.Gold = 250;
             ssVehicleData.RequestEnhanceVehicle(CarId, REFIT_TYPE.REFIT_TYPE_SPEED);
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
             Assert.Single(sent);
             Assert.Equal((ushort)CSMSGIDS.CSMSGID_REQ_REFITVEHICLE, sent[0].stHead.wMsgID);
             Assert.Equal(CarId, sent[0].stMsgPara.stReqRefitVehiclePara.dwVehicleID);
@@ -51,7 +51,7 @@ namespace Jobs
             ssPlayerInfo.Gold = 100000;
             ssVehicleData.RequestEnhanceVehicle(CarId, REFIT_TYPE.REFIT_TYPE_SPEED);
             ssVehicleData.RequestEnhanceVehicle(4444, REFIT_TYPE.REFIT_TYPE_SPEED);
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
         }
 
         [Fact]
@@ -82,7 +82,7 @@ namespace Jobs
         [Fact]
         public void GoldBuy_UnlocksAfterTheLimitOfRacesSinceRefresh()
         {
-            Tests3Net.Boot();
+            NetSupport.Boot();
             ssPlayerProfile.Instance.m_CommodityData[CarId] = new SSRes.Commodity { iID = (int)CarId, iGoldGameFinishNumLimit = 10 };
             ssPlayerProfile.Instance.m_CommodityData[CarId + 1] = new SSRes.Commodity { iID = (int)CarId + 1, iGoldGameFinishNumLimit = 0 };
             ssPlayerInfo.m_SelfPlayerBaseInfo = new PlayerBaseInfo();

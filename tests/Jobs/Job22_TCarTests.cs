@@ -9,8 +9,8 @@ namespace Jobs
         // Rows stored out of order: purchase 2 costs 50 gold, purchase 1 costs 20 trophies.
         static void PriceTable()
         {
-            Tests3Net.Boot();
-            Tests3Net.Drain();
+            NetSupport.Boot();
+            NetSupport.Drain();
             var cfg = new STTCarPartCfg { bNum = 2, bDailyCanBuyNum = 5, dwVersion = 31 };
             cfg.astTCarPartOneBuyCfg[0].bNO = 2; cfg.astTCarPartOneBuyCfg[0].dwConsumeGold = 50; cfg.astTCarPartOneBuyCfg[0].dwItemValue = 3;
             cfg.astTCarPartOneBuyCfg[1].bNO = 1; cfg.astTCarPartOneBuyCfg[1].dwConsumeTrophy = 20; cfg.astTCarPartOneBuyCfg[1].dwItemValue = 1;
@@ -23,7 +23,7 @@ namespace Jobs
             PriceTable();
             ssPlayerInfo.TodayTCarPartBuyNum = 1;
             ssTCarInfo.ReqBuyTCarPart(null);
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
             Assert.Single(sent);
             Assert.Equal((ushort)CSMSGIDS.MSGID_CS_REQ_BUYTCARPART, sent[0].stHead.wMsgID);
             CSReqBuyTCarPartPara para = sent[0].stMsgPara.stCSReqBuyTCarPartPara;
@@ -41,7 +41,7 @@ namespace Jobs
             Assert.Null(ssTCarInfo.GetCurrentCarPartBuyCfg());
             ssTCarInfo.m_STTCarPartCfg = null;
             ssTCarInfo.ReqBuyTCarPart(null);
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
             Assert.Equal(0, ssTCarInfo.GetTotalBuyChanceNumber());
 
             PriceTable();
@@ -62,9 +62,9 @@ namespace Jobs
             ssPlayerInfo.Gold = 100; ssPlayerInfo.Trophy = 10;
             ssTCarInfo.ReqTCarRefit(501, 2, 101, 0);
             ssTCarInfo.ReqTCarRefit(501, 2, 0, 11);
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
             ssTCarInfo.ReqTCarRefit(501, 2, 100, 10);
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
             Assert.Single(sent);
             CSReqTCarRefitPara para = sent[0].stMsgPara.stCSReqTCarRefitPara;
             Assert.Equal(501u, para.dwVehicleID);

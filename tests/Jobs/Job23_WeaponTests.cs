@@ -10,7 +10,7 @@ namespace Jobs
         [Fact]
         public void WeaponList_HoldsWeaponCommoditiesAndFindsTheSelectedOne()
         {
-            Tests3Net.Boot();
+            NetSupport.Boot();
             ssPlayerProfile profile = ssPlayerProfile.Instance;
             foreach (var (id, type) in new[] { (901, 6), (902, 3), (903, 6), (904, 6) })
             {

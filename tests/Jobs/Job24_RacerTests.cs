@@ -12,8 +12,8 @@ namespace Jobs
 
         static MenuPowerUp Screen(byte level)
         {
-            Tests3Net.Boot();
-            Tests3Net.Drain();
+            NetSupport.Boot();
+            NetSupport.Drain();
             var levels = ssPlayerProfile.Instance.m_RacerLevelData;
             levels.RemoveAll(l => l.dwRacerID == RacerId);
             levels.Add(new SSRes.RacerLevel { dwRacerID = RacerId, bLevel = 2, dwUpgradeGold = 300 });
@@ -31,7 +31,7 @@ namespace Jobs
             MenuPowerUp menu = Screen(1);
             ssPlayerInfo.Gold = 300;
             menu.OnUpgrade(null);
-            var sent = Tests3Net.Drain();
+            var sent = NetSupport.Drain();
             Assert.Single(sent);
             Assert.Equal((ushort)CSMSGIDS.CS_MSGID_REQ_UPGRADE_RACER_SKILL, sent[0].stHead.wMsgID);
             Assert.Equal(RacerId, sent[0].stMsgPara.stReqUpgradeRacerSkillPara.dwRacerID);
@@ -49,7 +49,7 @@ namespace Jobs
             menu = Screen(1);
             menu.SetRacerID(99);
             menu.OnUpgrade(null);
-            Assert.Empty(Tests3Net.Drain());
+            Assert.Empty(NetSupport.Drain());
         }
 
         [Fact]

@@ -151,7 +151,7 @@ namespace Jobs
         {
             Boot();
             HandInRaceScenes();
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             ssGameData.m_IsStartGame = false;
             ssGameData.m_StartGameMode = ssGameData.StartGameMode.Normal;
             ssPlayerInfo.m_RaceMode = GameMode.GAMEMODE_STATION;
@@ -170,7 +170,7 @@ namespace Jobs
             ssPlayerProfile.Instance.m_VehicleData[ssPlayerInfo.CurVehicleID] = row;
 
             ssGameData.RequestStartGame();
-            CSMsg req = Tests4Support.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME)[0];
+            CSMsg req = BootedGame.Queued(CSMSGIDS.MSGID_CS_REQ_STARTGAME)[0];
             CSMsg res = GameBoot.Reply(CSMSGIDS.CSMSGID_RESSTARTGAME, req.stHead.wMsgSeq);
             CSResStartGamePara para = res.stMsgPara.stResStartGamePara;
             para.bGameMode = req.stMsgPara.stReqStartGamePara.bGameMode;
@@ -189,7 +189,7 @@ namespace Jobs
             data.bHasStationStartParam = 1;
             data.stStationStartParam.stSingleStationCfg.dwStationID = 1;
             if (setup != null) setup(data);
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             GameBoot.Dispatch(res);
 
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();

@@ -13,11 +13,11 @@ namespace Jobs
         [Fact]
         public void SharingACarReportsItToTheServer()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             Share.RequestSeverShare(1001, true);
 
-            List<CSMsg> sent = Tests4Support.Queued(CSMSGIDS.CSMSGID_REQSENDOPENPLATTIPS);
+            List<CSMsg> sent = BootedGame.Queued(CSMSGIDS.CSMSGID_REQSENDOPENPLATTIPS);
             Assert.Single(sent);
             CSReqSendOpenPlatTipsPara para = sent[0].stMsgPara.stReqSendOpenPlatTipsPara;
             Assert.Equal((ushort)ENMOPENPLATTIPSTYPE.OPEN_PLAT_TIPS_TYPE_SHARE, para.wID);
@@ -28,11 +28,11 @@ namespace Jobs
         [Fact]
         public void FriendTipCutsLongNamesAndCarsShowOffOnce()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             byte[] longName = Encoding.UTF8.GetBytes(new string('n', 300));
             Share.RequestSendOpenPlatformTips(ENMOPENPLATTIPSTYPE.OPEN_PLAT_TIPS_TYPE_SHARE, 9, longName, 2, false);
-            CSReqSendOpenPlatTipsPara para = Tests4Support.Queued(CSMSGIDS.CSMSGID_REQSENDOPENPLATTIPS)[0].stMsgPara.stReqSendOpenPlatTipsPara;
+            CSReqSendOpenPlatTipsPara para = BootedGame.Queued(CSMSGIDS.CSMSGID_REQSENDOPENPLATTIPS)[0].stMsgPara.stReqSendOpenPlatTipsPara;
             Assert.Equal(9u, para.dwFriendUID);
             Assert.Equal(0, para.bIsBroadcast);
             Assert.All(para.szFriendName, b => Assert.Equal((byte)'n', b));
@@ -136,13 +136,13 @@ namespace Jobs
         [Fact]
         public void GiftSwitchSendsThePrivacyFlags()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             byte[] flags = new byte[(int)PLAYERPRIVACYFLAGIDX.Max / 8 + 1];
             ssPlayerInfo.SetPrivacyFlag(ref flags, PLAYERPRIVACYFLAGIDX.RECVGIFT, true);
             ssPlayerInfo.Instance.RequestSetPrivacyFlag(flags, (CSMsgDelegate)null);
 
-            List<CSMsg> sent = Tests4Support.Queued(CSMSGIDS.CSMSGID_REQSETPRIVACYFLAG);
+            List<CSMsg> sent = BootedGame.Queued(CSMSGIDS.CSMSGID_REQSETPRIVACYFLAG);
             Assert.Single(sent);
             CSReqSetPrivacyFlagPara para = sent[0].stMsgPara.stReqSetPrivacyFlagPara;
             Assert.Equal((byte)PLAYERPRIVACYFLAGIDX.Max, para.bPrivacyFlagLen);

@@ -48,7 +48,7 @@ namespace Jobs
             (chapter.astTrainTaskDescInfo[1].dwID, chapter.astTrainTaskDescInfo[1].dwDisplayVersion) = (12, 4);
             GameBoot.Dispatch(reply);
 
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             ssTrainTaskData.RequestGetTrainTaskList();
             ClientTrainTaskInfo sent = Assert.Single(GameBoot.Queued()).stMsgPara.stReqGetTrainTaskListPara.astClientTrainTaskInfo[0];
             Assert.Equal((1u, (byte)2), (sent.dwTrainTaskChapterID, sent.bChapterSubTaskNum));
@@ -64,8 +64,8 @@ namespace Jobs
         [Fact]
         public void RedeemCodeIsSentOnlyWhenItParses()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             MenuInputCode.SetKey("12345678");
             MenuInputCode menu = new UnityEngine.GameObject("MenuInputCode").AddComponent<MenuInputCode>();
             menu.inputLabel = menu.gameObject.AddComponent<UILabel>();
@@ -75,11 +75,11 @@ namespace Jobs
             menu.OnOK();
             menu.inputLabel.text = code.Substring(0, 12) + (code[12] == '0' ? "1" : "0");
             menu.OnOK();
-            Assert.Empty(Tests4Support.Queued(CSMSGIDS.CSMSGID_REQEXCHANGECDKEY));
+            Assert.Empty(BootedGame.Queued(CSMSGIDS.CSMSGID_REQEXCHANGECDKEY));
 
             menu.inputLabel.text = code;
             menu.OnOK();
-            CSReqExchangeCDkeyPara para = Assert.Single(Tests4Support.Queued(CSMSGIDS.CSMSGID_REQEXCHANGECDKEY)).stMsgPara.stCSReqExchangeCDkeyPara;
+            CSReqExchangeCDkeyPara para = Assert.Single(BootedGame.Queued(CSMSGIDS.CSMSGID_REQEXCHANGECDKEY)).stMsgPara.stCSReqExchangeCDkeyPara;
             Assert.Equal(code.ToLower(), StringUtility.UTF8BytesToString(ref para.szCDKey));
             UnityEngine.Object.Destroy(menu.gameObject);
         }
@@ -108,7 +108,7 @@ namespace Jobs
         [Fact]
         public void MailFromASenderNoLongerAFriendShowsTheSenderUid()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             ssPlayerInfo.ID = 500;
             ssFriendData.m_FriendList.Clear();
             UnityEngine.GameObject go = new UnityEngine.GameObject("ItemMail");
@@ -155,7 +155,7 @@ namespace Jobs
         [Fact]
         public void FriendBoardRanksFriendsAndSelfByWeeklyScore()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             ssPlayerInfo.ID = 500;
             ssPlayerInfo.m_SelfPlayerBaseInfo = new PlayerBaseInfo();
             ssPlayerInfo.m_SelfPlayerBaseInfo.stVisibleInfo.stID.dwUID = 500;
@@ -281,7 +281,7 @@ namespace Jobs
         [Fact]
         public void WorldNoticesCountUnreadUnlessOwnAndTheWorldTabListsThemAndSendsOnTheirChannel()
         {
-            Tests4Support.Game();
+            BootedGame.Game();
             ssChatData.Instance.Reset();
             ssPlayerInfo.ID = 500;
             GameBoot.Dispatch(WorldMessage(42, "Ann", "hello"));
@@ -294,18 +294,18 @@ namespace Jobs
 
             ssChatData.m_SpeakerCnt = 1;
             ssUtil.ServerTime = 1000000;                           // the send cooldown has run out
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             ChatPanel panel = Panel();
             panel.OnTabClick(panel.tabBtnGroups[1].gameObject);    // World
             Assert.Equal(2, panel.recordInfoGrid.transform.childCount);
             Assert.Equal(0u, ssChatData.GetAllChannelNewMsgCnt());   // read on the open tab
             panel.chatInput.text = "hi again";
             panel.SendMessage("OnSend");
-            CSReqSendChatInfo sent = Assert.Single(Tests4Support.Queued(CSMSGIDS.CSMSGID_SENDCHATINFO)).stMsgPara.stCSReqSendChatInfo;
+            CSReqSendChatInfo sent = Assert.Single(BootedGame.Queued(CSMSGIDS.CSMSGID_SENDCHATINFO)).stMsgPara.stCSReqSendChatInfo;
             Assert.Equal((byte)CHAT_CHANNEL_TYPE.CHANNEL_WORLD, sent.bChannel);
             UnityEngine.Object.DestroyImmediate(panel.gameObject);
             ChatPanel.isShowing = false;
-            Tests4Support.ClearQueued();
+            BootedGame.ClearQueued();
             ssChatData.Instance.Reset();
             ssUtil.ServerTime = 0;
         }
@@ -363,13 +363,13 @@ namespace Jobs
         [Fact]
         public void WorldRankPageIsRequestedOnce()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             int answered = 0;
             ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => answered++);
             ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => answered++);
 
-            List<CSMsg> sent = Tests4Support.Queued(CSMSGIDS.CS_PERFORM_WORLD_RANK);
+            List<CSMsg> sent = BootedGame.Queued(CSMSGIDS.CS_PERFORM_WORLD_RANK);
             Assert.Single(sent);
             CSReqMatchWorldRankingPara para = sent[0].stMsgPara.stReqMatchWorldRankingPara;
             Assert.Equal((byte)ssWorldRankData.RequestType.Rank, para.bReqFlag);
@@ -381,8 +381,8 @@ namespace Jobs
         [Fact]
         public void AClosedBoardReplyDoesNotBlockTheNextPageLoad()
         {
-            Tests4Support.Game();
-            Tests4Support.ClearQueued();
+            BootedGame.Game();
+            BootedGame.ClearQueued();
             GameBoot.Set(typeof(ssWorldRankData), "loadWorldRankCallback", null);   // left by a load never answered
             GameBoot.Set(typeof(ssWorldRankData), "lastRequestTime", float.NaN);
             ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => { });
@@ -392,7 +392,7 @@ namespace Jobs
 
             GameBoot.Set(typeof(ssWorldRankData), "lastRequestTime", float.NaN);   // past the 1.5 s spacing
             ssWorldRankData.LoadWorldRankList(30, 30, (o, l) => { });
-            Assert.Equal(2, Tests4Support.Queued(CSMSGIDS.CS_PERFORM_WORLD_RANK).Count);
+            Assert.Equal(2, BootedGame.Queued(CSMSGIDS.CS_PERFORM_WORLD_RANK).Count);
             GameBoot.ResetNetwork();
             GameBoot.Set(typeof(ssWorldRankData), "loadWorldRankCallback", null);
             GameBoot.Set(typeof(ssWorldRankData), "lastRequestTime", float.NaN);

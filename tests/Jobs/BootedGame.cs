@@ -1,12 +1,11 @@
-// Support for the Job25-38 tests: the booted game (GameBoot), requests the game queued, and config
-// tables as the server sends them.
+// The booted game (GameBoot), requests the game queued, and config tables as the server sends them.
 using System.Collections.Generic;
 using System.IO;
 using Protocol;
 
 namespace Jobs
 {
-    static class Tests4Support
+    static class BootedGame
     {
         public static ssGame Game()
         {

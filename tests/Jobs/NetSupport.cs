@@ -6,7 +6,7 @@ using Protocol;
 namespace Jobs
 {
     // Reads what the game queued on a Network (as its send loop would), and builds config tables.
-    static class Tests3Net
+    static class NetSupport
     {
         const BindingFlags F = BindingFlags.Instance | BindingFlags.NonPublic;
 
