@@ -1,4 +1,4 @@
-// Jobs 25-29: gems, fire seed, lottery, shop and recharge, VIP/noble.
+// Gems, fire seed, lottery, shop and recharge, VIP/noble.
 using System.Collections.Generic;
 using Protocol;
 using Tencent.iMSDK;

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 7: the lobby hub — choosing the world the garage opens in.
+    // The lobby hub — choosing the world the garage opens in.
     public class Job07_LobbyTests
     {
         static dwMenuSelectWorld Menu(uint player)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 8: choose a level and start a classic (station) race.
+    // Choose a level and start a classic (station) race.
     public class Job08_LevelStartTests
     {
         // Three common stations with 3 free plays each; the selected one has `used` plays spent.

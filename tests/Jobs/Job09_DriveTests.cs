@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 9: drive a classic race — the race world the start reply loads, lanes, steering and the
+    // Drive a classic race — the race world the start reply loads, lanes, steering and the
     // speed lock of a vehicle.
     public class Job09_DriveTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 10: items (buffers) and score.
+    // Items (buffers) and score.
     public class Job10_ItemsScoreTests
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 11: bonus (award) stages.
+    // Bonus (award) stages.
     public class Job11_BonusStageTests
     {
         static AwardStageInfo Stage(params int[] thresholds)

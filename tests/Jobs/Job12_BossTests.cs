@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 12: shooting and boss modes.
+    // Shooting and boss modes.
     public class Job12_BossTests
     {
         [Fact]

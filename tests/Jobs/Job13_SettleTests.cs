@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 13: finish a race and settle it with the server.
+    // Finish a race and settle it with the server.
     public class Job13_SettleTests
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 14: relay mode (binding a friend's car for the race through ssFriendRelayInfo).
+    // Relay mode (binding a friend's car for the race through ssFriendRelayInfo).
     public class Job14_RelayTests
     {
         static void Setup(int gold)

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 15: real-time item-race PVP matchmaking (irPVPMatchData).
+    // Real-time item-race PVP matchmaking (irPVPMatchData).
     public class Job15_ItemRacePvpTests
     {
         static CSMsg ReadyNotice(uint major, uint minor)

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 16: world PVP matching screen (WorldPVPMatch buttons → ssWorldPVPData requests).
+    // World PVP matching screen (WorldPVPMatch buttons → ssWorldPVPData requests).
     public class Job16_WorldPvpTests
     {
         [Fact]

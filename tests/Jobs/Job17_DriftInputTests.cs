@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 17: the player's input reaches the player's car (steering, drift through the actor's drift control).
+    // The player's input reaches the player's car (steering, drift through the actor's drift control).
     public class Job17_DriftInputTests
     {
         // Interface double that records its calls; named members answer what the test gives them.

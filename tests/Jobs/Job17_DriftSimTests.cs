@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 17: drift race simulation and AI (DWRankMgr ranking, NssTrackBend areas, the brake, a BT condition).
+    // Drift race simulation and AI (DWRankMgr ranking, NssTrackBend areas, the brake, a BT condition).
     public class Job17_DriftSimTests
     {
         // Interface double for the race objects (actor, vehicle, ECU, ACC, team): named members

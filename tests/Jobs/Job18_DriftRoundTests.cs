@@ -9,7 +9,7 @@ using D = dwNetWorkManager;
 
 namespace Jobs
 {
-    // Job 18: a drift stage round: start request and reply, the round on the drift world's track, the
+    // A drift stage round: start request and reply, the round on the drift world's track, the
     // end-round report and its reply (rank view); server tuning of the cars.
     public class Job18_DriftRoundTests
     {

@@ -5,7 +5,7 @@ using S = dwStationCfg;
 
 namespace Jobs
 {
-    // Job 19: drift world progress (dwStationCfg over the server's world config and the player's
+    // Drift world progress (dwStationCfg over the server's world config and the player's
     // station records; dwPhysicalPointDate stamina).
     public class Job19_DriftWorldTests
     {

@@ -6,7 +6,7 @@ using R = dwPlayerDriftCarMgr;
 
 namespace Jobs
 {
-    // Job 20: upgrade drift cars (dwPlayerDriftCarMgr rules over the LocalConfig drift tables).
+    // Upgrade drift cars (dwPlayerDriftCarMgr rules over the LocalConfig drift tables).
     public class Job20_DriftCarUpgradeTests
     {
         const uint Car = 100, Car2 = 200, Part = 7;

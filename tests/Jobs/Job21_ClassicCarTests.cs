@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 21: buy, upgrade and refit a classic car (ssVehicleData, TrophyToGoldBuyProc).
+    // Buy, upgrade and refit a classic car (ssVehicleData, TrophyToGoldBuyProc).
     public class Job21_ClassicCarTests : System.IDisposable
     {
         const uint CarId = 3001;

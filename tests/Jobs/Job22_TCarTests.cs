@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 22: transforming car parts and refit (ssTCarInfo).
+    // Transforming car parts and refit (ssTCarInfo).
     public class Job22_TCarTests
     {
         // Rows stored out of order: purchase 2 costs 50 gold, purchase 1 costs 20 trophies.

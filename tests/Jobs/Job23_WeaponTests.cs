@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 23: weapons (the arsenal's weapon list built from the shop's commodities).
+    // Weapons (the arsenal's weapon list built from the shop's commodities).
     public class Job23_WeaponTests
     {
         [Fact]

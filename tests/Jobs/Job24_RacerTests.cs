@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Jobs
 {
-    // Job 24: racers (MenuPowerUp's upgrade button, ssRacer's skill-use record for the settlement).
+    // Racers (MenuPowerUp's upgrade button, ssRacer's skill-use record for the settlement).
     public class Job24_RacerTests
     {
         const uint RacerId = 12;

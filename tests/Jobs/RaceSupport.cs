@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Jobs
 {
-    // The race jobs' common start: the game booted as the player does it (Job01's GameBoot), the
+    // The race tests' common start: the game booted as the player does it (Job01's GameBoot), the
     // scenes a race loads, and a station race started from its start reply.
     static class RaceSupport
     {

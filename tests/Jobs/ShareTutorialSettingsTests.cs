@@ -1,4 +1,4 @@
-// Jobs 36-38: share, tutorials, settings.
+// Share, tutorials, settings.
 using System.Collections.Generic;
 using System.Text;
 using LinkDetStates;

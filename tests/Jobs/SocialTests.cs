@@ -1,4 +1,4 @@
-// Jobs 30-35: tasks, mail, friends, chat, motorcade, leaderboards.
+// Tasks, mail, friends, chat, motorcade, leaderboards.
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
