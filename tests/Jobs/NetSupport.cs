@@ -8,7 +8,7 @@ namespace Jobs
     // Reads what the game queued on a Network (as its send loop would), and builds config tables.
     static class NetSupport
     {
-        const BindingFlags F = BindingFlags.Instance | BindingFlags.NonPublic;
+        const BindingFlags PrivateInstance = BindingFlags.Instance | BindingFlags.NonPublic;
 
         // The player creates ssGame first; the config tables and tips hang off its profile.
         public static void Boot()
@@ -19,7 +19,7 @@ namespace Jobs
 
         public static List<CSMsg> Drain(Network net = null)
         {
-            var queue = (Queue<Network.MsgQueueInfo>)typeof(Network).GetField("mCSMsgQueue", F).GetValue(net ?? Network.Instance);
+            var queue = (Queue<Network.MsgQueueInfo>)typeof(Network).GetField("mCSMsgQueue", PrivateInstance).GetValue(net ?? Network.Instance);
             var list = new List<CSMsg>();
             while (queue.Count > 0) list.Add(queue.Dequeue().msg);
             return list;
