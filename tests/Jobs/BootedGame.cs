@@ -27,7 +27,7 @@ namespace Jobs
         {
             MemoryStream m = new MemoryStream();
             BinaryWriter w = new BinaryWriter(m);
-            w.Write(0x53455254); w.Write(1); w.Write(rowSize); w.Write(rows.Length);
+            w.Write(SSLoad.TResHead.TRES_MAGIC); w.Write(1); w.Write(rowSize); w.Write(rows.Length);
             foreach (byte[] r in rows) w.Write(r);
             return m.ToArray();
         }

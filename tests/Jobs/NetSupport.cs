@@ -34,7 +34,7 @@ namespace Jobs
             foreach (T r in rows) Write(w, r);
             var all = new MemoryStream();
             var h = new BinaryWriter(all);
-            h.Write(0x53455254); h.Write(1); h.Write(rows.Length == 0 ? 0 : (int)body.Length / rows.Length); h.Write(rows.Length);
+            h.Write(SSLoad.TResHead.TRES_MAGIC); h.Write(1); h.Write(rows.Length == 0 ? 0 : (int)body.Length / rows.Length); h.Write(rows.Length);
             h.Write(body.ToArray());
             return all.ToArray();
         }
