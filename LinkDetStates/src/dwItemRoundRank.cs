@@ -47,12 +47,12 @@ public class dwItemRoundRank : MonoBehaviour
         {
             // dwFinishTime is in milliseconds. It is split into minutes, seconds and hundredths.
             // For example, 83456 ms is 83.456 s, which gives 1, 23 and 45.
-            float num = result.dwFinishTime / 1000f;
-           int num2 = (int) (num / 60f);
-           int num3 = (int) (num % 60f);
+            float finishSeconds = result.dwFinishTime / 1000f;
+           int minutes = (int) (finishSeconds / 60f);
+           int seconds = (int) (finishSeconds % 60f);
            // The hundredths are truncated, not rounded, and float precision can lower them by one.
-           int num4 = (int) (((num % 60f) - ((float) num3)) * 100f);
-            TimeLabel.text = string.Format(Localization.instance.Get("dwRoundRankTime"), num2, num3, num4);
+           int hundredths = (int) (((finishSeconds % 60f) - seconds) * 100f);
+            TimeLabel.text = string.Format(Localization.instance.Get("dwRoundRankTime"), minutes, seconds, hundredths);
         }
         if (ScoreLabel != null)
         {
