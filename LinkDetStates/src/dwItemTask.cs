@@ -235,9 +235,9 @@ public class dwItemTask : MonoBehaviour
                                 driftCarBase = dwDriftCarCfg.GetDriftCarBase(driftCarIdByChipId);
                                 if ((driftCarBase != null) && (driftCarBase.bStar > 0))
                                 {
-                                    Vector3 vector2 = m_Star.transform.localScale;
-                                    vector2.x = this.startLevelWidth * driftCarBase.bStar;
-                                    m_Star.transform.localScale = vector2;
+                                    Vector3 localScale = m_Star.transform.localScale;
+                                    localScale.x = this.startLevelWidth * driftCarBase.bStar;
+                                    m_Star.transform.localScale = localScale;
                                     m_Star.gameObject.SetActiveRecursively(true);
                                 }
                                 else
@@ -386,19 +386,19 @@ public class dwItemTask : MonoBehaviour
                 }
                 for (int j = 0; (j < 3) && (j < _TaskInfo.stDescInfo.bAwardNum); j++)
                 {
-                    string str2 = "Award" + (j + 1);
-                   GameObject gameObject = _Award.transform.Find(str2).gameObject;
-                    UILabel component = gameObject.transform.Find("LabelNum").GetComponent<UILabel>();
+                    string awardName = "Award" + (j + 1);
+                   GameObject gameObject = _Award.transform.Find(awardName).gameObject;
+                    UILabel countLabel = gameObject.transform.Find("LabelNum").GetComponent<UILabel>();
                     UISprite sprite = gameObject.transform.Find("SkillMask").GetComponent<UISprite>();
                     UITexture texture = gameObject.transform.Find("Texture_Icon").GetComponent<UITexture>();
-                    UISprite sprite2 = gameObject.transform.Find("ItemIcon").GetComponent<UISprite>();
-                    int num3;
+                    UISprite itemIcon = gameObject.transform.Find("ItemIcon").GetComponent<UISprite>();
+                    int awardCount;
                     Protocol.ENMAWARDCONTENTTYPE enmawardcontenttype;
                     SSRes.THINGTYPE thingtype;
-                    string awardTypeAndCount = ssUtil.GetAwardTypeAndCount(_TaskInfo.stDescInfo.astAwardInfo[j], out num3,
+                    string awardTypeAndCount = ssUtil.GetAwardTypeAndCount(_TaskInfo.stDescInfo.astAwardInfo[j], out awardCount,
                         out enmawardcontenttype, out thingtype);
                     // The count is shown as "X" followed by the number, for example "X5".
-                    component.text = "X" + num3;
+                    countLabel.text = "X" + awardCount;
                     bool active = false;
                     Vector3 vector = Vector3.one;
                     if (awardTypeAndCount != null)
@@ -434,7 +434,7 @@ public class dwItemTask : MonoBehaviour
                                     default:
                                         texture.gameObject.SetActiveRecursively(false);
                                         sprite.gameObject.SetActiveRecursively(false);
-                                        component.gameObject.SetActiveRecursively(false);
+                                        countLabel.gameObject.SetActiveRecursively(false);
                                         break;
                                 }
                                 break;
@@ -468,7 +468,7 @@ public class dwItemTask : MonoBehaviour
                             active = true;
                             break;
                     }
-                    sprite2.gameObject.SetActiveRecursively(active);
+                    itemIcon.gameObject.SetActiveRecursively(active);
                 }
             }
         }
