@@ -44,10 +44,10 @@ public class dwMenuShopGold : MonoBehaviour
 		// Any open shop is destroyed first so m_Current always refers to the newest one.
 		ReleaseObject();
 		GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/DriftWorld/dwMenuShopGold")) as GameObject;
-		GameObject gameObject2 = ssGame.UICamera.gameObject;
-		if (gameObject2 != null)
+		GameObject uiCameraObject = ssGame.UICamera.gameObject;
+		if (uiCameraObject != null)
 		{
-			gameObject.transform.parent = gameObject2.transform;
+			gameObject.transform.parent = uiCameraObject.transform;
 			gameObject.transform.localPosition = new Vector3(0f, 0f, -10f);
 			gameObject.transform.localRotation = Quaternion.identity;
 			gameObject.transform.localScale = Vector3.one;

@@ -35,15 +35,15 @@ public class dwMenuSideBoard : MenuComponent<dwMenuSideBoard>
 	{
 		// Car dot: any upgrade, exchange or part action is available; skill level-ups count only
 		// once skills are open.
-		bool flag = (dwPlayerDriftCarMgr.HasSkillsLevelUpInGarage() && dwPlayerDriftCarMgr.hasSkillOpen()) || dwPlayerDriftCarMgr.HasCarQualityUpInGarage() || dwPlayerDriftCarMgr.HasCarLevelUpInGarage() || dwPlayerDriftCarMgr.HasCarCanExchange() || dwPlayerDriftCarMgr.HasPartCanUpgradeOrReformInGarage();
-		bool flag2 = false;
-		bool flag3 = false;
+		bool showCarDot = (dwPlayerDriftCarMgr.HasSkillsLevelUpInGarage() && dwPlayerDriftCarMgr.hasSkillOpen()) || dwPlayerDriftCarMgr.HasCarQualityUpInGarage() || dwPlayerDriftCarMgr.HasCarLevelUpInGarage() || dwPlayerDriftCarMgr.HasCarCanExchange() || dwPlayerDriftCarMgr.HasPartCanUpgradeOrReformInGarage();
+		bool showDailyTaskDot = false;
+		bool showAccomplishDot = false;
 		for (int i = 0; i < ssTaskData.m_dwAccomplishList.Count; i++)
 		{
 			// Status 1 marks a task whose reward can be collected.
 			if (ssTaskData.m_dwAccomplishList[i].stTaskInfo.bStatus == 1)
 			{
-				flag3 = true;
+				showAccomplishDot = true;
 				break;
 			}
 		}
@@ -51,22 +51,22 @@ public class dwMenuSideBoard : MenuComponent<dwMenuSideBoard>
 		{
 			if (ssTaskData.m_dwDailyTaskList[j].stTaskInfo.bStatus == 1)
 			{
-				flag2 = true;
+				showDailyTaskDot = true;
 				break;
 			}
 			// Daily-task types 12 always light the dot; type 11 lights it only inside its active
 			// window, exclusive at both ends.
 			if (ssTaskData.m_dwDailyTaskList[j].stDescInfo.bType == 12)
 			{
-				flag2 = true;
+				showDailyTaskDot = true;
 				break;
 			}
 			if (ssTaskData.m_dwDailyTaskList[j].stDescInfo.bType == 11)
 			{
-				uint num = (uint)ssUtil.GetCurrentServerTime();
-				if (num > ssTaskData.m_dwDailyTaskList[j].stDescInfo.dwActiveTaskBeginTime && num < ssTaskData.m_dwDailyTaskList[j].stDescInfo.dwActiveTaskEndTime && (bool)m_DailyTaskRedPoint)
+				uint serverTime = (uint)ssUtil.GetCurrentServerTime();
+				if (serverTime > ssTaskData.m_dwDailyTaskList[j].stDescInfo.dwActiveTaskBeginTime && serverTime < ssTaskData.m_dwDailyTaskList[j].stDescInfo.dwActiveTaskEndTime && (bool)m_DailyTaskRedPoint)
 				{
-					flag2 = true;
+					showDailyTaskDot = true;
 				}
 			}
 		}
@@ -76,20 +76,20 @@ public class dwMenuSideBoard : MenuComponent<dwMenuSideBoard>
 		{
 			if ((bool)m_AccomplishRedPoint)
 			{
-				m_AccomplishRedPoint.SetActiveRecursively(flag3);
+				m_AccomplishRedPoint.SetActiveRecursively(showAccomplishDot);
 			}
 			if ((bool)m_DailyTaskRedPoint)
 			{
-				m_DailyTaskRedPoint.SetActiveRecursively(flag2);
+				m_DailyTaskRedPoint.SetActiveRecursively(showDailyTaskDot);
 			}
 			if ((bool)m_goRedPointCar)
 			{
-				m_goRedPointCar.SetActiveRecursively(flag);
+				m_goRedPointCar.SetActiveRecursively(showCarDot);
 			}
 		}
 		if ((bool)m_goRedPointArrowButton)
 		{
-			m_goRedPointArrowButton.SetActiveRecursively(flag3 || flag2 || flag);
+			m_goRedPointArrowButton.SetActiveRecursively(showAccomplishDot || showDailyTaskDot || showCarDot);
 		}
 	}
 
