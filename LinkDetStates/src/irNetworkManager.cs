@@ -89,17 +89,17 @@ public class irNetworkManager : MonoBehaviour
         {
             if (_Instance == null)
             {
-                GameObject obj2 = GameObject.Find("irNetworkManager");
-                if (obj2)
+                GameObject managerObject = GameObject.Find("irNetworkManager");
+                if (managerObject)
                 {
-                    _Instance = obj2.GetComponent<irNetworkManager>();
+                    _Instance = managerObject.GetComponent<irNetworkManager>();
                 }
                 else
                 {
-                    obj2 = new GameObject("irNetworkManager");
-                    _Instance = obj2.AddComponent<irNetworkManager>();
+                    managerObject = new GameObject("irNetworkManager");
+                    _Instance = managerObject.AddComponent<irNetworkManager>();
                 }
-                DontDestroyOnLoad(obj2);
+                DontDestroyOnLoad(managerObject);
             }
             return _Instance;
         }
@@ -331,10 +331,10 @@ public class irNetworkManager : MonoBehaviour
         if (this.m_bInited)
         {
             uint[] targetList = new uint[1];
-            uint[] destArray = new uint[this.m_Players.Length];
-            int index = 0;
-            uint[] numArray4 = new uint[this.m_Players.Length];
-            int num3 = 0;
+            uint[] udpTargets = new uint[this.m_Players.Length];
+            int udpTargetCount = 0;
+            uint[] tcpTargets = new uint[this.m_Players.Length];
+            int tcpTargetCount = 0;
             foreach (irPlayerConnectInfo info in this.m_Players)
             {
                 if (info.m_GUID != ssPlayerInfo.ID)
@@ -354,26 +354,26 @@ public class irNetworkManager : MonoBehaviour
                     }
                     if (info.m_SendMode == IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_CS)
                     {
-                        destArray[index++] = info.m_GUID;
+                        udpTargets[udpTargetCount++] = info.m_GUID;
                         continue;
                     }
                     if (info.m_SendMode == IR_CONNECT_MODE.IR_CONNECT_MODE_TCP_CS)
                     {
-                        numArray4[num3++] = info.m_GUID;
+                        tcpTargets[tcpTargetCount++] = info.m_GUID;
                     }
                 }
             }
-            if (index > 0)
+            if (udpTargetCount > 0)
             {
-                CSMsg msg2 = irItemRaceInfo.BuildNtyServerMulTransferMsg(ref package);
-                this.FillTargetsInfo(ref msg2, index, ref destArray);
-                this.SendUDPMsg2Server(ref msg2, callback);
+                CSMsg udpMsg = irItemRaceInfo.BuildNtyServerMulTransferMsg(ref package);
+                this.FillTargetsInfo(ref udpMsg, udpTargetCount, ref udpTargets);
+                this.SendUDPMsg2Server(ref udpMsg, callback);
             }
-            if (num3 > 0)
+            if (tcpTargetCount > 0)
             {
-                CSMsg msg3 = irItemRaceInfo.BuildNtyServerMulTransferMsg(ref package);
-                this.FillTargetsInfo(ref msg3, num3, ref numArray4);
-                this.SendTCPMsg2Server(ref msg3, callback);
+                CSMsg tcpMsg = irItemRaceInfo.BuildNtyServerMulTransferMsg(ref package);
+                this.FillTargetsInfo(ref tcpMsg, tcpTargetCount, ref tcpTargets);
+                this.SendTCPMsg2Server(ref tcpMsg, callback);
             }
         }
     }
@@ -410,7 +410,7 @@ public class irNetworkManager : MonoBehaviour
             if (stCSMulMsgHolderPara != null)
             {
                 NetworkID networkID = instance.GetNetworkID();
-                bool flag = false;
+                bool fromServer = false;
                 if (networkID == NetworkID.ENetworkID_IR_UDP)
                 {
                     if (udpSourcePoint == null)
@@ -418,8 +418,8 @@ public class irNetworkManager : MonoBehaviour
                         ssLogger.LogWarning("udpSourcePoint is null");
                         return;
                     }
-                    flag = this.IsUDPFromServer(udpSourcePoint);
-                    if (flag)
+                    fromServer = this.IsUDPFromServer(udpSourcePoint);
+                    if (fromServer)
                     {
                         uint dwUdpServerTime = stCSMulMsgHolderPara.dwUdpServerTime;
                         // Both timestamps here only ever move forward, so older packets cannot
@@ -427,12 +427,12 @@ public class irNetworkManager : MonoBehaviour
                         this.m_LastServerTime = (dwUdpServerTime > this.m_LastServerTime) ? dwUdpServerTime : this.m_LastServerTime;
                     }
                 }
-                if (flag || (networkID == NetworkID.ENetworkID_IR_TCP))
+                if (fromServer || (networkID == NetworkID.ENetworkID_IR_TCP))
                 {
                     uint dwClientUdpTime = stCSMulMsgHolderPara.dwClientUdpTime;
                     this.m_LastServerResClientTime = (dwClientUdpTime > this.m_LastServerResClientTime) ? dwClientUdpTime : this.m_LastServerResClientTime;
                 }
-                bool flag2 = false;
+                bool fromPeer = false;
                 CSNtyServerMulTransferPara stCSNtyServerMulTransferPara = stCSMulMsgHolderPara.stMsgPara.stCSNtyServerMulTransferPara;
                 if (stCSNtyServerMulTransferPara != null)
                 {
@@ -452,8 +452,8 @@ public class irNetworkManager : MonoBehaviour
                             {
                                 break;
                             }
-                            flag2 = this.IsUDPFromClient(stCSNtyServerMulTransferPara.dwSrcUID, udpSourcePoint);
-                            if (flag2)
+                            fromPeer = this.IsUDPFromClient(stCSNtyServerMulTransferPara.dwSrcUID, udpSourcePoint);
+                            if (fromPeer)
                             {
                                 uint dwClientTime = msg.stHead.dwClientTime;
                                 if (dwClientTime > info.m_LastClientTime)
@@ -471,11 +471,11 @@ public class irNetworkManager : MonoBehaviour
                             }
                             else if (networkID == NetworkID.ENetworkID_IR_UDP)
                             {
-                                if (flag2)
+                                if (fromPeer)
                                 {
                                     ir_connect_mode = IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_P2P;
                                 }
-                                else if (flag)
+                                else if (fromServer)
                                 {
                                     ir_connect_mode = IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_CS;
                                 }
@@ -491,9 +491,9 @@ public class irNetworkManager : MonoBehaviour
                                 }
                                 info.m_RecevMode = ir_connect_mode;
                             }
-                            irTransferPackage package2 = new irTransferPackage();
+                            irTransferPackage transferPackage = new irTransferPackage();
                             TdrReadBuf srcBuf = new TdrReadBuf(ref stCSNtyServerMulTransferPara.szTransData, (int)stCSNtyServerMulTransferPara.wDataLen);
-                            TdrError.ErrorType type = package2.unpack(ref srcBuf, 0);
+                            TdrError.ErrorType type = transferPackage.unpack(ref srcBuf, 0);
                             if (type == TdrError.ErrorType.TDR_NO_ERROR)
                             {
                                 int uidCount = (stCSNtyServerMulTransferPara.UID != null) ? stCSNtyServerMulTransferPara.UID.Length : 0;
@@ -505,13 +505,13 @@ public class irNetworkManager : MonoBehaviour
                                     {
                                         // Index j of the UID list is matched to slot j of the
                                         // packed times, so both must be in range.
-                                        if ((j >= package2.bPlayersNum) || (package2.LastReceivedTimeArray == null) || (j >= package2.LastReceivedTimeArray.Length))
+                                        if ((j >= transferPackage.bPlayersNum) || (transferPackage.LastReceivedTimeArray == null) || (j >= transferPackage.LastReceivedTimeArray.Length))
                                         {
                                             ssLogger.LogWarning("j >= package.bPlayersNum");
                                             break;
                                         }
-                                        uint num5 = package2.LastReceivedTimeArray[j];
-                                        info.m_LastClientResClientTime = (num5 > info.m_LastClientResClientTime) ? num5 : info.m_LastClientResClientTime;
+                                        uint echoedTime = transferPackage.LastReceivedTimeArray[j];
+                                        info.m_LastClientResClientTime = (echoedTime > info.m_LastClientResClientTime) ? echoedTime : info.m_LastClientResClientTime;
                                     }
                                 }
                             }
@@ -519,7 +519,7 @@ public class irNetworkManager : MonoBehaviour
                         }
                     }
                 }
-                if ((!flag2 && !flag) && (networkID == NetworkID.ENetworkID_IR_UDP))
+                if ((!fromPeer && !fromServer) && (networkID == NetworkID.ENetworkID_IR_UDP))
                 {
                     ssLogger.LogWarning("OnReceiveMsg : unknown udpSourcePoint");
                     if (udpSourcePoint != null)
@@ -699,9 +699,9 @@ public class irNetworkManager : MonoBehaviour
             System.Array.Resize<irPlayerConnectInfo>(ref this.m_Players, para.bPlayerNum - 1);
             int index = 0;
             PlayerUDPInfo myselfInfo = null;
-            for (int num3 = 0; num3 < para.bPlayerNum; num3++)
+            for (int i = 0; i < para.bPlayerNum; i++)
             {
-                PlayerUDPInfo info2 = para.astPlayerUDPInfo[num3];
+                PlayerUDPInfo info2 = para.astPlayerUDPInfo[i];
                 if (info2.dwUID == ssPlayerInfo.ID)
                 {
                     myselfInfo = info2;
