@@ -109,9 +109,9 @@ public class ssFriendData
 	/// </summary>
 	public static int FighterFriendComparer(PlayerVisibleBaseInfoForFriendList A, PlayerVisibleBaseInfoForFriendList B)
 	{
-		long num = A.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
-		long num2 = B.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
-		uint iD = ssPlayerInfo.ID;
+		long scoreA = A.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
+		long scoreB = B.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
+		uint selfId = ssPlayerInfo.ID;
 		int result;
 		if (A.dwUID == B.dwUID)
 		{
@@ -120,19 +120,19 @@ public class ssFriendData
 		else
 		{
 			// Only one side can be self, because equal UIDs have already returned 0.
-			if (A.dwUID == iD && num != 0L)
+			if (A.dwUID == selfId && scoreA != 0L)
 			{
-				num += 1L;
+				scoreA += 1L;
 			}
-			else if (B.dwUID == iD && num2 != 0L)
+			else if (B.dwUID == selfId && scoreB != 0L)
 			{
-				num2 += 1L;
+				scoreB += 1L;
 			}
-			if (num > num2)
+			if (scoreA > scoreB)
 			{
 				result = -1;
 			}
-			else if (num < num2)
+			else if (scoreA < scoreB)
 			{
 				result = 1;
 			}
@@ -142,21 +142,21 @@ public class ssFriendData
 				{
 					return 0;
 				}
-				long num3 = A.stLastWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
-				long num4 = B.stLastWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
-				if (A.dwUID == iD)
+				long lastWeekScoreA = A.stLastWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
+				long lastWeekScoreB = B.stLastWeekDFModeVisibleInfo.dwMainWeaponHighScore * 10L;
+				if (A.dwUID == selfId)
 				{
-					num3 += 1L;
+					lastWeekScoreA += 1L;
 				}
-				else if (B.dwUID == iD)
+				else if (B.dwUID == selfId)
 				{
-					num4 += 1L;
+					lastWeekScoreB += 1L;
 				}
-				if (num3 > num4)
+				if (lastWeekScoreA > lastWeekScoreB)
 				{
 					result = -1;
 				}
-				else if (num3 < num4)
+				else if (lastWeekScoreA < lastWeekScoreB)
 				{
 					result = 1;
 				}
@@ -176,31 +176,31 @@ public class ssFriendData
 	/// </summary>
 	public static int FriendComparer(PlayerVisibleBaseInfoForFriendList A, PlayerVisibleBaseInfoForFriendList B)
 	{
-		long num = (long)A.ullEnlareMaxSingleGameScoreThisWeek * 10L;
-		long num2 = (long)B.ullEnlareMaxSingleGameScoreThisWeek * 10L;
-		uint iD = ssPlayerInfo.ID;
+		long scoreA = (long)A.ullEnlareMaxSingleGameScoreThisWeek * 10L;
+		long scoreB = (long)B.ullEnlareMaxSingleGameScoreThisWeek * 10L;
+		uint selfId = ssPlayerInfo.ID;
 		int result;
 		if (A.dwUID == B.dwUID)
 		{
 			result = 0;
 		}
-		else if (num > num2)
+		else if (scoreA > scoreB)
 		{
 			result = -1;
 		}
-		else if (num < num2)
+		else if (scoreA < scoreB)
 		{
 			result = 1;
 		}
 		else
 		{
-			long num3 = (long)A.ullEnlareMaxSingleGameScoreLastWeek * 10L;
-			long num4 = (long)B.ullEnlareMaxSingleGameScoreLastWeek * 10L;
-			if (num3 > num4)
+			long lastWeekScoreA = (long)A.ullEnlareMaxSingleGameScoreLastWeek * 10L;
+			long lastWeekScoreB = (long)B.ullEnlareMaxSingleGameScoreLastWeek * 10L;
+			if (lastWeekScoreA > lastWeekScoreB)
 			{
 				result = -1;
 			}
-			else if (num3 < num4)
+			else if (lastWeekScoreA < lastWeekScoreB)
 			{
 				result = 1;
 			}
@@ -219,9 +219,9 @@ public class ssFriendData
 	/// </summary>
 	public static int StarFriendComparer(PlayerVisibleBaseInfoForFriendList A, PlayerVisibleBaseInfoForFriendList B)
 	{
-		long num = A.stStarModeRecord.dwMaxScoreValueThisWeek * 10L;
-		long num2 = B.stStarModeRecord.dwMaxScoreValueThisWeek * 10L;
-		uint iD = ssPlayerInfo.ID;
+		long scoreA = A.stStarModeRecord.dwMaxScoreValueThisWeek * 10L;
+		long scoreB = B.stStarModeRecord.dwMaxScoreValueThisWeek * 10L;
+		uint selfId = ssPlayerInfo.ID;
 		int result;
 		if (A.dwUID == B.dwUID)
 		{
@@ -229,39 +229,39 @@ public class ssFriendData
 		}
 		else
 		{
-			if (A.dwUID == iD && num != 0L)
+			if (A.dwUID == selfId && scoreA != 0L)
 			{
-				num += 1L;
+				scoreA += 1L;
 			}
-			else if (B.dwUID == iD && num2 != 0L)
+			else if (B.dwUID == selfId && scoreB != 0L)
 			{
-				num2 += 1L;
+				scoreB += 1L;
 			}
-			if (num > num2)
+			if (scoreA > scoreB)
 			{
 				result = -1;
 			}
-			else if (num < num2)
+			else if (scoreA < scoreB)
 			{
 				result = 1;
 			}
 			else
 			{
-				long num3 = A.stStarModeRecord.dwMaxScoreValueLastWeek * 10L;
-				long num4 = B.stStarModeRecord.dwMaxScoreValueLastWeek * 10L;
-				if (A.dwUID == iD)
+				long lastWeekScoreA = A.stStarModeRecord.dwMaxScoreValueLastWeek * 10L;
+				long lastWeekScoreB = B.stStarModeRecord.dwMaxScoreValueLastWeek * 10L;
+				if (A.dwUID == selfId)
 				{
-					num3 += 1L;
+					lastWeekScoreA += 1L;
 				}
-				else if (B.dwUID == iD)
+				else if (B.dwUID == selfId)
 				{
-					num4 += 1L;
+					lastWeekScoreB += 1L;
 				}
-				if (num3 > num4)
+				if (lastWeekScoreA > lastWeekScoreB)
 				{
 					result = -1;
 				}
-				else if (num3 < num4)
+				else if (lastWeekScoreA < lastWeekScoreB)
 				{
 					result = 1;
 				}
@@ -280,9 +280,9 @@ public class ssFriendData
 	/// </summary>
 	public static int RelayFriendComparer(PlayerVisibleBaseInfoForFriendList A, PlayerVisibleBaseInfoForFriendList B)
 	{
-		long num = (long)A.stRelayModeRecord.ullEnlareMaxScoreValueThisWeek * 10L;
-		long num2 = (long)B.stRelayModeRecord.ullEnlareMaxScoreValueThisWeek * 10L;
-		uint iD = ssPlayerInfo.ID;
+		long scoreA = (long)A.stRelayModeRecord.ullEnlareMaxScoreValueThisWeek * 10L;
+		long scoreB = (long)B.stRelayModeRecord.ullEnlareMaxScoreValueThisWeek * 10L;
+		uint selfId = ssPlayerInfo.ID;
 		int result;
 		if (A.dwUID == B.dwUID)
 		{
@@ -290,39 +290,39 @@ public class ssFriendData
 		}
 		else
 		{
-			if (A.dwUID == iD && num != 0L)
+			if (A.dwUID == selfId && scoreA != 0L)
 			{
-				num += 1L;
+				scoreA += 1L;
 			}
-			else if (B.dwUID == iD && num2 != 0L)
+			else if (B.dwUID == selfId && scoreB != 0L)
 			{
-				num2 += 1L;
+				scoreB += 1L;
 			}
-			if (num > num2)
+			if (scoreA > scoreB)
 			{
 				result = -1;
 			}
-			else if (num < num2)
+			else if (scoreA < scoreB)
 			{
 				result = 1;
 			}
 			else
 			{
-				long num3 = (long)A.stRelayModeRecord.ullEnlareMaxScoreValueLastWeek * 10L;
-				long num4 = (long)B.stRelayModeRecord.ullEnlareMaxScoreValueLastWeek * 10L;
-				if (A.dwUID == iD)
+				long lastWeekScoreA = (long)A.stRelayModeRecord.ullEnlareMaxScoreValueLastWeek * 10L;
+				long lastWeekScoreB = (long)B.stRelayModeRecord.ullEnlareMaxScoreValueLastWeek * 10L;
+				if (A.dwUID == selfId)
 				{
-					num3 += 1L;
+					lastWeekScoreA += 1L;
 				}
-				else if (B.dwUID == iD)
+				else if (B.dwUID == selfId)
 				{
-					num4 += 1L;
+					lastWeekScoreB += 1L;
 				}
-				if (num3 > num4)
+				if (lastWeekScoreA > lastWeekScoreB)
 				{
 					result = -1;
 				}
-				else if (num3 < num4)
+				else if (lastWeekScoreA < lastWeekScoreB)
 				{
 					result = 1;
 				}
@@ -341,9 +341,9 @@ public class ssFriendData
 	/// </summary>
 	public static int ItemRaceFriendComparer(PlayerVisibleBaseInfoForFriendList A, PlayerVisibleBaseInfoForFriendList B)
 	{
-		long num = A.stMultiPVPRecord.dwCurrPVPScore * 10L;
-		long num2 = B.stMultiPVPRecord.dwCurrPVPScore * 10L;
-		uint iD = ssPlayerInfo.ID;
+		long scoreA = A.stMultiPVPRecord.dwCurrPVPScore * 10L;
+		long scoreB = B.stMultiPVPRecord.dwCurrPVPScore * 10L;
+		uint selfId = ssPlayerInfo.ID;
 		int result;
 		if (A.dwUID == B.dwUID)
 		{
@@ -351,19 +351,19 @@ public class ssFriendData
 		}
 		else
 		{
-			if (A.dwUID == iD && num != 0L)
+			if (A.dwUID == selfId && scoreA != 0L)
 			{
-				num += 1L;
+				scoreA += 1L;
 			}
-			else if (B.dwUID == iD && num2 != 0L)
+			else if (B.dwUID == selfId && scoreB != 0L)
 			{
-				num2 += 1L;
+				scoreB += 1L;
 			}
-			if (num > num2)
+			if (scoreA > scoreB)
 			{
 				result = -1;
 			}
-			else if (num < num2)
+			else if (scoreA < scoreB)
 			{
 				result = 1;
 			}
@@ -380,9 +380,9 @@ public class ssFriendData
 	/// </summary>
 	public static int dwCombatFriendComparer(PlayerVisibleBaseInfoForFriendList A, PlayerVisibleBaseInfoForFriendList B)
 	{
-		long num = A.stDriftWorldCombatRankInfo.dwTeamCombatAbility * 10L;
-		long num2 = B.stDriftWorldCombatRankInfo.dwTeamCombatAbility * 10L;
-		uint iD = ssPlayerInfo.ID;
+		long scoreA = A.stDriftWorldCombatRankInfo.dwTeamCombatAbility * 10L;
+		long scoreB = B.stDriftWorldCombatRankInfo.dwTeamCombatAbility * 10L;
+		uint selfId = ssPlayerInfo.ID;
 		int result;
 		if (A.dwUID == B.dwUID)
 		{
@@ -390,19 +390,19 @@ public class ssFriendData
 		}
 		else
 		{
-			if (A.dwUID == iD && num != 0L)
+			if (A.dwUID == selfId && scoreA != 0L)
 			{
-				num += 1L;
+				scoreA += 1L;
 			}
-			else if (B.dwUID == iD && num2 != 0L)
+			else if (B.dwUID == selfId && scoreB != 0L)
 			{
-				num2 += 1L;
+				scoreB += 1L;
 			}
-			if (num > num2)
+			if (scoreA > scoreB)
 			{
 				result = -1;
 			}
-			else if (num < num2)
+			else if (scoreA < scoreB)
 			{
 				result = 1;
 			}
@@ -862,27 +862,27 @@ public class ssFriendData
 	/// </summary>
 	public static int GetScoreRank(long score, out PlayerVisibleBaseInfoForFriendList info)
 	{
-		int num = 0;
-		long num2 = 0L;
+		int higherCount = 0;
+		long scoreGap = 0L;
 		int result = 0;
 		info = null;
 		for (int i = 0; i < ssFriendData.m_SortedFriendList.Count; i++)
 		{
-			num2 = (long)ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek - score;
+			scoreGap = (long)ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek - score;
 			if (ssFriendData.m_SortedFriendList[i].dwUID != ssPlayerInfo.ID)
 			{
-				if (num2 > 0L)
+				if (scoreGap > 0L)
 				{
-					num++;
+					higherCount++;
 				}
-				else if (num2 <= 0L)
+				else if (scoreGap <= 0L)
 				{
 					info = ssFriendData.m_SortedFriendList[i];
 					break;
 				}
 			}
 		}
-		result = num + 1;
+		result = higherCount + 1;
 		return result;
 	}
 
@@ -891,27 +891,27 @@ public class ssFriendData
 	/// </summary>
 	public static int GetScoreRankDF(long score, out PlayerVisibleBaseInfoForFriendList info)
 	{
-		int num = 0;
-		int num2 = 0;
+		int higherCount = 0;
+		int scoreGap = 0;
 		int result = 0;
 		info = null;
 		for (int i = 0; i < ssFriendData.m_SortedFighterFriendList.Count; i++)
 		{
-			num2 = (int)(ssFriendData.m_SortedFighterFriendList[i].stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore - (uint)score);
+			scoreGap = (int)(ssFriendData.m_SortedFighterFriendList[i].stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore - (uint)score);
 			if (ssFriendData.m_SortedFighterFriendList[i].dwUID != ssPlayerInfo.ID)
 			{
-				if (num2 > 0)
+				if (scoreGap > 0)
 				{
-					num++;
+					higherCount++;
 				}
-				else if (num2 <= 0)
+				else if (scoreGap <= 0)
 				{
 					info = ssFriendData.m_SortedFighterFriendList[i];
 					break;
 				}
 			}
 		}
-		result = num + 1;
+		result = higherCount + 1;
 		return result;
 	}
 
@@ -920,27 +920,27 @@ public class ssFriendData
 	/// </summary>
 	public static int GetScoreRankRelay(long score, out PlayerVisibleBaseInfoForFriendList info)
 	{
-		int num = 0;
-		long num2 = 0L;
+		int higherCount = 0;
+		long scoreGap = 0L;
 		int result = 0;
 		info = null;
 		for (int i = 0; i < ssFriendData.m_SortedRelayFriendList.Count; i++)
 		{
-			num2 = (long)ssFriendData.m_SortedRelayFriendList[i].stRelayModeRecord.ullEnlareMaxScoreValueThisWeek - score;
+			scoreGap = (long)ssFriendData.m_SortedRelayFriendList[i].stRelayModeRecord.ullEnlareMaxScoreValueThisWeek - score;
 			if (ssFriendData.m_SortedRelayFriendList[i].dwUID != ssPlayerInfo.ID)
 			{
-				if (num2 > 0L)
+				if (scoreGap > 0L)
 				{
-					num++;
+					higherCount++;
 				}
-				else if (num2 <= 0L)
+				else if (scoreGap <= 0L)
 				{
 					info = ssFriendData.m_SortedRelayFriendList[i];
 					break;
 				}
 			}
 		}
-		result = num + 1;
+		result = higherCount + 1;
 		return result;
 	}
 
@@ -1009,20 +1009,20 @@ public class ssFriendData
 	/// </summary>
 	public static int GetSurpassList(long score, out List<PlayerVisibleBaseInfoForFriendList> friendList)
 	{
-		int num = 0;
-		long num2 = 0L;
+		int higherCount = 0;
+		long scoreGap = 0L;
 		int result = 0;
 		friendList = new List<PlayerVisibleBaseInfoForFriendList>();
 		for (int i = 0; i < ssFriendData.m_SortedFriendList.Count; i++)
 		{
-			num2 = (long)ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek - score;
+			scoreGap = (long)ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek - score;
 			if (ssFriendData.m_SortedFriendList[i].dwUID != ssPlayerInfo.ID)
 			{
-				if (num2 > 0L)
+				if (scoreGap > 0L)
 				{
-					num++;
+					higherCount++;
 				}
-				else if (num2 <= 0L && ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek != 0uL)
+				else if (scoreGap <= 0L && ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek != 0uL)
 				{
 					friendList.Add(ssFriendData.m_SortedFriendList[i]);
 					if (friendList.Count >= 3)
@@ -1038,7 +1038,7 @@ public class ssFriendData
 				break;
 			}
 		}
-		result = num + 1;
+		result = higherCount + 1;
 		return result;
 	}
 
@@ -1048,20 +1048,20 @@ public class ssFriendData
 	/// </summary>
 	public static int GetSurpassTotalList(long score, out List<ScoreExceededFriendInfo> friendList)
 	{
-		int num = 0;
-		long num2 = 0L;
+		int higherCount = 0;
+		long scoreGap = 0L;
 		int result = 0;
 		friendList = new List<ScoreExceededFriendInfo>();
 		for (int i = 0; i < ssFriendData.m_SortedFriendList.Count; i++)
 		{
-			num2 = (long)ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek - score;
+			scoreGap = (long)ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek - score;
 			if (ssFriendData.m_SortedFriendList[i].dwUID != ssPlayerInfo.ID)
 			{
-				if (num2 > 0L)
+				if (scoreGap > 0L)
 				{
-					num++;
+					higherCount++;
 				}
-				else if (num2 <= 0L && ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek != 0uL)
+				else if (scoreGap <= 0L && ssFriendData.m_SortedFriendList[i].ullEnlareMaxSingleGameScoreThisWeek != 0uL)
 				{
 					ScoreExceededFriendInfo scoreExceededFriendInfo = new ScoreExceededFriendInfo();
 					scoreExceededFriendInfo.dwFriendUID = ssFriendData.m_SortedFriendList[i].dwUID;
@@ -1075,7 +1075,7 @@ public class ssFriendData
 				break;
 			}
 		}
-		result = num + 1;
+		result = higherCount + 1;
 		return result;
 	}
 
@@ -1085,20 +1085,20 @@ public class ssFriendData
 	/// </summary>
 	public static int GetSurpassListRelay(long score, out List<PlayerVisibleBaseInfoForFriendList> friendList)
 	{
-		int num = 0;
-		long num2 = 0L;
+		int higherCount = 0;
+		long scoreGap = 0L;
 		int result = 0;
 		friendList = new List<PlayerVisibleBaseInfoForFriendList>();
 		for (int i = 0; i < ssFriendData.m_SortedRelayFriendList.Count; i++)
 		{
-			num2 = (long)ssFriendData.m_SortedRelayFriendList[i].stRelayModeRecord.ullEnlareMaxScoreValueThisWeek - score;
+			scoreGap = (long)ssFriendData.m_SortedRelayFriendList[i].stRelayModeRecord.ullEnlareMaxScoreValueThisWeek - score;
 			if (ssFriendData.m_SortedRelayFriendList[i].dwUID != ssPlayerInfo.ID)
 			{
-				if (num2 > 0L)
+				if (scoreGap > 0L)
 				{
-					num++;
+					higherCount++;
 				}
-				else if (num2 <= 0L && ssFriendData.m_SortedRelayFriendList[i].stRelayModeRecord.ullEnlareMaxScoreValueThisWeek != 0uL)
+				else if (scoreGap <= 0L && ssFriendData.m_SortedRelayFriendList[i].stRelayModeRecord.ullEnlareMaxScoreValueThisWeek != 0uL)
 				{
 					friendList.Add(ssFriendData.m_SortedRelayFriendList[i]);
 					if (friendList.Count >= 3)
@@ -1112,7 +1112,7 @@ public class ssFriendData
 				break;
 			}
 		}
-		result = num + 1;
+		result = higherCount + 1;
 		return result;
 	}
 
@@ -1121,15 +1121,15 @@ public class ssFriendData
 	/// </summary>
 	public static int GetFriendsPlayedLevel(uint levelID)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (PlayerVisibleBaseInfoForFriendList current in ssFriendData.m_FriendList.Values)
 		{
 			if (current.dwLatestUnlockedStationID == levelID)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -1162,15 +1162,15 @@ public class ssFriendData
 
 	public static int GetFriendNumPlayingLevel(uint levelID)
 	{
-		int num = 0;
+		int count = 0;
 		foreach (PlayerVisibleBaseInfoForFriendList current in ssFriendData.m_FriendList.Values)
 		{
 			if (ssFriendData.IsFriendPlayingLevel(current.dwUID, levelID))
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public static void ReqGetPlayerCombatInfoPara()
