@@ -205,19 +205,19 @@ public class ssTaskData
             {
                 m_HasGotTaskList = true;
 
-                List<uint> list0 = new List<uint>();
+                List<uint> latestNormalIDList = new List<uint>();
 
                 List<uint> deletedIDList = new List<uint>();
                 List<uint> updatedIDList = new List<uint>();
                 List<uint> addedIDList = new List<uint>();
 
-                List<uint> daily0 = new List<uint>();
+                List<uint> latestDailyIDList = new List<uint>();
 
                 List<uint> deletedIDList1 = new List<uint>();
                 List<uint> updatedIDList1 = new List<uint>();
                 List<uint> addedIDList1 = new List<uint>();
 
-                List<uint> accomplish0 = new List<uint>();
+                List<uint> latestAccomplishIDList = new List<uint>();
 
                 List<uint> deletedIDList2 = new List<uint>();
                 List<uint> updatedIDList2 = new List<uint>();
@@ -237,7 +237,7 @@ public class ssTaskData
                     // cached in both would only be handled as an achievement.
                     if (m_dwAccomplishIDList.Contains(clientTaskInfo.stTaskInfo.dwID) || clientTaskInfo.stDescInfo.bType == 10)
                     {
-                        accomplish0.Add(clientTaskInfo.stTaskInfo.dwID);
+                        latestAccomplishIDList.Add(clientTaskInfo.stTaskInfo.dwID);
 
                         if (!m_dwAccomplishIDList.Contains(clientTaskInfo.stTaskInfo.dwID))
                         {
@@ -249,7 +249,7 @@ public class ssTaskData
                              clientTaskInfo.stDescInfo.bType == 11 ||
                              clientTaskInfo.stDescInfo.bType == 12)
                     {
-                        daily0.Add(clientTaskInfo.stTaskInfo.dwID);
+                        latestDailyIDList.Add(clientTaskInfo.stTaskInfo.dwID);
 
                         if (!m_dwDailyTaskIDList.Contains(clientTaskInfo.stTaskInfo.dwID))
                         {
@@ -258,7 +258,7 @@ public class ssTaskData
                     }
                     else
                     {
-                        list0.Add(clientTaskInfo.stTaskInfo.dwID);
+                        latestNormalIDList.Add(clientTaskInfo.stTaskInfo.dwID);
                         if (!m_NormalTaskIDList.Contains(clientTaskInfo.stTaskInfo.dwID))
                         {
                             addedIDList.Add(clientTaskInfo.stTaskInfo.dwID);
@@ -269,7 +269,7 @@ public class ssTaskData
                 // 找出需要删除的任务 ID 列表
                 for (int i = 0; i < m_NormalTaskIDList.Count; ++i)
                 {
-                    if (!list0.Contains(m_NormalTaskIDList[i]))
+                    if (!latestNormalIDList.Contains(m_NormalTaskIDList[i]))
                     {
                         deletedIDList.Add(m_NormalTaskIDList[i]);
                     }
@@ -280,7 +280,7 @@ public class ssTaskData
                 }
                 for (int i = 0; i < m_dwAccomplishIDList.Count; ++i)
                 {
-                    if (!accomplish0.Contains(m_dwAccomplishIDList[i]))
+                    if (!latestAccomplishIDList.Contains(m_dwAccomplishIDList[i]))
                     {
                         deletedIDList2.Add(m_dwAccomplishIDList[i]);
                     }
@@ -291,7 +291,7 @@ public class ssTaskData
                 }
                 for (int i = 0; i < m_dwDailyTaskIDList.Count; ++i)
                 {
-                    if (!daily0.Contains(m_dwDailyTaskIDList[i]))
+                    if (!latestDailyIDList.Contains(m_dwDailyTaskIDList[i]))
                     {
                         deletedIDList1.Add(m_dwDailyTaskIDList[i]);
                     }
