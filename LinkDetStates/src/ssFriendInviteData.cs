@@ -333,9 +333,9 @@ public class ssFriendInviteData
         v1[j + 1] = tmp;
       }
       // Copies the finished row so the next character of s builds on it.
-      for (int i2 = 0; i2 < v0.Length; i2++)
+      for (int j = 0; j < v0.Length; j++)
       {
-        v0[i2] = v1[i2];
+        v0[j] = v1[j];
       }
     }
     return v1[t.Length];
