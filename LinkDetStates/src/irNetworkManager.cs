@@ -203,14 +203,14 @@ public class irNetworkManager : MonoBehaviour
                     // Repacks into the same buffer. wDataLen is updated only when the pack
                     // succeeds.
                     TdrWriteBuf destBuf = new TdrWriteBuf(ref stCSNtyServerMulTransferPara.szTransData, stCSNtyServerMulTransferPara.szTransData.Length);
-                    TdrError.ErrorType type2 = package.pack(ref destBuf, 0);
-                    if (type2 == TdrError.ErrorType.TDR_NO_ERROR)
+                    TdrError.ErrorType packResult = package.pack(ref destBuf, 0);
+                    if (packResult == TdrError.ErrorType.TDR_NO_ERROR)
                     {
                         stCSNtyServerMulTransferPara.wDataLen = (ushort)destBuf.getUsedSize();
                     }
                     else
                     {
-                        ssLogger.LogErrorFinalDistribution("tdrerror:" + type2);
+                        ssLogger.LogErrorFinalDistribution("tdrerror:" + packResult);
                     }
                 }
             }
@@ -610,9 +610,9 @@ public class irNetworkManager : MonoBehaviour
             if (!IPAddress.TryParse(ndsServer, out hostAddress))          //类型无法解析，直接当域名解析
             {
                 IPAddress[] addressArray = Dns.GetHostAddresses(ndsServer);
-                foreach (IPAddress address2 in addressArray)
+                foreach (IPAddress address in addressArray)
                 {
-                    hostAddress = address2;
+                    hostAddress = address;
                     break;
                 }
             }
@@ -657,15 +657,15 @@ public class irNetworkManager : MonoBehaviour
          
             Network.GetInstanceTCP().ConnectGameServer(null, gameServer, true);
            
-            string str3 = StringUtility.UTF8BytesToString(ref para.szPvpGamesvrUDPIP);
-            IPAddress address2 = ParseNDS(str3);
-            if (address2 == null)
+            string udpAddr = StringUtility.UTF8BytesToString(ref para.szPvpGamesvrUDPIP);
+            IPAddress udpIp = ParseNDS(udpAddr);
+            if (udpIp == null)
             {
                 return false;
             }
 
             int udpPort = para.wUdpPort;
-            m_ServerIPEndPoint = new IPEndPoint(address2, udpPort);
+            m_ServerIPEndPoint = new IPEndPoint(udpIp, udpPort);
             Network.GetInstanceUDP().ConnectGameServer(null, null, false);
             m_bInited = true;
         }
@@ -701,60 +701,60 @@ public class irNetworkManager : MonoBehaviour
             PlayerUDPInfo myselfInfo = null;
             for (int i = 0; i < para.bPlayerNum; i++)
             {
-                PlayerUDPInfo info2 = para.astPlayerUDPInfo[i];
-                if (info2.dwUID == ssPlayerInfo.ID)
+                PlayerUDPInfo playerUdpInfo = para.astPlayerUDPInfo[i];
+                if (playerUdpInfo.dwUID == ssPlayerInfo.ID)
                 {
-                    myselfInfo = info2;
+                    myselfInfo = playerUdpInfo;
                     break;
                 }
             }
-            for (int index2 = 0; index2 < para.bPlayerNum; index2++)
+            for (int i = 0; i < para.bPlayerNum; i++)
             {
-                PlayerUDPInfo info3 = para.astPlayerUDPInfo[index2];
-                if (info3 != null)
+                PlayerUDPInfo playerUdpInfo = para.astPlayerUDPInfo[i];
+                if (playerUdpInfo != null)
                 {
-                    if (info3.dwUID == ssPlayerInfo.ID)
+                    if (playerUdpInfo.dwUID == ssPlayerInfo.ID)
                     {
                         continue;
                     }
                     this.m_Players[index] = new irPlayerConnectInfo();
-                    irPlayerConnectInfo info4 = this.m_Players[index++];
-                    info4.m_GUID = info3.dwUID;
-                    info4.m_LastClientResClientTime = 0;
-                    info4.m_LastClientTime = 0;
-                    info4.m_Send = false;
-                    if (info3.bTcpConnected != 0)
+                    irPlayerConnectInfo connectInfo = this.m_Players[index++];
+                    connectInfo.m_GUID = playerUdpInfo.dwUID;
+                    connectInfo.m_LastClientResClientTime = 0;
+                    connectInfo.m_LastClientTime = 0;
+                    connectInfo.m_Send = false;
+                    if (playerUdpInfo.bTcpConnected != 0)
                     {
                         // myselfInfo is null if the local player is not in the list, and this
                         // dereference would then throw.
-                        if ((info3.bUdpConneted != 0) && (myselfInfo.bUdpConneted != 0))
+                        if ((playerUdpInfo.bUdpConneted != 0) && (myselfInfo.bUdpConneted != 0))
                         {
-                            string inAddr = StringUtility.UTF8BytesToString(ref info3.szIp);
-                            UrlPort port = new UrlPort("", inAddr, (int)info3.wPort);
+                            string inAddr = StringUtility.UTF8BytesToString(ref playerUdpInfo.szIp);
+                            UrlPort port = new UrlPort("", inAddr, (int)playerUdpInfo.wPort);
                             IPAddress address = IPAddress.Parse(port.url);
-                            info4.m_IPEndPoint = new IPEndPoint(address, port.port);
-                            info4.m_SendMode = IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_P2P;
+                            connectInfo.m_IPEndPoint = new IPEndPoint(address, port.port);
+                            connectInfo.m_SendMode = IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_P2P;
                             if (myInfo != null && myIp == inAddr)
                             {
-                                info4.m_SendMode = IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_CS;
-                                ssLogger.LogWarning("Warning>>>>>>:   UID:" + info4.m_GUID + "  sendMode switch to " + info4.m_SendMode + " (same public network)");
-                                NGUIDebug.Log("Warning>>>>>>:   UID:" + info4.m_GUID + "  sendMode switch to " + info4.m_SendMode + " (same public network)");
+                                connectInfo.m_SendMode = IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_CS;
+                                ssLogger.LogWarning("Warning>>>>>>:   UID:" + connectInfo.m_GUID + "  sendMode switch to " + connectInfo.m_SendMode + " (same public network)");
+                                NGUIDebug.Log("Warning>>>>>>:   UID:" + connectInfo.m_GUID + "  sendMode switch to " + connectInfo.m_SendMode + " (same public network)");
                             }
                             CSResGetMulMatchingResultPara matchingPara = irPVPMatchData.MatchingResult;
                             if (matchingPara != null)
                             {
                                 if (matchingPara.stMyPVPGameData.bClientNetworkType != 2)
                                 {
-                                    ssLogger.LogWarning("Warning>>>>>>:   UID:" + info4.m_GUID + "  sendMode switch to " + info4.m_SendMode + " (local network is not WIFI)");
-                                    NGUIDebug.Log("Warning>>>>>>:   UID:" + info4.m_GUID + "  sendMode switch to " + info4.m_SendMode + " (local network is not WIFI)");
+                                    ssLogger.LogWarning("Warning>>>>>>:   UID:" + connectInfo.m_GUID + "  sendMode switch to " + connectInfo.m_SendMode + " (local network is not WIFI)");
+                                    NGUIDebug.Log("Warning>>>>>>:   UID:" + connectInfo.m_GUID + "  sendMode switch to " + connectInfo.m_SendMode + " (local network is not WIFI)");
                                 }
                                 for (int q = 0; q < matchingPara.dwRivalNum; q++)
                                 {
                                     STPVPPlayerGameData playerGameData = matchingPara.astSTPVPPlayerGameData[q];
-                                    if (playerGameData.dwPlayerUID == info3.dwUID && playerGameData.bClientNetworkType != 2)
+                                    if (playerGameData.dwPlayerUID == playerUdpInfo.dwUID && playerGameData.bClientNetworkType != 2)
                                     {
-                                        ssLogger.LogWarning("Warning>>>>>>:   UID:" + info4.m_GUID + "  sendMode switch to " + info4.m_SendMode + " (remote network is not WIFI)");
-                                        NGUIDebug.Log("Warning>>>>>>:   UID:" + info4.m_GUID + "  sendMode switch to " + info4.m_SendMode + " (remote network is not WIFI)");
+                                        ssLogger.LogWarning("Warning>>>>>>:   UID:" + connectInfo.m_GUID + "  sendMode switch to " + connectInfo.m_SendMode + " (remote network is not WIFI)");
+                                        NGUIDebug.Log("Warning>>>>>>:   UID:" + connectInfo.m_GUID + "  sendMode switch to " + connectInfo.m_SendMode + " (remote network is not WIFI)");
                                         break;
                                     }
                                 }
@@ -763,14 +763,14 @@ public class irNetworkManager : MonoBehaviour
                         }
                         else
                         {
-                            info4.m_IPEndPoint = null;
-                            info4.m_SendMode = IR_CONNECT_MODE.IR_CONNECT_MODE_TCP_CS;
-                            ssLogger.LogWarning("UID: " + info4.m_GUID + " sendMode switch to " + info4.m_SendMode + "( info.bUdpConneted:" + info3.bUdpConneted + " myInfo.bUdpConneted: " + myselfInfo.bUdpConneted + " )");
+                            connectInfo.m_IPEndPoint = null;
+                            connectInfo.m_SendMode = IR_CONNECT_MODE.IR_CONNECT_MODE_TCP_CS;
+                            ssLogger.LogWarning("UID: " + connectInfo.m_GUID + " sendMode switch to " + connectInfo.m_SendMode + "( info.bUdpConneted:" + playerUdpInfo.bUdpConneted + " myInfo.bUdpConneted: " + myselfInfo.bUdpConneted + " )");
                         }
                     }
                     else
                     {
-                        this.OnPlayerOffLline(info4.m_GUID);
+                        this.OnPlayerOffLline(connectInfo.m_GUID);
                     }
                 }
             }
