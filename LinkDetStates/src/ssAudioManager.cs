@@ -814,18 +814,18 @@ public class ssAudioManager
         TextAsset asset = Resources.Load(soundEffectPath) as TextAsset;
         string[] lines = asset.text.Split(new char[] { '\n' });
         Resources.UnloadAsset(asset);
-        int length = lines.Length;
-        int length2 = (int)SoundEffectType.COUNT;
-        string str = "Sounds/";
-        for (int i = 0; i < length; i++)
+        int lineCount = lines.Length;
+        int typeCount = (int)SoundEffectType.COUNT;
+        string soundFolder = "Sounds/";
+        for (int i = 0; i < lineCount; i++)
         {
-            string str2 = str + lines[i].Replace("\r", string.Empty).Trim();
-            AudioClip audio = Resources.Load(str2) as AudioClip;
+            string clipPath = soundFolder + lines[i].Replace("\r", string.Empty).Trim();
+            AudioClip audio = Resources.Load(clipPath) as AudioClip;
             if (audio == null)
             {
                 continue;
             }
-            for (int j = 0; j < length2; j++)
+            for (int j = 0; j < typeCount; j++)
             {
                 string typeStr = ((SoundEffectType)j).ToString();
                 if (audio.name.Contains(typeStr) && audio.name.IndexOf(typeStr) == 0)
@@ -874,17 +874,17 @@ public class ssAudioManager
         }
         string[] lines = asset.text.Split(new char[] { '\n' });
         Resources.UnloadAsset(asset);
-        int length = lines.Length;
-        int length2 = (int)VoiceType.COUNT;
-        string str = "Sounds/";
-        for (int i = 0; i < length; i++)
+        int lineCount = lines.Length;
+        int typeCount = (int)VoiceType.COUNT;
+        string soundFolder = "Sounds/";
+        for (int i = 0; i < lineCount; i++)
         {
-            string str2 = str + lines[i].Replace("\r", string.Empty).Trim();
-            AudioClip audio = Resources.Load(str2) as AudioClip;
+            string clipPath = soundFolder + lines[i].Replace("\r", string.Empty).Trim();
+            AudioClip audio = Resources.Load(clipPath) as AudioClip;
             if (audio)
             {
                 string audioName = audio.name;
-                for (int j = 0; j < length2; j++)
+                for (int j = 0; j < typeCount; j++)
                 {
                     const string lineSeperator = "_";
 					
@@ -907,7 +907,7 @@ public class ssAudioManager
             }
             else
             {
-                ssLogger.LogWarning("AudioManager:can not find " + str2);
+                ssLogger.LogWarning("AudioManager:can not find " + clipPath);
             }
         }
     }
@@ -932,19 +932,19 @@ public class ssAudioManager
         }
         string[] lines = asset.text.Split(new char[] { '\n' });
         Resources.UnloadAsset(asset);
-        int length = lines.Length;
-        int length2 = (int)RockModeSoundEffect.COUNT;
-        string str = "Sounds/";
-        for (int i = 0; i < length; i++)
+        int lineCount = lines.Length;
+        int typeCount = (int)RockModeSoundEffect.COUNT;
+        string soundFolder = "Sounds/";
+        for (int i = 0; i < lineCount; i++)
         {
-            string str2 = str + lines[i].Replace("\r", string.Empty).Trim();
-            AudioClip audio = Resources.Load(str2) as AudioClip;
+            string clipPath = soundFolder + lines[i].Replace("\r", string.Empty).Trim();
+            AudioClip audio = Resources.Load(clipPath) as AudioClip;
             if (audio == null)
             {
                 continue;
             }
 			string audioName = audio.name;
-			for (int j = 0; j < length2; j++)
+			for (int j = 0; j < typeCount; j++)
 			{
 				const string lineSeperator = "_";
 				
