@@ -359,8 +359,8 @@ public class dwItemTask : MonoBehaviour
         else
         {
             ssLogger.LogWarning("can not find icon for " + property.resourcePath);
-            Texture2D textured2 = Resources.Load("UI/DefaultQuestionMark/IconQuestionMark") as Texture2D;
-            m_UITexture.mainTexture = textured2;
+            Texture2D questionMarkTexture = Resources.Load("UI/DefaultQuestionMark/IconQuestionMark") as Texture2D;
+            m_UITexture.mainTexture = questionMarkTexture;
         }
         // MakePixelPerfect sizes the widget to the loaded texture. Callers that need a fixed size
         // set the scale afterwards.
