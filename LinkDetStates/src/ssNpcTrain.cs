@@ -289,12 +289,12 @@ public class ssNpcTrain : ssNPCVehicle
                     // Random.Range over ints leaves out the upper bound: with both sides free it
                     // picks 0 or 1, with one side blocked it can only pick the free side, and with
                     // both blocked nothing happens.
-                    int target0 = trainAtRight ? 1 : 0;
-                    int target2 = trainAtLeft ? 1 : 2;
+                    int minSide = trainAtRight ? 1 : 0;
+                    int maxSide = trainAtLeft ? 1 : 2;
 
-                    if (target0 < target2)
+                    if (minSide < maxSide)
                     {
-                        if (Random.Range(target0, target2) == 0)
+                        if (Random.Range(minSide, maxSide) == 0)
                             player.Turn2Channel(CurrentSubTrack - 1);
                         else
                             player.Turn2Channel(CurrentSubTrack + 1);

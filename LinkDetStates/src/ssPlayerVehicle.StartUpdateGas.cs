@@ -127,8 +127,8 @@ public partial class ssPlayerVehicle : ssVehicle
 			{
 				if (EnableInheritEnergyBar)
 				{
-					GameObject go2 = ssGameWorld.Clone(playerBaseCfg.energyBarTemplate, selfTransform);
-					energyBar = go2.GetComponent<EnergyBarUVPan>();
+					GameObject go = ssGameWorld.Clone(playerBaseCfg.energyBarTemplate, selfTransform);
+					energyBar = go.GetComponent<EnergyBarUVPan>();
 					energyProtectEffect = ssGameWorld.Clone(playerBaseCfg.protectedEffectTemplate, meshObjTransform);
 					energyProtectEffect.SetActiveRecursively(false);
 					bossBattleReviveShield = energyProtectEffect;

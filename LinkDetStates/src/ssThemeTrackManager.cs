@@ -629,10 +629,10 @@ public class ssThemeTrackManager
                             offset += byteOffset;
                             short zPos = BitConverter.ToInt16(_data, offset);
                             offset += shortOffset;
-                            short zPos1 = BitConverter.ToInt16(_data, offset);
+                            short length = BitConverter.ToInt16(_data, offset);
                             offset += shortOffset;
 
-                            FunctionTileFormation.FunctionTile functionTile = new FunctionTileFormation.FunctionTile(type, zPos, zPos1);
+                            FunctionTileFormation.FunctionTile functionTile = new FunctionTileFormation.FunctionTile(type, zPos, length);
                             // layerCount counts down from 5 to 1, so 5 - layerCount fills lanes 0
                             // to 4 in file order.
                             tileBlock.functionTileData[5 - layerCount].Add(functionTile);
