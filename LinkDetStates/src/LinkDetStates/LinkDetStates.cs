@@ -89,7 +89,7 @@ namespace LinkDetStates
 			// animating within this frame instead of at the end of it.
 			if (rightBtn.GetComponent<TweenColor>() != null)
 			{
-				com = rightBtn.GetComponent<TweenColor>() as TweenColor;
+				com = rightBtn.GetComponent<TweenColor>();
 				com.from = new Color(1, 1, 1, 1);
 				com.Reset();
 				com.enabled = false;
@@ -97,7 +97,7 @@ namespace LinkDetStates
 			}
 			if (leftBtn.GetComponent<TweenColor>() != null)
 			{
-				com = leftBtn.GetComponent<TweenColor>() as TweenColor;
+				com = leftBtn.GetComponent<TweenColor>();
 				com.from = new Color(1, 1, 1, 1);
 				com.Reset();
 				com.enabled = false;
@@ -419,7 +419,7 @@ namespace LinkDetStates
 			
 			// A PingPong scale between 160 and 120 over 0.4 seconds makes the ring pulse around
 			// the button.
-			TweenScale tw_scale = ob2_gameObj.AddComponent<TweenScale>() as TweenScale;
+			TweenScale tw_scale = ob2_gameObj.AddComponent<TweenScale>();
 			tw_scale.style = UITweener.Style.PingPong;
 			tw_scale.from = new Vector3(160, 160, 160);
 			tw_scale.to = new Vector3(120, 120, 120);
@@ -484,17 +484,17 @@ namespace LinkDetStates
 				// it draws in front of the button.
 				ob1_gameObj.transform.position =new Vector3(heliumButtonObj.transform.position.x - 0.05f, heliumButtonObj.transform.position.y, heliumButtonObj.transform.position.z - 1f);
 				ob1_gameObj.transform.localScale = new Vector3(80, 100, 1);
-				UISprite com1 = ob1_gameObj.GetComponent<UISprite>() as UISprite;
+				UISprite com1 = ob1_gameObj.GetComponent<UISprite>();
 				// Depth 5 for the hand against 1 for the ring keeps the hand drawn over the
 				// pulsing ring.
 				com1.depth = 5;
 				ob2_gameObj.transform.position = heliumButtonObj.transform.position;
 				ob2_gameObj.transform.localScale = new Vector3(150, 150, 1);
-				com1 = ob2_gameObj.GetComponent<UISprite>() as UISprite;
+				com1 = ob2_gameObj.GetComponent<UISprite>();
 				com1.depth = 1;
 				// The ring pulses between 180 and 140 every 0.4 seconds. The values are set on the
 				// tween after it is added.
-				TweenScale tw_scale = ob2_gameObj.AddComponent<TweenScale>() as TweenScale;
+				TweenScale tw_scale = ob2_gameObj.AddComponent<TweenScale>();
 				tw_scale.style = UITweener.Style.PingPong;
 				tw_scale.from = new Vector3(180, 180, 180);
 				tw_scale.to = new Vector3(140, 140, 140);
@@ -548,7 +548,7 @@ namespace LinkDetStates
 			ob2_gameObj.transform.localPosition = new Vector3(34f, -4f, -1f);
 			ob2_gameObj.transform.localScale = new Vector3(150, 150, 1);
 			
-			TweenScale tw_scale = ob2_gameObj.AddComponent<TweenScale>() as TweenScale;
+			TweenScale tw_scale = ob2_gameObj.AddComponent<TweenScale>();
 			tw_scale.style = UITweener.Style.PingPong;
 			tw_scale.from = new Vector3(160, 160, 160);
 			tw_scale.to = new Vector3(120, 120, 120);
