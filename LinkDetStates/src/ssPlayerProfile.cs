@@ -1422,7 +1422,7 @@ public class ssPlayerProfile
 				return cfg.dwCombatValueLow;
 			}
 		}
-		return (uint)0;
+		return 0;
 	}	
 	
 	
@@ -3546,7 +3546,7 @@ public class ssPlayerProfile
 		if(ret)
 		{
 			//这个版本号，表示配置文件是hardcode的
-			setFileVersion(NetTaskType.BigFile, (uint)0);
+			setFileVersion(NetTaskType.BigFile, 0);
 		}
 	}
 	

@@ -136,7 +136,7 @@ public class ssScoreMgr : MonoBehaviour
         {
             Protocol.ComboModeCfg _ComboModeCfg = _StartGameData.stComboModeCfg;
             // The config value is stored in thousandths, so 1500 adds 1.5 energy per coin event.
-            ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueEachGold/(float)1000.0,(Protocol.AddPowerEventID)AddPowerEventID.EVENT_GETCOIN);
+            ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueEachGold/1000f,AddPowerEventID.EVENT_GETCOIN);
 			
         }
 
@@ -890,7 +890,7 @@ public class ssScoreMgr : MonoBehaviour
                 if (_StartGameData != null && _StartGameData.bHasComboModeCfg == 1)
                 {
                     Protocol.ComboModeCfg _ComboModeCfg = _StartGameData.stComboModeCfg;
-                    ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueDestroyCar / (float)1000.0, (Protocol.AddPowerEventID)AddPowerEventID.EVENT_DIE);
+                    ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueDestroyCar / 1000f, AddPowerEventID.EVENT_DIE);
                 }
 
                 if (ssGameWorld.EnableTransformEnergy)
@@ -1049,7 +1049,7 @@ public class ssScoreMgr : MonoBehaviour
                 if (_StartGameData != null && _StartGameData.bHasComboModeCfg == 1)
                 {
                     Protocol.ComboModeCfg _ComboModeCfg = _StartGameData.stComboModeCfg;
-                    ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueDestroyCar/(float)1000.0,(Protocol.AddPowerEventID) AddPowerEventID.EVENT_DIE);
+                    ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueDestroyCar/1000f,AddPowerEventID.EVENT_DIE);
                 }
 
                 if (ssGameWorld.EnableTransformEnergy)
@@ -1161,7 +1161,7 @@ public class ssScoreMgr : MonoBehaviour
                 if (_StartGameData != null && _StartGameData.bHasComboModeCfg == 1)
                 {
                     Protocol.ComboModeCfg _ComboModeCfg = _StartGameData.stComboModeCfg;
-                    ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueDestroyCar / (float)1000.0, (Protocol.AddPowerEventID)AddPowerEventID.EVENT_DIE);
+                    ssPlayerVehicle.Instance.AddPureEnergy((float)_ComboModeCfg.dwAddPowerValueDestroyCar / 1000f, AddPowerEventID.EVENT_DIE);
                 }
                 if (ssGameWorld.EnableTransformEnergy)
                 {
