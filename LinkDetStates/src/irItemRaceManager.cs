@@ -1229,8 +1229,7 @@ public class irItemRaceManager : MonoBehaviour
 
     public bool irQTEHandleInput()
     {
-        bool IsKeyPressed = Input.anyKeyDown || Input.touchCount > 0;
-        return IsKeyPressed;
+        return Input.anyKeyDown || Input.touchCount > 0;
     }
     //启动比赛 倒数表现
     public void irQTEHandleResult(IR_RACESTART_QTERESULT result, uint guid)

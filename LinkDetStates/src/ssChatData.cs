@@ -727,8 +727,7 @@ public class ssChatData
 
 	public static string GetNameWrapColor()
 	{
-		string commonColorString = GetCommonConfStringVal(CHAT_COMM_CONF.CHAT_COMM_CONF_PLAYER_NAME_COLOR);
-		return commonColorString;
+		return GetCommonConfStringVal(CHAT_COMM_CONF.CHAT_COMM_CONF_PLAYER_NAME_COLOR);
 	}
 	
 	public static string WrapPlayerNameColor(string strVal)
@@ -748,8 +747,7 @@ public class ssChatData
 
 	public static string GetMotorcadeNameWrapColor()
 	{
-		string commonColorString = GetCommonConfStringVal(CHAT_COMM_CONF.CHAT_COMM_CONF_MOTORCADE_NAME_COLOR);
-		return commonColorString;
+		return GetCommonConfStringVal(CHAT_COMM_CONF.CHAT_COMM_CONF_MOTORCADE_NAME_COLOR);
 	}
 
 	public static string WrapMotorcadeNameColor(string strVal)

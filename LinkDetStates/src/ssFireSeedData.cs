@@ -93,8 +93,7 @@ public class ssFireSeedData
 		SSRes.FireSeedLevel fireSeedLevel = ssPlayerProfile.Instance.GetFireSeedLevel(fireSeedID, 1);
 		if (fireSeedLevel != null)
 		{
-			uint debrisID = fireSeedLevel.dwUpdateNeedDebrisID;
-			return debrisID;
+			return fireSeedLevel.dwUpdateNeedDebrisID;
 		}
 		return 0;
 	}

@@ -3022,9 +3022,7 @@ public class ssPlayerInfo
     
     private OptionFlagType ProcessOptionFlagForIOS(OptionFlagType _type)
     {
-        OptionFlagType type = _type;
-        
-        return type;
+        return _type;
     }
 
     private void RequestSetOptionFlag()

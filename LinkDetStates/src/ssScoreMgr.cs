@@ -1252,9 +1252,7 @@ public class ssScoreMgr : MonoBehaviour
 
     private int ItemTimerReachedScore(float speed)
     {
-        int score = 200;
-
-        return score;
+        return 200;
     }
 
     private int GetBombScore(float speed)
@@ -1740,9 +1738,7 @@ public class ssScoreMgr : MonoBehaviour
 
     public static int GetRockDodgeScore()
     {
-        int score = 1500;
-
-        return score;
+        return 1500;
     }
 
     public static int GetPerfectRockDodgeScore(int collisiontimes)

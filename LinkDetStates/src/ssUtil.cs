@@ -124,8 +124,7 @@ public static class ssUtil
         get
         {
             // True until a file named ssFont exists under the streaming assets path.
-            bool ret = !File.Exists(Utility.streamingAssetsPath + "/ssFont");
-            return ret;
+            return !File.Exists(Utility.streamingAssetsPath + "/ssFont");
         }
     }
     
@@ -2620,9 +2619,7 @@ public static class ssUtil
         memStream.Write(arrBytes, 0, arrBytes.Length);
         memStream.Seek(0, SeekOrigin.Begin);
 
-        object obj = (object)binFormatter.Deserialize(memStream);
-
-        return obj;
+        return binFormatter.Deserialize(memStream);
     }
 
     /// <summary>
@@ -2802,8 +2799,7 @@ public static class ssUtil
         Thing thing = ssPlayerProfile.Instance.GetThing(dwID);
         if (thing != null)
         {
-            string name = StringUtility.UTF8BytesToString(ref thing.szName);
-            return name;
+            return StringUtility.UTF8BytesToString(ref thing.szName);
         }
         return string.Empty;
     }
