@@ -147,8 +147,8 @@ public class dwItemTask : MonoBehaviour
           {
                 // The ratio is clamped to 1, so 5/3 shows a full bar. A dwTotalProgress of 0
                 // divides floats by zero and does not throw.
-                float num = (float)m_TaskInfo.stTaskInfo.dwProgress / (float)m_TaskInfo.stDescInfo.dwTotalProgress;
-                this.m_Slider.sliderValue = Mathf.Min(num, 1f);
+                float progressRatio = (float)m_TaskInfo.stTaskInfo.dwProgress / (float)m_TaskInfo.stDescInfo.dwTotalProgress;
+                this.m_Slider.sliderValue = Mathf.Min(progressRatio, 1f);
           }
           if (m_BtnGo)
           {
@@ -183,8 +183,8 @@ public class dwItemTask : MonoBehaviour
         }
         if (m_TaskInfo != null)
         {
-            // flag controls the m_ItemIcon overlay. Only car pieces set it.
-            bool flag = false;
+            // showItemIcon controls the m_ItemIcon overlay. Only car pieces set it.
+            bool showItemIcon = false;
             if ((m_TaskInfo.stDescInfo.stTaskIconInfo.bIsSpecialIcon == 0) && m_GTexture)
             {
                 if (m_taskIcon)
@@ -198,11 +198,11 @@ public class dwItemTask : MonoBehaviour
                     {
                         m_Star.gameObject.SetActiveRecursively(false);
                     }
-                    int num;
+                    int awardCount;
                     Protocol.ENMAWARDCONTENTTYPE enmawardcontenttype;
                     SSRes.THINGTYPE thingtype;
                     string awardTypeAndCount = ssUtil.GetAwardTypeAndCount(this.m_TaskInfo.stDescInfo.astAwardInfo[0],
-                        out num, out enmawardcontenttype, out thingtype);
+                        out awardCount, out enmawardcontenttype, out thingtype);
                    SSRes.DriftCarBase driftCarBase = null;
                     // The first-award path needs both a recognized award and a non-null item
                     // value. Otherwise it falls back to stTaskIconInfo below.
@@ -244,19 +244,19 @@ public class dwItemTask : MonoBehaviour
                                 {
                                     m_Star.gameObject.SetActiveRecursively(false);
                                 }
-                                flag = true;
+                                showItemIcon = true;
                                 break;
                             }
                             case SSRes.THINGTYPE.THINGTYPEDRIFTCONSUMABLES:
                             {
-                                flag = false;
+                                showItemIcon = false;
                                 this.m_Star.gameObject.SetActiveRecursively(false);
                             }
                                 break;
                         }
                         if (m_ItemIcon)
                         {
-                            this.m_ItemIcon.gameObject.SetActiveRecursively(flag);
+                            this.m_ItemIcon.gameObject.SetActiveRecursively(showItemIcon);
                         }
                         ShowTaskTextureIcon(this.m_TextureICon, thingtype,
                             m_TaskInfo.stDescInfo.astAwardInfo[0].stContent.stItemValue.dwItemID);

@@ -1733,12 +1733,12 @@ public class irItemRaceManager : MonoBehaviour
         {
             // When the player passes CompassLength, every compass child is shifted back by whole
             // multiples of that length, keeping z within range. Example: z 19000 with length 9000
-            // gives num 2, a shift of 18000 and a new z of 1000.
-            int num = (int)(playerPos.z / CompassLength);
-            this.MoveCompassObjs(CompassLength * num);
+            // gives shiftCount 2, a shift of 18000 and a new z of 1000.
+            int shiftCount = (int)(playerPos.z / CompassLength);
+            this.MoveCompassObjs(CompassLength * shiftCount);
             // CompassNum counts the total shifts. Local and world z conversions depend on it, so
             // it must change together with the objects.
-            CompassNum += num;
+            CompassNum += shiftCount;
             ssTrackManager.Instance.OnUpdateCompass(false);
         }
     }
@@ -1815,12 +1815,12 @@ public class irItemRaceManager : MonoBehaviour
     {
         float Left = -10f;
         float Right = 10f;
-        uint num = 5;
+        uint itemCount = 5;
         if (ssPlayerVehicle.Instance)
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < itemCount; i++)
             {
-                float PosX = CalcSpread(Left, Right, i, (int)(num));
+                float PosX = CalcSpread(Left, Right, i, (int)(itemCount));
                 // Spawns five items 300 units ahead of the player, spread from -10 to 10, using
                 // the same slot rules as normal rows.
                 TryGenerateItem(ssPlayerVehicle.Instance.Position.z + 300, PosX);
