@@ -234,8 +234,8 @@ public class irNetworkManager : MonoBehaviour
     /// </summary>
     private void UpdateMulTCPHello()
     {
-        uint num = this.GetRealtimeSinceStartup();
-        if (num > (this.m_LastServerRequestTime + this.TCPHelloInterval))
+        uint now = this.GetRealtimeSinceStartup();
+        if (now > (this.m_LastServerRequestTime + this.TCPHelloInterval))
         {
             irItemRaceInfo.RequestMulTCPHello();
         }
@@ -559,7 +559,7 @@ public class irNetworkManager : MonoBehaviour
                 {
                     if ((info.m_LastClientResClientTime != info.m_LastClientSendTime) && info.m_Send)
                     {
-                        bool flag = false;
+                        bool timedOut = false;
                         // Example with defaults of 3000 and 2000: a peer silent to us is demoted
                         // only 5000 ms after its last echo, while a peer still talking to us is
                         // demoted after 3000 ms.
@@ -567,15 +567,15 @@ public class irNetworkManager : MonoBehaviour
                         {
                             if (realtimeSinceStartup > ((info.m_LastClientResClientTime + this.m_dwP2PChangeUDPTimeout) + UDP_P2P_TimeOutDelay))
                             {
-                                flag = true;
+                                timedOut = true;
                                 ssLogger.LogWarning("time out with UDP_P2P_TimeOutDelay: "+UDP_P2P_TimeOutDelay);
                             }
                         }
                         else if (realtimeSinceStartup > (info.m_LastClientResClientTime + this.m_dwP2PChangeUDPTimeout))
                         { 
-                            flag = true;
+                            timedOut = true;
                         }
-                        if (flag)
+                        if (timedOut)
                         {
                             info.m_SendMode = IR_CONNECT_MODE.IR_CONNECT_MODE_UDP_CS;
                             this.m_ServerSend = false;
@@ -783,12 +783,12 @@ public class irNetworkManager : MonoBehaviour
     /// </summary>
     public void UpdateOnlineState()
     {
-        bool flag = this.IsPlayerOnline(ssPlayerInfo.ID);
-        if (this.m_bLastOnlineState && !flag)
+        bool isOnline = this.IsPlayerOnline(ssPlayerInfo.ID);
+        if (this.m_bLastOnlineState && !isOnline)
         {
             this.OnPlayerOffLline(ssPlayerInfo.ID);
         }
-        this.m_bLastOnlineState = flag;
+        this.m_bLastOnlineState = isOnline;
     }
 
     /// <summary>

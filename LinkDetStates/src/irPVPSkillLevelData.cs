@@ -61,15 +61,15 @@ public class irPVPSkillLevelData
 	/// </summary>
 	public static uint GetSkillLevelNum( uint skillID )
 	{
-		uint num = 0;
+		uint levelCount = 0;
 		foreach ( PVPSkillLevel p in m_PVPSkillLevelList )
 		{
 			if ( p.bPVPSkillID == skillID )
 			{
-				num++;
+				levelCount++;
 			}
 		}
-		return num;
+		return levelCount;
 	}
 	
 	/// <summary>

@@ -103,15 +103,15 @@ public class ssFireSeedData
 	{
 		if (FireInfoPara != null)
 		{
-			int num = 0;
+			int count = 0;
 			for (int i = 0; i < FireInfoPara.wFireNum; i++)
 			{
 				if (FireInfoPara.astFireInfoArray[i].wFireLevel > 0)
 				{
-					++num;
+					++count;
 				}
 			}
-			return num;
+			return count;
 		}
 		return 0;
 	}
