@@ -68,8 +68,8 @@ public class dwMenuShareDriftCar : MenuComponent<dwMenuShareDriftCar>
 		// and no capture.
 		if (IsSendToGroup())
 		{
-			bool flag = Share.IsCarCanShare(m_carItemID);
-			if (!flag)
+			bool canShare = Share.IsCarCanShare(m_carItemID);
+			if (!canShare)
 			{
 				MenuPopUp.Create(MenuPopUp.eStyle.Done, null, string.Empty, string.Empty, Localization.instance.Get("ShareCar_Shared"), new object[0]);
 				return;

@@ -299,21 +299,21 @@ public class ssNetTextureMgr
         else
         {
             // no callback set?
-            bool flag = false;
+            bool storeCallback = false;
             // Only one callback is kept per cache file; a new one is stored and a download started
             // only when no non-null callback is already waiting.
             if (!mTextureCallbacks.ContainsKey(LocalFile))
             {
-                flag = true;
+                storeCallback = true;
             }
             else
             {
                 if (mTextureCallbacks[LocalFile] == null)
                 {
-                    flag = true;
+                    storeCallback = true;
                 }
             }
-            if (flag)
+            if (storeCallback)
             {
                 mTextureCallbacks[LocalFile] = callback;
                 requesting.Add(url);

@@ -179,8 +179,8 @@ public class SequenceBlock
                 curData = seqData[ randomIndex ];
             }
             
-            int num = curData.Count;
-            if( num > 0 )
+            int entryCount = curData.Count;
+            if( entryCount > 0 )
             {
                 int nextIndex = index + 1;
                 // Only reachable if index was set below -1, since index starts at -1 and only
@@ -189,7 +189,7 @@ public class SequenceBlock
                 {
                     ssLogger.LogErrorFinalDistribution("[Theme Track]sequence index error" + index );
                 }
-                else if( nextIndex < num )
+                else if( nextIndex < entryCount )
                 {
                     // get new data and update index
                     ret = curData[ nextIndex ];
@@ -198,7 +198,7 @@ public class SequenceBlock
                 else
                 {
                     // choose the max index of this sequence
-                    ret = curData[ num - 1 ];
+                    ret = curData[ entryCount - 1 ];
                 }
             }
         }

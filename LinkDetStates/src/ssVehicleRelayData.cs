@@ -342,15 +342,15 @@ public class ssVehicleRelayData
 
     public static uint GetVehicleSelectedNum()
     {
-        uint num = 0;
+        uint selectedCount = 0;
         for (uint slot = 1; slot <= SlotCount; ++slot)
         {
             if (GetSlotCar(slot) != 0)
             {
-                ++num;
+                ++selectedCount;
             }
         }
-        return num;
+        return selectedCount;
     }
 
     /// <summary>Appends the slotted car IDs in slot order.</summary>
@@ -370,7 +370,7 @@ public class ssVehicleRelayData
     public static uint GetVehicleSelected(ref uint numS, ref uint numA, ref uint numB, ref uint numC)
     {
         numS = numA = numB = numC = 0;
-        uint num = 0;
+        uint selectedCount = 0;
         for (uint slot = 1; slot <= SlotCount; ++slot)
         {
             uint carID = GetSlotCar(slot);
@@ -378,7 +378,7 @@ public class ssVehicleRelayData
             {
                 continue;
             }
-            ++num;
+            ++selectedCount;
             byte rate = 0;
             if (ssPlayerProfile.Instance.m_VehicleData.ContainsKey(carID))
             {
@@ -392,7 +392,7 @@ public class ssVehicleRelayData
                 default: ++numC; break;
             }
         }
-        return num;
+        return selectedCount;
     }
 
     /// <summary>True when the car is in the last filled slot of the team.</summary>
