@@ -429,10 +429,10 @@ namespace LinkDetStates
 	
 	public class delayCombo : EventAtom<MenuToturialStart>
 	{
-		private bool flag;
+		private bool isShow;
 		public delayCombo(bool dy)
 		{
-			this.flag = dy;
+			this.isShow = dy;
 		}
 		
 		public static void showCombo(MenuToturialStart tutorMain)
@@ -446,7 +446,7 @@ namespace LinkDetStates
 		
 		public override void OnEventAct(MenuToturialStart tutorMain)
 		{
-			if (flag)
+			if (isShow)
 				showCombo(tutorMain);
 			else
 				hideCombo(tutorMain);
