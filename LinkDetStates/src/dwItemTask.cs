@@ -155,7 +155,7 @@ public class dwItemTask : MonoBehaviour
             // The Go button needs a jump target. It is hidden when the task is in status 1 or is
             // type 12.
             if (m_TaskInfo.stDescInfo.bTaskJumpModuleType > 0 && 
-              m_TaskInfo.stTaskInfo.bStatus != 1 &&
+              m_TaskInfo.stTaskInfo.bStatus != (byte)Protocol.TASKSTATUS.TASK_STATUS_FINISHED &&
               m_TaskInfo.stDescInfo.bType != 12)
             {
               m_BtnGo.SetActiveRecursively(true);

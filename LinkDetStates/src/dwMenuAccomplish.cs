@@ -156,7 +156,7 @@ public class dwMenuAccomplish : MenuComponent<dwMenuAccomplish>
                     var info = ssTaskData.m_dwAccomplishList[index];
                     // A claim is made only when bStatus is 1; the flag is set before the award
                     // menu opens so repeat taps are dropped.
-                    if (info != null && info.stTaskInfo.bStatus == 1)
+                    if (info != null && info.stTaskInfo.bStatus == (byte)Protocol.TASKSTATUS.TASK_STATUS_FINISHED)
                     {
                         m_IsTaking = true;
                         dwMenuTaskAward.Creat(ssTaskData.TaskType.dwAccomplishTask, id);

@@ -41,7 +41,7 @@ public class dwMenuSideBoard : MenuComponent<dwMenuSideBoard>
 		for (int i = 0; i < ssTaskData.m_dwAccomplishList.Count; i++)
 		{
 			// Status 1 marks a task whose reward can be collected.
-			if (ssTaskData.m_dwAccomplishList[i].stTaskInfo.bStatus == 1)
+			if (ssTaskData.m_dwAccomplishList[i].stTaskInfo.bStatus == (byte)Protocol.TASKSTATUS.TASK_STATUS_FINISHED)
 			{
 				showAccomplishDot = true;
 				break;
@@ -49,7 +49,7 @@ public class dwMenuSideBoard : MenuComponent<dwMenuSideBoard>
 		}
 		for (int j = 0; j < ssTaskData.m_dwDailyTaskList.Count; j++)
 		{
-			if (ssTaskData.m_dwDailyTaskList[j].stTaskInfo.bStatus == 1)
+			if (ssTaskData.m_dwDailyTaskList[j].stTaskInfo.bStatus == (byte)Protocol.TASKSTATUS.TASK_STATUS_FINISHED)
 			{
 				showDailyTaskDot = true;
 				break;
