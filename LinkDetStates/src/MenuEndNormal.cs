@@ -2829,7 +2829,7 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 	{
 		yield return 0.2f;
 
-		UnityEngine.Object obj = Resources.Load("UI/Normal/ItemEndGameMedal");
+		UnityEngine.Object medalPrefab = Resources.Load("UI/Normal/ItemEndGameMedal");
         Protocol.CSResEndGamePara gameResult = ssGameData.m_SingleEndGameResult;
 
         for (int i = 0; i < gameResult.stUpdatedAchievement.wNum; ++i)
@@ -2837,12 +2837,12 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
             Protocol.AchievementInfo ai = gameResult.stUpdatedAchievement.astInfo[i];
 			if (ai.bLevel > 0)
 			{
-				GameObject obj2 = GameObject.Instantiate(obj) as GameObject;
-				obj2.transform.parent = m_Step4.transform;
-				obj2.transform.localPosition = new Vector3(0f, 150f, 0f);
-				obj2.transform.localScale = Vector3.zero;
-				UISymmetricSprite icon = obj2.transform.FindChild("Anim/Medal/Icon").GetComponent<UISymmetricSprite>();
-				UISymmetricSprite bg = obj2.transform.FindChild("Anim/Medal/BG").GetComponent<UISymmetricSprite>();
+				GameObject medal = GameObject.Instantiate(medalPrefab) as GameObject;
+				medal.transform.parent = m_Step4.transform;
+				medal.transform.localPosition = new Vector3(0f, 150f, 0f);
+				medal.transform.localScale = Vector3.zero;
+				UISymmetricSprite icon = medal.transform.FindChild("Anim/Medal/Icon").GetComponent<UISymmetricSprite>();
+				UISymmetricSprite bg = medal.transform.FindChild("Anim/Medal/BG").GetComponent<UISymmetricSprite>();
 				if (ai.bLevel > 0)
 				{
 					icon.spriteName = "Achievement" + ai.wID.ToString() + "_" + ai.bLevel.ToString();
@@ -2863,27 +2863,27 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 				}
 				icon.MakeSizePerfect();
 
-				obj2.transform.FindChild("Anim/Content").GetComponent<UILabel>().text = Localization.instance.Get("AchievementTextPart1") + Localization.instance.Get("AchievementTitle_" + ai.wID.ToString()) + Localization.instance.Get("AchievementLevel_" + ai.bLevel.ToString());
+				medal.transform.FindChild("Anim/Content").GetComponent<UILabel>().text = Localization.instance.Get("AchievementTextPart1") + Localization.instance.Get("AchievementTitle_" + ai.wID.ToString()) + Localization.instance.Get("AchievementLevel_" + ai.bLevel.ToString());
 
 				if (ai.bLevel > 0)
 				{
 					bg.spriteName = "AchievementBG" + (ai.bLevel).ToString();
 					bg.MakeSizePerfect();
 
-					obj2.transform.FindChild("Anim/Name").GetComponent<UISprite>().spriteName = "AchievementTitle" + ai.wID.ToString() + "_" + ai.bLevel.ToString();
+					medal.transform.FindChild("Anim/Name").GetComponent<UISprite>().spriteName = "AchievementTitle" + ai.wID.ToString() + "_" + ai.bLevel.ToString();
 				}
 				else
 				{
-					obj2.transform.FindChild("Anim/Name").GetComponent<UISprite>().spriteName = "AchievementTitle" + ai.wID.ToString() + "_1";
+					medal.transform.FindChild("Anim/Name").GetComponent<UISprite>().spriteName = "AchievementTitle" + ai.wID.ToString() + "_1";
 				}
-				obj2.transform.FindChild("Anim/Name").GetComponent<UISprite>().MakePixelPerfect();
+				medal.transform.FindChild("Anim/Name").GetComponent<UISprite>().MakePixelPerfect();
 
 				yield return 2.0f;
 				// Every medal except the last fades out before the next appears, so the last one
 				// stays on screen.
 				if (i < gameResult.stUpdatedAchievement.wNum - 1)
 				{
-					MultiTweenAlpha.Begin(obj2, 0.2f, 0.0f, -1.0f);
+					MultiTweenAlpha.Begin(medal, 0.2f, 0.0f, -1.0f);
 				}
 				yield return 0.2f;
 			}
