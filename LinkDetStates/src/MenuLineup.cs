@@ -358,11 +358,11 @@ public class MenuLineup : MenuComponent<MenuLineup>
 		}
 		m_CarList.Sort(dwPlayerDriftCarMgr.SortDriftCarsHave);
 		// With 24 per page and 30 cars, page 1 starts at index 24 and shows 6 icons.
-		int num = curPage * maxCountPerPage;
+		int pageStart = curPage * maxCountPerPage;
 		// Negative when the page start lies past the list end, in which case the loop shows
 		// nothing.
-		int num2 = Mathf.Min(m_CarList.Count - num, maxCountPerPage);
-		for (int j = num; j < num + num2; j++)
+		int pageCount = Mathf.Min(m_CarList.Count - pageStart, maxCountPerPage);
+		for (int j = pageStart; j < pageStart + pageCount; j++)
 		{
 			GameObject iconBase = UnityEngine.Object.Instantiate(m_CarIcon) as GameObject;
 			iconBase.name = j.ToString();
@@ -374,22 +374,22 @@ public class MenuLineup : MenuComponent<MenuLineup>
 			{
 				uIButtonMessage.target = base.gameObject;
 			}
-			ulong num3 = m_CarList[j];
-			DriftCarInfo driftCarInfo = dwPlayerDriftCarMgr.QueryDriftCarInfo(num3);
+			ulong instanceID = m_CarList[j];
+			DriftCarInfo driftCarInfo = dwPlayerDriftCarMgr.QueryDriftCarInfo(instanceID);
 			if (driftCarInfo != null)
 			{
-				if (!ContainsSelected(num3))
+				if (!ContainsSelected(instanceID))
 				{
-					iconBase.GetComponent<dwItem>().InitItem(driftCarInfo.dwCarID, SSRes.THINGTYPE.THING_CAR, 0, (int)dwPlayerDriftCarMgr.GetCarLevel(num3), false, driftCarInfo.bCarQuality, false, false, false, false);
+					iconBase.GetComponent<dwItem>().InitItem(driftCarInfo.dwCarID, SSRes.THINGTYPE.THING_CAR, 0, (int)dwPlayerDriftCarMgr.GetCarLevel(instanceID), false, driftCarInfo.bCarQuality, false, false, false, false);
 				}
 				else
 				{
 					// The only difference from the call above is the fifth argument, true for a
 					// car already in the lineup.
-					iconBase.GetComponent<dwItem>().InitItem(driftCarInfo.dwCarID, SSRes.THINGTYPE.THING_CAR, 0, (int)dwPlayerDriftCarMgr.GetCarLevel(num3), true, driftCarInfo.bCarQuality, false, false, false, false);
+					iconBase.GetComponent<dwItem>().InitItem(driftCarInfo.dwCarID, SSRes.THINGTYPE.THING_CAR, 0, (int)dwPlayerDriftCarMgr.GetCarLevel(instanceID), true, driftCarInfo.bCarQuality, false, false, false, false);
 				}
 			}
-			m_ItemList.Add(num3, iconBase);
+			m_ItemList.Add(instanceID, iconBase);
 		}
 		ShowPageArrow(m_CarList.Count);
 		m_Grid.Reposition();
@@ -536,13 +536,13 @@ public class MenuLineup : MenuComponent<MenuLineup>
 		ulong insID = m_Selected[index].ullInstanceID;
 		if (m_ItemList.ContainsKey(insID))
 		{
-			GameObject gameObject = m_ItemList[insID];
+			GameObject icon = m_ItemList[insID];
 			// Unity's overloaded equality makes this also reject an icon whose object was
 			// destroyed but whose reference is still stored.
-			if (null != gameObject)
+			if (null != icon)
 			{
-				GameObject gameObject2 = gameObject.transform.Find("Selected").gameObject;
-				gameObject2.SetActiveRecursively(false);
+				GameObject selectedMark = icon.transform.Find("Selected").gameObject;
+				selectedMark.SetActiveRecursively(false);
 			}
 		}
 		m_Selected[index] = null;
@@ -663,28 +663,28 @@ public class MenuLineup : MenuComponent<MenuLineup>
 
 	private void ShowArrows(List<GameObject> _list)
 	{
-		GameObject gameObject = null;
+		GameObject arrowCell = null;
 		for (int i = 0; i < _list.Count; i++)
 		{
-			gameObject = _list[i];
-			if (null != gameObject)
+			arrowCell = _list[i];
+			if (null != arrowCell)
 			{
-				gameObject.SetActiveRecursively(true);
-				gameObject.transform.parent = m_Grid.transform;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.transform.localPosition = Vector3.zero;
-				GameObject gameObject2 = gameObject.transform.Find("Arrow").gameObject;
-				if ((bool)gameObject2)
+				arrowCell.SetActiveRecursively(true);
+				arrowCell.transform.parent = m_Grid.transform;
+				arrowCell.transform.localScale = Vector3.one;
+				arrowCell.transform.localPosition = Vector3.zero;
+				GameObject arrow = arrowCell.transform.Find("Arrow").gameObject;
+				if ((bool)arrow)
 				{
 					// Only the first arrow cell of the row shows the arrow graphic; the other five
 					// appear to fill out the grid line of maxPerLine cells.
 					if (i == 0)
 					{
-						gameObject2.SetActiveRecursively(true);
+						arrow.SetActiveRecursively(true);
 					}
 					else
 					{
-						gameObject2.SetActiveRecursively(false);
+						arrow.SetActiveRecursively(false);
 					}
 				}
 			}
@@ -703,11 +703,11 @@ public class MenuLineup : MenuComponent<MenuLineup>
 
 	private void ShowPageArrow(int totalCount)
 	{
-		int num = curPage * maxCountPerPage;
-		int num2 = Mathf.Min(totalCount - num, maxCountPerPage);
+		int pageStart = curPage * maxCountPerPage;
+		int pageCount = Mathf.Min(totalCount - pageStart, maxCountPerPage);
 		// The up arrows show on any page after the first; the down arrows show only while cars
 		// remain past this page.
-		if (num > 0)
+		if (pageStart > 0)
 		{
 			ShowArrows(PageUpList);
 		}
@@ -715,7 +715,7 @@ public class MenuLineup : MenuComponent<MenuLineup>
 		{
 			HideArrows(PageUpList);
 		}
-		if (num + num2 < totalCount)
+		if (pageStart + pageCount < totalCount)
 		{
 			ShowArrows(PageDownList);
 		}
@@ -727,19 +727,19 @@ public class MenuLineup : MenuComponent<MenuLineup>
 
 	private bool NextPage(int pageIndex = 1)
 	{
-		int num = curPage + pageIndex;
-		if (num < 0)
+		int newPage = curPage + pageIndex;
+		if (newPage < 0)
 		{
 			return false;
 		}
-		int num2 = num * maxCountPerPage;
+		int newPageStart = newPage * maxCountPerPage;
 		// A step that would start at or past the list end is refused, so the last page is never
 		// empty.
-		if (num2 >= m_CarList.Count)
+		if (newPageStart >= m_CarList.Count)
 		{
 			return false;
 		}
-		curPage = num;
+		curPage = newPage;
 		ReflashCarList();
 		return true;
 	}
