@@ -122,9 +122,9 @@ public class MenuPrix : MenuComponent<MenuPrix>
                 UIButtonMessage[] btsMsg = item.GetComponentsInChildren<UIButtonMessage>();
                 // Routes every button message in the row to this menu, which is where OnGetAward
                 // and OnPrixDetail live.
-                foreach (UIButtonMessage i2 in btsMsg)
+                foreach (UIButtonMessage btMsg in btsMsg)
                 {
-                    i2.target = this.gameObject;
+                    btMsg.target = this.gameObject;
                 }
                 m_HistoryItemList.Add(item);
                 
@@ -241,9 +241,9 @@ public class MenuPrix : MenuComponent<MenuPrix>
                 item.transform.localScale = Vector3.one;
                 item.transform.localPosition = Vector3.zero;
                 UIButtonMessage[] btsMsg = item.GetComponentsInChildren<UIButtonMessage>();
-                foreach (UIButtonMessage i2 in btsMsg)
+                foreach (UIButtonMessage btMsg in btsMsg)
                 {
-                    i2.target = this.gameObject;
+                    btMsg.target = this.gameObject;
                 }
 
                 m_ItemList.Add(item);
