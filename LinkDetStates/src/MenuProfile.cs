@@ -189,25 +189,25 @@ public class MenuProfile : MenuComponent<MenuProfile>
 	public void RequestUpdateUserInfo()
 	{
 		IMUserContent info = new IMUserContent();
-		InputError userInfo = GetUserInfo(ref info);
-		if (userInfo != 0)
+		InputError inputError = GetUserInfo(ref info);
+		if (inputError != 0)
 		{
-			// flag decides whether the name error marker shows. flag2 and flag3 decide the email
-			// markers from the error code and from the label text itself, so an email marker can
-			// show even when only the name or portrait failed.
-			bool flag = userInfo == InputError.NameIsNull || userInfo == InputError.NameNotValid || userInfo == InputError.NameTooLong || userInfo == InputError.NameTooShort;
-			bool flag2 = userInfo == InputError.EmailMismatch || string.IsNullOrEmpty(emailLabel.text) || IsEmail(emailLabel.text) || userInfo == InputError.EmailTooLong || userInfo == InputError.EmailTooShort;
-			bool flag3 = userInfo == InputError.EmailMismatch || string.IsNullOrEmpty(reEmailLabel.text) || IsEmail(reEmailLabel.text) || userInfo == InputError.EmailTooLong || userInfo == InputError.EmailTooShort;
-			NGUITools.SetActive(nameError, flag);
-			NGUITools.SetActive(emailError, flag2);
-			NGUITools.SetActive(reEmailError, flag3);
+			// showNameError decides whether the name error marker shows. showEmailError and
+			// showReEmailError decide the email markers from the error code and from the label
+			// text itself, so an email marker can show even when only the name or portrait failed.
+			bool showNameError = inputError == InputError.NameIsNull || inputError == InputError.NameNotValid || inputError == InputError.NameTooLong || inputError == InputError.NameTooShort;
+			bool showEmailError = inputError == InputError.EmailMismatch || string.IsNullOrEmpty(emailLabel.text) || IsEmail(emailLabel.text) || inputError == InputError.EmailTooLong || inputError == InputError.EmailTooShort;
+			bool showReEmailError = inputError == InputError.EmailMismatch || string.IsNullOrEmpty(reEmailLabel.text) || IsEmail(reEmailLabel.text) || inputError == InputError.EmailTooLong || inputError == InputError.EmailTooShort;
+			NGUITools.SetActive(nameError, showNameError);
+			NGUITools.SetActive(emailError, showEmailError);
+			NGUITools.SetActive(reEmailError, showReEmailError);
 			// A rejected name is put back to the last fetched nickname, so the field never keeps
 			// unsaved invalid input.
-			if (currentInfo != null && flag)
+			if (currentInfo != null && showNameError)
 			{
 				nameLabel.text = currentInfo.Nick;
 			}
-			if (currentInfo != null && (flag2 || flag3))
+			if (currentInfo != null && (showEmailError || showReEmailError))
 			{
 				emailLabel.text = currentInfo.Email;
 				reEmailLabel.text = currentInfo.Email;
@@ -304,36 +304,36 @@ public class MenuProfile : MenuComponent<MenuProfile>
 	/// </summary>
 	public InputError GetUserInfo(ref IMUserContent info)
 	{
-		string text = emailLabel.text;
-		string text2 = reEmailLabel.text;
-		string text3 = nameLabel.text;
-		string text4 = GetSelectedUrl();
-		if (string.IsNullOrEmpty(text3))
+		string email = emailLabel.text;
+		string reEmail = reEmailLabel.text;
+		string nick = nameLabel.text;
+		string portraitUrl = GetSelectedUrl();
+		if (string.IsNullOrEmpty(nick))
 		{
 			return InputError.NameIsNull;
 		}
 		// Rejects lengths of 20 and up, so the longest accepted name is 19 characters, one below
 		// NameMaxLength.
-		if (text3.Length >= 20)
+		if (nick.Length >= 20)
 		{
 			return InputError.NameTooLong;
 		}
 		// Rejects lengths of 5 and under, so the shortest accepted name is 6 characters, one above
 		// NameMinLength.
-		if (text3.Length <= 5)
+		if (nick.Length <= 5)
 		{
 			return InputError.NameTooShort;
 		}
-		if (ContainSpecialCharacter(text3))
+		if (ContainSpecialCharacter(nick))
 		{
 			return InputError.NameNotValid;
 		}
-		if (string.IsNullOrEmpty(text4))
+		if (string.IsNullOrEmpty(portraitUrl))
 		{
 			return InputError.UrlIsNull;
 		}
-		info.Nick = text3;
-		info.Portrait = text4;
+		info.Nick = nick;
+		info.Portrait = portraitUrl;
 		return InputError.NoError;
 	}
 
@@ -445,9 +445,9 @@ public class MenuProfile : MenuComponent<MenuProfile>
 
 	private IEnumerator loadImages(string self, List<string> others)
 	{
-		foreach (GameObject portrait2 in portraits)
+		foreach (GameObject portrait in portraits)
 		{
-			UnityEngine.Object.Destroy(portrait2);
+			UnityEngine.Object.Destroy(portrait);
 		}
 		portraits.Clear();
 		int childCount = grid.transform.childCount;
@@ -462,17 +462,17 @@ public class MenuProfile : MenuComponent<MenuProfile>
 		bool hasSelfImage = false;
 		if (ssPlayerInfo.Instance != null && !string.IsNullOrEmpty(self))
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load("UI/Ieod/ItemPortrait"), Vector3.zero, Quaternion.identity) as GameObject;
-			if (gameObject != null)
+			GameObject selfTile = UnityEngine.Object.Instantiate(Resources.Load("UI/Ieod/ItemPortrait"), Vector3.zero, Quaternion.identity) as GameObject;
+			if (selfTile != null)
 			{
-				ItemPortriat component = gameObject.GetComponent<ItemPortriat>();
-				if (component != null)
+				ItemPortriat selfPortrait = selfTile.GetComponent<ItemPortriat>();
+				if (selfPortrait != null)
 				{
-					component.Init(base.gameObject, self, true);
-					gameObject.transform.parent = grid.transform;
-					gameObject.transform.localScale = Vector3.one;
-					gameObject.name = 0.ToString();
-					portraits.Add(gameObject);
+					selfPortrait.Init(base.gameObject, self, true);
+					selfTile.transform.parent = grid.transform;
+					selfTile.transform.localScale = Vector3.one;
+					selfTile.name = 0.ToString();
+					portraits.Add(selfTile);
 					hasSelfImage = true;
 				}
 			}
@@ -480,34 +480,34 @@ public class MenuProfile : MenuComponent<MenuProfile>
 		// Sample portraits are built only in Modify. Show displays at most the current portrait.
 		if (currentState == ViewState.Modify)
 		{
-			int num = 0;
+			int sampleIndex = 0;
 			if (others != null)
 			{
 				foreach (string url in others)
 				{
-					GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load("UI/Ieod/ItemPortrait"), Vector3.zero, Quaternion.identity) as GameObject;
-					if (gameObject2 != null)
+					GameObject sampleTile = UnityEngine.Object.Instantiate(Resources.Load("UI/Ieod/ItemPortrait"), Vector3.zero, Quaternion.identity) as GameObject;
+					if (sampleTile != null)
 					{
-						ItemPortriat component2 = gameObject2.GetComponent<ItemPortriat>();
-						if (component2 == null)
+						ItemPortriat samplePortrait = sampleTile.GetComponent<ItemPortriat>();
+						if (samplePortrait == null)
 						{
-							UnityEngine.Object.Destroy(gameObject2);
+							UnityEngine.Object.Destroy(sampleTile);
 						}
 						else
 						{
 							// The first sample tile is preselected only when no self tile exists,
-							// so exactly one tile starts selected if any were built. num keeps
+							// so exactly one tile starts selected if any were built. sampleIndex keeps
 							// counting past tiles that were destroyed, so a broken first prefab
 							// leaves nothing preselected.
-							component2.Init(base.gameObject, url, num == 0 && !hasSelfImage);
-							gameObject2.transform.parent = grid.transform;
-							gameObject2.transform.localScale = Vector3.one;
+							samplePortrait.Init(base.gameObject, url, sampleIndex == 0 && !hasSelfImage);
+							sampleTile.transform.parent = grid.transform;
+							sampleTile.transform.localScale = Vector3.one;
 							// Tile names start at "1" because "0" is taken by the self tile, which
 							// keeps the grid order stable after Reposition.
-							gameObject2.name = (num + 1).ToString();
-							portraits.Add(gameObject2);
+							sampleTile.name = (sampleIndex + 1).ToString();
+							portraits.Add(sampleTile);
 						}
-						num++;
+						sampleIndex++;
 					}
 				}
 			}
@@ -547,10 +547,10 @@ public class MenuProfile : MenuComponent<MenuProfile>
 			ItemPortriat component = portrait.GetComponent<ItemPortriat>();
 			component.Selected = false;
 		}
-		foreach (GameObject portrait2 in portraits)
+		foreach (GameObject portrait in portraits)
 		{
-			ItemPortriat component2 = portrait2.GetComponent<ItemPortriat>();
-			component2.Selected = portrait2 == obj;
+			ItemPortriat component = portrait.GetComponent<ItemPortriat>();
+			component.Selected = portrait == obj;
 		}
 	}
 
