@@ -190,7 +190,7 @@ public class MenuProfile : MenuComponent<MenuProfile>
 	{
 		IMUserContent info = new IMUserContent();
 		InputError inputError = GetUserInfo(ref info);
-		if (inputError != 0)
+		if (inputError != InputError.NoError)
 		{
 			// showNameError decides whether the name error marker shows. showEmailError and
 			// showReEmailError decide the email markers from the error code and from the label
