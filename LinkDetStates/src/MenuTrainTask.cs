@@ -123,34 +123,34 @@ public class MenuTrainTask : MenuComponent<MenuTrainTask>
             o.bChapterStatus = (byte)1;
             o.bChapterSubTaskNum = (byte)2;
 
-            TrainTaskDescInfo i1 = new TrainTaskDescInfo();
+            TrainTaskDescInfo desc1 = new TrainTaskDescInfo();
             TaskInfo task = new TaskInfo();
             task.bStatus = (byte)0;
-            i1.bTaskJumpModuleType = (byte)1;
+            desc1.bTaskJumpModuleType = (byte)1;
             AwardInfo a1 = new AwardInfo();
             a1.stContent.stItemValue = new ItemValueInfo();
             a1.stContent.stItemValue.dwItemID = 14;
             a1.bContentType = (byte)2;
             a1.stContent.stItemValue.bItemType = (byte)3;
             a1.stContent.stItemValue.iItemValue = 5;
-            i1.szDesc = StringUtility.StringToUTF8Bytes("挑战一种竞速模式游戏");
-            i1.astAwardInfo[0] = a1;
+            desc1.szDesc = StringUtility.StringToUTF8Bytes("挑战一种竞速模式游戏");
+            desc1.astAwardInfo[0] = a1;
 
-            TrainTaskDescInfo i2 = new TrainTaskDescInfo();
+            TrainTaskDescInfo desc2 = new TrainTaskDescInfo();
             TaskInfo task2 = new TaskInfo();
             task2.bStatus = (byte)0;
-            i2.bTaskJumpModuleType = (byte)1;
+            desc2.bTaskJumpModuleType = (byte)1;
             AwardInfo a2 = new AwardInfo();
             a2.stContent.stItemValue = new ItemValueInfo();
             a2.stContent.stItemValue.dwItemID = 11;
             a2.bContentType = (byte)2;
             a2.stContent.stItemValue.bItemType = (byte)3;
             a2.stContent.stItemValue.iItemValue = 10;
-            i2.szDesc = StringUtility.StringToUTF8Bytes("购买两种竞速模式游戏");
-            i2.astAwardInfo[0] = (a2);
+            desc2.szDesc = StringUtility.StringToUTF8Bytes("购买两种竞速模式游戏");
+            desc2.astAwardInfo[0] = (a2);
 
-            o.astTrainTaskDescInfo[0] = i1;
-            o.astTrainTaskDescInfo[1] = i2;
+            o.astTrainTaskDescInfo[0] = desc1;
+            o.astTrainTaskDescInfo[1] = desc2;
 
 
             taskList.Add(o);
@@ -171,9 +171,9 @@ public class MenuTrainTask : MenuComponent<MenuTrainTask>
         item.m_ChapterID = info.dwTrainTaskChapterID;
         item.m_TaskInfo = info;
         UIButtonMessage[] btnMgs = obj.GetComponentsInChildren<UIButtonMessage>();
-        for (int i1 = 0; i1 < btnMgs.Length; i1++)
+        for (int j = 0; j < btnMgs.Length; j++)
         {
-            btnMgs[i1].target = this.gameObject;
+            btnMgs[j].target = this.gameObject;
         }
         m_ItemList[info.dwTrainTaskChapterID] = item;
 
@@ -205,9 +205,9 @@ public class MenuTrainTask : MenuComponent<MenuTrainTask>
         item.m_Index = m_ItemList.Count;
         item.m_ChapterID = info.stTaskInfo.dwID;
         UIButtonMessage[] btnMgs = obj.GetComponentsInChildren<UIButtonMessage>();
-        for (int i1 = 0; i1 < btnMgs.Length; i1++)
+        for (int j = 0; j < btnMgs.Length; j++)
         {
-            btnMgs[i1].target = this.gameObject;
+            btnMgs[j].target = this.gameObject;
         }
         m_ItemList[info.stTaskInfo.dwID] = item;
 
