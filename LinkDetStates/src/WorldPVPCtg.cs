@@ -64,10 +64,10 @@ public class WorldPVPCtg : MenuComponent<WorldPVPCtg>
         g.name = "1000";
         g.transform.parent = m_Grid.transform;
         g.transform.localScale = Vector3.one;
-        GameObject obj2 = g.transform.Find("0").gameObject;
-        GameObject obj3 = g.transform.Find("1").gameObject;
-        obj2.SetActiveRecursively(false);
-        obj3.SetActiveRecursively(false);
+        GameObject ctg0 = g.transform.Find("0").gameObject;
+        GameObject ctg1 = g.transform.Find("1").gameObject;
+        ctg0.SetActiveRecursively(false);
+        ctg1.SetActiveRecursively(false);
         //小朋友模式
         m_ItemList.Add(g);
         m_Grid.Reposition();
