@@ -9,7 +9,6 @@ public class Rotater : MonoBehaviour
 
   private void Update()
   {
-    Vector3 vector3 = new Vector3(0.0f, 0.0f, 0.0f);
     // In random mode each axis gets a fresh value within plus or minus its setting every frame,
     // giving a jitter instead of a steady spin.
     Vector3 eulers = !this.random ? new Vector3(this.pitch, this.yaw, this.roll) : new Vector3(Random.Range(-this.pitch, this.pitch), Random.Range(-this.yaw, this.yaw), Random.Range(-this.roll, this.roll));
