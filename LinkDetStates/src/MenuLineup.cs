@@ -154,8 +154,8 @@ public class MenuLineup : MenuComponent<MenuLineup>
 			{
 				// A stored "0" parses to instance ID 0, which is treated like any other ID; the
 				// slot stays empty when no car info or owned thing is found for it.
-				ulong num = ulong.Parse(PlayerPrefs.GetString(key));
-				DriftCarInfo driftCarInfo = dwPlayerDriftCarMgr.QueryDriftCarInfo(num);
+				ulong instanceID = ulong.Parse(PlayerPrefs.GetString(key));
+				DriftCarInfo driftCarInfo = dwPlayerDriftCarMgr.QueryDriftCarInfo(instanceID);
 				// Saved lineups can point at cars that are no longer owned, so each entry must
 				// still resolve to car info and to an owned thing before it is restored.
 				if (driftCarInfo != null)
@@ -244,12 +244,12 @@ public class MenuLineup : MenuComponent<MenuLineup>
 		{
 			m_arrayLights[i].SetActiveRecursively(false);
 		}
-		int num = (int)m_CarType;
+		int lightIndex = (int)m_CarType;
 		// The car type's numeric value picks the highlighted light; a value outside the array
 		// shows no light.
-		if (num >= 0 && num < m_arrayLights.Length)
+		if (lightIndex >= 0 && lightIndex < m_arrayLights.Length)
 		{
-			m_arrayLights[num].SetActiveRecursively(true);
+			m_arrayLights[lightIndex].SetActiveRecursively(true);
 		}
 	}
 
@@ -341,9 +341,9 @@ public class MenuLineup : MenuComponent<MenuLineup>
 		m_CarList.Clear();
 		foreach (ulong key in dwPlayerDriftCarMgr.m_PlayerDriftCarInfoList.Keys)
 		{
-			uint iD = dwPlayerDriftCarMgr.GetItemID(key);
-			SSRes.DriftCarBase driftCarBase = dwDriftCarCfg.GetDriftCarBase(iD);
-			SSRes.Thing thing = ssPlayerProfile.Instance.GetThing(iD);
+			uint itemID = dwPlayerDriftCarMgr.GetItemID(key);
+			SSRes.DriftCarBase driftCarBase = dwDriftCarCfg.GetDriftCarBase(itemID);
+			SSRes.Thing thing = ssPlayerProfile.Instance.GetThing(itemID);
 			if (driftCarBase != null && thing != null)
 			{
 				if (m_CarType == SSRes.DRITF_CAR_TYPE.DRITF_CAR_TYPE_ALL)
@@ -407,16 +407,16 @@ public class MenuLineup : MenuComponent<MenuLineup>
 
 	private void RefreshCombatInfo()
 	{
-		uint num = 0u;
+		uint combat = 0u;
 		for (int i = 0; i < m_Selected.Length; i++)
 		{
 			if (m_Selected[i] != null)
 			{
 				// The sum is unsigned and wraps on overflow rather than throwing.
-				num += dwPlayerDriftCarMgr.GetCarCombat(m_Selected[i].ullInstanceID);
+				combat += dwPlayerDriftCarMgr.GetCarCombat(m_Selected[i].ullInstanceID);
 			}
 		}
-		m_Combat.text = num.ToString();
+		m_Combat.text = combat.ToString();
 		RoundCfg roundCfg = dwStationCfg.GetRoundCfg();
 		if (roundCfg != null)
 		{
