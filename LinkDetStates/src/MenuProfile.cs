@@ -343,22 +343,22 @@ public class MenuProfile : MenuComponent<MenuProfile>
 		{
 			nameLabel.text = info.Nick;
 			IMLoginResult loginResult = IMSingleton<IMLogin>.Instance.GetLoginResult();
-			string text = info.Portrait;
-			ssLogger.Log("Info: " + text);
+			string portrait = info.Portrait;
+			ssLogger.Log("Info: " + portrait);
 			// The portrait falls back in a fixed order: the service profile first, then the cached
 			// player portrait, then the login result portrait. An empty result means no self tile
 			// is built.
-			if (string.IsNullOrEmpty(text) && !string.IsNullOrEmpty(ssPlayerInfo.Portrait))
+			if (string.IsNullOrEmpty(portrait) && !string.IsNullOrEmpty(ssPlayerInfo.Portrait))
 			{
-				text = ssPlayerInfo.Portrait;
-				ssLogger.Log("ssPlayerInfo: " + text);
+				portrait = ssPlayerInfo.Portrait;
+				ssLogger.Log("ssPlayerInfo: " + portrait);
 			}
-			if (string.IsNullOrEmpty(text) && loginResult != null && !string.IsNullOrEmpty(loginResult.GuidUserPortrait))
+			if (string.IsNullOrEmpty(portrait) && loginResult != null && !string.IsNullOrEmpty(loginResult.GuidUserPortrait))
 			{
-				text = loginResult.GuidUserPortrait;
-				ssLogger.Log("IMLogin: " + text);
+				portrait = loginResult.GuidUserPortrait;
+				ssLogger.Log("IMLogin: " + portrait);
 			}
-			LoadImage(text, info.sampleImgList);
+			LoadImage(portrait, info.sampleImgList);
 		}
 		else
 		{
@@ -428,8 +428,8 @@ public class MenuProfile : MenuComponent<MenuProfile>
 			string[] segments = uri.Segments;
 			if (segments.Length > 2)
 			{
-				string text = segments[segments.Length - 2];
-				if (isLanmezaPic(text))
+				string folder = segments[segments.Length - 2];
+				if (isLanmezaPic(folder))
 				{
 					list.Add(other);
 				}
