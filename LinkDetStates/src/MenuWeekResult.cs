@@ -263,7 +263,7 @@ public class MenuWeekResult : MenuComponent<MenuWeekResult>
 			if(m_tmpList.Count < 4)
 			{
 				//Danger!
-				ssLogger.LogWarning((object)"What's wrong!!");
+				ssLogger.LogWarning("What's wrong!!");
 			}
 
 			// Takes at most three friends, and never the last list entry, which leaves room for

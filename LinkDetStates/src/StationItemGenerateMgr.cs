@@ -15,7 +15,7 @@ public class StationItemGenerateMgr
     private List<StationFormation> m_ListGenStation = new List<StationFormation>();
     public enum ItemGenerateType
     {
-        EIGT_Item = (int)0,
+        EIGT_Item = 0,
         EIGT_NpcCar,
         EIGT_Mecha,
 		EIGT_ObjPool,
