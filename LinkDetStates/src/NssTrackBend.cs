@@ -159,16 +159,16 @@ public class NssTrackBend : ITrackBend
         switch (t)
         {
             case DriftQTELevelType.Perfect:
-                duration = (float)mPerfectDumpTime;
+                duration = mPerfectDumpTime;
                 break;
             case DriftQTELevelType.Great:
-                duration = (float)mGreatDumpTime;
+                duration = mGreatDumpTime;
                 break;
             case DriftQTELevelType.Nice:
-                duration = (float)mNiceDumpTime;
+                duration = mNiceDumpTime;
                 break;
             case DriftQTELevelType.Miss:
-                duration = (float)mMissDumpTime;
+                duration = mMissDumpTime;
                 break;
             default:
                 ret = false;
@@ -184,16 +184,16 @@ public class NssTrackBend : ITrackBend
         switch (t)
         {
             case DriftQTELevelType.Perfect:
-                duration = (float)mPerfectBoostTime;
+                duration = mPerfectBoostTime;
                 break;
             case DriftQTELevelType.Great:
-                duration = (float)mGreatBoostTime;
+                duration = mGreatBoostTime;
                 break;
             case DriftQTELevelType.Nice:
-                duration = (float)mNiceBoostTime;
+                duration = mNiceBoostTime;
                 break;
             case DriftQTELevelType.Miss:
-                duration = (float)mMissBoostTime;
+                duration = mMissBoostTime;
                 break;
             default:
                 ret = false;
