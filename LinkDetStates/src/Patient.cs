@@ -24,14 +24,14 @@ public class Patient : MonoBehaviour
   {
     // While an effect is active, new sickness is ignored rather than refreshed; a sickness without
     // an effect can be replaced and its timer reset.
-    if ((Object) this.sickEffect != (Object) null)
+    if (this.sickEffect != null)
       return;
-    if (this.sickData != null && (Object) this.sickData.SickEffect != (Object) sickDataCopy.SickEffect)
+    if (this.sickData != null && this.sickData.SickEffect != sickDataCopy.SickEffect)
       this.ClearSickEffect();
     this.owner = ownerCopy;
     this.sickData = sickDataCopy;
     this.destroyTime = Time.time + this.sickData._LifeTime;
-    if (!(bool) ((Object) this.sickData.SickEffect) || !((Object) this.sickEffect == (Object) null))
+    if (!this.sickData.SickEffect || !(this.sickEffect == null))
       return;
     this.sickEffect = Object.Instantiate((Object) this.sickData.SickEffect, this.transform.position, this.transform.rotation) as GameObject;
     this.sickEffect.transform.name = "sickEffect";
@@ -42,11 +42,11 @@ public class Patient : MonoBehaviour
   {
     if (this.sickData == null)
       return;
-    if ((double) Time.time > (double) this.destroyTime)
+    if (Time.time > this.destroyTime)
       this.ClearSickEffect();
     else
     {
-      if (!(bool) ((Object) this.mecha))
+      if (!this.mecha)
         return;
       // HPSick is damage per second, scaled by frame time.
       this.mecha.ApplyDamage(this.sickData.HPSick * Time.deltaTime, this.owner, this.owner, this.bType);
@@ -57,10 +57,10 @@ public class Patient : MonoBehaviour
   {
     // Returns before clearing sickData when there is no effect, so effectless sickness keeps
     // ticking damage even after expiry.
-    if (!(bool) ((Object) this.sickEffect))
+    if (!this.sickEffect)
       return;
-    Object.Destroy((Object) this.sickEffect);
-    this.sickEffect = (GameObject) null;
-    this.sickData = (SickData) null;
+    Object.Destroy(this.sickEffect);
+    this.sickEffect = null;
+    this.sickData = null;
   }
 }
