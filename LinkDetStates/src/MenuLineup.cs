@@ -481,17 +481,17 @@ public class MenuLineup : MenuComponent<MenuLineup>
 		int index = int.Parse(sender.name);
 		ulong insID = m_CarList[index];
 		uint itemID = dwPlayerDriftCarMgr.GetItemID(insID);
-		int index2 = IndexOfSelected(insID);
-		int index3 = IndexOfSelectedNull();
+		int selectedSlot = IndexOfSelected(insID);
+		int emptySlot = IndexOfSelectedNull();
 		// Clicking a car already in the lineup removes it; this runs before the full and duplicate
 		// checks, so deselecting works even when every open slot is taken.
-		if (index2 > -1)
+		if (selectedSlot > -1)
 		{
-			m_Selected[index2] = null;
+			m_Selected[selectedSlot] = null;
 		}
 		else
 		{
-			if (index3 == -1)
+			if (emptySlot == -1)
 			{
 				DialogFadeInOut.CreateFadeDialog(ViewGarage.Instance.transform, Localization.instance.Get("dwLineUpFull"), 0.5f, 1f, 0.5f);
 				return;
@@ -503,23 +503,23 @@ public class MenuLineup : MenuComponent<MenuLineup>
 				DialogFadeInOut.CreateFadeDialog(ViewGarage.Instance.transform, Localization.instance.Get("dwCarAlreadySelected"), 0.5f, 1f, 0.5f);
 				return;
 			}
-			if (index3 > -1)
+			if (emptySlot > -1)
 			{
 				DriftCarInfo driftCarInfo = dwPlayerDriftCarMgr.QueryDriftCarInfo(m_CarList[index]);
 				if (driftCarInfo != null)
 				{
-					m_Selected[index3] = driftCarInfo;
+					m_Selected[emptySlot] = driftCarInfo;
 				}
 			}
 		}
-		GameObject gameObject = sender.transform.Find("Selected").gameObject;
+		GameObject selectedMark = sender.transform.Find("Selected").gameObject;
 		if (ContainsSelected(insID))
 		{
-			gameObject.SetActiveRecursively(true);
+			selectedMark.SetActiveRecursively(true);
 		}
 		else
 		{
-			gameObject.SetActiveRecursively(false);
+			selectedMark.SetActiveRecursively(false);
 		}
 		ReflashSelectCar();
 		if (UseFirstCarCallBack != null)
