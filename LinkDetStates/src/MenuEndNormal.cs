@@ -1426,7 +1426,7 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 		}
 
 
-		UISprite trans1 = trans.Find("AwardBG").GetComponent<UISprite>();
+		UISprite awardBg = trans.Find("AwardBG").GetComponent<UISprite>();
 		if (idIcon != null)
 		{
 			switch (awardType)
@@ -1436,46 +1436,46 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 					{
 						case SSRes.THINGTYPE.TOILET_PAPER:
 							{
-								trans1.atlas = m_AtlasThing;
-								trans1.spriteName = idIcon;
-								trans1.MakePixelPerfect();
+								awardBg.atlas = m_AtlasThing;
+								awardBg.spriteName = idIcon;
+								awardBg.MakePixelPerfect();
 								// Item 10000102 is drawn at 0.5 scale and labelled with an "X"
 								// prefix. Other paper items use 0.6 and a bare number.
 								if (awardInfo.stContent.stItemValue.dwItemID == 10000102)
 								{
-									trans1.transform.localScale = Vector3.Scale(new Vector3(0.5f, 0.5f, 1), trans1.transform.localScale);
+									awardBg.transform.localScale = Vector3.Scale(new Vector3(0.5f, 0.5f, 1), awardBg.transform.localScale);
 								}
 								else
 								{
-									trans1.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), trans1.transform.localScale);
+									awardBg.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), awardBg.transform.localScale);
 								}
 							}
 							break;
 						case SSRes.THINGTYPE.GEM:
 							{
-								trans1.atlas = m_AtlasGemItem;
-								trans1.spriteName = idIcon;
-								trans1.MakePixelPerfect();
-								trans1.transform.localScale = Vector3.Scale(new Vector3(0.9f, 0.9f, 1), trans1.transform.localScale);
+								awardBg.atlas = m_AtlasGemItem;
+								awardBg.spriteName = idIcon;
+								awardBg.MakePixelPerfect();
+								awardBg.transform.localScale = Vector3.Scale(new Vector3(0.9f, 0.9f, 1), awardBg.transform.localScale);
 							}
 							break;
 						case SSRes.THINGTYPE.COMMON_MATERIAL:
 						case SSRes.THINGTYPE.DROP_MATERIAL:
 							{
-								trans1.atlas = m_AtlasGemItem;
+								awardBg.atlas = m_AtlasGemItem;
 								SSRes.DropMaterial info = GemsDataManager.Instance.GetResourceDropParam(awardInfo.stContent.stItemValue.dwItemID);
 								if (info != null)
 								{
-									trans1.spriteName = StringUtility.UTF8BytesToString(ref info.szIcon);
+									awardBg.spriteName = StringUtility.UTF8BytesToString(ref info.szIcon);
 								}
-								trans1.MakePixelPerfect();
+								awardBg.MakePixelPerfect();
 								if (ssPlayerInfo.m_LevelType == ssPlayerInfo.LevelType.LevelType_NORMAL)
 								{
-									trans1.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), trans1.transform.localScale);
+									awardBg.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), awardBg.transform.localScale);
 								}
 								else
 								{
-									trans1.transform.localScale = Vector3.Scale(new Vector3(0.9f, 0.9f, 1), trans1.transform.localScale);
+									awardBg.transform.localScale = Vector3.Scale(new Vector3(0.9f, 0.9f, 1), awardBg.transform.localScale);
 								}
 							}
 							break;
@@ -1487,10 +1487,10 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 				case Protocol.ENMAWARDCONTENTTYPE.VEHICLE:
 				case Protocol.ENMAWARDCONTENTTYPE.TROPHY:
 				default:
-					trans1.atlas = m_AtlasThing;
-					trans1.spriteName = idIcon;
-					trans1.MakePixelPerfect();
-					trans1.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), trans1.transform.localScale);
+					awardBg.atlas = m_AtlasThing;
+					awardBg.spriteName = idIcon;
+					awardBg.MakePixelPerfect();
+					awardBg.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), awardBg.transform.localScale);
 					if (awardType == Protocol.ENMAWARDCONTENTTYPE.TROPHY)
 					{
 						// A trophy award asks the server for the updated trophy data.
@@ -2700,10 +2700,10 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 			if (awardType == Protocol.ENMAWARDCONTENTTYPE.ITEM && thingsType != SSRes.THINGTYPE.TOILET_PAPER)
 			{
 				obj.transform.Find("IconP").gameObject.SetActiveRecursively(false);
-				UISprite trans1 = obj.transform.Find("Gem/AwardBG").GetComponentInChildren<UISprite>();
-				trans1.spriteName = idIcon;
-				trans1.MakePixelPerfect();
-				trans1.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), trans1.transform.localScale);
+				UISprite awardBg = obj.transform.Find("Gem/AwardBG").GetComponentInChildren<UISprite>();
+				awardBg.spriteName = idIcon;
+				awardBg.MakePixelPerfect();
+				awardBg.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), awardBg.transform.localScale);
 				obj.transform.Find("Gem/Label").GetComponentInChildren<UILabel>().gameObject.SetActiveRecursively(false);
                 obj.transform.Find("ButtonAward").gameObject.SetActiveRecursively(false);
 				obj.transform.Find("id").gameObject.SetActiveRecursively(false);
@@ -2714,10 +2714,10 @@ public class MenuEndNormal : MenuComponent<MenuEndNormal>
 				obj.transform.Find("id").gameObject.SetActiveRecursively(false);
 				obj.transform.Find("Gem").gameObject.SetActiveRecursively(false);
 				obj.transform.Find("UI_Light").gameObject.SetActiveRecursively(false);
-				UISprite trans1 = obj.transform.Find("IconP/AwardBG").GetComponentInChildren<UISprite>();
-				trans1.spriteName = idIcon;
-				trans1.MakePixelPerfect();
-				trans1.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), trans1.transform.localScale);
+				UISprite awardBg = obj.transform.Find("IconP/AwardBG").GetComponentInChildren<UISprite>();
+				awardBg.spriteName = idIcon;
+				awardBg.MakePixelPerfect();
+				awardBg.transform.localScale = Vector3.Scale(new Vector3(0.6f, 0.6f, 1), awardBg.transform.localScale);
 				obj.transform.Find("IconP/Label").GetComponentInChildren<UILabel>().text = "x" + awardCount.ToString();
 			}
 			m_Step6EliteLevelAward.transform.Find("ButtonGemBag").gameObject.SetActiveRecursively(false);
