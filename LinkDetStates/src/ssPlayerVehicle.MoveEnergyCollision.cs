@@ -641,7 +641,7 @@ public partial class ssPlayerVehicle : ssVehicle
 
         // In no-jump zones of the track, jumping is blocked, the help hint is shown once, and the
         // bus hint data is reset.
-        if (trackMgr.CanJump(Position.z))
+        if (trackMgr.IsNoJumpZone(Position.z))
         {
             EnableJump = false;
 

@@ -517,7 +517,7 @@ public class ssTrackManager : MonoBehaviour
     /// <summary>
     /// True where the track forbids jumping (a no-jump stretch): the caller then turns jumping off.
     /// </summary>
-    public bool CanJump(float z)
+    public bool IsNoJumpZone(float z)
     {
         TrackInfo info = GetTrackInfoByZ(z);
         return info != null && info.element != null && info.element.bNoJump;
