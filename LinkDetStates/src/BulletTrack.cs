@@ -123,18 +123,18 @@ public class BulletTrack : MonoBehaviour
 	/// </summary>
 	private void SynchronizeRecords()
 	{
-		int num = 0;
-		int num2 = CurVertexIndex;
-		while (num < CurVertexCount)
+		int step = 0;
+		int slot = CurVertexIndex;
+		while (step < CurVertexCount)
 		{
-            TrailPoses[num2] += bulletBase.OwnerSpeed * Time.deltaTime;
+            TrailPoses[slot] += bulletBase.OwnerSpeed * Time.deltaTime;
 
-            num2--;
-			if (num2 < 0)
+            slot--;
+			if (slot < 0)
 			{
-				num2 = VertexCount - 1;
+				slot = VertexCount - 1;
 			}
-			num++;
+			step++;
 		}
 	}
 
@@ -170,19 +170,19 @@ public class BulletTrack : MonoBehaviour
 			// One extra vertex is kept for the live position, which is set last so the line always
 			// ends at the bullet.
 			line.SetVertexCount(CurVertexCount + 1);
-			int num = 0;
-			int num2 = CurVertexIndex;
-			while (num < CurVertexCount)
+			int step = 0;
+			int slot = CurVertexIndex;
+			while (step < CurVertexCount)
 			{
 				// The newest record goes to index CurVertexCount-1 and the oldest to index 0, so
 				// the line runs from tail to head.
-				line.SetPosition(CurVertexCount - 1 - num, TrailPoses[num2]);
-				num2--;
-				if (num2 < 0)
+				line.SetPosition(CurVertexCount - 1 - step, TrailPoses[slot]);
+				slot--;
+				if (slot < 0)
 				{
-					num2 = VertexCount - 1;
+					slot = VertexCount - 1;
 				}
-				num++;
+				step++;
 			}
 			line.SetPosition(CurVertexCount, base.transform.position);
 		}
@@ -277,8 +277,8 @@ public class BulletTrack : MonoBehaviour
             float magnitude = posdiff.magnitude;
             // Division by zero here would produce NaN if the aim point equals the bullet position.
             posdiff /= magnitude;
-            Quaternion b = Quaternion.LookRotation(posdiff);
-            Quaternion b2 = Quaternion.Euler(new Vector3(0f, UnityEngine.Random.Range(0f - Noise, Noise), 0f));
+            Quaternion aim = Quaternion.LookRotation(posdiff);
+            Quaternion jitter = Quaternion.Euler(new Vector3(0f, UnityEngine.Random.Range(0f - Noise, Noise), 0f));
 
             if ((bool)irItemRaceManager.Instance)
             {
@@ -287,11 +287,11 @@ public class BulletTrack : MonoBehaviour
                 float disRatio = magnitude / irMinAimSpeedDis;
                 AimSpeed = irAimSpeedCurve.Evaluate(disRatio);
             }
-            base.transform.rotation = Quaternion.Slerp(base.transform.rotation, b * b2, Time.deltaTime * AimSpeed);
-            float num = Vector3.Dot(posdiff, base.transform.forward);
+            base.transform.rotation = Quaternion.Slerp(base.transform.rotation, aim * jitter, Time.deltaTime * AimSpeed);
+            float facing = Vector3.Dot(posdiff, base.transform.forward);
             // A dot product below the threshold means the target is outside the forward cone. The
             // lock is dropped, and the bullet explodes only after 2 seconds of life.
-            if ((TargetBoss == null && num < TargetLockDirection) || (TargetBoss != null && num < TargetLockDirectionBoss))
+            if ((TargetBoss == null && facing < TargetLockDirection) || (TargetBoss != null && facing < TargetLockDirectionBoss))
             {
                 Target = null;
                 TargetBoss = null;
@@ -351,12 +351,12 @@ public class BulletTrack : MonoBehaviour
 		// Candidates must lie in the forward cone, within DistanceLock, and within SideRangle of
 		// the launch x. A higher Priority always wins, and ties are broken by
 		// BIsBetterTargetThanA.
-		int num = CollisionEngine.OverlapTestSphere(ref pos, DistanceLock, bulletBase.damageBase.MoveSweepGroupMask);
-		int num2 = 0;
-		// num3 starts huge so that the first valid candidate always replaces it.
-		float num3 = int.MaxValue;
+		int hitCount = CollisionEngine.OverlapTestSphere(ref pos, DistanceLock, bulletBase.damageBase.MoveSweepGroupMask);
+		int bestPriority = 0;
+		// bestDistance starts huge so that the first valid candidate always replaces it.
+		float bestDistance = int.MaxValue;
 		CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < hitCount; i++)
 		{
 			CollisionEngine.FHitObject fHitObject = queryResult[i];
 			CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(fHitObject.Index);
@@ -385,11 +385,11 @@ public class BulletTrack : MonoBehaviour
             {
                 if (DistanceLock > maginitude && SideRangle > Mathf.Abs(BornPos.x - toward.x))
                 {
-                    if (Target == null || priority > num2
-                            || (priority == num2 && BIsBetterTargetThanA(num3, Target.transform.position, maginitude, toward)))
+                    if (Target == null || priority > bestPriority
+                            || (priority == bestPriority && BIsBetterTargetThanA(bestDistance, Target.transform.position, maginitude, toward)))
                     {
-                        num2 = priority;
-                        num3 = maginitude;
+                        bestPriority = priority;
+                        bestDistance = maginitude;
                         Target = colliderOwner.CachedGO;
                         TargetBoss = vBoss;
                         TargetVehicle = vVehicle;
