@@ -193,9 +193,9 @@ public class DamageBase : CollisionBehaviour
 			Vector3 start = base.transform.position + colliderDesc.Offset;
 			Vector3 end = start + deltaMove;
 			Vector3 normalized = deltaMove.normalized;
-			int num = CollisionEngine.SweepTest(ref start, ref end, ref colliderDesc.Extent, MoveSweepGroupMask);
+			int hitCount = CollisionEngine.SweepTest(ref start, ref end, ref colliderDesc.Extent, MoveSweepGroupMask);
 			CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < hitCount; i++)
 			{
 				CollisionEngine.FHitObject fHitObject = queryResult[i];
 				CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(fHitObject.Index);
@@ -229,11 +229,11 @@ public class DamageBase : CollisionBehaviour
             if(targetVehicle&&targetVehicle.irIsBulletOwner(bulletBase))
             { return false;}
         }
-        GameObject gameObject = hitTarget.gameObject;
+        GameObject targetObject = hitTarget.gameObject;
 		CollisionBehaviour.ColliderDesc colliderDesc = ColliderArray[index];
 		Vector3 spawnPos = base.transform.position + base.transform.rotation * colliderDesc.Offset + distance;
 		DisableChild(index);
-		Active(gameObject, spawnPos, base.transform.rotation);
+		Active(targetObject, spawnPos, base.transform.rotation);
 		return true;
 	}
 
@@ -264,10 +264,10 @@ public class DamageBase : CollisionBehaviour
 				DamageableBehavior damageableBehavior = other.GetComponent<DamageableBehavior>();
 				if ((bool)damageableBehavior)
 				{
-					bool flag = false;
+					bool notActivated = false;
 					if (!damageableBehavior.IsActivated())
 					{
-						flag = true;
+						notActivated = true;
 					}
 					// Continuous damage reuses one effect per victim and only refreshes its
 					// lifetime. The looped sound is started once, and only if the victim is not
@@ -282,12 +282,12 @@ public class DamageBase : CollisionBehaviour
 						}
 						else
 						{
-							GameObject gameObject = HitEffect.Alloc(pos, rotate, -1f);
-                            ssUtil.SetVisible(gameObject, true);
-                            gameObject.transform.parent = other.transform;
-							damageableBehavior.ContinuousHitEffect = gameObject;
+							GameObject continuousEffect = HitEffect.Alloc(pos, rotate, -1f);
+                            ssUtil.SetVisible(continuousEffect, true);
+                            continuousEffect.transform.parent = other.transform;
+							damageableBehavior.ContinuousHitEffect = continuousEffect;
 							damageableBehavior.HitEffectLifeTime = EffectLifeTime;
-							if (HitSound > SoundEffectType.NONE && !flag && damageableBehavior.ContinuousHitSound == null)
+							if (HitSound > SoundEffectType.NONE && !notActivated && damageableBehavior.ContinuousHitSound == null)
 							{
 								damageableBehavior.ContinuousHitSound = ssAudioManager.Instance.playEffect(HitSound, pos, true);
 							}
@@ -295,10 +295,10 @@ public class DamageBase : CollisionBehaviour
 					}
 					else
 					{
-						GameObject gameObject2 = HitEffect.Alloc(pos, rotate, EffectLifeTime);
-						gameObject2.transform.parent = other.transform;
-                        ssUtil.SetVisible(gameObject2, true);
-                        if (HitSound > SoundEffectType.NONE && !flag)
+						GameObject hitEffect = HitEffect.Alloc(pos, rotate, EffectLifeTime);
+						hitEffect.transform.parent = other.transform;
+                        ssUtil.SetVisible(hitEffect, true);
+                        if (HitSound > SoundEffectType.NONE && !notActivated)
 						{
 							if (HostSoundOnly)
 							{
@@ -321,8 +321,8 @@ public class DamageBase : CollisionBehaviour
 		}
 		else if ((bool)MissHitEffect)
 		{
-			GameObject gameObject3 = MissHitEffect.Alloc(pos, rotate, EffectLifeTime);
-			gameObject3.transform.parent = ssGameWorld.Instance.FollowPlayerNode;
+			GameObject missEffect = MissHitEffect.Alloc(pos, rotate, EffectLifeTime);
+			missEffect.transform.parent = ssGameWorld.Instance.FollowPlayerNode;
 			if (HitSound > SoundEffectType.NONE)
 			{
 				if (HostSoundOnly)

@@ -47,15 +47,15 @@ public class DamageSplash : MonoBehaviour
 
 	private void UpdateTargetPoses()
 	{
-		int num = 0;
+		int activeCount = 0;
 		for (int i = 0; i < TargetCount; i++)
 		{
 			if (targets[i].active)
 			{
-				targetPoses[num++] = targets[i].transform.position;
+				targetPoses[activeCount++] = targets[i].transform.position;
 			}
 		}
-		bulletBase.bulletLaser.SetTarget(targetPoses, num);
+		bulletBase.bulletLaser.SetTarget(targetPoses, activeCount);
 	}
 
 	private void ApplyDamageToTarget(GameObject target, GameObject owner)
@@ -68,12 +68,12 @@ public class DamageSplash : MonoBehaviour
 		{
 			if (!(bulletBase.damageBase == null))
 			{
-				DamageableBehavior component = targets[i].GetComponent<DamageableBehavior>();
-				if ((bool)component)
+				DamageableBehavior damageable = targets[i].GetComponent<DamageableBehavior>();
+				if ((bool)damageable)
 				{
 					// The damage is per second, since this runs every frame while the laser
 					// touches.
-					component.ApplyDamage(bulletBase.damageBase.GetDamage() * Time.deltaTime, base.gameObject, owner, bulletBase.damageType);
+					damageable.ApplyDamage(bulletBase.damageBase.GetDamage() * Time.deltaTime, base.gameObject, owner, bulletBase.damageType);
 					bulletBase.damageBase.TriggerHitEffect(targets[i], targets[i].transform.position, targets[i].transform.rotation);
 				}
 			}
@@ -87,14 +87,14 @@ public class DamageSplash : MonoBehaviour
 			return;
 		}
 		Vector3 pos = target.transform.position;
-		int num = CollisionEngine.OverlapTestSphere(ref pos, SplashRadius, bulletBase.damageBase.MoveSweepGroupMask);
+		int hitCount = CollisionEngine.OverlapTestSphere(ref pos, SplashRadius, bulletBase.damageBase.MoveSweepGroupMask);
 		// The array is resized to the hit count, which can be smaller than the loop's limit.
-		// Writes are still bounded by num, and stale entries past num2 are ignored through
+		// Writes are still bounded by hitCount, and stale entries past the kept ones are ignored through
 		// TargetCount.
-		Array.Resize(ref targets, num);
+		Array.Resize(ref targets, hitCount);
 		CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
-		int num2 = 0;
-		for (int i = 0; i < num && num2 < MAX_SPLASH_NUM; i++)
+		int kept = 0;
+		for (int i = 0; i < hitCount && kept < MAX_SPLASH_NUM; i++)
 		{
 			CollisionEngine.FHitObject fHitObject = queryResult[i];
 			CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(fHitObject.Index);
@@ -104,11 +104,11 @@ public class DamageSplash : MonoBehaviour
 				{
 					continue;
 				}
-				targets[num2] = colliderOwner.gameObject;
-				num2++;
+				targets[kept] = colliderOwner.gameObject;
+				kept++;
 			}
 		}
-		TargetCount = num2;
+		TargetCount = kept;
 		NextSplashTime = Time.time + SplashPeriod;
 	}
 }
