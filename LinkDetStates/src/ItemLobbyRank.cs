@@ -140,28 +140,28 @@ public class ItemLobbyRank : MonoBehaviour
         {
             // Index into snsActions: guest 4, Facebook 1, WeChat 2, Lanmeza 3. -1 hides all of them
             // for any other platform.
-            int num = 0;
+            int actionIndex = 0;
             if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.GUEST)
             {
-                num = 4;
+                actionIndex = 4;
             }
             else if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.FACEBOOK)
             {
-                num = 1;
+                actionIndex = 1;
             }
             else if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.WX)
             {
-                num = 2;
+                actionIndex = 2;
             }
             else if (WGPlatform.LastSelectedPlat == WGPlatform.ePlat.LANMEZA)
             {
-                num = 3;
+                actionIndex = 3;
             }
             else
             {
-                num = -1;
+                actionIndex = -1;
             }
-            snsActions.SetCurrent(num);
+            snsActions.SetCurrent(actionIndex);
         }
         else
         {
@@ -219,11 +219,11 @@ public class ItemLobbyRank : MonoBehaviour
             playerScoreLastWeek.text = ssUtil.FmtNum((long)item.Score(week: false));
             // The score group falls back to last week when this week is zero, and shows "NoScore"
             // only when both weeks are zero.
-            ulong num2 = item.Score(week: true);
-            if (num2 == 0)
+            ulong score = item.Score(week: true);
+            if (score == 0)
             {
-                num2 = item.Score(week: false);
-                if (num2 == 0)
+                score = item.Score(week: false);
+                if (score == 0)
                 {
                     scoreGroup.SetCurrent("NoScore");
                 }

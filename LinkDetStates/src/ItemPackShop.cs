@@ -255,29 +255,29 @@ public class ItemPackShop : MonoBehaviour, IGridItem<STOneGiftPackageCfg>
 
     private void RefreshDiscountInfo()
     {
-        uint num = 0u;
-        float num2 = 0f;
+        uint originalPrice = 0u;
+        float discountPrice = 0f;
         ssGiftPackageCfg.GiftPayType giftPayType = ssGiftPackageCfg.GiftPayType.GiftPayType_Invalid;
-        float num3 = 1f;
-        ssGiftPackageCfg.GetGiftCost(this.item.dwGiftID, out num, out num2, out giftPayType, out num3);
+        float discountRate = 1f;
+        ssGiftPackageCfg.GetGiftCost(this.item.dwGiftID, out originalPrice, out discountPrice, out giftPayType, out discountRate);
         // A discount shows only when the rate is below 1. The rate 0.8 gives (0.8 - 1) as P0,
         // which is "-20 %" in the current culture.
-        if (num3 < 1f)
+        if (discountRate < 1f)
         {
             NGUITools.SetActive(this.discount, true);
-            this.offValue.text = string.Format(Localization.instance.Get("GiftDiscount"), (num3 - 1f).ToString("P0"));
-            this.actualPrice.text = num2.ToString("F0");
+            this.offValue.text = string.Format(Localization.instance.Get("GiftDiscount"), (discountRate - 1f).ToString("P0"));
+            this.actualPrice.text = discountPrice.ToString("F0");
         }
     }
 
     private void RefreshPriceInfo()
     {
-        uint num = 0u;
-        float num2 = 0f;
+        uint originalPrice = 0u;
+        float discountPrice = 0f;
         ssGiftPackageCfg.GiftPayType giftPayType = ssGiftPackageCfg.GiftPayType.GiftPayType_Invalid;
-        float num3 = 1f;
+        float discountRate = 1f;
         this.buyButton.SetCurrent(1);
-        ssGiftPackageCfg.GetGiftCost(this.item.dwGiftID, out num, out num2, out giftPayType, out num3);
+        ssGiftPackageCfg.GetGiftCost(this.item.dwGiftID, out originalPrice, out discountPrice, out giftPayType, out discountRate);
         if (giftPayType == ssGiftPackageCfg.GiftPayType.GiftPayType_Gold)
         {
             this.priceIcon.spriteName = "ThingGold";
@@ -293,7 +293,7 @@ public class ItemPackShop : MonoBehaviour, IGridItem<STOneGiftPackageCfg>
         this.priceIcon.MakePixelPerfect();
         // Shrinks the pixel-perfect icon to 0.375 of its size.
         this.priceIcon.transform.localScale = Vector3.Scale(new Vector3(0.375f, 0.375f, 1f), this.priceIcon.transform.localScale);
-        this.priceTag.text = num.ToString();
+        this.priceTag.text = originalPrice.ToString();
         // A limited pack whose quota is used up gets a disabled grey button. Its discount and
         // return badges are hidden even though earlier steps showed them.
         if ((this.item.stControlInfo.bType == 3 || this.item.stControlInfo.bType == 4) && ssGiftPackageCfg.IsLimitNumUsedOut(this.item.dwGiftID))
