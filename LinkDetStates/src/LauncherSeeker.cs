@@ -38,11 +38,11 @@ public class LauncherSeeker : MonoBehaviour
     if (!((UnityEngine.Object) this.launcher != (UnityEngine.Object) null))
       return;
     Vector3 pos = this.transform.position;
-    int num2 = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
+    int hitCount = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
     // Starts at int.MaxValue as a float so any hit within DistanceLock is nearer.
-    float num1 = 2.1474836E+09f;
+    float nearestDistance = 2.1474836E+09f;
     CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
-    for (int index = 0; index < num2; ++index)
+    for (int index = 0; index < hitCount; ++index)
     {
       CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(queryResult[index].Index);
       if (!((UnityEngine.Object) colliderOwner == (UnityEngine.Object) null) && colliderOwner.CachedGO.active)
@@ -53,11 +53,11 @@ public class LauncherSeeker : MonoBehaviour
         // With BACK, facing is measured against the owner's rear direction.
         if (this.seekDir == SEEK_DIR.BACK)
           forward = -forward;
-        float num3 = Vector3.Dot(normalized, forward);
+        float facing = Vector3.Dot(normalized, forward);
         // Among hits in the facing cone (dot >= AimDirection) and in range, the nearest wins.
-        if ((double) num3 >= (double) this.AimDirection && (double) this.DistanceLock > (double) magnitude && (double) num1 > (double) magnitude)
+        if ((double) facing >= (double) this.AimDirection && (double) this.DistanceLock > (double) magnitude && (double) nearestDistance > (double) magnitude)
         {
-          num1 = magnitude;
+          nearestDistance = magnitude;
           this.Target = colliderOwner.CachedGO;
           this.targetPos = this.GetLockPos();
         }
@@ -67,14 +67,14 @@ public class LauncherSeeker : MonoBehaviour
 
   private Vector3 GetLockPos()
   {
-    Vector3 zero = Vector3.zero;
+    Vector3 lockPos = Vector3.zero;
     if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
     {
-      zero = this.Target.transform.position;
+      lockPos = this.Target.transform.position;
       if ((bool) ((UnityEngine.Object) this.TargetSSVehicle))
-        zero = this.TargetSSVehicle.GetClosestSubTrackPos();
+        lockPos = this.TargetSSVehicle.GetClosestSubTrackPos();
     }
-    return zero;
+    return lockPos;
   }
 
   public void Update()
@@ -85,17 +85,17 @@ public class LauncherSeeker : MonoBehaviour
       {
         Vector3 normalized = (this.targetPos - this.transform.position).normalized;
         float magnitude = (this.targetPos - this.transform.position).magnitude;
-        Vector3 forward1 = this.launcher.Owner.transform.forward;
+        Vector3 seekForward = this.launcher.Owner.transform.forward;
         if (this.seekDir == SEEK_DIR.BACK)
-          forward1 = -forward1;
-        Vector3 forward2 = this.launcher.transform.forward;
-        float num1 = Vector3.Dot(normalized, forward1);
-        float num2 = Vector3.Dot(normalized, forward2);
+          seekForward = -seekForward;
+        Vector3 launcherForward = this.launcher.transform.forward;
+        float seekFacing = Vector3.Dot(normalized, seekForward);
+        float launcherFacing = Vector3.Dot(normalized, launcherForward);
         // Losing range or leaving the facing cone drops the target and starts the TimeToLock
         // cooldown from now.
-        if ((double) magnitude > (double) this.DistanceLock || (double) num1 <= (double) this.AimDirection)
+        if ((double) magnitude > (double) this.DistanceLock || (double) seekFacing <= (double) this.AimDirection)
           this.Unlock();
-        if ((double) num2 >= (double) this.MinDirPricise)
+        if ((double) launcherFacing >= (double) this.MinDirPricise)
           this.InMinPricise = true;
         else
           this.InMinPricise = false;
@@ -117,8 +117,8 @@ public class LauncherSeeker : MonoBehaviour
       Vector3 normalized = (this.targetPos - this.transform.position).normalized;
       // Flattened so the seeker only yaws; with no target it eases back to identity.
       normalized.y = 0.0f;
-      Quaternion quaternion = Quaternion.LookRotation(normalized);
-      this.transform.rotation = Quaternion.Slerp(this.transform.rotation, quaternion, Time.deltaTime * this.AimSpeed);
+      Quaternion lookRotation = Quaternion.LookRotation(normalized);
+      this.transform.rotation = Quaternion.Slerp(this.transform.rotation, lookRotation, Time.deltaTime * this.AimSpeed);
     }
     else
       this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.identity, Time.deltaTime * this.AimSpeed);
@@ -164,9 +164,9 @@ public class LauncherSeeker : MonoBehaviour
   {
     if ((UnityEngine.Object) this.Target != (UnityEngine.Object) null)
     {
-      Vector3 vector3 = this.targetPos - this.transform.position;
-      vector3.y = 0.0f;
-      this.TargetWarningPosDistance = vector3.magnitude;
+      Vector3 flatToTarget = this.targetPos - this.transform.position;
+      flatToTarget.y = 0.0f;
+      this.TargetWarningPosDistance = flatToTarget.magnitude;
     }
     else
       this.TargetWarningPosDistance = this.WarningPosDistance;
@@ -177,11 +177,11 @@ public class LauncherSeeker : MonoBehaviour
 
   public Vector3 GetWarningPos()
   {
-    Vector3 normalized = this.transform.forward;
-    normalized.y = 0.0f;
-    Vector3 vector3 = normalized.normalized;
+    Vector3 flatForward = this.transform.forward;
+    flatForward.y = 0.0f;
+    Vector3 direction = flatForward.normalized;
     Vector3 zero = Vector3.zero;
-    Vector3 warningPos = this.transform.position + vector3 * this.CurWarningPosDistance;
+    Vector3 warningPos = this.transform.position + direction * this.CurWarningPosDistance;
     // The warning marker is always placed at height zero.
     warningPos.y = 0.0f;
     return warningPos;
