@@ -31,33 +31,33 @@ public class LauncherSeekerB : MonoBehaviour
     this.Target = (GameObject) null;
     this.TargetBoss = (dfEnemyBoss) null;
     Vector3 pos = this.transform.position;
-    int num3 = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
-    int num1 = 0;
-    float num2 = 2.1474836E+09f;
+    int hitCount = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
+    int bestPriority = 0;
+    float bestDistance = 2.1474836E+09f;
     CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
-    for (int index = 0; index < num3; ++index)
+    for (int index = 0; index < hitCount; ++index)
     {
       CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(queryResult[index].Index);
       if (!((UnityEngine.Object) colliderOwner == (UnityEngine.Object) null) && colliderOwner.CachedGO.active)
       {
-        dfEnemyBoss component = ((Component) colliderOwner).GetComponent<dfEnemyBoss>();
-        bool flag = (UnityEngine.Object) component != (UnityEngine.Object) null;
+        dfEnemyBoss boss = ((Component) colliderOwner).GetComponent<dfEnemyBoss>();
+        bool isBoss = (UnityEngine.Object) boss != (UnityEngine.Object) null;
         Vector3 position = colliderOwner.CachedGO.transform.position;
-        Vector3 vector3 = position - this.transform.position;
-        float magnitude = vector3.magnitude;
+        Vector3 toTarget = position - this.transform.position;
+        float magnitude = toTarget.magnitude;
         int priority = colliderOwner.Priority;
-        Vector3 normalized = vector3.normalized;
-        float num4 = Vector3.Dot(normalized, this.transform.forward);
-        if ((!flag && (double) num4 >= (double) this.AimDirection || flag && (double) num4 >= (double) this.AimDirectionBoss) && (double) this.DistanceLock > (double) magnitude)
+        Vector3 normalized = toTarget.normalized;
+        float facing = Vector3.Dot(normalized, this.transform.forward);
+        if ((!isBoss && (double) facing >= (double) this.AimDirection || isBoss && (double) facing >= (double) this.AimDirectionBoss) && (double) this.DistanceLock > (double) magnitude)
         {
           // Higher collider Priority always wins; equal priority falls back to
           // BIsBetterTargetThanA.
-          if ((UnityEngine.Object) this.Target == (UnityEngine.Object) null || priority > num1 || priority == num1 && this.BIsBetterTargetThanA(num2, this.Target.transform.position, magnitude, position))
+          if ((UnityEngine.Object) this.Target == (UnityEngine.Object) null || priority > bestPriority || priority == bestPriority && this.BIsBetterTargetThanA(bestDistance, this.Target.transform.position, magnitude, position))
           {
-            num1 = priority;
-            num2 = magnitude;
+            bestPriority = priority;
+            bestDistance = magnitude;
             this.Target = colliderOwner.CachedGO;
-            this.TargetBoss = component;
+            this.TargetBoss = boss;
           }
         }
       }
@@ -67,11 +67,11 @@ public class LauncherSeekerB : MonoBehaviour
   private bool BIsBetterTargetThanA(float aDis, Vector3 aPos, float bDis, Vector3 bPos)
   {
     Vector3 position = this.transform.position;
-    double num1 = (double) Mathf.Abs(position.x - aPos.x);
-    double num2 = (double) Mathf.Abs(position.x - bPos.x);
+    double aOffsetX = (double) Mathf.Abs(position.x - aPos.x);
+    double bOffsetX = (double) Mathf.Abs(position.x - bPos.x);
     // Compares sideways (x) offsets: within 0.1 of each other, the nearer one wins; otherwise the
     // one with smaller x offset wins. E.g. offsets 3 and 1 pick the second.
-    return (double) Mathf.Abs((float) (num1 - num2)) < 0.100000001490116 ? (double) aDis > (double) bDis : num1 > num2;
+    return (double) Mathf.Abs((float) (aOffsetX - bOffsetX)) < 0.100000001490116 ? (double) aDis > (double) bDis : aOffsetX > bOffsetX;
   }
 
   private void UpdateSeek()
@@ -91,27 +91,27 @@ public class LauncherSeekerB : MonoBehaviour
 
   private void UpdateTrack()
   {
-    bool flag = false;
-    Vector3 vector3 = Vector3.zero;
+    bool hasTarget = false;
+    Vector3 aimPos = Vector3.zero;
     if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
     {
-      vector3 = this.Target.transform.position;
+      aimPos = this.Target.transform.position;
       // For bosses, aim at the designated target spot when one is set.
       if ((bool) ((UnityEngine.Object) this.TargetBoss) && (bool) ((UnityEngine.Object) this.TargetBoss.targetSpot))
-        vector3 = this.TargetBoss.targetSpot.position;
-      flag = true;
+        aimPos = this.TargetBoss.targetSpot.position;
+      hasTarget = true;
     }
     else
     {
       this.Target = (GameObject) null;
       this.TargetBoss = (dfEnemyBoss) null;
     }
-    if (flag)
+    if (hasTarget)
     {
-      Vector3 normalized = (vector3 - this.transform.position).normalized;
-      Quaternion quaternion = Quaternion.LookRotation(normalized);
+      Vector3 normalized = (aimPos - this.transform.position).normalized;
+      Quaternion lookRotation = Quaternion.LookRotation(normalized);
       // Snaps instantly to the target with no smoothing, unlike LauncherSeeker.
-      this.transform.rotation = quaternion;
+      this.transform.rotation = lookRotation;
     }
     else
       this.transform.rotation = Quaternion.identity;
