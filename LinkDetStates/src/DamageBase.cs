@@ -78,11 +78,11 @@ public class DamageBase : CollisionBehaviour
 			Childs = new Transform[ColliderArray.Length];
 			for (int i = 0; i < Childs.Length; i++)
 			{
-				string text = "ChildPart_" + i;
+				string childName = "ChildPart_" + i;
 				for (int j = 0; j < base.transform.GetChildCount(); j++)
 				{
 					Transform child = base.transform.GetChild(j);
-					if ((bool)child && child.name == text)
+					if ((bool)child && child.name == childName)
 					{
 						Childs[i] = child;
 						break;

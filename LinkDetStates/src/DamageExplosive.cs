@@ -20,21 +20,21 @@ public class DamageExplosive : MonoBehaviour
 			return;
 		}
 		Vector3 pos = target.transform.position;
-		int num = CollisionEngine.OverlapTestSphere(ref pos, ExplosionRadius, bulletBase.damageBase.MoveSweepGroupMask);
+		int hitCount = CollisionEngine.OverlapTestSphere(ref pos, ExplosionRadius, bulletBase.damageBase.MoveSweepGroupMask);
 		CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < hitCount; i++)
 		{
 			CollisionEngine.FHitObject fHitObject = queryResult[i];
 			CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(fHitObject.Index);
 			// The directly hit object is skipped because it already took full damage.
 			if (!(colliderOwner == null) && colliderOwner.CachedGO.active && !(target.gameObject == colliderOwner.gameObject))
 			{
-				DamageableBehavior component = colliderOwner.CachedGO.GetComponent<DamageableBehavior>();
-				if ((bool)component)
+				DamageableBehavior damageable = colliderOwner.CachedGO.GetComponent<DamageableBehavior>();
+				if ((bool)damageable)
 				{
 					// For example, Damage 10 with ratio 0.8 deals 8 to each other collider within
 					// the radius.
-					component.ApplyDamage(ExplosionDamageRatio * bulletBase.damageBase._Damage, base.gameObject, bulletBase.Owner, bulletBase.damageType);
+					damageable.ApplyDamage(ExplosionDamageRatio * bulletBase.damageBase._Damage, base.gameObject, bulletBase.Owner, bulletBase.damageType);
 				}
 			}
 		}

@@ -32,9 +32,9 @@ public class DamageSick : MonoBehaviour
 	public void Active(GameObject target, GameObject owner)
 	{
 		Vector3 pos = target.transform.position;
-		int num = CollisionEngine.OverlapTestSphere(ref pos, sickData.Radius, bulletBase.damageBase.MoveSweepGroupMask);
+		int hitCount = CollisionEngine.OverlapTestSphere(ref pos, sickData.Radius, bulletBase.damageBase.MoveSweepGroupMask);
 		CollisionEngine.FHitObject[] queryResult = CollisionEngine.QueryResult;
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < hitCount; i++)
 		{
 			CollisionEngine.FHitObject fHitObject = queryResult[i];
 			CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(fHitObject.Index);
