@@ -85,11 +85,11 @@ public class BufferSpriteAnim : MonoBehaviour
 		float offsetYValue = offsetY.Evaluate(elapsedTime);
 		float alpha = chaBufferAlpha.Evaluate(elapsedTime);
 
-		bool flag = isShowingChaComboCritScore();
+		bool showingComboScore = isShowingChaComboCritScore();
 
 		// While the tutorial display flag is on, a visible marker is held opaque indefinitely;
 		// once the flag clears it fades and expires 0.9 s after its start time.
-		if(!flag){
+		if(!showingComboScore){
 			if (ssGame.TutoChaDisplay && alpha != 0)
 			{
 				alpha = 1f;
@@ -321,12 +321,12 @@ public class BufferSpriteAnim : MonoBehaviour
 	{
 		var t = this.transform.Find("ChaComboCritScore");
 		var tm = this.transform.Find("ChaComboMultiScore");
-		bool flag = false;
+		bool showing = false;
 		if((null != t && t.gameObject.active) || ( null != tm && tm.gameObject.active) )
 		{
-			flag = true;
+			showing = true;
 		}
-		return flag;
+		return showing;
 	}
 
 }

@@ -1021,16 +1021,16 @@ public class Garage : MonoBehaviour {
     /// </summary>
     bool IsBeastRobot(Transform_Garage transform_garage = null)
     {
-        bool flag = false;
+        bool isBeast = false;
         if (transform_garage == null)
         {
             transform_garage = GetComponentInChildren<Transform_Garage>();
         }
         if (transform_garage != null && transform_garage.transform.name.Contains("Tcar_B"))
         {
-            flag = true;
+            isBeast = true;
         }
-        return flag;
+        return isBeast;
     }
 
     public void MoveCamera2Car()
