@@ -96,18 +96,18 @@ public class ItemNotice : MonoBehaviour
         {
             contentLabel.maxLineCount = 0;
             Vector2 relativeSize = this.contentLabel.relativeSize;
-            float num = relativeSize.y - 2f;
+            float extraLines = relativeSize.y - 2f;
             float y = contentLabel.transform.localScale.y;
             Vector3 localScale = backgroundTexture.transform.localScale;
-            num = Mathf.Max(num, 0f);
-            localScale.y = num * y + 105f;
+            extraLines = Mathf.Max(extraLines, 0f);
+            localScale.y = extraLines * y + 105f;
             backgroundTexture.transform.localScale = localScale;
             Bounds bounds = base.collider.bounds;
             BoxCollider boxCollider = base.collider as BoxCollider;
             if (boxCollider != null)
             {
-                boxCollider.center = new Vector3(boxCollider.center.x, num * y * -0.5f, boxCollider.center.z);
-                boxCollider.size = new Vector3(boxCollider.size.x, num * y + 105f, boxCollider.size.z);
+                boxCollider.center = new Vector3(boxCollider.center.x, extraLines * y * -0.5f, boxCollider.center.z);
+                boxCollider.size = new Vector3(boxCollider.size.x, extraLines * y + 105f, boxCollider.size.z);
             }
             // Expanding a notice counts as reading it, which updates the mail unread badge once.
             if (!info.hasRead)
@@ -122,14 +122,14 @@ public class ItemNotice : MonoBehaviour
         else
         {
             contentLabel.maxLineCount = 2;
-            Vector3 localScale2 = this.backgroundTexture.transform.localScale;
-            localScale2.y = 105f;
-            this.backgroundTexture.transform.localScale = localScale2;
-            BoxCollider boxCollider2 = base.collider as BoxCollider;
-            if (boxCollider2 != null)
+            Vector3 localScale = this.backgroundTexture.transform.localScale;
+            localScale.y = 105f;
+            this.backgroundTexture.transform.localScale = localScale;
+            BoxCollider boxCollider = base.collider as BoxCollider;
+            if (boxCollider != null)
             {
-                boxCollider2.center = Vector3.zero;
-                boxCollider2.size = new Vector3(boxCollider2.size.x, 105f, boxCollider2.size.z);
+                boxCollider.center = Vector3.zero;
+                boxCollider.size = new Vector3(boxCollider.size.x, 105f, boxCollider.size.z);
             }
         }
         NGUITools.SetActive(this.redPoint, !info.hasRead);
