@@ -508,18 +508,18 @@ public class BufferAdded : MonoBehaviour
 		{
 			if(curPools != null )
 			{
-				GameObject curBuffer2 = curPools.Alloc();
-				UIAnchor curAnchor2 = curBuffer2.GetComponent<UIAnchor>();
-				if (curAnchor2!= null)
+				GameObject hpBuffer = curPools.Alloc();
+				UIAnchor hpAnchor = hpBuffer.GetComponent<UIAnchor>();
+				if (hpAnchor!= null)
 				{
-					curAnchor2.uiCamera = ssGameWorld.Instance.uiCamera;
+					hpAnchor.uiCamera = ssGameWorld.Instance.uiCamera;
 				}
-				curBuffer2.transform.position = ssUtil.ZeroVect;
-				curBuffer2.transform.rotation = bufferParent.transform.rotation;
-				curBuffer2.transform.parent = bufferParent.transform;
+				hpBuffer.transform.position = ssUtil.ZeroVect;
+				hpBuffer.transform.rotation = bufferParent.transform.rotation;
+				hpBuffer.transform.parent = bufferParent.transform;
 				
-				BufferSpriteAnim tmpAnim2 = curBuffer2.GetComponent<BufferSpriteAnim>();
-				tmpAnim2.Reset();
+				BufferSpriteAnim hpAnim = hpBuffer.GetComponent<BufferSpriteAnim>();
+				hpAnim.Reset();
 
 			}
 		}
@@ -534,10 +534,10 @@ public class BufferAdded : MonoBehaviour
 			}
 			else
 			{
-				BufferSpriteAnim tmpAnim2 = curBuffer.GetComponent<BufferSpriteAnim>();
-				if(tmpAnim2)
+				BufferSpriteAnim spriteAnim = curBuffer.GetComponent<BufferSpriteAnim>();
+				if(spriteAnim)
 				{
-					tmpAnim2.CustomTransform = trans;
+					spriteAnim.CustomTransform = trans;
 				}
 			}
 		}
