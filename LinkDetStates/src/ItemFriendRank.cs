@@ -248,11 +248,11 @@ public class ItemFriendRank : MonoBehaviour
             this.playerScoreLastWeek.text = ssUtil.FmtNum((long)((ulong)this.item.ullEnlareMaxSingleGameScoreLastWeek));
             // Holds the score used for sorting: this week's enlarged score, or else last week's
             // plain score.
-            ulong li2 = this.item.ullEnlareMaxSingleGameScoreThisWeek;
-            if (li2 == 0uL)
+            ulong sortScore = this.item.ullEnlareMaxSingleGameScoreThisWeek;
+            if (sortScore == 0uL)
             {
-                li2 = (ulong)this.item.dwMaxSingleGameScoreLastWeek;
-                if (li2 == 0uL)
+                sortScore = (ulong)this.item.dwMaxSingleGameScoreLastWeek;
+                if (sortScore == 0uL)
                 {
                     this.scoreGroup.SetCurrent("NoScore");
                 }
@@ -273,7 +273,7 @@ public class ItemFriendRank : MonoBehaviour
             }
             else
             {
-                base.name = li2.ToString();
+                base.name = sortScore.ToString();
             }
             // Ranks 0, 1 and 2 pick a crown by index; others show a one-based number, so rank 5
             // shows "6".
@@ -287,12 +287,12 @@ public class ItemFriendRank : MonoBehaviour
                 this.crown["Other"].GetComponent<UILabel>().text = (this.rank + 1).ToString();
             }
             this.UpdateHeartStatus();
-            uint num = this.CarID;
+            uint carID = this.CarID;
             // A car icon sprite is used only when the car ID is a known item; otherwise a default
             // icon is used.
-            if (ssPlayerProfile.Instance != null && ssPlayerProfile.Instance.m_ThingData.ContainsKey(num))
+            if (ssPlayerProfile.Instance != null && ssPlayerProfile.Instance.m_ThingData.ContainsKey(carID))
             {
-                this.carIcon.spriteName = num.ToString();
+                this.carIcon.spriteName = carID.ToString();
             }
             else
             {
@@ -303,7 +303,7 @@ public class ItemFriendRank : MonoBehaviour
             this.carIcon.MarkAsChanged();
             if (ssPlayerInfo.Instance != null)
             {
-                SSRes.VehicleParam vehicleParam = ssPlayerProfile.Instance.GetVehicleParam(num);
+                SSRes.VehicleParam vehicleParam = ssPlayerProfile.Instance.GetVehicleParam(carID);
                 if (ssPlayerProfile.Instance != null && vehicleParam != null)
                 {
                     NGUITools.SetActive(this.carGrade.gameObject, true);
