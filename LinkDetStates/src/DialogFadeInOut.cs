@@ -30,14 +30,14 @@ public class DialogFadeInOut : MonoBehaviour
         // Setting z to -35 places the dialog in front of other UI under the same parent.
         obj.transform.localPosition = new Vector3(0,0,-35);
 
-        DialogFadeInOut t2 = obj.GetComponent<DialogFadeInOut>();
-        for(int i = 0; i < t2.fadeBg.Length;i++)
+        DialogFadeInOut dialog = obj.GetComponent<DialogFadeInOut>();
+        for(int i = 0; i < dialog.fadeBg.Length;i++)
         {
             // Backgrounds fade up to 0.8 alpha, not fully opaque.
-            TweenAlpha.Begin(t2.fadeBg[i].gameObject,fadeInTime,0.8f);
+            TweenAlpha.Begin(dialog.fadeBg[i].gameObject,fadeInTime,0.8f);
         }
 
-        t2.Wait(stayTime, fadeOutTime, str);
+        dialog.Wait(stayTime, fadeOutTime, str);
     }
 
     public UIWidget[] fadeBg;
