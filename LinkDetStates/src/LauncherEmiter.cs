@@ -69,22 +69,22 @@ public class LauncherEmiter : MonoBehaviour
   /// </summary>
   private void GatherAtEmiter(int nIndex)
   {
-    Transform transform = (Transform) null;
+    Transform emitPoint = (Transform) null;
     if (nIndex == -1)
     {
-      transform = this.transform;
+      emitPoint = this.transform;
       nIndex = 0;
     }
     else
-      transform = this.EffectOuter[nIndex].transform;
+      emitPoint = this.EffectOuter[nIndex].transform;
     // A gather effect already alive at this slot is kept, so repeated calls while charging do not
     // stack instances.
     if (!((UnityEngine.Object) this.generatedGatherEffect[nIndex] == (UnityEngine.Object) null))
       return;
-    this.generatedGatherEffect[nIndex] = this.GatherEffect.Alloc(transform.position, transform.rotation, -1f);
+    this.generatedGatherEffect[nIndex] = this.GatherEffect.Alloc(emitPoint.position, emitPoint.rotation, -1f);
     // Parented so the effect follows the emit point; ClearGather unparents before recycling so the
     // pooled object is not left under the launcher.
-    this.generatedGatherEffect[nIndex].transform.parent = transform;
+    this.generatedGatherEffect[nIndex].transform.parent = emitPoint;
   }
 
   public void ClearGather()
@@ -110,8 +110,8 @@ public class LauncherEmiter : MonoBehaviour
       {
         // Spin velocity is in degrees per second; it eases toward zero each frame, so a part spun
         // by Shoot slows down until the next shot.
-        Quaternion quaternion = Quaternion.Euler(this.torqueTemp[index] * Time.deltaTime);
-        this.TorqueObject[index].transform.localRotation *= quaternion;
+        Quaternion spin = Quaternion.Euler(this.torqueTemp[index] * Time.deltaTime);
+        this.TorqueObject[index].transform.localRotation *= spin;
         this.torqueTemp[index] = Vector3.Lerp(this.torqueTemp[index], Vector3.zero, Time.deltaTime);
       }
     }
@@ -125,10 +125,10 @@ public class LauncherEmiter : MonoBehaviour
 
   public Transform GetCurBulletOuterTrans()
   {
-    Transform transform = this.transform;
+    Transform outer = this.transform;
     if (this.BulletOuter.Length > 0)
-      transform = this.BulletOuter[this.currentBulletOuter].transform;
-    return transform;
+      outer = this.BulletOuter[this.currentBulletOuter].transform;
+    return outer;
   }
 
   /// <summary>
@@ -198,14 +198,14 @@ public class LauncherEmiter : MonoBehaviour
 
   private void MuzzleAtEmiter(int nIndex)
   {
-    Transform transform = (Transform) null;
+    Transform emitPoint = (Transform) null;
     if (nIndex == -1)
     {
-      transform = this.transform;
+      emitPoint = this.transform;
       nIndex = 0;
     }
     else
-      transform = this.EffectOuter[nIndex].transform;
+      emitPoint = this.EffectOuter[nIndex].transform;
     // Looping muzzles reuse one pooled instance per slot until ClearMuzzle; non-looping ones are
     // allocated per shot with MuzzleLifeTime and overwrite the slot reference.
     if (this.MuzzleLoop)
@@ -213,13 +213,13 @@ public class LauncherEmiter : MonoBehaviour
       if ((UnityEngine.Object) this.generatedMuzzleEffect[nIndex] == (UnityEngine.Object) null)
       {
         this.generatedMuzzleEffect[nIndex] = this.MuzzleEffect.Alloc();
-        this.generatedMuzzleEffect[nIndex].transform.position = transform.position;
-        this.generatedMuzzleEffect[nIndex].transform.rotation = transform.rotation;
+        this.generatedMuzzleEffect[nIndex].transform.position = emitPoint.position;
+        this.generatedMuzzleEffect[nIndex].transform.rotation = emitPoint.rotation;
       }
     }
     else
-      this.generatedMuzzleEffect[nIndex] = this.MuzzleEffect.Alloc(transform.position, transform.rotation, this.MuzzleLifeTime);
-    this.generatedMuzzleEffect[nIndex].transform.parent = transform;
+      this.generatedMuzzleEffect[nIndex] = this.MuzzleEffect.Alloc(emitPoint.position, emitPoint.rotation, this.MuzzleLifeTime);
+    this.generatedMuzzleEffect[nIndex].transform.parent = emitPoint;
   }
 
   public void ClearMuzzle()
