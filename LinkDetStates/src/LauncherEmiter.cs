@@ -42,7 +42,7 @@ public class LauncherEmiter : MonoBehaviour
 
   public void Gather(bool allEmiter)
   {
-    if (!this.launcher.LauncherVisible || !(bool) ((UnityEngine.Object) this.GatherEffect))
+    if (!this.launcher.LauncherVisible || !(bool) this.GatherEffect)
       return;
     if (this.EffectOuter.Length > 0)
     {
@@ -69,7 +69,7 @@ public class LauncherEmiter : MonoBehaviour
   /// </summary>
   private void GatherAtEmiter(int nIndex)
   {
-    Transform emitPoint = (Transform) null;
+    Transform emitPoint = null;
     if (nIndex == -1)
     {
       emitPoint = this.transform;
@@ -79,7 +79,7 @@ public class LauncherEmiter : MonoBehaviour
       emitPoint = this.EffectOuter[nIndex].transform;
     // A gather effect already alive at this slot is kept, so repeated calls while charging do not
     // stack instances.
-    if (!((UnityEngine.Object) this.generatedGatherEffect[nIndex] == (UnityEngine.Object) null))
+    if (!(this.generatedGatherEffect[nIndex] == null))
       return;
     this.generatedGatherEffect[nIndex] = this.GatherEffect.Alloc(emitPoint.position, emitPoint.rotation, -1f);
     // Parented so the effect follows the emit point; ClearGather unparents before recycling so the
@@ -91,11 +91,11 @@ public class LauncherEmiter : MonoBehaviour
   {
     for (int index = 0; index < this.generatedGatherEffect.Length; ++index)
     {
-      if (this.generatedGatherEffect != null && (bool) ((UnityEngine.Object) this.generatedGatherEffect[index]))
+      if (this.generatedGatherEffect != null && (bool) this.generatedGatherEffect[index])
       {
-        this.generatedGatherEffect[index].transform.parent = (Transform) null;
+        this.generatedGatherEffect[index].transform.parent = null;
         this.generatedGatherEffect[index].GetComponent<ssObjectPool>().Recycle(-1f, false);
-        this.generatedGatherEffect[index] = (GameObject) null;
+        this.generatedGatherEffect[index] = null;
       }
     }
   }
@@ -106,7 +106,7 @@ public class LauncherEmiter : MonoBehaviour
       return;
     for (int index = 0; index < this.TorqueObject.Length; ++index)
     {
-      if ((bool) ((UnityEngine.Object) this.TorqueObject[index]))
+      if ((bool) this.TorqueObject[index])
       {
         // Spin velocity is in degrees per second; it eases toward zero each frame, so a part spun
         // by Shoot slows down until the next shot.
@@ -117,7 +117,7 @@ public class LauncherEmiter : MonoBehaviour
     }
     // && binds tighter than ||: shells spawn whenever shooting, and during the fire-rate state
     // only when no gather effect is set.
-    if (this.launcher.State == LauncherState.LAUNCHER_STATE_SHOOTING || this.launcher.State == LauncherState.LAUNCHER_STATE_FIRERATE && (UnityEngine.Object) this.GatherEffect == (UnityEngine.Object) null)
+    if (this.launcher.State == LauncherState.LAUNCHER_STATE_SHOOTING || this.launcher.State == LauncherState.LAUNCHER_STATE_FIRERATE && this.GatherEffect == null)
       this.GenerateShell();
     else
       this.ClearShell();
@@ -150,22 +150,22 @@ public class LauncherEmiter : MonoBehaviour
   {
     for (int index = 0; index < this.ShellOuter.Length; ++index)
     {
-      if ((bool) ((UnityEngine.Object) this.Shell) && (UnityEngine.Object) this.generatedShellEffect[index] != (UnityEngine.Object) null)
+      if ((bool) this.Shell && this.generatedShellEffect[index] != null)
       {
-        this.generatedShellEffect[index].transform.parent = (Transform) null;
+        this.generatedShellEffect[index].transform.parent = null;
         this.generatedShellEffect[index].GetComponent<ssObjectPool>().Recycle(-1f, false);
-        this.generatedShellEffect[index] = (GameObject) null;
+        this.generatedShellEffect[index] = null;
       }
     }
   }
 
   private void GenerateShell()
   {
-    if (!((UnityEngine.Object) this.Shell) || this.ShellOuter.Length <= 0)
+    if (!this.Shell || this.ShellOuter.Length <= 0)
       return;
     for (int index = 0; index < this.ShellOuter.Length; ++index)
     {
-      if ((UnityEngine.Object) this.generatedShellEffect[index] == (UnityEngine.Object) null)
+      if (this.generatedShellEffect[index] == null)
       {
         Transform shellOuter = this.ShellOuter[index];
         this.generatedShellEffect[index] = this.Shell.Alloc(shellOuter.position, shellOuter.rotation, -1f);
@@ -176,7 +176,7 @@ public class LauncherEmiter : MonoBehaviour
 
   public void Muzzle(bool allEmiter)
   {
-    if (!this.launcher.LauncherVisible || !(bool) ((UnityEngine.Object) this.MuzzleEffect))
+    if (!this.launcher.LauncherVisible || !(bool) this.MuzzleEffect)
       return;
     if (this.EffectOuter.Length > 0)
     {
@@ -198,7 +198,7 @@ public class LauncherEmiter : MonoBehaviour
 
   private void MuzzleAtEmiter(int nIndex)
   {
-    Transform emitPoint = (Transform) null;
+    Transform emitPoint = null;
     if (nIndex == -1)
     {
       emitPoint = this.transform;
@@ -210,7 +210,7 @@ public class LauncherEmiter : MonoBehaviour
     // allocated per shot with MuzzleLifeTime and overwrite the slot reference.
     if (this.MuzzleLoop)
     {
-      if ((UnityEngine.Object) this.generatedMuzzleEffect[nIndex] == (UnityEngine.Object) null)
+      if (this.generatedMuzzleEffect[nIndex] == null)
       {
         this.generatedMuzzleEffect[nIndex] = this.MuzzleEffect.Alloc();
         this.generatedMuzzleEffect[nIndex].transform.position = emitPoint.position;
@@ -226,11 +226,11 @@ public class LauncherEmiter : MonoBehaviour
   {
     for (int index = 0; index < this.generatedMuzzleEffect.Length; ++index)
     {
-      if (this.generatedMuzzleEffect != null && (bool) ((UnityEngine.Object) this.generatedMuzzleEffect[index]))
+      if (this.generatedMuzzleEffect != null && (bool) this.generatedMuzzleEffect[index])
       {
-        this.generatedMuzzleEffect[index].transform.parent = (Transform) null;
+        this.generatedMuzzleEffect[index].transform.parent = null;
         this.generatedMuzzleEffect[index].GetComponent<ssObjectPool>().Recycle(-1f, false);
-        this.generatedMuzzleEffect[index] = (GameObject) null;
+        this.generatedMuzzleEffect[index] = null;
       }
     }
   }
