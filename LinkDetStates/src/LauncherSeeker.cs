@@ -35,7 +35,7 @@ public class LauncherSeeker : MonoBehaviour
 
   public void SeekTarget()
   {
-    if (!((UnityEngine.Object) this.launcher != (UnityEngine.Object) null))
+    if (!(this.launcher != null))
       return;
     Vector3 pos = this.transform.position;
     int hitCount = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
@@ -45,7 +45,7 @@ public class LauncherSeeker : MonoBehaviour
     for (int index = 0; index < hitCount; ++index)
     {
       CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(queryResult[index].Index);
-      if (!((UnityEngine.Object) colliderOwner == (UnityEngine.Object) null) && colliderOwner.CachedGO.active)
+      if (!(colliderOwner == null) && colliderOwner.CachedGO.active)
       {
         Vector3 normalized = (colliderOwner.CachedGO.transform.position - this.transform.position).normalized;
         float magnitude = (colliderOwner.CachedGO.transform.position - this.transform.position).magnitude;
@@ -55,7 +55,7 @@ public class LauncherSeeker : MonoBehaviour
           forward = -forward;
         float facing = Vector3.Dot(normalized, forward);
         // Among hits in the facing cone (dot >= AimDirection) and in range, the nearest wins.
-        if ((double) facing >= (double) this.AimDirection && (double) this.DistanceLock > (double) magnitude && (double) nearestDistance > (double) magnitude)
+        if (facing >= this.AimDirection && this.DistanceLock > magnitude && nearestDistance > magnitude)
         {
           nearestDistance = magnitude;
           this.Target = colliderOwner.CachedGO;
@@ -68,10 +68,10 @@ public class LauncherSeeker : MonoBehaviour
   private Vector3 GetLockPos()
   {
     Vector3 lockPos = Vector3.zero;
-    if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
+    if ((bool) this.Target && this.Target.active)
     {
       lockPos = this.Target.transform.position;
-      if ((bool) ((UnityEngine.Object) this.TargetSSVehicle))
+      if ((bool) this.TargetSSVehicle)
         lockPos = this.TargetSSVehicle.GetClosestSubTrackPos();
     }
     return lockPos;
@@ -79,9 +79,9 @@ public class LauncherSeeker : MonoBehaviour
 
   public void Update()
   {
-    if ((bool) ((UnityEngine.Object) this.launcher))
+    if ((bool) this.launcher)
     {
-      if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
+      if ((bool) this.Target && this.Target.active)
       {
         Vector3 normalized = (this.targetPos - this.transform.position).normalized;
         float magnitude = (this.targetPos - this.transform.position).magnitude;
@@ -93,26 +93,26 @@ public class LauncherSeeker : MonoBehaviour
         float launcherFacing = Vector3.Dot(normalized, launcherForward);
         // Losing range or leaving the facing cone drops the target and starts the TimeToLock
         // cooldown from now.
-        if ((double) magnitude > (double) this.DistanceLock || (double) seekFacing <= (double) this.AimDirection)
+        if (magnitude > this.DistanceLock || seekFacing <= this.AimDirection)
           this.Unlock();
-        if ((double) launcherFacing >= (double) this.MinDirPricise)
+        if (launcherFacing >= this.MinDirPricise)
           this.InMinPricise = true;
         else
           this.InMinPricise = false;
       }
       else if ((double) this.timetolockcount + (double) this.TimeToLock < (double) Time.time)
       {
-        if ((bool) ((UnityEngine.Object) this.Target))
+        if ((bool) this.Target)
         {
-          this.Target = (GameObject) null;
-          this.TargetSSVehicle = (ssVehicle) null;
+          this.Target = null;
+          this.TargetSSVehicle = null;
         }
         this.SeekTarget();
         this.InMinPricise = true;
       }
       this.launcher.Target = this.Target;
     }
-    if ((bool) ((UnityEngine.Object) this.Target))
+    if ((bool) this.Target)
     {
       Vector3 normalized = (this.targetPos - this.transform.position).normalized;
       // Flattened so the seeker only yaws; with no target it eases back to identity.
@@ -131,8 +131,8 @@ public class LauncherSeeker : MonoBehaviour
   private void Unlock()
   {
     this.timetolockcount = Time.time;
-    this.Target = (GameObject) null;
-    this.TargetSSVehicle = (ssVehicle) null;
+    this.Target = null;
+    this.TargetSSVehicle = null;
   }
 
   /// <summary>
@@ -142,27 +142,27 @@ public class LauncherSeeker : MonoBehaviour
   private void UpdateAimWarning()
   {
     this.UpdateWarningPosDistance();
-    if ((UnityEngine.Object) this.Target != (UnityEngine.Object) null)
+    if (this.Target != null)
     {
       Vector3 warningPos = this.GetWarningPos();
-      if ((UnityEngine.Object) this.AimWarningInst == (UnityEngine.Object) null && (bool) ((UnityEngine.Object) this.AimWarning))
+      if (this.AimWarningInst == null && (bool) this.AimWarning)
         this.AimWarningInst = this.AimWarning.Alloc(warningPos, Quaternion.identity, -1f);
-      if (!(bool) ((UnityEngine.Object) this.AimWarningInst))
+      if (!(bool) this.AimWarningInst)
         return;
       this.AimWarningInst.transform.position = warningPos;
     }
     else
     {
-      if (!((UnityEngine.Object) this.AimWarningInst != (UnityEngine.Object) null))
+      if (!(this.AimWarningInst != null))
         return;
       this.AimWarningInst.GetComponent<ssObjectPool>().Recycle(-1f, false);
-      this.AimWarningInst = (GameObject) null;
+      this.AimWarningInst = null;
     }
   }
 
   private void UpdateWarningPosDistance()
   {
-    if ((UnityEngine.Object) this.Target != (UnityEngine.Object) null)
+    if (this.Target != null)
     {
       Vector3 flatToTarget = this.targetPos - this.transform.position;
       flatToTarget.y = 0.0f;
