@@ -21,15 +21,15 @@ public class LauncherSeekerB : MonoBehaviour
 
   private void OnEnable()
   {
-    this.Target = (GameObject) null;
-    this.TargetBoss = (dfEnemyBoss) null;
+    this.Target = null;
+    this.TargetBoss = null;
   }
 
   public void SeekTarget()
   {
     // Clearing first means a seek that finds nothing leaves no target.
-    this.Target = (GameObject) null;
-    this.TargetBoss = (dfEnemyBoss) null;
+    this.Target = null;
+    this.TargetBoss = null;
     Vector3 pos = this.transform.position;
     int hitCount = CollisionEngine.OverlapTestSphere(ref pos, this.DistanceLock, this.launcher.MoveSweepGroupMask);
     int bestPriority = 0;
@@ -38,21 +38,21 @@ public class LauncherSeekerB : MonoBehaviour
     for (int index = 0; index < hitCount; ++index)
     {
       CollisionBehaviour colliderOwner = CollisionEngine.GetColliderOwner<CollisionBehaviour>(queryResult[index].Index);
-      if (!((UnityEngine.Object) colliderOwner == (UnityEngine.Object) null) && colliderOwner.CachedGO.active)
+      if (!(colliderOwner == null) && colliderOwner.CachedGO.active)
       {
-        dfEnemyBoss boss = ((Component) colliderOwner).GetComponent<dfEnemyBoss>();
-        bool isBoss = (UnityEngine.Object) boss != (UnityEngine.Object) null;
+        dfEnemyBoss boss = colliderOwner.GetComponent<dfEnemyBoss>();
+        bool isBoss = boss != null;
         Vector3 position = colliderOwner.CachedGO.transform.position;
         Vector3 toTarget = position - this.transform.position;
         float magnitude = toTarget.magnitude;
         int priority = colliderOwner.Priority;
         Vector3 normalized = toTarget.normalized;
         float facing = Vector3.Dot(normalized, this.transform.forward);
-        if ((!isBoss && (double) facing >= (double) this.AimDirection || isBoss && (double) facing >= (double) this.AimDirectionBoss) && (double) this.DistanceLock > (double) magnitude)
+        if ((!isBoss && facing >= this.AimDirection || isBoss && facing >= this.AimDirectionBoss) && this.DistanceLock > magnitude)
         {
           // Higher collider Priority always wins; equal priority falls back to
           // BIsBetterTargetThanA.
-          if ((UnityEngine.Object) this.Target == (UnityEngine.Object) null || priority > bestPriority || priority == bestPriority && this.BIsBetterTargetThanA(bestDistance, this.Target.transform.position, magnitude, position))
+          if (this.Target == null || priority > bestPriority || priority == bestPriority && this.BIsBetterTargetThanA(bestDistance, this.Target.transform.position, magnitude, position))
           {
             bestPriority = priority;
             bestDistance = magnitude;
@@ -77,7 +77,7 @@ public class LauncherSeekerB : MonoBehaviour
   private void UpdateSeek()
   {
     // Seeks at most once per SeekCDTime seconds; 0.333 gives roughly three seeks a second.
-    if ((double) Time.time <= (double) this.nextSeekTime)
+    if (Time.time <= this.nextSeekTime)
       return;
     this.SeekTarget();
     this.nextSeekTime = Time.time + this.SeekCDTime;
@@ -93,18 +93,18 @@ public class LauncherSeekerB : MonoBehaviour
   {
     bool hasTarget = false;
     Vector3 aimPos = Vector3.zero;
-    if ((bool) ((UnityEngine.Object) this.Target) && this.Target.active)
+    if ((bool) this.Target && this.Target.active)
     {
       aimPos = this.Target.transform.position;
       // For bosses, aim at the designated target spot when one is set.
-      if ((bool) ((UnityEngine.Object) this.TargetBoss) && (bool) ((UnityEngine.Object) this.TargetBoss.targetSpot))
+      if ((bool) this.TargetBoss && (bool) this.TargetBoss.targetSpot)
         aimPos = this.TargetBoss.targetSpot.position;
       hasTarget = true;
     }
     else
     {
-      this.Target = (GameObject) null;
-      this.TargetBoss = (dfEnemyBoss) null;
+      this.Target = null;
+      this.TargetBoss = null;
     }
     if (hasTarget)
     {
