@@ -244,14 +244,14 @@ public class ItemFriendRank : MonoBehaviour
         if (this.item != null)
         {
             this.playerName.text = this.Name;
-            this.playerScoreThisWeek.text = ssUtil.FmtNum((long)((ulong)this.item.ullEnlareMaxSingleGameScoreThisWeek));
-            this.playerScoreLastWeek.text = ssUtil.FmtNum((long)((ulong)this.item.ullEnlareMaxSingleGameScoreLastWeek));
+            this.playerScoreThisWeek.text = ssUtil.FmtNum((long)this.item.ullEnlareMaxSingleGameScoreThisWeek);
+            this.playerScoreLastWeek.text = ssUtil.FmtNum((long)this.item.ullEnlareMaxSingleGameScoreLastWeek);
             // Holds the score used for sorting: this week's enlarged score, or else last week's
             // plain score.
             ulong sortScore = this.item.ullEnlareMaxSingleGameScoreThisWeek;
             if (sortScore == 0uL)
             {
-                sortScore = (ulong)this.item.dwMaxSingleGameScoreLastWeek;
+                sortScore = this.item.dwMaxSingleGameScoreLastWeek;
                 if (sortScore == 0uL)
                 {
                     this.scoreGroup.SetCurrent("NoScore");
