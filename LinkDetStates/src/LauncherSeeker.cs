@@ -124,8 +124,7 @@ public class LauncherSeeker : MonoBehaviour
       this.transform.rotation = Quaternion.Slerp(this.transform.rotation, Quaternion.identity, Time.deltaTime * this.AimSpeed);
     this.UpdateAimWarning();
     // Refreshed after the warning update, so the warning uses last frame's lock position.
-    Vector3 lockPos = this.GetLockPos();
-    this.targetPos = lockPos;
+    this.targetPos = this.GetLockPos();
   }
 
   private void Unlock()
@@ -180,7 +179,6 @@ public class LauncherSeeker : MonoBehaviour
     Vector3 flatForward = this.transform.forward;
     flatForward.y = 0.0f;
     Vector3 direction = flatForward.normalized;
-    Vector3 zero = Vector3.zero;
     Vector3 warningPos = this.transform.position + direction * this.CurWarningPosDistance;
     // The warning marker is always placed at height zero.
     warningPos.y = 0.0f;
