@@ -53,8 +53,8 @@ public class ItemPortriat : MonoBehaviour
     {
         this.imageUrl = url;
         this.isSelected = selected;
-        UIButtonMessage component = base.GetComponent<UIButtonMessage>();
-        component.target = parent;
+        UIButtonMessage buttonMessage = base.GetComponent<UIButtonMessage>();
+        buttonMessage.target = parent;
         this.Refresh();
     }
 

@@ -120,14 +120,14 @@ public class ItemTrainTask : MonoBehaviour
 		}
 		Protocol.ENMAWARDCONTENTTYPE awardType;
 		SSRes.THINGTYPE theType;
-		int num;
+		int awardCount;
 		// This loop runs over the full description array rather than bChapterSubTaskNum, so the
 		// gift, completed and button arrays must match its length.
 		for (int i =0; i < m_TaskInfo.astTrainTaskDescInfo.Length;i++)
 		{
 			// Only the first award of each sub-task is shown.
-			string icon = ssUtil.GetAwardTypeAndCount( m_TaskInfo.astTrainTaskDescInfo[i].astAwardInfo[0],out num,out awardType, out theType);
-			m_Gifts_num[i].text = "x"+num.ToString();
+			string icon = ssUtil.GetAwardTypeAndCount( m_TaskInfo.astTrainTaskDescInfo[i].astAwardInfo[0],out awardCount,out awardType, out theType);
+			m_Gifts_num[i].text = "x"+awardCount.ToString();
 
 			if(icon!=null)
 			{
