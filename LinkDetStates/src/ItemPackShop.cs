@@ -202,14 +202,14 @@ public class ItemPackShop : MonoBehaviour, IGridItem<STOneGiftPackageCfg>
         // discount.
         for (int i = 0; i < this.item.stGiftInfo.bBuyFlagNum; i++)
         {
-            STBuyFlagInfo sTBuyFlagInfo = this.item.stGiftInfo.astBuyFlagInfo[i];
-            if (sTBuyFlagInfo != null)
+            STBuyFlagInfo buyFlagInfo = this.item.stGiftInfo.astBuyFlagInfo[i];
+            if (buyFlagInfo != null)
             {
-                if (sTBuyFlagInfo.bType == 1)
+                if (buyFlagInfo.bType == 1)
                 {
-                    this.RefreshReturnBackInfo(sTBuyFlagInfo.stGiftBuyFlagInfo.stRetAwardInfo, this.item.stGiftInfo.bPackageNum);
+                    this.RefreshReturnBackInfo(buyFlagInfo.stGiftBuyFlagInfo.stRetAwardInfo, this.item.stGiftInfo.bPackageNum);
                 }
-                else if (sTBuyFlagInfo.bType == 2)
+                else if (buyFlagInfo.bType == 2)
                 {
                     this.RefreshDiscountInfo();
                 }
