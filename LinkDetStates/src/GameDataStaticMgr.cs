@@ -3606,7 +3606,7 @@ public class GameDataStaticMgr : CommonMethodInterface
                 newInfo.astAddPowerEventCount = new Protocol.AddPowerEventCount[newInfo.dwAddPowerNum];
                 for (int i = 0; i < 3; ++i) 
                 {
-                    if ((object)newInfo.astAddPowerEventCount[i] == null) 
+                    if (newInfo.astAddPowerEventCount[i] == null) 
                     {
                         newInfo.astAddPowerEventCount[i] = new Protocol.AddPowerEventCount();
                     }
@@ -3620,7 +3620,7 @@ public class GameDataStaticMgr : CommonMethodInterface
                 newInfo.astConsumePowerEventCount = new Protocol.ConsumePowerEventCount[newInfo.dwConsumePowerNum];
                 for (int i = 0; i < 3; ++i) 
                 {
-                    if ((object)newInfo.astConsumePowerEventCount[i] == null) 
+                    if (newInfo.astConsumePowerEventCount[i] == null) 
                     {
                         newInfo.astConsumePowerEventCount[i] = new Protocol.ConsumePowerEventCount();
                     }
@@ -3684,7 +3684,7 @@ public class GameDataStaticMgr : CommonMethodInterface
 
         CheckPointStatData pcheckPointStatData = instance.CurCheckPointData;
 
-        if ((object)pcheckPointStatData != null)
+        if (pcheckPointStatData != null)
         {
             pcheckPointStatData.dwEndTime = SinceLevelStartMilliSeconds;
 
