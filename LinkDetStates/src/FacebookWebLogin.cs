@@ -110,7 +110,7 @@ public class FacebookWebLogin : MonoBehaviour
 		}
 		
 		// 成功取得 facebook user data
-		if(res["code"].type == JSONObject.Type.NUMBER && res["code"].n == (int)0)
+		if(res["code"].type == JSONObject.Type.NUMBER && res["code"].n == 0)
 		{
 			authFlag = true;
 			
