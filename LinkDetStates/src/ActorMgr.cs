@@ -236,8 +236,7 @@ public class ActorMgr : MonoBaseModule, IActorMgr
         // Returns null for TeamTypeMax or before Start has built the list.
         if (iTeamIndex < mTeamList.Count)
         {
-            IActorTeam pTeam = mTeamList[iTeamIndex];
-            return pTeam;
+            return mTeamList[iTeamIndex];
         }
         return null;
     }

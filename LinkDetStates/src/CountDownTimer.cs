@@ -74,7 +74,6 @@ public class CountDownTimer : MonoBehaviour {
             nMinutes = nMinutes % nMinutesPerHour; //计算余数部分，为不够一小时的分钟。
         }
 
-        string strShowVal = nHours.ToString("D2") + ":" + nMinutes.ToString("D2") + ":" + nSeconds.ToString("D2");
-        return strShowVal;
+        return nHours.ToString("D2") + ":" + nMinutes.ToString("D2") + ":" + nSeconds.ToString("D2");
     }
 }

@@ -238,16 +238,14 @@ public class JR_Spline : MonoBehaviour
 	{
 		int id = 0;
 		float segmentCoef = GetSubLengthCoef(_length, out id);
-		Vector3 pos = m_curveArray[id].GetWorldPostionAtCoef(segmentCoef);
-		return pos;
+		return m_curveArray[id].GetWorldPostionAtCoef(segmentCoef);
 	}
 	
 	public Vector3 GetNormalAtLengthPoint(float _length)
 	{
 		int id = 0;
 		float segmentCoef = GetSubLengthCoef(_length, out id);
-		Vector3 pos = m_curveArray[id].GetWorldNormalAtCoef(segmentCoef);
-		return pos;
+		return m_curveArray[id].GetWorldNormalAtCoef(segmentCoef);
 	}
 	
 	/// <summary>
@@ -394,8 +392,7 @@ public class JR_Spline : MonoBehaviour
 			fCurrentMaxLengthPoint = Mathf.Clamp(fKeepLengthPoint + fStep,0f, Length);
 		}
 		
-		float fNearestSplineCoef = fKeepLengthPoint / Length;
-		return fNearestSplineCoef;
+		return fKeepLengthPoint / Length;
 	}
 	
 	/// <summary>

@@ -493,8 +493,7 @@ public class LocalizationResLoader : MonoBehaviour {
     /// </summary>
     private string getLanguageFileName(string language)
     {
-        string filename = Application.persistentDataPath + "/" + language + mAvailableLanguage[language] + suffix;
-        return filename;
+        return Application.persistentDataPath + "/" + language + mAvailableLanguage[language] + suffix;
     }
 
     /// <summary>
