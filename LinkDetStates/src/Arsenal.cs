@@ -290,15 +290,15 @@ public class Arsenal : MonoBehaviour
         }
 
         //change the standing modern sitting robot
-        Transform_Garage transform = showCarPrefab.GetComponent<Transform_Garage>();
-        if (null != transform)
+        Transform_Garage transformGarage = showCarPrefab.GetComponent<Transform_Garage>();
+        if (null != transformGarage)
         {
-            transform.ImmediatelyTransform(false);
+            transformGarage.ImmediatelyTransform(false);
             // Detaching takes the robot model out of the car's hierarchy at once, since Destroy is
             // deferred.
-            transform.robotMode.transform.parent = null;
-            Destroy(transform.robotMode.gameObject);
-            NGUITools.Destroy(transform);
+            transformGarage.robotMode.transform.parent = null;
+            Destroy(transformGarage.robotMode.gameObject);
+            NGUITools.Destroy(transformGarage);
         }
 	}
 }

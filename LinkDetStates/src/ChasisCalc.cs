@@ -208,17 +208,17 @@ public class ChasisCalc : MonoBehaviour
 
 
         //方向计算
-        Quaternion quaternion = Quaternion.identity;
+        Quaternion rotation = Quaternion.identity;
 
         float fRotAngle = fRotAngleD + m_fColRotSpeed;
         m_fTurnAngle += fRotAngle * Time.deltaTime;
-        quaternion = Quaternion.Euler(0.0f, m_fTurnAngle, 0.0f);
+        rotation = Quaternion.Euler(0.0f, m_fTurnAngle, 0.0f);
 
         Vector3 vPos = m_chassis.transform.position;
         // Height is forced to m_HoverHight every call, so movement stays on a flat plane.
         vPos.y = m_HoverHight;
         m_chassis.transform.position = vPos;
-        m_chassis.transform.rotation = quaternion;
+        m_chassis.transform.rotation = rotation;
 
     }
 

@@ -241,10 +241,10 @@ public class ChatPanel : MenuComponent<ChatPanel>
         if (recordGO != null)
         {
             NGUITools.SetLayer(recordGO, gameObject.layer);
-            Transform transform = recordGO.transform;
-            transform.parent = recordInfoGrid.transform;
-            transform.localScale = Vector3.one;
-            transform.localPosition = Vector3.zero;
+            Transform recordTransform = recordGO.transform;
+            recordTransform.parent = recordInfoGrid.transform;
+            recordTransform.localScale = Vector3.one;
+            recordTransform.localPosition = Vector3.zero;
 
             UIChatRecordTextItem recordItem = recordGO.GetComponent<UIChatRecordTextItem>();
             if ( recordItem != null )
