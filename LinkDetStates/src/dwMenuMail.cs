@@ -259,7 +259,7 @@ public class dwMenuMail : MenuComponent<dwMenuMail>
         if (!mail.m_GiftVersionError)
             ssMailData.RequestDelMail(mail.mailVersion.dwMajor, mail.mailVersion.dwMinor, mail.mailType);
         else
-            MenuPopUp.Create(MenuPopUp.eStyle.YesNo, ((Component)ssGame.Instance).gameObject, "UpdateGameVersion",
+            MenuPopUp.Create(MenuPopUp.eStyle.YesNo, ssGame.Instance.gameObject, "UpdateGameVersion",
                 null, string.Format(Localization.instance.Get("UpdateGameClient"), LoginInfo.Instance.m_LatestVer));
     }
 
