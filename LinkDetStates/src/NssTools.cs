@@ -260,15 +260,14 @@ public class NssTools
     }
 
     /// <summary>
-    /// Returns the excess of X beyond the band [-Y, Y], or 0 inside it; below -Y the result is X -
-    /// Y, not X + Y.
+    /// Returns the excess of X beyond the band [-Y, Y], or 0 inside it.
     /// </summary>
     public static float Sign(float X, float Y)
     {
         if (X > Y)
             return X - Y;
         else if ((X < -Y))
-            return X - Y;
+            return X + Y;
         else
             return 0;
     }

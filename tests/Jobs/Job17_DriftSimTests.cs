@@ -160,6 +160,15 @@ namespace Jobs
             Assert.InRange(brake.mOutData.mEngineSpeed, 41f, 43f);
         }
 
+        // The camera blend's dead band: what lies beyond [-Y, Y] on either side, 0 inside.
+        [Fact]
+        public void DeadBand_GivesTheExcessOnBothSides()
+        {
+            Assert.Equal(2f, NssTools.Sign(3f, 1f));
+            Assert.Equal(0f, NssTools.Sign(-0.5f, 1f));
+            Assert.Equal(-2f, NssTools.Sign(-3f, 1f));
+        }
+
         [Fact]
         public void BtCurveDistCondition_ReadsTheOwnersCar()
         {
