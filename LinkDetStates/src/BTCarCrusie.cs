@@ -16,9 +16,9 @@ public class BTCarCrusie : BTBaseAction {
     public override void OnStart()
     {
         base.OnStart();
-        _FillParams(); // Node 第一次执行前如果 OnStart 中不进行赋值，任务会时不时失败.
         if (mGBParams != null)
         {
+            _FillParams(); // Node 第一次执行前如果 OnStart 中不进行赋值，任务会时不时失败.
             // Issued once per start. Later ticks update this same param rather than issuing
             // another.
             mGBParams.mVehicle.ActionMgr.DoAction(mCruiseParam);

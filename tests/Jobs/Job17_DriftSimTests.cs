@@ -190,5 +190,16 @@ namespace Jobs
             orphan.OnStart();
             Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure, orphan.OnUpdate());
         }
+
+        // Started without the owner's params, the cruise task neither starts nor runs.
+        [Fact]
+        public void BtCruise_WithoutParamsFails()
+        {
+            TestEnv.Init();
+            var cruise = new BTCarCrusie { TurnOnCrusie = new SharedBool { Value = true }, CrusieSpeed = new SharedFloat { Value = 30f } };
+            cruise.Owner = new GameObject("none").AddComponent<BehaviorTree>();
+            cruise.OnStart();
+            Assert.Equal(BehaviorDesigner.Runtime.Tasks.TaskStatus.Failure, cruise.OnUpdate());
+        }
     }
 }
