@@ -534,7 +534,7 @@ public class NssRaceCarECU : NssVehicleBaseECU
     /// </summary>
     public override float GetAccTopSpeed()
     {
-        float top = mCar.GetRaceCarParams().ForwardTopSpeed + mCar.GetRaceCarParams().AccAditionTopSpeed;
+        float top = mCar.GetRaceCarParams().ForwardTopSpeed;
         if (mVehEffMgr != null)
         {
             if (mVehEffMgr.IsVehicleInEffect(mCar, NssVehicleEffectType.No2Perfect))

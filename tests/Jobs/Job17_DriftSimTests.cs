@@ -160,6 +160,25 @@ namespace Jobs
             Assert.InRange(brake.mOutData.mEngineSpeed, 41f, 43f);
         }
 
+        // A car body with only its tuning and root: what the ECU and motion control read of it.
+        static NssRaceCar CarBody(NssRaceCarParams p)
+        {
+            var car = (NssRaceCar)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(NssRaceCar));
+            GameBoot.Set(car, "mParams", p);
+            GameBoot.Set(car, "mTransform", new GameObject("carRoot").transform);
+            return car;
+        }
+
+        // Top 100 and a nitrous addition of 20: with no nitrous burning the top speed is the plain 100.
+        [Fact]
+        public void AccTopSpeed_WithoutNitrousIsThePlainTopSpeed()
+        {
+            TestEnv.Init();
+            var p = new GameObject("tuning").AddComponent<NssRaceCarParams>();
+            p.ForwardTopSpeed = 100f; p.AccAditionTopSpeed = 20f;
+            Assert.Equal(100f, new NssRaceCarECU(CarBody(p)).GetAccTopSpeed());
+        }
+
         // The camera blend's dead band: what lies beyond [-Y, Y] on either side, 0 inside.
         [Fact]
         public void DeadBand_GivesTheExcessOnBothSides()
