@@ -825,8 +825,8 @@ public class NssRaceCarTrackMotionCtrl : NssVehicleBaseMotionCtrl
 		{
 			Transform carTransform = mRaceCar.GetTransform();
 			_ReInitInnerData(carTransform,mACC.GetCurrentAutoNaviCurve());
+			mInnerMotionState = InnerMotionState.Idle;
 		}
-		mInnerMotionState = InnerMotionState.Idle;
 		
 		if(mMotionData != null)
 		{

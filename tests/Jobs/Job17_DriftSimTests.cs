@@ -179,6 +179,19 @@ namespace Jobs
             Assert.Equal(100f, new NssRaceCarECU(CarBody(p)).GetAccTopSpeed());
         }
 
+        // A car placed 30 m along the track before its motion control is set up: the first
+        // motion update puts it there on the curve.
+        [Fact]
+        public void TrackMotion_ResetBeforeSetupIsPlacedOnTheFirstUpdate()
+        {
+            TestEnv.Init();
+            var p = new GameObject("tuning").AddComponent<NssRaceCarParams>();
+            var motion = new NssRaceCarTrackMotionCtrl(p, CarBody(p));
+            motion.ResetMotion(new RoadPosition(30f, 0));
+            motion.UpdateMotion(new Arc(), 0.03f);
+            Assert.Equal(new Arc().SampleCurvePoint(30f), motion.TrackCurvePoint);
+        }
+
         // The camera blend's dead band: what lies beyond [-Y, Y] on either side, 0 inside.
         [Fact]
         public void DeadBand_GivesTheExcessOnBothSides()
