@@ -77,9 +77,12 @@ public class dwMenuDriftWorld : MenuComponent<dwMenuDriftWorld>
             Guild.Instance.SetCurrentScene(Guild.SceneType.MainMenu, -1);
         }
         TriggerAllTutorials();
-        for (int i = 0; i < m_Buttons.Length; i++)
+        if (Guild.Instance)
         {
-            Guild.Instance.BindPoint("Point" + i.ToString(), m_Buttons[i].transform);
+            for (int i = 0; i < m_Buttons.Length; i++)
+            {
+                Guild.Instance.BindPoint("Point" + i.ToString(), m_Buttons[i].transform);
+            }
         }
     }
 

@@ -144,5 +144,31 @@ namespace Jobs
             Assert.True(dwPhysicalPointDate.NeedUpdatePhysicalPoint(120, 110));
             dwPhysicalPointDate.PhysicalPointBuyCfgPara = null;
         }
+
+        // The drift world's main menu shown while no guild scene is there opens without an error.
+        [Fact]
+        public void DriftWorldMenu_OpensWithoutAGuildScene()
+        {
+            var errors = new System.Collections.Generic.List<string>();
+            GameObject garage = new GameObject("ViewGarage");
+            garage.SetActive(false);
+            garage.AddComponent<ViewGarage>().dwTutoMgr = null;
+            GameBoot.Set(typeof(ViewGarage), "m_View", garage.GetComponent<ViewGarage>());
+            Application.RegisterLogCallback((text, stack, type) => { if (type == LogType.Exception) errors.Add(text); });
+            try
+            {
+                GameObject menu = new GameObject("dwMenuDriftWorld");
+                menu.SetActive(false);
+                menu.AddComponent<dwMenuDriftWorld>().m_Buttons = new[] { new GameObject("ButtonMail") };
+                menu.SetActive(true);
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                Application.RegisterLogCallback(null);
+                GameBoot.Set(typeof(ViewGarage), "m_View", null);
+                Object.DestroyImmediate(garage);
+            }
+        }
     }
 }
