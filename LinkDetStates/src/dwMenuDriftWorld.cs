@@ -116,7 +116,9 @@ public class dwMenuDriftWorld : MenuComponent<dwMenuDriftWorld>
             {
                 if (!tutorialMgr.InToturial)
                 {
-                    Guild.Instance.enableMove = false;
+                    if(Guild.Instance){
+                        Guild.Instance.enableMove = false;
+                    }
                     tutorialMgr.InToturial = true;
                     Trigger4Picture();
                     return;
@@ -504,7 +506,9 @@ public class dwMenuDriftWorld : MenuComponent<dwMenuDriftWorld>
 
         PlayerPrefs.SetInt(comicKey, 1);
         ViewGarage.Instance.dwTutoMgr.InToturial = false;
-        Guild.Instance.enableMove = true;
+        if(Guild.Instance){
+            Guild.Instance.enableMove = true;
+        }
 
         TriggerInGameTutorial();
     }

@@ -170,5 +170,28 @@ namespace Jobs
                 Object.DestroyImmediate(garage);
             }
         }
+
+        // On the first visit, with no guild scene there, the comic tutorial still starts.
+        [Fact]
+        public void DriftWorldMenu_FirstVisitStartsTheComicWithoutAGuildScene()
+        {
+            GameObject garage = new GameObject("ViewGarage");
+            garage.SetActive(false);
+            ViewGarage view = garage.AddComponent<ViewGarage>();
+            GameBoot.Set(typeof(ViewGarage), "m_View", view);
+            try
+            {
+                PlayerPrefs.DeleteKey("FirstShowComic3");
+                GameObject menu = new GameObject("dwMenuDriftWorld");
+                menu.SetActive(false);
+                menu.AddComponent<dwMenuDriftWorld>().TriggerTutorial();
+                Assert.True(view.dwTutoMgr.InToturial);
+            }
+            finally
+            {
+                GameBoot.Set(typeof(ViewGarage), "m_View", null);
+                Object.DestroyImmediate(garage);
+            }
+        }
     }
 }
