@@ -85,12 +85,10 @@ public class ItemTrainTask : MonoBehaviour
 		if (m_TaskInfo == null)
 			return;
 
-		// The chapter sprite uses m_ChapterID before it is overwritten from m_TaskInfo, so it
-		// shows the previous ID until the next Refresh.
+		m_ChapterID = m_TaskInfo.dwTrainTaskChapterID;
 		m_ChapterNum.atlas=m_AtlasLobby;
 		string chapter="chapter"+m_ChapterID;
 		m_ChapterNum.spriteName=chapter;
-		m_ChapterID = m_TaskInfo.dwTrainTaskChapterID;
 		// Appends on every call, so repeated refreshes keep lengthening the name.
 		gameObject.name = gameObject.name+"_" + m_TaskInfo.dwTrainTaskChapterID.ToString();
 

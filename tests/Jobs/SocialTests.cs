@@ -57,6 +57,30 @@ namespace Jobs
             ssTrainTaskData.m_TrainTaskIDList.Clear();
             GameBoot.ResetNetwork();
         }
+
+        [Fact]
+        public void ChapterRowShowsTheNumberOfTheChapterItHolds()
+        {
+            // The row as its prefab holds it: each widget field a blank object of its type, two per array.
+            UnityEngine.GameObject go = new UnityEngine.GameObject("ItemTrainTask");
+            ItemTrainTask row = go.AddComponent<ItemTrainTask>();
+            foreach (FieldInfo f in typeof(ItemTrainTask).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                System.Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if (!typeof(UnityEngine.Object).IsAssignableFrom(t)) continue;
+                System.Array a = System.Array.CreateInstance(t, f.FieldType.IsArray ? 2 : 1);
+                for (int i = 0; i < a.Length; i++)
+                    a.SetValue(t == typeof(UnityEngine.GameObject) ? new UnityEngine.GameObject(f.Name) : (object)new UnityEngine.GameObject(f.Name).AddComponent(t), i);
+                f.SetValue(row, f.FieldType.IsArray ? a : a.GetValue(0));
+            }
+            row.m_TaskStateButtons.Targets = new[] { new UnityEngine.GameObject("0"), new UnityEngine.GameObject("1") };
+            row.m_TaskInfo = new TrainTaskChapterInfoForClient { dwTrainTaskChapterID = 3, bChapterStatus = 1, bChapterSubTaskNum = 2 };
+
+            row.Refresh();
+
+            Assert.Equal("chapter3", row.m_ChapterNum.spriteName);
+            UnityEngine.Object.DestroyImmediate(go);
+        }
     }
 
     public class Job30_RedeemCodeTests
