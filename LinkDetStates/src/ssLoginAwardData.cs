@@ -46,6 +46,7 @@ public class ssLoginAwardData
     public static void RequestGetAccLoginAward(int index)
     {
         CSMsg msg = ssProtocolUtility.BuildCSMsg(CSMSGIDS.MSG_REQ_GET_ACC_LOGIN_AWARD);
+        msg.stMsgPara.stReqGetMonAccLoginAwardImplPara.bCurAwardId = (byte)index;
         Network.Instance.SendCSMsg(ref msg, new CSMsgDelegate(ResponseGetAccLoginAward));
     }
 

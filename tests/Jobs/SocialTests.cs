@@ -81,6 +81,17 @@ namespace Jobs
             Assert.Equal("chapter3", row.m_ChapterNum.spriteName);
             UnityEngine.Object.DestroyImmediate(go);
         }
+
+        [Fact]
+        public void AccumulatedLoginAwardRequestNamesTheAward()
+        {
+            BootedGame.Game();
+            BootedGame.ClearQueued();
+            ssLoginAwardData.RequestGetAccLoginAward(4);
+            CSMsg sent = Assert.Single(BootedGame.Queued(CSMSGIDS.MSG_REQ_GET_ACC_LOGIN_AWARD));
+            Assert.Equal((byte)4, sent.stMsgPara.stReqGetMonAccLoginAwardImplPara.bCurAwardId);
+            BootedGame.ClearQueued();
+        }
     }
 
     public class Job30_RedeemCodeTests
