@@ -425,13 +425,13 @@ public class ItemFriend : MonoBehaviour
 		}
 		else
 		{
+			if (m_InGameFriendFlag)
+			{
+				m_InGameFriendFlag.SetActiveRecursively(true);
+			}
 			this.m_ButtonPass.SetActiveRecursively(false);
 			this.m_ButtonPVP.SetActiveRecursively(false);
 		}
-        // The in-game flag always ends hidden, whichever branch ran above.
-        if (m_InGameFriendFlag) {
-            m_InGameFriendFlag.SetActiveRecursively(false);
-        }
 
 		this.ReflashHeartOrPVP(this.m_VisibleInfo);
 		this.m_PVPTips.SetActiveRecursively(false);

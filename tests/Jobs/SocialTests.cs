@@ -225,6 +225,44 @@ namespace Jobs
             other.stThisWeekDFModeVisibleInfo.dwMainWeaponHighScore = 0;
             Assert.Equal(0, ssFriendData.FighterFriendComparer(self, other));
         }
+
+        [Fact]
+        public void FriendInAGameShowsTheInGameMarkerInsteadOfTheButtons()
+        {
+            BootedGame.Game();
+            ssPlayerInfo.ID = 500;
+            // The entry as its prefab holds it: each widget field a blank object, and the children it looks up by name.
+            UnityEngine.GameObject go = new UnityEngine.GameObject("ItemFriend");
+            go.SetActive(false);
+            ItemFriend item = go.AddComponent<ItemFriend>();
+            foreach (FieldInfo f in typeof(ItemFriend).GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.Name == "uiPortrait" || f.Name == "uiQQVip" || f.Name == "goSpeBackGround") continue;
+                f.SetValue(item, f.FieldType == typeof(UnityEngine.GameObject) ? new UnityEngine.GameObject(f.Name) : (object)new UnityEngine.GameObject(f.Name).AddComponent(f.FieldType));
+            }
+            foreach (string path in new[] { "Name", "CarIcon", "Class", "VIP", "NobleVIP", "ButtonPVP/Flag", "ButtonPass/Background" })
+            {
+                UnityEngine.Transform parent = go.transform;
+                foreach (string part in path.Split('/'))
+                {
+                    UnityEngine.Transform child = parent.Find(part) ?? new UnityEngine.GameObject(part).transform;
+                    child.parent = parent;
+                    parent = child;
+                }
+            }
+            go.transform.Find("Name").gameObject.AddComponent<UILabel>();
+            go.transform.Find("ButtonPVP/Flag").gameObject.AddComponent<UISprite>();
+            go.transform.Find("ButtonPass/Background").gameObject.AddComponent<UISlicedSprite>();
+            go.SetActive(true);
+            ssFriendData.m_InGameFriendFlag[7] = 2;
+
+            item.Init(Friend(7, 0, 0), 0);
+
+            Assert.True(item.m_InGameFriendFlag.activeSelf);
+            Assert.False(item.m_ButtonPass.activeSelf);
+            ssFriendData.m_InGameFriendFlag.Clear();
+            UnityEngine.Object.DestroyImmediate(go);
+        }
     }
 
     public class Job33_ChatTests
