@@ -16,6 +16,7 @@ public class ssFriendInviteData
   static Dictionary<int, Protocol.OutgameFriendInfo> inviteData = new Dictionary<int, Protocol.OutgameFriendInfo>();
   static List<GetInviteFriendRequest> requests = new List<GetInviteFriendRequest>();
   static bool FullyLoaded = false;
+  static bool Fetching = false;
   static Reverse reverseComparer = new Reverse();
 
   /// <summary>
@@ -137,6 +138,7 @@ public class ssFriendInviteData
   {
     inviteData.Clear();
     FullyLoaded = false;
+    Fetching = false;
     CurrentPage = 1;
     requests.Clear();
   }
@@ -160,8 +162,9 @@ public class ssFriendInviteData
     }
 
 
-    // Only one server fetch per pass, however many requests are still waiting.
-    if (getfriend)
+    // Only one server fetch per pass, however many requests are still waiting, and none while a
+    // page is still on its way.
+    if (getfriend && !Fetching)
     {
       getFriendFromServer();
     }
@@ -201,11 +204,13 @@ public class ssFriendInviteData
     para.dwPageNum = CurrentPage;
     para.dwPageSize = PageSize;
 
+    Fetching = true;
     Network.Instance.SendCSMsg(ref msg, responseFromServer);
   }
 
   static void responseFromServer(CSMsgResult result, CSMsg msg)
   {
+    Fetching = false;
     if (result == 0)
     {
       var sr = msg.stMsgPara.stResGetOutgameFriendListByPage;
@@ -228,7 +233,8 @@ public class ssFriendInviteData
         }
 
         // Served before the next page is requested, so callbacks for the loaded range do not wait
-        // on later pages.
+        // on later pages. After a full page the next one is fetched below, not by evaluate.
+        Fetching = total == PageSize;
         evaluate();
 
         if (total == PageSize)

@@ -263,6 +263,23 @@ namespace Jobs
             ssFriendData.m_InGameFriendFlag.Clear();
             UnityEngine.Object.DestroyImmediate(go);
         }
+
+        [Fact]
+        public void InvitePagesAreEachFetchedOnceWhileALaterPageIsWaiting()
+        {
+            BootedGame.Game();
+            BootedGame.ClearQueued();
+            ssFriendInviteData.Reset();
+            ssFriendInviteData.GetInviteFriendData(1, 30, l => { });
+            ssFriendInviteData.GetInviteFriendData(2, 30, l => { });
+            CSMsg reply = GameBoot.Reply(CSMSGIDS.CSMSGID_RESGETOUTGAMEFRIENDLISTBYPAGE, BootedGame.Queued(CSMSGIDS.CSMSGID_REQUESTGETOUTGAMEFIREDNLISTBYPAGE)[0].stHead.wMsgSeq);
+            (reply.stMsgPara.stResGetOutgameFriendListByPage.dwPageNum, reply.stMsgPara.stResGetOutgameFriendListByPage.dwPageSize) = (1, 30);
+            GameBoot.Dispatch(reply);
+
+            Assert.Equal(new uint[] { 1, 2 }, BootedGame.Queued(CSMSGIDS.CSMSGID_REQUESTGETOUTGAMEFIREDNLISTBYPAGE).ConvertAll(m => m.stMsgPara.stReqGetOutgameFriendListByPage.dwPageNum).ToArray());
+            ssFriendInviteData.Reset();
+            GameBoot.ResetNetwork();
+        }
     }
 
     public class Job33_ChatTests
