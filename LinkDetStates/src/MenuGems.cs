@@ -284,12 +284,6 @@ public class MenuGems : MenuComponent<MenuGems>
 		{
 		case MenuState.NoNotchSelected:
 			m_uiCarGemLevelLimitTips.SetActiveRecursively(false);
-			if(curSelNotch != null)
-			{
-                // This unchecks the slot that was selected, since the no-selection state shows the
-                // level-limit tips in place of a slot.
-                m_curNotch.GetComponent<UICheckbox>().isChecked = false;
-			}
 			break;
 		case MenuState.GemDetail:
 		
@@ -310,6 +304,12 @@ public class MenuGems : MenuComponent<MenuGems>
 		{
 		case MenuState.NoNotchSelected:
 			m_uiCarGemLevelLimitTips.SetActiveRecursively(true);
+			if(curSelNotch != null)
+			{
+                // Entering the no-selection state unchecks the slot still selected, since this
+                // state shows the level-limit tips in place of a slot.
+                m_curNotch.GetComponent<UICheckbox>().isChecked = false;
+			}
 			break;
 		case MenuState.GemDetail:
 			m_uiGemDetail.SetActiveRecursively(true);

@@ -43,6 +43,37 @@ namespace Jobs
         }
 
         [Fact]
+        public void SlotClickedWithNoSlotSelectedStaysChecked()
+        {
+            BootedGame.Game();
+            GemsDataManager gems = GemsDataManager.Instance;
+            (GameObject receiver, byte type) = (gems.m_eventReceiver, gems.m_curSelNotchType);
+            GameObject go = new GameObject("MenuGems");
+            go.SetActive(false);
+            MenuGems menu = go.AddComponent<MenuGems>();
+            menu.m_carListItem = new PrefabCfg();
+            menu.m_uiCarGemLevelLimitTips = new GameObject("LevelLimitTips");
+            menu.m_uiOpenNotch = new GameObject("OpenNotch");
+            go.SetActive(true);
+            GameObject notch = new GameObject("Notch");
+            notch.AddComponent<GemNotch>().m_bCanPunch = true;
+            UICheckbox box = notch.AddComponent<UICheckbox>();
+            box.SetNoNotify(true);                               // checked by the click
+            try
+            {
+                menu.SendMessage("OnNotchSelect", notch);
+                Assert.True(menu.m_uiOpenNotch.activeSelf);
+                Assert.True(box.isChecked);
+            }
+            finally
+            {
+                (gems.m_eventReceiver, gems.m_curSelNotchType) = (receiver, type);
+                Object.Destroy(notch);
+                Object.Destroy(go);
+            }
+        }
+
+        [Fact]
         public void UpgradeResourcePageListsAgainAfterTheLastResourceIsUsedUp()
         {
             ResourceList resources = new ResourceList();
