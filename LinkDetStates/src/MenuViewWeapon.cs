@@ -3,7 +3,7 @@ using UnityEngine;
 using SSRes;
 
 /// <summary>
-/// Weapon viewer: shows the description and logo; the share button is hidden.
+/// Weapon viewer: shows the selected weapon's description; the logo and the share button are hidden.
 /// </summary>
 public class MenuViewWeapon : MenuComponent<MenuViewWeapon>
 {
@@ -65,7 +65,7 @@ public class MenuViewWeapon : MenuComponent<MenuViewWeapon>
         }
 
         // 2.  desc + logo
-        VehicleParam weapon = ssPlayerProfile.Instance.m_VehicleData[ssPlayerInfo.CurVehicleID];
+        Commodity weapon = ssPlayerProfile.Instance.GetCommodity(carid);
         string strDesc = StringUtility.UTF8BytesToString(ref weapon.szDesc);
         if (String.IsNullOrEmpty(strDesc))
         {
@@ -76,17 +76,8 @@ public class MenuViewWeapon : MenuComponent<MenuViewWeapon>
             m_CarDesc.SetActiveRecursively(true);
             m_labDesc.text = strDesc;
         }
-        // 3.  logo
-        if (weapon.szLogo[0] != 0)
-        {
-            m_Logo.enabled = true;
-            m_Logo.spriteName = StringUtility.UTF8BytesToString(ref weapon.szLogo);
-            m_Logo.MakeSizePerfect();
-        }
-        else
-        {
-            m_Logo.enabled = false;
-        }
+        // 3.  logo: a weapon's record has none
+        m_Logo.enabled = false;
     }
 
     void _SetShowBtnState()

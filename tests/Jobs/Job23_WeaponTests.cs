@@ -29,5 +29,38 @@ namespace Jobs
             Assert.Same(arsenal, Arsenal.Instance);
             for (uint id = 901; id <= 905; id++) { profile.m_CommodityData.Remove(id); profile.m_ThingData.Remove(id); }
         }
+
+        [Fact]
+        public void WeaponViewer_ShowsTheSelectedWeaponsDescription()
+        {
+            NetSupport.Boot();
+            ssPlayerProfile profile = ssPlayerProfile.Instance;
+            SSRes.Commodity weapon = new SSRes.Commodity { iID = 906 };
+            System.Text.Encoding.UTF8.GetBytes("Twin cannon").CopyTo(weapon.szDesc, 0);
+            profile.m_CommodityData[906] = weapon;
+            uint car = ssPlayerInfo.CurVehicleID;
+            bool carAdded = !profile.m_VehicleData.ContainsKey(car);
+            if (carAdded) profile.m_VehicleData[car] = new SSRes.VehicleParam();
+            Arsenal arsenal = new GameObject("Arsenal").AddComponent<Arsenal>();
+            arsenal.m_SelectedWeaponID = 906;
+
+            MenuViewWeapon view = new GameObject("MenuViewWeapon").AddComponent<MenuViewWeapon>();
+            view.m_objShareBtn = new GameObject("ShareBtn");
+            view.m_CarDesc = new GameObject("Desc");
+            view.m_labDesc = view.m_CarDesc.AddComponent<UILabel>();
+            view.m_Logo = new GameObject("Logo").AddComponent<UISprite>();
+            try
+            {
+                view.RebuildWidget();
+                Assert.Equal("Twin cannon", view.m_labDesc.text);
+            }
+            finally
+            {
+                profile.m_CommodityData.Remove(906);
+                if (carAdded) profile.m_VehicleData.Remove(car);
+                Object.Destroy(view.gameObject);
+                Object.Destroy(arsenal.gameObject);
+            }
+        }
     }
 }
