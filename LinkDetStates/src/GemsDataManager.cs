@@ -37,11 +37,7 @@ public class GemsDataManager
     private Dictionary<uint, Dictionary<byte, SSRes.JewelQualityParam>> _gemsQualityParamdData;
     private Dictionary<byte, SSRes.JewelParam> _gemsParamData;
     private Dictionary<byte, SSRes.VehicleJewelParam> _gemsVehicleParamData;
-    /// <summary>
-    /// Unlike the other tables, this one starts as an empty dictionary rather than null. Its getter
-    /// therefore does not load the asset until ClearGemsData has set it to null.
-    /// </summary>
-    private Dictionary<byte, SSRes.VehicleJewelLevelLimit> _gemsVehicleLevelLimitData = new Dictionary<byte, SSRes.VehicleJewelLevelLimit>();
+    private Dictionary<byte, SSRes.VehicleJewelLevelLimit> _gemsVehicleLevelLimitData;
     private Dictionary<uint, SSRes.DropMaterial> _gemsResourceDropData;
     private Dictionary<byte, SSRes.JewelAddtionAttriInfo> _gemsExtraAttriData;
 
@@ -128,7 +124,7 @@ public class GemsDataManager
     }
 
     /// <summary>
-    /// The bundled asset is loaded here only when the backing field was nulled by ClearGemsData and
+    /// Lazy table keyed by the vehicle's native rate. The bundled asset is read only when
     /// LoadDataLocal returns false.
     /// </summary>
     private Dictionary<byte, SSRes.VehicleJewelLevelLimit> m_gemsVehicleLevelLimitData

@@ -43,6 +43,25 @@ namespace Jobs
         }
 
         [Fact]
+        public void VehicleGemLevelLimitReadsTheDownloadedTableOnFirstUse()
+        {
+            BootedGame.Game();
+            BootedGame.Downloaded("JewelVehicleJewelLvLimit", BootedGame.Table(5, new byte[] { 3, 30, 20, 10, 40 }));
+            GemsDataManager kept = GemsDataManager.Instance;
+            GameBoot.Set(typeof(GemsDataManager), "m_instance", null);
+            try
+            {
+                Assert.Equal(10, GemsDataManager.Instance.GetGemVehicleLevelLimit(3, 0));
+                Assert.Equal(40, GemsDataManager.Instance.GetGemVehicleLevelLimit(3, 3));
+            }
+            finally
+            {
+                BootedGame.Downloaded("JewelVehicleJewelLvLimit", null);
+                GameBoot.Set(typeof(GemsDataManager), "m_instance", kept);
+            }
+        }
+
+        [Fact]
         public void SlotClickedWithNoSlotSelectedStaysChecked()
         {
             BootedGame.Game();
