@@ -144,9 +144,10 @@ public class MenuEndPVP : MenuComponent<MenuEndPVP>
                 m_WinFlag1.MakeSizePerfect();
 			}
 		}
-        // This runs after both mode branches, so the notify button always ends up hidden whatever
-        // was set above.
-        m_NotifyFriend.SetActiveRecursively(false);
+		else
+		{
+			m_NotifyFriend.SetActiveRecursively(false);
+		}
 	}
 	
 	/// <summary>

@@ -52,6 +52,34 @@ namespace Jobs
         }
 
         [Fact]
+        public void FriendRaceResult_ShowsTheNotifyFriendButton()
+        {
+            ssGame game = BootedGame.Game();
+            game.m_PlayerProfile.m_VehicleData[990001] = new SSRes.VehicleParam();
+            (GameMode mode, ssPvpData.PvpInfo info) = (ssPlayerInfo.m_RaceMode, ssPvpData.m_PvpInfo);
+            ssPlayerInfo.m_RaceMode = GameMode.GameMode_Friend;
+            ssPvpData.m_PvpInfo = new ssPvpData.PvpInfo { m_SelfCarID = 990001, m_OthorCarID = 990001 };
+            MenuEndPVP menu = new UnityEngine.GameObject("MenuEndPVP").AddComponent<MenuEndPVP>();
+            foreach (var f in typeof(MenuEndPVP).GetFields())
+            {
+                if (f.FieldType == typeof(UnityEngine.GameObject)) f.SetValue(menu, new UnityEngine.GameObject(f.Name));
+                else if (typeof(UnityEngine.Component).IsAssignableFrom(f.FieldType))
+                    f.SetValue(menu, new UnityEngine.GameObject(f.Name).AddComponent(f.FieldType));
+            }
+            try
+            {
+                menu.RebuildWidget();
+                Assert.True(menu.m_NotifyFriend.activeSelf);
+            }
+            finally
+            {
+                (ssPlayerInfo.m_RaceMode, ssPvpData.m_PvpInfo) = (mode, info);
+                game.m_PlayerProfile.m_VehicleData.Remove(990001);
+                UnityEngine.Object.Destroy(menu.gameObject);
+            }
+        }
+
+        [Fact]
         public void MatchedRace_LogsIntoTheRoomOverTheRaceTcpConnection()
         {
             NetSupport.Boot();
