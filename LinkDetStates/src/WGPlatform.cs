@@ -248,15 +248,15 @@ public class WGPlatform : MonoBehaviour
     public static ePlat ChangePlatToiMSDK(ePlat SelectedPlat)
     {
         if (SelectedPlat == ePlat.FACEBOOK)
-            return ePlat.WX;
-        if (SelectedPlat == ePlat.APPLE)
-            return ePlat.QQPLATID;
-        if (SelectedPlat == ePlat.GOOGLE)
-            return ePlat.ZALO;
-        if (SelectedPlat == ePlat.WX)
-            return ePlat.LANMEZA;
-        if (SelectedPlat == ePlat.GUEST)
             return ePlat.FACEBOOK;
+        if (SelectedPlat == ePlat.APPLE)
+            return ePlat.APPLE;
+        if (SelectedPlat == ePlat.GOOGLE)
+            return ePlat.GOOGLE;
+        if (SelectedPlat == ePlat.WX)
+            return ePlat.WX;
+        if (SelectedPlat == ePlat.GUEST)
+            return ePlat.GUEST;
         return ePlat.UNKNOWNPLATID;
     }
 

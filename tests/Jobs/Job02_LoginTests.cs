@@ -185,6 +185,31 @@ namespace Jobs
         }
 
         [Fact]
+        public void TheChosenChannelIsStoredSoItsOwnAccessTokenIsRead()
+        {
+            WGPlatform platform = GameBoot.Boot().CurrentWGPlatform;
+            WGPlatform.AuthRet auth = new WGPlatform.AuthRet { tokens = new WGPlatform.AuthToken[(int)WGPlatform.TokenType.eToken_Count] };
+            auth.SetToken(WGPlatform.TokenType.eToken_WX_Access, StringUtility.StringToUTF8Bytes("wx"), 0);
+            auth.SetToken(WGPlatform.TokenType.eToken_FB_Access, StringUtility.StringToUTF8Bytes("fb"), 0);
+            auth.SetToken(WGPlatform.TokenType.eToken_Guest_Access, StringUtility.StringToUTF8Bytes("guest"), 0);
+            try
+            {
+                platform.AuthRequest(WGPlatform.ePlat.WX, null);
+                Assert.Equal(WGPlatform.ePlat.WX, WGPlatform.LastSelectedPlat);
+                Assert.Equal("wx", auth.GetAccessToken());
+                platform.AuthRequest(WGPlatform.ePlat.FACEBOOK, null);
+                Assert.Equal("fb", auth.GetAccessToken());
+                platform.AuthRequest(WGPlatform.ePlat.GUEST, null);
+                Assert.Equal("guest", auth.GetAccessToken());
+                Assert.Equal("hy_gameid", auth.GetSessionId());
+            }
+            finally
+            {
+                WGPlatform.LastSelectedPlat = WGPlatform.ePlat.UNKNOWNPLATID;
+            }
+        }
+
+        [Fact]
         public void LoginFlagStateReadsOneBitByIndex()
         {
             uint flag = (1u << (int)ENMLoginFlagIdx.ENMLoginFlagIdx_CryptProtocol) | (1u << (int)ENMLoginFlagIdx.ENM_LOGIN_RES_FLAG_PCT_8K);
