@@ -998,8 +998,9 @@ public class ssPlayerInfo
         if (result == CSMsgResult.Success)
         {
             // The lists are cleared before they are filled again so items from an earlier load do
-            // not remain. m_astRacerInfo is not cleared here, and entries are added onto it.
+            // not remain.
             m_RacerList.Clear();
+            m_astRacerInfo.Clear();
             ssVehicleData.m_VehicleList.Clear();
             ssItemData.m_ItemList.Clear();   
 

@@ -60,6 +60,49 @@ namespace Jobs
         }
 
         [Fact]
+        public void ASecondPlayerInfoReplyReplacesTheRacerEntries()
+        {
+            GameBoot.ResetNetwork();
+            ssPlayerInfo.Instance.Reset();
+            uint car = 0;
+            GameObject scene = new GameObject("ViewGarage");
+            scene.SetActive(false);
+            scene.AddComponent<ViewGarage>().UIStateLock = true;
+            GameBoot.Set(typeof(ViewGarage), "m_View", scene.GetComponent<ViewGarage>());
+            try
+            {
+                // The sign-in load, then a refresh while signed in: its request as RequestGetPlayerInfo
+                // sends it, without the garage scene that call also redraws.
+                CSMsgDelegate handler = (CSMsgDelegate)System.Delegate.CreateDelegate(typeof(CSMsgDelegate), ssPlayerInfo.Instance, "ResponseGetPlayerInfo");
+                for (byte level = 1; level <= 2; level++)
+                {
+                    CSMsg req = ssProtocolUtility.BuildCSMsg(CSMSGIDS.CS_MSGID_REQ_PLAYER_INFO);
+                    Network.Instance.SendCSMsg(ref req, handler);
+                    CSMsg res = GameBoot.Reply(CSMSGIDS.CSMSGID_RESPLAYERINFO, GameBoot.Queued().Last().stHead.wMsgSeq);
+                    CSResPlayerInfoPara para = res.stMsgPara.stResPlayerInfoPara;
+                    para.stPlayerBaseInfo.stVisibleInfo.stID.dwUID = 4242;
+                    para.bRacerInfoNum = 1;
+                    para.astRacerInfo[0].dwID = 7;
+                    para.astRacerInfo[0].bLevel = level;
+                    car = ssVehicleInfo.MappingID(para.stPlayerBaseInfo.stCurCar);
+                    ssPlayerProfile.Instance.m_ThingData[car] = new SSRes.Thing();
+                    GameBoot.Dispatch(res);
+                }
+
+                Assert.Single(ssPlayerInfo.m_astRacerInfo);
+                Assert.Equal(2, ssPlayerInfo.Instance.GetRacerRTInfo(7).bLevel);
+            }
+            finally
+            {
+                GameBoot.Set(typeof(ViewGarage), "m_View", null);
+                UnityEngine.Object.DestroyImmediate(scene);
+                ssPlayerProfile.Instance.m_ThingData.Remove(car);
+                ssPlayerInfo.Instance.Reset();
+                GameBoot.ResetNetwork();
+            }
+        }
+
+        [Fact]
         public void LoginTasksRunOneAtATimeInOrder()
         {
             GameBoot.ResetNetwork();
