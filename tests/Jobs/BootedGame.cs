@@ -1,5 +1,7 @@
-// The booted game (GameBoot), requests the game queued, and config tables as the server sends them.
+// The booted game (GameBoot), requests the game queued, config tables as the server sends them, and
+// menus' widget fields as their prefabs fill them.
 using System.Collections.Generic;
+using System.Reflection;
 using System.IO;
 using Protocol;
 
@@ -39,6 +41,21 @@ namespace Jobs
             if (table == null) { File.Delete(path); return; }
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllBytes(path, table);
+        }
+
+        // Each public widget field a blank object of its type, arrayLength of them per array; fields
+        // that leaveOut names stay null.
+        public static void Widgets(object owner, int arrayLength, System.Func<string, bool> leaveOut = null)
+        {
+            foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            {
+                System.Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
+                if ((leaveOut != null && leaveOut(f.Name)) || !typeof(UnityEngine.Object).IsAssignableFrom(t)) continue;
+                System.Array a = System.Array.CreateInstance(t, f.FieldType.IsArray ? arrayLength : 1);
+                for (int i = 0; i < a.Length; i++)
+                    a.SetValue(t == typeof(UnityEngine.GameObject) ? new UnityEngine.GameObject(f.Name) : (object)new UnityEngine.GameObject(f.Name).AddComponent(t), i);
+                f.SetValue(owner, f.FieldType.IsArray ? a : a.GetValue(0));
+            }
         }
     }
 }

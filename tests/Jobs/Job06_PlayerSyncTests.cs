@@ -19,11 +19,7 @@ namespace Jobs
             GameBoot.ResetNetwork();
             ssPlayerInfo.Instance.Reset();
             uint car = 0;
-            // The garage view the request comes from (its scene is not built here), with its UI held still.
-            GameObject scene = new GameObject("ViewGarage");
-            scene.SetActive(false);
-            scene.AddComponent<ViewGarage>().UIStateLock = true;
-            GameBoot.Set(typeof(ViewGarage), "m_View", scene.GetComponent<ViewGarage>());
+            GameObject scene = HeldGarage();
             try
             {
                 ssPlayerInfo.Instance.RequestGetPlayerInfo();
@@ -51,12 +47,27 @@ namespace Jobs
             }
             finally
             {
-                GameBoot.Set(typeof(ViewGarage), "m_View", null);
-                UnityEngine.Object.DestroyImmediate(scene);
-                ssPlayerProfile.Instance.m_ThingData.Remove(car);
-                ssPlayerInfo.Instance.Reset();
-                GameBoot.ResetNetwork();
+                ReleaseGarage(scene, car);
             }
+        }
+
+        // The garage view the request comes from (its scene is not built here), with its UI held still.
+        static GameObject HeldGarage()
+        {
+            GameObject scene = new GameObject("ViewGarage");
+            scene.SetActive(false);
+            scene.AddComponent<ViewGarage>().UIStateLock = true;
+            GameBoot.Set(typeof(ViewGarage), "m_View", scene.GetComponent<ViewGarage>());
+            return scene;
+        }
+
+        static void ReleaseGarage(GameObject scene, uint car)
+        {
+            GameBoot.Set(typeof(ViewGarage), "m_View", null);
+            UnityEngine.Object.DestroyImmediate(scene);
+            ssPlayerProfile.Instance.m_ThingData.Remove(car);
+            ssPlayerInfo.Instance.Reset();
+            GameBoot.ResetNetwork();
         }
 
         [Fact]
@@ -65,10 +76,7 @@ namespace Jobs
             GameBoot.ResetNetwork();
             ssPlayerInfo.Instance.Reset();
             uint car = 0;
-            GameObject scene = new GameObject("ViewGarage");
-            scene.SetActive(false);
-            scene.AddComponent<ViewGarage>().UIStateLock = true;
-            GameBoot.Set(typeof(ViewGarage), "m_View", scene.GetComponent<ViewGarage>());
+            GameObject scene = HeldGarage();
             try
             {
                 // The sign-in load, then a refresh while signed in: its request as RequestGetPlayerInfo
@@ -94,11 +102,7 @@ namespace Jobs
             }
             finally
             {
-                GameBoot.Set(typeof(ViewGarage), "m_View", null);
-                UnityEngine.Object.DestroyImmediate(scene);
-                ssPlayerProfile.Instance.m_ThingData.Remove(car);
-                ssPlayerInfo.Instance.Reset();
-                GameBoot.ResetNetwork();
+                ReleaseGarage(scene, car);
             }
         }
 

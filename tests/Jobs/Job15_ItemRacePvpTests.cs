@@ -60,12 +60,7 @@ namespace Jobs
             ssPlayerInfo.m_RaceMode = GameMode.GameMode_Friend;
             ssPvpData.m_PvpInfo = new ssPvpData.PvpInfo { m_SelfCarID = 990001, m_OthorCarID = 990001 };
             MenuEndPVP menu = new UnityEngine.GameObject("MenuEndPVP").AddComponent<MenuEndPVP>();
-            foreach (var f in typeof(MenuEndPVP).GetFields())
-            {
-                if (f.FieldType == typeof(UnityEngine.GameObject)) f.SetValue(menu, new UnityEngine.GameObject(f.Name));
-                else if (typeof(UnityEngine.Component).IsAssignableFrom(f.FieldType))
-                    f.SetValue(menu, new UnityEngine.GameObject(f.Name).AddComponent(f.FieldType));
-            }
+            BootedGame.Widgets(menu, 1);
             try
             {
                 menu.RebuildWidget();

@@ -1,6 +1,5 @@
 // Tasks, mail, friends, chat, motorcade, leaderboards.
 using System.Collections.Generic;
-using System.Reflection;
 using System.Text;
 using Protocol;
 using Xunit;
@@ -64,15 +63,7 @@ namespace Jobs
             // The row as its prefab holds it: each widget field a blank object of its type, two per array.
             UnityEngine.GameObject go = new UnityEngine.GameObject("ItemTrainTask");
             ItemTrainTask row = go.AddComponent<ItemTrainTask>();
-            foreach (FieldInfo f in typeof(ItemTrainTask).GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                System.Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                if (!typeof(UnityEngine.Object).IsAssignableFrom(t)) continue;
-                System.Array a = System.Array.CreateInstance(t, f.FieldType.IsArray ? 2 : 1);
-                for (int i = 0; i < a.Length; i++)
-                    a.SetValue(t == typeof(UnityEngine.GameObject) ? new UnityEngine.GameObject(f.Name) : (object)new UnityEngine.GameObject(f.Name).AddComponent(t), i);
-                f.SetValue(row, f.FieldType.IsArray ? a : a.GetValue(0));
-            }
+            BootedGame.Widgets(row, 2);
             row.m_TaskStateButtons.Targets = new[] { new UnityEngine.GameObject("0"), new UnityEngine.GameObject("1") };
             row.m_TaskInfo = new TrainTaskChapterInfoForClient { dwTrainTaskChapterID = 3, bChapterStatus = 1, bChapterSubTaskNum = 2 };
 
@@ -235,11 +226,7 @@ namespace Jobs
             UnityEngine.GameObject go = new UnityEngine.GameObject("ItemFriend");
             go.SetActive(false);
             ItemFriend item = go.AddComponent<ItemFriend>();
-            foreach (FieldInfo f in typeof(ItemFriend).GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.Name == "uiPortrait" || f.Name == "uiQQVip" || f.Name == "goSpeBackGround") continue;
-                f.SetValue(item, f.FieldType == typeof(UnityEngine.GameObject) ? new UnityEngine.GameObject(f.Name) : (object)new UnityEngine.GameObject(f.Name).AddComponent(f.FieldType));
-            }
+            BootedGame.Widgets(item, 1, name => name == "uiPortrait" || name == "uiQQVip" || name == "goSpeBackGround");
             foreach (string path in new[] { "Name", "CarIcon", "Class", "VIP", "NobleVIP", "ButtonPVP/Flag", "ButtonPass/Background" })
             {
                 UnityEngine.Transform parent = go.transform;
@@ -353,15 +340,7 @@ namespace Jobs
             UnityEngine.GameObject go = new UnityEngine.GameObject("ChatPanel");
             go.SetActive(false);
             ChatPanel p = go.AddComponent<ChatPanel>();
-            foreach (FieldInfo f in typeof(ChatPanel).GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                System.Type t = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType;
-                if (f.Name.EndsWith("Panel") || !typeof(UnityEngine.Object).IsAssignableFrom(t)) continue;
-                System.Array a = System.Array.CreateInstance(t, f.FieldType.IsArray ? 4 : 1);
-                for (int i = 0; i < a.Length; i++)
-                    a.SetValue(t == typeof(UnityEngine.GameObject) ? new UnityEngine.GameObject(f.Name) : (object)new UnityEngine.GameObject(f.Name).AddComponent(t), i);
-                f.SetValue(p, f.FieldType.IsArray ? a : a.GetValue(0));
-            }
+            BootedGame.Widgets(p, 4, name => name.EndsWith("Panel"));
             p.chatInput.label = new UnityEngine.GameObject("label").AddComponent<UILabel>();
             go.SetActive(true);
             TestEnv.Frames(1);
